@@ -1,0 +1,11 @@
+namespace ZENROTIX.Controller.ManageQueue
+{
+	/// <summary>
+	/// Zero means success here, the opposite of RESULT.
+	/// </summary>
+	public enum RESULT_C301
+	{
+		SUCCESS = 0,
+		ERROR = 1
+	}
+}
