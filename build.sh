@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds everything (native stand-ins, then the solution); "./build.sh test" also runs the tests under Mono.
+set -euo pipefail
+cd "$(dirname "$0")"
+root=$(pwd)
+mkdir -p bin/native
+for dir in stubs/*/; do
+    name=$(basename "$dir")
+    if ls "$dir"*.c >/dev/null 2>&1; then
+        gcc -shared -fPIC -O1 -o "bin/native/lib$name.so" "$dir"*.c
+    fi
+done
+dotnet build ZENROTIX.sln -nologo -v:q -clp:ErrorsOnly
+if [ "${1:-}" = test ]; then
+    export MONO_IOMAP=all LD_LIBRARY_PATH="$root/bin/native"
+    runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48 | head -1)
+    mono "$runner/xunit.console.exe" bin/Tests/Tests.dll -parallel none
+fi
