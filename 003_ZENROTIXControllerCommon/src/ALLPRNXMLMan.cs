@@ -2,6 +2,7 @@ namespace ZENROTIX.Controller.Common
 {
     using ZENROTIX.Controller.Common.XMLACC;
     using System;
+    using ZENROTIX.COMMON.LOG;
     using System.Collections.Generic;
 
     /// <summary>

@@ -2,10 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using ZENROTIX.ERROR;
-using ZENROTIX.MessageDialog;
 using ZENROTIX.IPC;
-using ZENROTIX.IPC.Common;
 using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.Common.XMLACC;
 
@@ -23,6 +20,47 @@ namespace ZENROTIX.Controller.Common
         /// Configクラス
         /// </summary>
         static public CONFIGXML configXml;
+
+        /// <summary>Indexes into System_Settings.Msg_Data (0: the language name).</summary>
+        public enum TYPE_MESSAGEID
+        {
+            LANGUAGE = 0,
+        }
+
+        /// <summary>Print types of an order (Printtype), the values of ePrintCategory.</summary>
+        public enum PrintType : uint
+        {
+            Normal = (uint)ePrintCategory.NORMAL,
+            EditPrint = (uint)ePrintCategory.EDIT,
+            PackagePrint = (uint)ePrintCategory.PACKAGE,
+            AlbumPrint = (uint)ePrintCategory.ALBUM,
+            UnNormal = (uint)ePrintCategory.LONG,
+            EZLab = (uint)ePrintCategory.SPC,
+        }
+
+        /// <summary>Print_Info.Print_Kind of a copy print, handled like a test print (1).</summary>
+        public enum Print_Kind : uint
+        {
+            Duplicate = 1,
+        }
+
+        /// <summary>Values of Order_Control/Order_Priority (getOrderPriority) for express orders.</summary>
+        public static class OrderPriority
+        {
+            public const uint IGNORE_PANIC = 0;
+            public const uint UNIQUE_ORDER_PANIC_A1 = 1;
+            public const uint UNIQUE_ORDER_PANIC_A2 = 2;
+        }
+
+        /// <summary>
+        /// Results of deleting a finished order's images for disk space: 0 deleted, 1 no finished
+        /// order left, 2 every remaining order is held.
+        /// </summary>
+        public enum eDevelopedOrderDelRet
+        {
+            SUCCESS = 0,
+            NOT_FIND_DEVLOPED = 1,
+        }
 
         public static string m_CD_drive;
         public static string m_DVD_drive;

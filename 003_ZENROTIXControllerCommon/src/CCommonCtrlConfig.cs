@@ -15,6 +15,25 @@ namespace ZENROTIX.Controller.Common
 
         public static ControllerConfig contConfig;  // ControllerConfig.xmlクラス
 
+        /// <summary>
+        /// Input channel IDs (Config.xml Input_Media_CHSID) of the drives found at start, as in
+        /// ePCH_InputMediaCHSID. SDHC and SDXC cards are read through the SD channel.
+        /// </summary>
+        public enum MediaCHSID : uint
+        {
+            CDROM = (uint)ePCH_InputMediaCHSID.PCH_CHSID_CD,
+            DVD = (uint)ePCH_InputMediaCHSID.PCH_CHSID_DVD,
+            Compact = (uint)ePCH_InputMediaCHSID.PCH_CHSID_CF,
+            SmartMedia = (uint)ePCH_InputMediaCHSID.PCH_CHSID_SM,
+            SD = (uint)ePCH_InputMediaCHSID.PCH_CHSID_SD,
+            SDHC = (uint)ePCH_InputMediaCHSID.PCH_CHSID_SD,
+            SDXC = (uint)ePCH_InputMediaCHSID.PCH_CHSID_SD,
+            MS = (uint)ePCH_InputMediaCHSID.PCH_CHSID_MS,
+            MSDuo = (uint)ePCH_InputMediaCHSID.PCH_CHSID_MS_DUO,
+            Flash_USB = (uint)ePCH_InputMediaCHSID.PCH_CHSID_USB,
+            XD = (uint)ePCH_InputMediaCHSID.PCH_CHSID_XD_CARD,
+        }
+
         private static readonly object lockObject = new object();
 
         /// <summary>

@@ -1,7 +1,4 @@
-using ZENROTIX.ERROR;
-using ZENROTIX.MessageDialog;
 using ZENROTIX.IPC;
-using ZENROTIX.IPC.Common;
 using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.Common.XMLACC;
 

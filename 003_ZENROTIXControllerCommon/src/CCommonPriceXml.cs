@@ -1,9 +1,6 @@
 using System.IO;
 
-using ZENROTIX.ERROR;
-using ZENROTIX.MessageDialog;
 using ZENROTIX.IPC;
-using ZENROTIX.IPC.Common;
 using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.Common.XMLACC;
 

@@ -1,6 +1,7 @@
 namespace ZENROTIX.Controller.Common
 {
     using System;
+    using ZENROTIX.COMMON.LOG;
     using System.Runtime.InteropServices;
     using System.IO;
     using ZENROTIX.Controller.Common.XMLACC;

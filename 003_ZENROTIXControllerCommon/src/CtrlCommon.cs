@@ -8,12 +8,9 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using ZENROTIX.IPC;
-using ZENROTIX.MESSAGE;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.COMMON.XML;
 using ZENROTIX.WIN32API;
-using ZENROTIX.COMMON.CTRLMEM;
 
 namespace ZENROTIX.Controller.Common
 {

@@ -86,6 +86,34 @@ namespace ZENROTIX.Controller.Common
         public static uint      State_3C04 = 1;
 
         /// <summary>
+        /// Parts of an image path under the full-scan folder split at the separator:
+        /// drive\EZController_Orders\Tmp\order ID\piece ID\file.
+        /// </summary>
+        public enum SplitName
+        {
+            driveKind = 2,
+            pieceID = 4,
+        }
+
+        /// <summary>Auto-correction kind (ScnAdjKind, DigitalAutoCorrection) that uses V8.</summary>
+        public enum eFuncFlg : uint
+        {
+            useV8 = 1,
+        }
+
+        /// <summary>Media kinds of the image parameters (MediaInf/MedKind): 1 digital.</summary>
+        public enum MEDIA_KIND_NUM
+        {
+            MEDIA_KIND_DIGITAL_CAMERA_USB = 1,
+        }
+
+        /// <summary>Frame_Info IsBlankImage: 0 an image, 1 a blank.</summary>
+        public enum IS_BLANK_IMAGE : uint
+        {
+            ISNOT_BLANK = 0,
+        }
+
+        /// <summary>
         /// 上位装置エラーコード変換処理  20151018 SalesForce対応
         /// </summary>
         public static Semaphore[] ErrAttn15010Semaphore = new Semaphore[14];

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Text;
 
-using ZENROTIX.IPC.Common;
 using ZENROTIX.IPC;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
@@ -120,7 +119,7 @@ namespace ZENROTIX.Controller.Common
 
                 for( int i = 0; i < psPrinterSetting.m_VPrinters_Info.Count; ++i )
                 {
-                    PrinterSetting psTemp = psPrinterSetting.m_VPrinters_Info[ i ];
+                    Printers_Info psTemp = psPrinterSetting.m_VPrinters_Info[ i ];
 
                     // Each printer is assumed to have at least one group name and IP address
                     // entry.

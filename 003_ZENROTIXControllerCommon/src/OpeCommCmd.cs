@@ -194,7 +194,11 @@ namespace ZENROTIX.Controller.Common  {
             STARTED,
 
             /// <summary>終了</summary>
-            FINISHED
+            FINISHED,
+
+            // Names the operation screen (part 022) uses for these values.
+            Printing = STARTED,
+            Printed = FINISHED,
         }
 
         /// <summary>表示状態</summary>

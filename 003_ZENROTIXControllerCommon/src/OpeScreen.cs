@@ -553,6 +553,15 @@ namespace ZENROTIX.Controller.Common
     public class OprationScreenValue
     {
         /// <summary>
+        /// Service levels of ServiceLevel (128 none, 129 user, 130 owner, 132 CS engineer ...):
+        /// functions below the CS engineer's level stay offered to everyone (part 022 shortcut menu).
+        /// </summary>
+        public enum EM_SERVICE_LEVEL
+        {
+            LEVEL_CSENGROOM = 132,
+        }
+
+        /// <summary>
         /// 操作画面情報
         /// </summary>
         public OpeScrnInfo opeScrnData;

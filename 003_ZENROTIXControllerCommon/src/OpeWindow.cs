@@ -1,6 +1,7 @@
 namespace ZENROTIX.Controller.Common
 {
     using System;
+    using ZENROTIX.COMMON.LOG;
     using System.Runtime.InteropServices;
     using System.Diagnostics;
     using System.IO;

@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.TalmevexRegistry;
 using Microsoft.Win32;
-using nkWin32API;
 
 namespace ZENROTIX.Controller.Common
 {

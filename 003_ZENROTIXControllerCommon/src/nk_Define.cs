@@ -28,7 +28,12 @@ namespace ZENROTIX.Controller.Common
 		/// MAX_SIZE takes the next value after ALARM, which is 3, so it can serve as a count of the
 		/// distinct states 0 to 2.
 		/// </summary>
-		MAX_SIZE
+		MAX_SIZE,
+		// Names the operation screen (part 022) uses for these values.
+		Normal = NORMAL,
+		Acquired = NORMAL,
+		NotAcquired = NOTDISP,
+		ShowRunout = ALARM,
 	}
 
 	// 選択・未選択
@@ -56,6 +61,9 @@ namespace ZENROTIX.Controller.Common
 		/// </summary>
 		COUNT,
 		PIXOLOGY	= 10,
+		// Names the operation screen (part 022) uses for these values.
+		BrilanixLinkerExe = 30,
+		CTRLPRINTQUEMANAGECONTROLLER = 31,
 	}
 
 	//フィルムコード
@@ -222,7 +230,12 @@ namespace ZENROTIX.Controller.Common
 		COMPLETION = 0,		// " 0"    "01"		綺麗に出力できた
 		INCOMPLETION,		// "-1"    "02"		QTY組違反、色組違反などにより、カスタマがヤメと言って注文がDELなみに捨てられた
 		DELETE,				// " 1"    "03"		ディスク取込みエラー/管理員が"削除設定"で捨てた
-		COUNT
+		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		OpeScreenOrderResultReasonNormalFinish = COMPLETION,
+		OpeScreenOrderResultReasonError = INCOMPLETION,
+		NOTHING = COMPLETION,
+		OpeScreenOrderResultReasonSave = COUNT + 1,
 	}
 
 	// eHist-End-Result DB complete_status field & disp "finished?"
@@ -245,6 +258,13 @@ namespace ZENROTIX.Controller.Common
 		RESULT	= 0,
 		SEARCH,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		ORDER_RESULT = RESULT,
+		Result = RESULT,
+		RCM_DEFAULT = RESULT,
+		IN_PROCESS = RESULT,
+		SEARCH_ORDER = SEARCH,
+		RCM_SEARCH = SEARCH,
 	}
 
 	//印刷ロック状態
@@ -254,6 +274,13 @@ namespace ZENROTIX.Controller.Common
 		ENABLE,
 		DISABLE,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		Enabled = ENABLE,
+		Yes = ENABLE,
+		ON = ENABLE,
+		OperatorLock = ENABLE,
+		Disable = DISABLE,
+		No = DISABLE,
 	}
 
 	//プライス・シート状態
@@ -263,6 +290,11 @@ namespace ZENROTIX.Controller.Common
 		ENABLE,
 		DISABLE,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		None = NONE,
+		Enabled = ENABLE,
+		ON = ENABLE,
+		OFF = DISABLE,
 	}
 
 	//インデックス印刷状態
@@ -272,6 +304,11 @@ namespace ZENROTIX.Controller.Common
 		ENABLE,
 		DISABLE,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		None = NONE,
+		Enabled = ENABLE,
+		ON = ENABLE,
+		OFF = DISABLE,
 	}
 
 	// MIT用状態リスト
@@ -285,6 +322,23 @@ namespace ZENROTIX.Controller.Common
 		DEVELOPPING		= 5,	//現像中
 		ERROR_PAUSE		= 6,	//エラー一時停止状態
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		OpeScreenStatus_Ready = ACCEPT,
+		OpeScreenStatus_Wait = WAITING,
+		OpeScreenStatus_BusyForExec = PROCESSING,
+		Processing = PROCESSING,
+		OPEORDER_PROC = PROCESSING,
+		OpeScreenStatus_Pause = TEMP_STOP,
+		OrderStatus_Pause = TEMP_STOP,
+		OpeScreenStatus_Error = ERROR,
+		FatalError = ERROR,
+		OpeScreenStatus_Complete = DEVELOPPING,
+		JobFinish = DEVELOPPING,
+		PROCESSED_ORDER = DEVELOPPING,
+		PROCESSED_MEDIAOUT = DEVELOPPING,
+		OpeScreenStatus_Deleting = ERROR_PAUSE,
+		DardError = ERROR_PAUSE,
+		ERROR_STOPPED = ERROR_PAUSE,
 	}
 
 	public enum eOpeScreenPrinterStatus
@@ -297,7 +351,28 @@ namespace ZENROTIX.Controller.Common
 		ERROR		= 5,	//エラー
 		PROGRAM_TIMER	= 6,
 
-		COUNT
+		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		ATTENTION = ATTN,
+		Error = ERROR,
+		Off_Line = OFF_LINE,
+		Printing = PRINTING,
+		Standby = IDLING,
+		Online = IDLING,
+		NORMAL = IDLING,
+		INLINE = 16,
+		INLINE_STOP = 17,
+		DIFFERENT_LABMODE = 18,
+		NO_CONNECTION = 19,
+		Unknown = 20,
+		StockOut = 21,
+		NearStockOut = 22,
+		DuringWarmUp = 23,
+		HotWait = 24,
+		Start3310 = 25,
+		StartPrinting = 26,
+		Disable = 27,
+		OpeScreenPrinter_NotConnect = NO_CONNECTION,
 	}
 
 	public enum eOpeScreenScannerStatus
@@ -393,6 +468,11 @@ namespace ZENROTIX.Controller.Common
 		PCH_IMGPROCESSTYPE_NORMAL_SGS,
 		PCH_IMGPROCESSTYPE_HIGH,
 		PCH_IMGPROCESSTYPE_HIGH_SGS,
+		// Names the operation screen (part 022) uses for these values.
+		ePCH_IMG_PROC_NOT = PCH_IMGPROCESSTYPE_NORMAL,
+		ePCH_IMG_PROC_EP = PCH_IMGPROCESSTYPE_NORMAL_SGS,
+		ePCH_IMG_PROC_SLH = PCH_IMGPROCESSTYPE_HIGH,
+		ePCH_IMG_PROC_SRG = PCH_IMGPROCESSTYPE_HIGH_SGS,
 	}
 
 	public enum ePCH_PrintType
@@ -408,6 +488,23 @@ namespace ZENROTIX.Controller.Common
 		PCH_PRTYPE_ALBUM,
 		PCH_PRTYPE_LONG,
 		PCH_PRTYPE_SPC,
+		// Names the operation screen (part 022) uses for these values.
+		NORM = PCH_PRTYPE_NORMAL,
+		Normal = PCH_PRTYPE_NORMAL,
+		ePCH_Normal = PCH_PRTYPE_NORMAL,
+		EDIT = PCH_PRTYPE_EDIT,
+		Edit = PCH_PRTYPE_EDIT,
+		ePCH_Edit = PCH_PRTYPE_EDIT,
+		PACKAGE = PCH_PRTYPE_PACKAGE,
+		Package = PCH_PRTYPE_PACKAGE,
+		ePCH_Package = PCH_PRTYPE_PACKAGE,
+		ALBUM = PCH_PRTYPE_ALBUM,
+		Album = PCH_PRTYPE_ALBUM,
+		ePCH_Album = PCH_PRTYPE_ALBUM,
+		SPC = PCH_PRTYPE_SPC,
+		ePCH_SPC = PCH_PRTYPE_SPC,
+		SINGLE_PRINT = PCH_PRTYPE_SPC,
+		PrintType_Print = 100,
 	}
 
 	public enum ePCH_EditType
@@ -418,12 +515,24 @@ namespace ZENROTIX.Controller.Common
 		PCH_EDITTYPE_ID_PHOTO,
 		PCH_EDITTYPE_MULTI,
 		PCH_EDITTYPE_TILING,
+		// Names the operation screen (part 022) uses for these values.
+		ePCH_ET_NONE = PCH_EDITTYPE_NONE,
+		ePCH_ET_Manual = 10,
+		ePCH_ET_PrintByPrint = 11,
+		ePCH_ET_SomhirolabMask1 = 12,
+		ePCH_ET_Closeup = 13,
+		ePCH_ET_Mask = 14,
 	}
 
 	public enum ePCH_BindingDirection
 	{
 		PCH_BINDING_LANDSCAPE	= 0,
 		PCH_BINDING_PORTRATE	= 1,
+		// Names the operation screen (part 022) uses for these values.
+		ePCH_BindingDir_Right = 2,
+		ePCH_BindingDir_Left = 3,
+		ePCH_BindingDir_Upper = 4,
+		ePCH_BindingDir_Lower = 5,
 	}
 
 	public enum ePCH_InputMediaCHSID
@@ -520,7 +629,38 @@ namespace ZENROTIX.Controller.Common
 		NKRSV_OrderStatus_Done				= 12,
 		NKRSV_OrderStatus_Aborting			= 13,
 		NKRSV_OrderStatus_Deleted			= 14,
-		NKRSV_OrderStatus_Error				= 15
+		NKRSV_OrderStatus_Error				= 15,
+		// Names the operation screen (part 022) uses for these values.
+		WAITING_MEDIA_IN = 256,
+		MEDIA_IN = 257,
+		ORDER_PROCESSING = 258,
+		HOLD_ON_CANCEL_IN_PROGRESS = 259,
+		HOLD_ON_SAVE_DONE = 260,
+		CONFIRM_CANCEL_END = 261,
+		TAGREAD_DONE = 262,
+		TAGREAD_RETRY = 263,
+		CONFIRM_SETTING = 264,
+		ORDER_CANCEL = 265,
+		CONFIRM_CANCEL = 266,
+		HOLD_ON_SAVE_IN_PROGRESS = 267,
+		HOLD_ON_SAVED = 268,
+		ORDER_START = 269,
+		ORDER_PAUSE = 270,
+		CHANGE_SETTING = 271,
+		PreScanClean = 272,
+		Pause_PreScanClean = 273,
+		RequestScan = 274,
+		Pause_OrderChange = 275,
+		WaitContinue = 276,
+		Pause_ScanClean = 277,
+		ScanCheckIO_LDTableAfterPause = 278,
+		Pause_ScanCheckIO_LDTable = 279,
+		Pause_ScanCheckWait = 280,
+		Pause_ScanEditWait = 281,
+		ScanCheckIO_LDTable = 282,
+		ManualScanPause = 283,
+		PreProc = 284,
+		Pause_PreTransferClean = 285,
 	}
 
 	public enum eNKRSVReason
@@ -713,7 +853,138 @@ namespace ZENROTIX.Controller.Common
 		/// COUNT is 65536, one past 0xFFFF, and covers the whole 16-bit ID space rather than the
 		/// number of members.
 		/// </summary>
-		COUNT	= 65536
+		COUNT	= 65536,
+		// Names the operation screen (part 022) uses for these values.
+		Message_Unknown = MESSAGE_0xFFFF,
+		OPESCREEN_MSGID_SCREEN_LOCK = MESSAGE_0x0002,
+		OPESCREEN_MSGID_STARTSTOP_ALL_FLAG = MESSAGE_0x0003,
+		OPESCREEN_MSGID_ALL_STOP_BY_USHK_UNDETECTED = MESSAGE_0x0007,
+		OPESCREEN_MSGID_OPERATIONFUNC_SAVEDATA = MESSAGE_0x000D,
+		OPESCREEN_MSGID_SCREEN_CLOSE_ALL = MESSAGE_0x000E,
+		OPESCREEN_MSGID_ADD_ORDERITEM = MESSAGE_0x0010,
+		OPESCREEN_MSGID_DELETE_ORDERITEM = MESSAGE_0x0011,
+		OPESCREEN_MSGID_END_ORDERITEM = MESSAGE_0x0012,
+		OPESCREEN_MSGID_CHANGESTLIST_ORDERITEM = MESSAGE_0x0013,
+		OpeScreen_MSGID_DISABLE_BTNCHANGE = MESSAGE_0x0014,
+		OpeScreen_MSGID_ENABLE_BTNCHANGE = MESSAGE_0x0015,
+		OPESCREEN_MSGID_UPDATE_VIRTUAL_PRINT_ORDER = MESSAGE_0x0017,
+		OPESCREEN_MSGID_ADD_RESULT_ORDERITEM = MESSAGE_0x0020,
+		OPESCREEN_MSGID_DELETE_RESULT_ORDERITEM = MESSAGE_0x0021,
+		OPESCREEN_MSGID_ORDERRETRY = MESSAGE_0x0022,
+		EAPI_MSGID_DELETE_ORDERITEM = MESSAGE_0x0024,
+		EAPI_MSGID_CANCEL_DELETE_ORDERITEM = MESSAGE_0x0025,
+		OPESCREEN_MSGID_DAILY_COUNTER = MESSAGE_0x0030,
+		OPESCREEN_MSGID_ADD_ORDERITEM_FOR_ORDERS = MESSAGE_0x0040,
+		OPESCREEN_MSGID_ADD_PRINTERITEM = MESSAGE_0x0100,
+		OPESCREEN_MSGID_ALIVE_CHECK_RESULT = MESSAGE_0x0101,
+		OPESCREEN_MSGID_DELETE_PRINTERITEM = MESSAGE_0x0102,
+		OPESCREEN_MSGID_SCANNER = MESSAGE_0x0110,
+		OPESCREEN_MSGID_MODECHANGE = MESSAGE_0x0111,
+		OPESCREEN_MSGID_ENDINGCHECK = MESSAGE_0x0200,
+		OPESCREEN_USH_MSGID_ENDINGCHECK = MESSAGE_0x0201,
+		OPESCREEN_MSGID_STARTING_CHECK_SCREEN = MESSAGE_0x0300,
+		OPESCREEN_MSGID_PRICE_CHECK_SCREEN = MESSAGE_0x0400,
+		OPESCREEN_MSGID_MCOPY_PRICE_CHECK_SCREEN = MESSAGE_0x0401,
+		OPESCREEN_MSGID_PRICE_CHECK_SCREEN_CLS = MESSAGE_0x0402,
+		OPESCREEN_MSGID_TEST_PRINT_RESULT = MESSAGE_0x0500,
+		OPESCREEN_MSGID_UPDATE_FINISH_TIME = MESSAGE_0x0600,
+		OPESCREEN_REFLECT_LEFT_AREA = MESSAGE_0x0700,
+		OPESCREEN_MSGID_OPERATIONFUNC_END = 0x1000,
+		OPESCREEN_MSGID_STARTSTOP_ALL_FLAG_START = 0x1001,
+		OPESCREEN_MSGID_ALL_START_BY_USHK_DETECTED = 0x1002,
+		OPESCREEN_MSGID_ORDERSTOP_LINK_TO_PRICECHEKCSCREEN = 0x1003,
+		OPESCREEN_MSGID_ORDERSTOP_LINK_TO_PRICECHEKCSCREEN_CLS = 0x1004,
+		OPESCREEN_MSGID_ORDERSTOP_LINK_TO_PRICECHEKCSCREEN_MAIN_ACTIVE = 0x1005,
+		OPESCREEN_MSGID_ORDERSTOP_LINK_TO_PRICECHEKCSCREEN_MAIN_DEACTIVATE = 0x1006,
+		OPESCREEN_MSGID_MEDIA_DESTINATION_CHANGE = 0x1007,
+		SCR_MESSAGE_ONLY = MESSAGE_0x0002,
+		SCR_M_ORDER_ITEM = MESSAGE_0x0010,
+		SCR_M_DELETE_ORDER_ITEM = MESSAGE_0x0011,
+		SC_DELETE_MESSAGE_ACCESS = MESSAGE_0x0014,
+		SC_RELEASE_MESSAGE_ACCESS = MESSAGE_0x0015,
+		SCR_M_ORDER_ITEM_RESULT = MESSAGE_0x0020,
+		SCR_M_DELETE_ORDER_ITEM_RESULT = MESSAGE_0x0021,
+		SC_DELETE_MESSAGE_RESULT_ACCESS = MESSAGE_0x0024,
+		SC_RELEASE_MESSAGE_RESULT_ACCESS = MESSAGE_0x0025,
+		SCR_M_PRINTER_INFO = MESSAGE_0x0100,
+		SCR_M_DELETE_PRINTER_INFO = MESSAGE_0x0102,
+		SCR_M_PRICE_CHECK = MESSAGE_0x0400,
+		SCR_M_MC_PRICE_CHECK = MESSAGE_0x0401,
+		// Names the order engine (part 016) sends to the operation screen, by the consumer's
+		// dispatch (022 OperationScreen) for the event type each one carries.
+		A17_ORDER_DELETE = MESSAGE_0x0011,
+		A21_ENABLE_ACTIVE_ORDER = MESSAGE_0x0015,
+		ACQUIRE_OPERATION_COUNTER_FOR_PRINT = MESSAGE_0x0013,
+		BACKUP_QT_Request = MESSAGE_0x000D,
+		BUTTON_ALL_STOP = OPESCREEN_MSGID_STARTSTOP_ALL_FLAG_START,
+		CHANGE_LANGUAGE = MESSAGE_0x0002,
+		CHANGE_PRINTER_CLOSEDRQ = MESSAGE_0x0002,
+		CloseDown_Finish = OPESCREEN_MSGID_OPERATIONFUNC_END,
+		DELETE_ORDER = MESSAGE_0x0011,
+		DISK_MANAGEMENT_ORDER_RESULT_DEL = MESSAGE_0x0021,
+		END_MAINTASK_MSG = 0x1008,
+		EVENT_PRINTER_SETTING = MESSAGE_0x0100,
+		EVT_OPERATION_PERMISSION = MESSAGE_0x0015,
+		EVT_SCRN_TESTPRINT_ETRCTRLPRNT = MESSAGE_0x0500,
+		EV_ALL_STOP_CANCEL = OPESCREEN_MSGID_STARTSTOP_ALL_FLAG_START,
+		EV_ORDER_STOP_CANCEL = MESSAGE_0x0015,
+		GAMEN_POSITION_INFO = MESSAGE_0x0002,
+		ID_ORDER_DEL = MESSAGE_0x0011,
+		INFO_DELETE_FINISH = MESSAGE_0x0011,
+		MANAGEORDER_DP_ORDER_NO_EXIST = MESSAGE_0x0015,
+		MANAGE_CHANGED_ORDER_ITEM = MESSAGE_0x0013,
+		MANAGE_CHANGE_END_CHECK_WINDOW = MESSAGE_0x0200,
+		MCOPY_PRICE_SHEET_REPLY = MESSAGE_0x0401,
+		MEDIA_DESTINATION_EVENT = OPESCREEN_MSGID_MEDIA_DESTINATION_CHANGE,
+		MESSAGE_DISP_PROGRESS_END = MESSAGE_0x0015,
+		MESSAGE_OPE_ORDER_DELETE = MESSAGE_0x0011,
+		MOVE_INCOMPLETION_NUMBER_FORCE = MESSAGE_0x0012,
+		MOVE_IN_LINE_NUMBER = MESSAGE_0x0010,
+		MOVE_RESULT_ORDER_TAB = MESSAGE_0x0012,
+		MSG_ORDER_ITEM_CHANGED = MESSAGE_0x0013,
+		MSG_RECEIVING_STOP_INFORM = MESSAGE_0x0003,
+		MSG_SCANNER_STATUS = MESSAGE_0x0110,
+		MSSG_ID_000D_3123 = MESSAGE_0x000D,
+		MSSG_ID_0011_3080 = MESSAGE_0x0011,
+		MSSG_ID_0022_3110 = MESSAGE_0x0022,
+		ODMSG_ALL_ACQUIRE_IMAGE = MESSAGE_0x0002,
+		ODMSG_DECIDE_DATA_DELETE = MESSAGE_0x0011,
+		OPEONEORDER_DISABLE_own = MESSAGE_0x0014,
+		OPEONEORDER_ENABLE_own = MESSAGE_0x0015,
+		OPE_ADD_PRINTER = MESSAGE_0x0100,
+		OPE_DEL_PRINTER = MESSAGE_0x0102,
+		OPE_EVENT_NOTICE_BUISSINESS = MESSAGE_0x0600,
+		OPE_SCRN_EVENT_IN_PROCESS = MESSAGE_0x0002,
+		OPE_SCRN_EVENT_OB_DELETE = MESSAGE_0x0011,
+		OPE_SCRN_INQUIRY_RESULT = MESSAGE_0x0020,
+		OPNSCRR__OPE_BTN_DISABLE = MESSAGE_0x0014,
+		OPNSCRR__OPE_BTN_ENABLE = MESSAGE_0x0015,
+		ORDER_DATA_DELETE = MESSAGE_0x0011,
+		ORDER_DATA_UPDATE = MESSAGE_0x0010,
+		ORDER_INTERRUPTION = MESSAGE_0x0015,
+		ORDER_ITEM_EVENT = MESSAGE_0x0010,
+		PRICE_SHEET_REPLY = MESSAGE_0x0400,
+		PRINTER = MESSAGE_0x0100,
+		PRINT_STOP = MESSAGE_0x0014,
+		PRINT_STOP_END = MESSAGE_0x0015,
+		PRM_NORMAL = MESSAGE_0x0015,
+		PRM_WAIT_POM = MESSAGE_0x0014,
+		PRN_STATUS_UPDATE = 0x1009,
+		Prn_DS_1 = MESSAGE_0x0002,
+		REFLECT_DISPLAY_ORDER_LIST = MESSAGE_0x0700,
+		REMOVE_RESERVED_ORDER = MESSAGE_0x0011,
+		REPLY_ORDER_SETTING_NOTICE = MESSAGE_0x0013,
+		RRY_START_SYSTEM = OPESCREEN_MSGID_ALL_START_BY_USHK_DETECTED,
+		SCANNER = MESSAGE_0x0110,
+		SET_COMPLETE_COUNT = MESSAGE_0x0030,
+		SET_MSGID_MANAGE_ORDER = MESSAGE_0x0002,
+		STOP_ALL_BTN_DISABLE = MESSAGE_0x0003,
+		STOP_ALL_BTN_ENABLE = OPESCREEN_MSGID_STARTSTOP_ALL_FLAG_START,
+		TALMEVEX_NORMALITY_INFORMATION_UPDATE_HAS_CHANGED = MESSAGE_0x0010,
+		TALMEVEX_OPESCRN_END_SYSTEM = OPESCREEN_MSGID_OPERATIONFUNC_END,
+		TestPrintStatus = MESSAGE_0x0500,
+		eMsgMediaOrderException = MESSAGE_0x0015,
+		sOpeScrnMessage_REQ_ORDERITEM_CHANGE = MESSAGE_0x0013,
 	};
 
 	public enum eOnOffNone
@@ -765,7 +1036,115 @@ namespace ZENROTIX.Controller.Common
 		/// PCH_LIST_MAX is 31, the number of columns 0 to 30, so it sizes arrays indexed by
 		/// ePchListNo.
 		/// </summary>
-		PCH_LIST_MAX
+		PCH_LIST_MAX,
+		// Names the operation screen (part 022) uses for these values.
+		CH = PCH_LIST_CH_NO,
+		PCHName = PCH_LIST_CH_NAME,
+		InMediaType = PCH_LIST_INP_MEDIA_TYPE,
+		EditType = PCH_LIST_EDIT_TYPE,
+		DataTemplate = PCH_LIST_TMPLATE,
+		Package = PCH_LIST_PACKAGE,
+		PrintSize = PCH_LIST_PRT_SIZE,
+		PrintName = PCH_LIST_PRT_NAME,
+		WBHaba = PCH_LIST_WB_HABA,
+		SizeRate = PCH_LIST_SIZE_RATE,
+		SizeRokouPos = PCH_LIST_ROKOU_POS,
+		CVP = PCH_LIST_CVP,
+		FrontPrint = PCH_LIST_FP,
+		paperFitting = PCH_LIST_FITTING,
+		Priority = PCH_LIST_PRIORITY,
+		IndexType = PCH_LIST_IDX_TYPE,
+		IndexSize = PCH_LIST_IDX_SIZE,
+		ServiceName = PCH_LIST_SERVICE_NAME,
+		Label_Index = PCH_LIST_LABEL,
+		VirPaperHaba = PCH_LIST_VIR_HABA,
+		ScanReso135 = PCH_LIST_SCN_REZ_135,
+		ScanReso240 = PCH_LIST_SCN_REZ_240,
+		ImgProcessType = PCH_LIST_IMG_PROCESS_TYPE,
+		EzOrderPrintMenu = PCH_LIST_EZORDER_PMENU,
+		PricingSheet = PCH_LIST_PRICING_SHEET,
+		PrintingMethod = PCH_LIST_PRINTING_METHOD,
+		Tone = PCH_LIST_TONE,
+		DuplexPrint = PCH_LIST_DUPLEX_PRINTING,
+		BindingDirection = PCH_LIST_BINDING_DIR,
+		BindingWidth = PCH_LIST_BINDING_WIDTH,
+		XMLSETTING_MAX = PCH_LIST_BINDING_WIDTH + 1,
+		None = -1,
+		eTemplatePattern = PCH_LIST_TMPLATE,
+		ePchName = PCH_LIST_CH_NAME,
+		ePrintSize = PCH_LIST_PRT_SIZE,
+		ePrintName = PCH_LIST_PRT_NAME,
+		eRokouWidth = PCH_LIST_WB_HABA,
+		eSizeRate = PCH_LIST_SIZE_RATE,
+		eIndexType = PCH_LIST_IDX_TYPE,
+		eIndexSize = PCH_LIST_IDX_SIZE,
+		eRokouPos = PCH_LIST_ROKOU_POS,
+		ePricingSheet = PCH_LIST_PRICING_SHEET,
+		eBindingWidth = PCH_LIST_BINDING_WIDTH,
+		eDataInfoType = PCH_LIST_SCN_REZ_135,
+		eDataInfoSize = PCH_LIST_SCN_REZ_240,
+		eDataInfoReso = PCH_LIST_SCN_REZ,
+		eVirHaba = PCH_LIST_VIR_HABA,
+		PCH_NO = PCH_LIST_CH_NO,
+		PCH_NAME = PCH_LIST_CH_NAME,
+		INPUT_MEDIA = PCH_LIST_INP_MEDIA_TYPE,
+		FORM_SETTING = PCH_LIST_TMPLATE,
+		PACKAGE_NAME = PCH_LIST_PACKAGE,
+		SIZE_RATE = PCH_LIST_SIZE_RATE,
+		SERVICE_NAME = PCH_LIST_SERVICE_NAME,
+		FRONTOUT = PCH_LIST_FP,
+		PRIORITY = PCH_LIST_PRIORITY,
+		INDEX_PRINT = PCH_LIST_IDX_TYPE,
+		INDEX_SIZE = PCH_LIST_IDX_SIZE,
+		LABEL_INDEX = PCH_LIST_LABEL,
+		IMG_Process = PCH_LIST_IMG_PROCESS_TYPE,
+		EZORDER = PCH_LIST_EZORDER_PMENU,
+		PRICING_SHEET = PCH_LIST_PRICING_SHEET,
+		PRINT_METHOD = PCH_LIST_PRINTING_METHOD,
+		TONE_PRINT = PCH_LIST_TONE,
+		DUPLEX_PRINT = PCH_LIST_DUPLEX_PRINTING,
+		MARGING_DIRECTION = PCH_LIST_BINDING_DIR,
+		MARGING_WIDTH = PCH_LIST_BINDING_WIDTH,
+		ALBUM_ID = 40,
+		ALBUM_MOJI = 41,
+		FILE_PRINT = 42,
+		SIGN_PRINT = 43,
+		POUCH_PRINT = 44,
+		SERVICE_PRINT = 45,
+		JUDGE = 46,
+		SCANPRINT = 47,
+		SCANPRINT_PLUS = 48,
+		PchListNo_KEYBTN = 100,
+		PchListNo_OrderNo = 101,
+		PchListNo_SPCID = 102,
+		PchListNo_SPCStatus = 103,
+		PchListNo_LGCTray = 104,
+		PchListNo_JointOrderNo = 105,
+		PchListNo_SenderName = 106,
+		PchListNo_OriginalCode = 107,
+		PchListNo_PrintID = 108,
+		PchListNo_CutID = 109,
+		PchListNo_PrtLaneNo = 110,
+		PchListNo_OrderType = 111,
+		PchListNo_ABSprcialCode = 112,
+		PchListNo_Emboss = 113,
+		PchListNo_TopEmboss = 114,
+		PchListNo_DesignID = 115,
+		PchListNo_WebMessage = 116,
+		PchListNo_Message = 117,
+		PchListNo_PaperType = 118,
+		PchListNo_Source = 119,
+		PchListNo_SPCRef = 120,
+		PchListNo_OrderDeadline = 121,
+		PchListNo_OrderDate = 122,
+		PchListNo_OrderTime = 123,
+		PchListNo_SPCOnLineDate = 124,
+		PchListNo_DealerRefNo = 125,
+		PchListNo_CompleteTime = 126,
+		PchListNo_Canceled = 127,
+		PchListNo_AnnouncePackage = 128,
+		PchListNo_Unknown1 = 129,
+		PchListNo_Unknown2 = 130,
 	}
 
 	// 注文受付時にコンソール表示でどういう状態を表しているか
@@ -812,7 +1191,21 @@ namespace ZENROTIX.Controller.Common
 		PJP			= 0,
 		AUTO		= 1,
 		PPI			= 2,
-		EDIT		= 3
+		EDIT		= 3,
+		// Names the operation screen (part 022) uses for these values.
+		ASAP = PJP,
+		WideMargin = AUTO,
+		ManyPrintsPriority = PPI,
+		MinimalMarginPriority = EDIT,
+		Nomal = PJP,
+		Simple = AUTO,
+		NoIO = PPI,
+		eNONE = -1,
+		ManualSenpinJudge = 10,
+		OffLineJudge = 11,
+		AllOrderJudge = 12,
+		Frame = 13,
+		ACQUIRE_JUDGE_MODE_REGIST = 14,
 	}
 
 	//印刷区分（優先順位管理仕様通り）
@@ -826,7 +1219,19 @@ namespace ZENROTIX.Controller.Common
 		ExpressService			,	
 		SuperExpressService		,	
 		DelayedService			,	
-		NONE
+		NONE,
+		// Names the operation screen (part 022) uses for these values.
+		Normal = NormalService,
+		ORDER_PRI_NORMAL = NormalService,
+		Interruption = ExpressService,
+		High = ExpressService,
+		Emergency = SuperExpressService,
+		FirstArrange = DelayedService,
+		NO_SETTING = 20,
+		OC_PRIORITY = 21,
+		PRINT_SETTING_PRIORITY = 22,
+		MEDIA_OUT_PRIORITY = 23,
+		SALES_SCAN_PRIORITY = 24,
 	};
 
 	//プライス・印刷設定
@@ -840,6 +1245,15 @@ namespace ZENROTIX.Controller.Common
 		C_2,				/* 最終印刷枚数取得注文がある場合で「よくない関係」			C_2	(使用されてません) */
 		REP_1,				/* 複写注文がない場合でお客様が指定したカウンター印字値が「よい関係」　	REP_1	*/
 		REP_2,				/* 複写注文がない場合でお客様が指定したカウンター印字値が「よくない関係」	REP_2	*/
+		// Names the operation screen (part 022) uses for these values.
+		PRC_A_TYPE1 = A_1,
+		PRC_A_TYPE2 = A_2,
+		PRC_B_TYPE1 = B_1,
+		PRC_B_TYPE2 = B_2,
+		PRC_C_TYPE1 = C_1,
+		PRC_C_TYPE2 = C_2,
+		PRC_REPTYPE1 = REP_1,
+		PRC_REPTYPE2 = REP_2,
 	};
 
 	//注文種別(eOpeScreenOrderStatus登録用:MIT用状態リストを画面上に反映する為の状態保持値)
@@ -851,6 +1265,21 @@ namespace ZENROTIX.Controller.Common
 		PRICESHEET_REPRT_ORDER	= 4,
 		RESERVE_ORDER			= 5,
 		LABELINDEX_PLURAL_ORDER = 6,
+		// Names the operation screen (part 022) uses for these values.
+		Normal = NORMAL_ORDER,
+		ORDER_KIND_NORMAL = NORMAL_ORDER,
+		ORDER_KIND_RSV = RESERVE_ORDER,
+		PriceSheet = PRICESHEET_PLURAL_ORDER,
+		FailureAreaMode = 10,
+		TectusCsv = 11,
+		PhotobookOrder = 12,
+		PhotobookPageOrder = 13,
+		LabellizeOrder = 14,
+		LabellizeAdditionalOrder = 15,
+		OrderCancel_HandScan = 16,
+		FDFP_Add_Print = 17,
+		FPPAP_Add_Print = 18,
+		Photobooth_Order = 19,
 	};
 
 	//印刷区分（優先順位管理仕様通り）
@@ -867,6 +1296,19 @@ namespace ZENROTIX.Controller.Common
 		LOW,
 		RESERVE,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		Priority_Urgent = HIGH,
+		Priority_High = MIDDLE_HIGH,
+		Priority_Normal = MIDDLE,
+		Priority_Low = MIDDLW_LOW,
+		Priority_Lowest = LOW,
+		NORMAL = MIDDLE,
+		Standard = MIDDLE,
+		OPESCREENORDER_EMERGENCY = HIGH,
+		OPESCREENORDER_INTERRUPT = MIDDLE_HIGH,
+		OPESCREENORDER_NORMAL = MIDDLE,
+		OPESCREENORDER_FIRST = LOW,
+		OrderPriorityNone = RESERVE,
 	}
 
 	public enum eOpeScreenOrderFinishTime
@@ -875,6 +1317,10 @@ namespace ZENROTIX.Controller.Common
 		BEFOE,
 		AFTER,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		Normal = BEFOE,
+		Late = AFTER,
+		Collapse = NONE,
 	}
 
 	public enum eOpeScreenHoldOnSave
@@ -882,6 +1328,14 @@ namespace ZENROTIX.Controller.Common
 		OFF		= 0,
 		HOLD,
 		NONE,
+		// Names the operation screen (part 022) uses for these values.
+		Off = OFF,
+		NOT_SAVE = OFF,
+		Unable = OFF,
+		Hold = HOLD,
+		SAVE = HOLD,
+		Able = HOLD,
+		Disable = NONE,
 	}
 
 	//グループスキャン設定
@@ -890,6 +1344,9 @@ namespace ZENROTIX.Controller.Common
 		OFF	= 0,
 		ON,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		None = OFF,
+		LCSS = ON,
 	}
 
 	//コメント種別
@@ -962,6 +1419,12 @@ namespace ZENROTIX.Controller.Common
 		ENABLE,
 		DISABLE,
 		COUNT,
+		// Names the operation screen (part 022) uses for these values.
+		eYes = ENABLE,
+		eNo = DISABLE,
+		Disable = DISABLE,
+		IsAlreadyPrioritized = COUNT + 1,
+		is_High_Priority_Enabled = IsAlreadyPrioritized,
 	}
 
 	public enum ePriceReprintFilmType
@@ -990,7 +1453,11 @@ namespace ZENROTIX.Controller.Common
 	public enum SYSTEM_MODE
 	{
 		SYSTEM_NORMAL    = 0,
-		SYSTEM_CUSTOM_RENVERIA = 1 
+		SYSTEM_CUSTOM_RENVERIA = 1,
+		// Names the operation screen (part 022) uses for these values.
+		eSystem_MINI_LAB = 2,
+		BACKUP = 3,
+		R2 = 4,
 	}
 
 	public enum eCmdOrderStartReason

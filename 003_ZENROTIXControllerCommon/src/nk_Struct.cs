@@ -1,4 +1,3 @@
-using ZENROTIX.Controller.Common.Errs;
 
 namespace ZENROTIX.Controller.Common
 {

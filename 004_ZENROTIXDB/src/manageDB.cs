@@ -19,7 +19,10 @@ namespace ZENROTIX.DB
 
         private readonly object m_lockObject = new object();
 
-        private readonly object SelectLock = new object();
+        /// <summary>
+        /// Select, ExecuteNonQuery and ExecuteNonQueryEx share this lock: the connection runs one
+        /// command at a time.
+        /// </summary>
         private readonly object executeNonQueryLock = new object();
 
         StringBuilder m_toStr = new StringBuilder(1048576);
@@ -36,9 +39,7 @@ namespace ZENROTIX.DB
         {
             eTalmevexDbRes res = eTalmevexDbRes.TALMEVEX_DB_RES_OK;
             int loopCount;
-            // Select has its own lock, separate from the one used by ExecuteNonQuery, so a query
-            // and an update can still run at the same time on the shared connection.
-            lock (SelectLock) // DBアクセスが重なると例外が発生することがあるためロックをかける
+            lock (executeNonQueryLock) // DBアクセスが重なると例外が発生することがあるためロックをかける
             {
                 loopCount = 0;
                 // The IOException and OutOfMemoryException handlers do not break, so the loop runs
@@ -58,7 +59,7 @@ namespace ZENROTIX.DB
                     }
                     catch (Npgsql.NpgsqlException er)
                     {
-                        ProcNpgsqlException(er, sql);
+                        res = ProcNpgsqlException(er, sql);
                         break;
                     }
                     catch (System.IO.IOException er) { loopCount = ProcIOException(loopCount, er, sql); }
@@ -77,7 +78,8 @@ namespace ZENROTIX.DB
 
         /// <summary>
         /// Runs a statement and returns its result. A row count of 0 or less is only logged; it
-        /// does not change the returned value.
+        /// does not change the returned value. A server error returns what ProcNpgsqlException
+        /// gives (TABLE_EXISTS_ERR for 42P07, else EXCEPTION_ERR).
         /// </summary>
         public eTalmevexDbRes ExecuteNonQuery(string command)
         {
@@ -113,7 +115,7 @@ namespace ZENROTIX.DB
                         //42804  "datatype mismatch"
                         //42P07  "relation already exists"
                         //42703  "column does not exist"
-                        ProcNpgsqlException(er, command);
+                        res = ProcNpgsqlException(er, command);
                         break;
                     }
                     catch (System.IO.IOException er) { loopCount = ProcIOException(loopCount, er, command); continue; }
@@ -172,7 +174,7 @@ namespace ZENROTIX.DB
                         //42804  "datatype mismatch"
                         //42P07  "relation already exists"
                         //42703  "column does not exist"
-                        ProcNpgsqlException(er, command);
+                        res = ProcNpgsqlException(er, command);
                         break;
                     }
                     catch (System.IO.IOException er) { loopCount = ProcIOException(loopCount, er, command); continue; }
@@ -266,10 +268,10 @@ namespace ZENROTIX.DB
         }
 
         /// <summary>
-        /// Escapes text for use inside a single-quoted SQL literal. Quotes and backslashes are
-        /// doubled, so "O'Neil" becomes "O''Neil" and "a\b" becomes "a\\b". Neither replacement
-        /// produces the other character, so the order of the two Replace calls does not change the
-        /// result. An empty input returns an empty string.
+        /// Escapes text for use inside a single-quoted SQL literal. Quotes are doubled, so "O'Neil"
+        /// becomes "O''Neil"; a backslash stays as it is, which is right with the server's
+        /// standard_conforming_strings = on (the default since PostgreSQL 9.1). An empty input
+        /// returns an empty string.
         /// </summary>
         public string addYen(string fromStr)
         {
@@ -287,7 +289,6 @@ namespace ZENROTIX.DB
                         m_toStr.Remove(0, m_toStr.Length);
                         m_toStr.Append(fromStr);
                         m_toStr.Replace("'", "''");
-                        m_toStr.Replace("\\", "\\\\");
                         result = m_toStr.ToString();
                         break;
                     }
@@ -325,26 +326,28 @@ namespace ZENROTIX.DB
         private eTalmevexDbRes ProcNpgsqlException(Npgsql.NpgsqlException er, string command)
         {
             eTalmevexDbRes res = eTalmevexDbRes.TALMEVEX_DB_RES_EXCEPTION_ERR;
-            CCommonLog.dbLog.LogToMemory((int)CTalmevexLogCommon2.eLogKind.ELOG_KIND_ERROR, String.Format("manageDB(NpgsqlException) : {0} : {1} : {2}", er.Message, er.Code, command));
+            // サーバーのエラーは PostgresException で届き、SQLSTATE を持つ
+            string code = (er as Npgsql.PostgresException)?.SqlState;
+            CCommonLog.dbLog.LogToMemory((int)CTalmevexLogCommon2.eLogKind.ELOG_KIND_ERROR, String.Format("manageDB(NpgsqlException) : {0} : {1} : {2}", er.Message, code, command));
             CCommonLog.putLogStackTrace(CCommonLog.dbLog, er.StackTrace);
 
             // コードに対応したエラーメッセージが表示されて、
             // エラーメッセージの内容により処理を起こすことができます。
 
-            if (er.Code == "42P07")
+            if (code == "42P07")
                 res = eTalmevexDbRes.TALMEVEX_DB_RES_TABLE_EXISTS_ERR;
-            else if (er.Code == "57014")		//クエリーキャンセルした場合
+            else if (code == "57014")		//クエリーキャンセルした場合
             {
                 // VACUUM関連以外はエラー表示
                 string tmp_cmd = command.ToUpper();
                 if (!tmp_cmd.Contains("VACUUM"))
                     CtrlCommon.DispErrorAttention(15008, 1000u);
             }
-            else if (er.Code == "XX000")		//internal_errorの場合
+            else if (code == "XX000")		//internal_errorの場合
                 CtrlCommon.DispErrorAttention(15008, 0);
-            else if (er.Code == "XX001")		//data_corruptedの場合
+            else if (code == "XX001")		//data_corruptedの場合
                 CtrlCommon.DispErrorAttention(15009, 1);
-            else if (er.Code == "XX002")		//index_corruptedの場合
+            else if (code == "XX002")		//index_corruptedの場合
                 CtrlCommon.DispErrorAttention(15009, 2);
             else
             {
@@ -488,7 +491,28 @@ namespace ZENROTIX.DB
             /// 5.
             /// </summary>
             TALMEVEX_DB_RES_TABLE_UPDATE_NUMBER_WA_ZERO_ERR,
-            TALMEVEX_DB_RES_COUNT
+            TALMEVEX_DB_RES_COUNT,
+
+            // 呼び出し側が使う別名（成功と、テーブルが既にある場合）
+            TALMEVEX_DB_RES_SUCCESS = TALMEVEX_DB_RES_OK,
+            NKCDB_SUCCESS = TALMEVEX_DB_RES_OK,
+            Ok = TALMEVEX_DB_RES_OK,
+            RES_OK = TALMEVEX_DB_RES_OK,
+            RES_DB_NO_ERROR = TALMEVEX_DB_RES_OK,
+            DBR_OK = TALMEVEX_DB_RES_OK,
+            RES_NG_EXIST_TABLE = TALMEVEX_DB_RES_TABLE_EXISTS_ERR,
+        }
+
+        /// <summary>クエリ処理結果の成功値（別名）</summary>
+        public static class RESULT
+        {
+            public const eTalmevexDbRes SUCCESS = eTalmevexDbRes.TALMEVEX_DB_RES_OK;
+        }
+
+        /// <summary>クエリ処理結果の成功値（別名）</summary>
+        public static class ProcResult
+        {
+            public const eTalmevexDbRes Success = eTalmevexDbRes.TALMEVEX_DB_RES_OK;
         }
         #endregion
 
@@ -530,7 +554,8 @@ namespace ZENROTIX.DB
             sb.Append("Server=" + server + ";");
             sb.Append("Port=" + port + ";");
             sb.Append("Database=" + database + ";");
-            sb.Append("Encoding=" + encoding + ";");
+            // "UNICODE" is PostgreSQL's name for UTF8 (Npgsql 2 read it so; later Npgsql takes it as UTF-16).
+            sb.Append("Encoding=" + (String.Equals(encoding, "UNICODE", StringComparison.OrdinalIgnoreCase) ? "UTF8" : encoding) + ";");
             sb.Append("User Id=" + userid + ";");
             sb.Append("Password=" + password + ";");
             sb.Append("CommandTimeout=" + commandTimeout + ";");

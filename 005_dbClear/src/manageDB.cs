@@ -29,7 +29,8 @@ namespace dbClear
             connectionParams.Append("Server=" + server + ";");
             connectionParams.Append("Port=" + port + ";");
             connectionParams.Append("Database=" + database + ";");                   
-            connectionParams.Append("Encoding=" + encoding + ";");
+            // "UNICODE" is PostgreSQL's name for UTF8 (Npgsql 2 read it so; later Npgsql takes it as UTF-16).
+            connectionParams.Append("Encoding=" + (String.Equals(encoding, "UNICODE", StringComparison.OrdinalIgnoreCase) ? "UTF8" : encoding) + ";");
 
             connectionParams.Append("User Id=" + userid + ";");
             connectionParams.Append("Password=" + password + ";");

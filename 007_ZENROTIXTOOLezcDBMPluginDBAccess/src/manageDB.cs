@@ -51,7 +51,8 @@ namespace ZENROTIX.TOOL.ezcDBM.Plugin.DBAccess
             s.Append("Server=" + server + ";");
             s.Append("Port=" + port + ";");
             s.Append("Database=" + database + ";");
-            s.Append("Encoding=" + encoding + ";");
+            // "UNICODE" is PostgreSQL's name for UTF8 (Npgsql 2 read it so; later Npgsql takes it as UTF-16).
+            s.Append("Encoding=" + (string.Equals(encoding, "UNICODE", StringComparison.OrdinalIgnoreCase) ? "UTF8" : encoding) + ";");
             s.Append("User Id=" + userid + ";");
             s.Append("Password=" + password + ";");
             // CommandTimeout is in seconds, so every command on this connection may run up to 80
@@ -186,7 +187,7 @@ namespace ZENROTIX.TOOL.ezcDBM.Plugin.DBAccess
 
                 // 42P07 is the PostgreSQL SQLSTATE for a relation that already exists, reported
                 // separately so concurrent table creation can be told apart from other SQL errors.
-                if (ex.Code == "42P07")
+                if ((ex as PostgresException)?.SqlState == "42P07")
                 {
                     ret = eTalmevexDbRes.TALMEVEX_DB_RES_TABLE_EXISTS_ERR;
                 }

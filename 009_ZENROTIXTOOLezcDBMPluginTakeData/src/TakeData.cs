@@ -870,12 +870,12 @@ namespace ZENROTIX.TOOL.ezcDBM.Plugin.TakeData
                 //要素分繰り返し
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // Columns 0, 2, 3 and 5 make up the file name and column 7 holds the XML.
-                    // Columns 1, 4 and 6 are not used.
+                    // Columns 0, 2, 3, 4 and 5 make up the file name and column 7 holds the XML.
+                    // Columns 1 and 6 are not used.
                     string Order_ID = dr[0].ToString();
                     string Order_Piece_Chain = dr[2].ToString();
                     string Order_Frame_Chain = dr[3].ToString();
-                    string Order_PrintInfo_Chain = dr[5].ToString();
+                    string Order_PrintInfo_Chain = dr[4].ToString();
 
                     string Order_PrintInfo_Chain_All = dr[5].ToString();
                     string XmlData = dr[7].ToString();

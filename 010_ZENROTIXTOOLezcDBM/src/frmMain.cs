@@ -57,7 +57,8 @@ namespace ZENROTIX.TOOL.ezcDBM
             // 起動時処理
             {
                 Process currentprocess = Process.GetCurrentProcess();
-                String path = Path.GetDirectoryName(currentprocess.MainModule.FileName);
+                // The program's own file: under Mono MainModule is the runtime, not the program.
+                String path = Path.GetDirectoryName(Application.ExecutablePath);
                 String currentPath = Directory.GetCurrentDirectory();
                 // Relative paths used by the log and config loading must resolve against the
                 // executable's folder, not the launch folder.
@@ -263,7 +264,7 @@ namespace ZENROTIX.TOOL.ezcDBM
 
             b.Connect("localhost", "5432", "db_talmevexCtrl", "UNICODE", "postgres", "0");
             b.Open();
-            if (b.Select("select version();", ref dt) == manageDB.eTalmevexDbRes.manageDB_OK)
+            if (b.Select("select version();", ref dt) == manageDB.eTalmevexDbRes.TALMEVEX_DB_RES_OK)
             {
                 // 表示はバージョンのみのため１行しかない想定
                 if (dt.Rows.Count > 0)

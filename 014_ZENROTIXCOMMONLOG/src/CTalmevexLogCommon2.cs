@@ -103,6 +103,82 @@ namespace ZENROTIX.COMMON.LOG
         /// </remarks>
         protected string datePatt3 = "MM/dd HH:mm:ss.fff";
 
+        // Level names passed to LogToMemory (0 FATAL, 1 WARN, 2 INFO, 3 DEBUG), by meaning; the
+        // names some callers use only for exceptions are error levels.
+        public const int ERR = LOG_FATAL;
+        public const int INF = LOG_INFO;
+        public const int ALL = LOG_DEBUG;
+        public const int FATALLEVEL_ERROR = LOG_FATAL;
+        public const int FATALLEVEL_INFORMATION = LOG_INFO;
+        public const int LOGLEVEL_ERROR = LOG_FATAL;
+        public const int LOGLEVEL_DETAIL = LOG_DEBUG;
+
+        public static class Level
+        {
+            public const int FATAL = LOG_FATAL;
+            public const int CHECK = LOG_FATAL;
+            public const int WARN = LOG_WARN;
+            public const int ATTENTION = LOG_WARN;
+            public const int INFO = LOG_INFO;
+            public const int INFORM = LOG_INFO;
+        }
+
+        public static class eLogLevel
+        {
+            public const int ERROR = LOG_FATAL;
+        }
+
+        public static class TLogLevel
+        {
+            public const int ERROR = LOG_FATAL;
+        }
+
+        public static class ELogType
+        {
+            public const int ERROR = LOG_FATAL;
+            public const int HARDWARE = LOG_FATAL;
+        }
+
+        public static class LogKind
+        {
+            public const int ERR = LOG_FATAL;
+            public const int SUM = LOG_FATAL;
+        }
+
+        public static class eLogKind
+        {
+            public const int ELOG_KIND_ERROR = LOG_FATAL;
+            public const int ELOG_KIND_MEMORY = LOG_INFO;
+        }
+
+        public static class eVERBOS_LEVEL
+        {
+            public const int WARN = LOG_WARN;
+            public const int INFO = LOG_INFO;
+            public const int DBG = LOG_DEBUG;
+        }
+
+        public static class enmLogFile
+        {
+            public const int LOG1 = LOG_FATAL;
+            public const int LOG2 = LOG_WARN;
+            public const int LOG3 = LOG_INFO;
+        }
+
+        public static class enumLogLevel
+        {
+            public const int COMMON_PATH = LOG_FATAL;
+            public const int SIGNIFICANT_PATH = LOG_INFO;
+            public const int NOTIFY_VERBOSE_PATH = LOG_DEBUG;
+        }
+
+        public static class enumType
+        {
+            public const int 定番 = LOG_FATAL;
+            public const int 制御 = LOG_INFO;
+            public const int 操作 = LOG_INFO;
+        }
+
         /// <summary>
         /// Opens or creates the count area under its mutex, then attaches to this configuration's
         /// area or creates one. It restores the last log file into the area and records the ini/log
@@ -264,6 +340,11 @@ namespace ZENROTIX.COMMON.LOG
             LogToMemory(level, mes, 2);
         }
 
+        public void LogToMemory(uint level, string mes)
+        {
+            LogToMemory((int)level, mes, 2);
+        }
+
 
         /// <summary>
         /// ログを書き込む関数。スタックのレベルを指定してファイル名と行数を記録する。
@@ -311,7 +392,10 @@ namespace ZENROTIX.COMMON.LOG
             }
             finally
             {
-                m_LogFileMutex.ReleaseMutex();
+                if (m_LogFileMutex != null)
+                {
+                    m_LogFileMutex.ReleaseMutex();
+                }
             }
         }
 
@@ -341,7 +425,10 @@ namespace ZENROTIX.COMMON.LOG
             }
             finally
             {
-                m_LogFileMutex.ReleaseMutex();
+                if (m_LogFileMutex != null)
+                {
+                    m_LogFileMutex.ReleaseMutex();
+                }
             }
         }
 

@@ -69,6 +69,30 @@ namespace ZENROTIX.COMMON.LOG
 
         /* グローバルサフィックス文字列 */
         protected const string GLOBAL_SUFFIX = "Global\\";
+        protected const string g_sGlobal = GLOBAL_SUFFIX;
+
+        /// <summary>
+        /// Output setting of a level in the ini file: 0 writes, 1 suppresses (readIniFile forces
+        /// any other value to 1).
+        /// </summary>
+        protected static class OutputMode
+        {
+            public const uint eOutputModeNomalOut = 0;
+        }
+
+        /// <summary>
+        /// One record of the list file: an ini file and the prefix of its log files.
+        /// </summary>
+        public class LOGINIFILE_STATE
+        {
+            public string szIniFileFullPath;
+            public string szLogFileFullPath;
+            public LOGINIFILE_STATE()
+            {
+                szIniFileFullPath = string.Empty;
+                szLogFileFullPath = string.Empty;
+            }
+        };
 
         /* ログのレベルの文字列 */
         protected string[] levelStr = new string[] { "FATAL", "WARN ", "INFO ", "DEBUG" };

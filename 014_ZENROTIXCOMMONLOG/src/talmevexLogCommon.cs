@@ -38,6 +38,41 @@ namespace ZENROTIX.COMMON.LOG
 
         protected string datePatt2 = "MMddHHmmssfff";
 
+        // Level names passed to LogToMemory (0 FATAL, 1 WARN, 2 INFO, 3 DEBUG), by meaning.
+        public static class LogLevel
+        {
+            public const int LOG_LEVEL_FATAL = LOG_FATAL;
+            public const int LOG_LEVEL_WARN = LOG_WARN;
+            public const int LOG_LEVEL_INFO = LOG_INFO;
+            public const int LOG_LEVEL_DEBUG = LOG_DEBUG;
+            public const int LOG_LEVEL_ERROR = LOG_FATAL;
+        }
+
+        public static class LOG_LEVEL
+        {
+            public const int ERROR = LOG_FATAL;
+        }
+
+        public const int LEVEL_ERROR = LOG_FATAL;
+        public const int LEVEL_INFO = LOG_INFO;
+
+        public static class NKCLOG_LEVEL
+        {
+            public const int LOG_ERROR = LOG_FATAL;
+            public const int LOG_TERSE = LOG_INFO;
+            public const int LOG_ANNOUNCE = LOG_INFO;
+            public const int NOTIFY = LOG_INFO;
+            public const int INFORM = LOG_INFO;
+            public const int NEGLIGIBLE = LOG_DEBUG;
+        }
+
+        public static class peLogType
+        {
+            public const int ERR = LOG_FATAL;
+            public const int INF = LOG_INFO;
+            public const int TMP = LOG_DEBUG;
+        }
+
         /// <summary>
         /// Opens or creates the ring buffer named after the log file, then loads the existing log
         /// file into it. Failures are swallowed, so the object can be left with no mapping or
@@ -127,24 +162,29 @@ namespace ZENROTIX.COMMON.LOG
             LogToMemory(level, mes, 2);
         }
 
+        public void LogToMemory(uint level, string mes)
+        {
+            LogToMemory((int)level, mes, 2);
+        }
+
 
         public void LogToMemory(int level, string mes, int stackFrameLevel)
         {
             // Each of the four known levels is written only when its mode is normal output. Any
             // other level value is not filtered here.
-            if (level == (int)logLevel.LOG_LEVEL_FATAL && m_iniInfo.levelfatal != OutputMode.eOutputModeNomalOut)
+            if (level == (int)LogLevel.LOG_LEVEL_FATAL && m_iniInfo.levelfatal != OutputMode.eOutputModeNomalOut)
             {
                 return;
             }
-            if (level == (int)logLevel.LOG_LEVEL_WARN && m_iniInfo.levelwarn != OutputMode.eOutputModeNomalOut)
+            if (level == (int)LogLevel.LOG_LEVEL_WARN && m_iniInfo.levelwarn != OutputMode.eOutputModeNomalOut)
             {
                 return;
             }
-            if (level == (int)logLevel.LOG_LEVEL_INFO && m_iniInfo.levelinfo != OutputMode.eOutputModeNomalOut)
+            if (level == (int)LogLevel.LOG_LEVEL_INFO && m_iniInfo.levelinfo != OutputMode.eOutputModeNomalOut)
             {
                 return;
             }
-            if (level == (int)logLevel.LOG_LEVEL_DEBUG && m_iniInfo.leveldebug != OutputMode.eOutputModeNomalOut)
+            if (level == (int)LogLevel.LOG_LEVEL_DEBUG && m_iniInfo.leveldebug != OutputMode.eOutputModeNomalOut)
             {
                 return;
             }
@@ -470,7 +510,7 @@ namespace ZENROTIX.COMMON.LOG
                 }
                 logBuf [count] = 0;
             }
-            IntPtr temp = (IntPtr)(m_LogFileMappingView.ToInt32() + index);
+            IntPtr temp = IntPtr.Add(m_LogFileMappingView, index);
             //ディスティネーションのアドレスを直値で指定して配列で書き込み
             TalmevexIpcSharedMemoryAllCopy(temp, logBuf, (uint)logBuf.Length);
         }
@@ -650,15 +690,5 @@ namespace ZENROTIX.COMMON.LOG
             return s.ToString();
         }
     }
-	internal class LOGINIFILE_STATE
-	{
-		public string szIniFileFullPath;
-		public string szLogFileFullPath;
-		public LOGINIFILE_STATE()
-		{
-			szIniFileFullPath = string.Empty;
-			szLogFileFullPath = string.Empty;
-		}
-	};
     
 }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 

@@ -6,14 +6,11 @@ namespace ZENROTIX.Controller.ManageOrder
     using ZENROTIX.COMMON.LOG;
     using ZENROTIX.Controller.Common;
     using ZENROTIX.Controller.Common.TalmevexException;
-    using ZENROTIX.Controller.Common.RegAcc;
-    using ZENROTIX.Controller.Common.ZUtil;
     using ZENROTIX.Controller.Common.XMLACC;
     using ZENROTIX.Controller.ManageQueue;
-    using ZENROTIX.DB.db;
     using ZENROTIX.DB.manageOrder;
     using ZENROTIX.OutDeviceIf;
-    using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+    using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
     using ZENROTIX.OutImageCreate;
     using ZENROTIX.WIN32API;
 
@@ -641,7 +638,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
             // The sheet height is clamped to the paper's length range. For example, a computed
             // 1200 with a range of 300 to 1000 becomes 1000.
-            uint Paper_Size_H = (uint)IndexPrint.GetIndexPrintLength(this.m_orderData.orderData.LabelSection.ToUpper(),
+            uint Paper_Size_H = (uint)ZENROTIX.OutImageCreate.IndexPrint.GetIndexPrintLength(this.m_orderData.orderData.LabelSection.ToUpper(),
                                                                      this.m_orderData.orderData.LabelTemplateName,
                                                                      lengthMin,
                                                                      (int)Paper_Size_W);

@@ -119,8 +119,8 @@ namespace ZENROTIX.Controller.ManageOrder
         /// </summary>
         private bool isExistsFrameParamIniBkPath(string pIniPath, out string pBkFolderPath)
         {
-            ZENROTIX.Controller.WholeStateMachine.CTemplateChecker checker
-                = new ZENROTIX.Controller.WholeStateMachine.CTemplateChecker();
+            WholeStateMachine.CTemplateChecker checker
+                = new WholeStateMachine.CTemplateChecker();
 
             if (isExistsBkPath(
                                 "MASTER", 

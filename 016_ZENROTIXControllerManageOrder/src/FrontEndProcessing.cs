@@ -22,9 +22,6 @@ using ZENROTIX.OutDeviceIf;
 using ZENROTIX.OutImageCreate.Price.PriceSheet;
 using ZENROTIX.OutImageCreate;
 
-using ZENROTIX.Controller.Common.Order;
-using ZENROTIX.Controller.Common.Order.OrderControl;
-using ZENROTIX.Controller.Common.Order.OrderBuffer;
 using ZENROTIX.Controller.ManageOrder;
 
 
@@ -1165,13 +1162,13 @@ namespace ZENROTIX.Controller.ManageOrder
 
 						switch (printedSize)
 						{
-							case (uint)ePrintSize.C:
+							case (uint)ePrintSize.C_SIZE:
 								CountsC += printedNum;
 								break;
-							case (uint)ePrintSize.P:
+							case (uint)ePrintSize.P_SIZE:
 								CountsP += printedNum;
 								break;
-							case (uint)ePrintSize.H:
+							case (uint)ePrintSize.H_SIZE:
 								CountsH += printedNum;
 								break;
 							default:
@@ -1283,8 +1280,8 @@ namespace ZENROTIX.Controller.ManageOrder
 					tOrderData orderData;
 					if(OrderDataAcc.LoadOrderData(wholeData.acqImage[i].Order_ID , out orderData))
 					{
-						if((UInt32)eOpeScreenOrderReserveState.RESERVE_REGIST != orderData.dispData.RESERVE.State
-						&& (UInt32)eOpeScreenOrderReserveState.RESERVE_START != orderData.dispData.RESERVE.State)
+						if((UInt32)eNKRSVOrderStatus.NKRSV_OrderStatus_WaitInsert != orderData.dispData.RESERVE.State
+						&& (UInt32)eNKRSVOrderStatus.NKRSV_OrderStatus_Inserting != orderData.dispData.RESERVE.State)
 						{
 							isExist = true;
 							break;
@@ -3149,8 +3146,8 @@ namespace ZENROTIX.Controller.ManageOrder
 			{
 				if (orderData.dispData.RESERVE.dispFlag)
 				{
-					if ((UInt32)eOpeScreenOrderReserveState.RESERVE_REGIST == orderData.dispData.RESERVE.State 
-					 || (UInt32)eOpeScreenOrderReserveState.RESERVE_START == orderData.dispData.RESERVE.State)
+					if ((UInt32)eNKRSVOrderStatus.NKRSV_OrderStatus_WaitInsert == orderData.dispData.RESERVE.State 
+					 || (UInt32)eNKRSVOrderStatus.NKRSV_OrderStatus_Inserting == orderData.dispData.RESERVE.State)
 					{
 						bChangeAccSendState = false;
 					}

@@ -12,7 +12,9 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// <summary>輪郭補正要</summary>
 		CORRECTION_ISSUE,
 		/// <summary>Enumの個数</summary>
-		COUNT
+		COUNT,
+		/// <summary>未処理（CALCULATING と同じ）</summary>
+		NONE = CALCULATING,
 	}
 
 	/// <summary>オーダー削除の結果</summary>
@@ -37,7 +39,9 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// <summary>うら面</summary>
 		BACK_SIDE,
 		/// <summary>Enumの個数</summary>
-		COUNT
+		COUNT,
+		/// <summary>未定（両面プリントの面がまだ決まっていない）</summary>
+		UNDEFINED = -1,
 	}
 
 	/// <summary>終了マーク状況</summary>
@@ -51,6 +55,12 @@ namespace ZENROTIX.Controller.ManageOrder
 		COUNT,
 		/// <summary>不完成</summary>
 		INCONPLETION,
+		/// <summary>未完了（PROCESSING と同じ）</summary>
+		NONE = PROCESSING,
+		/// <summary>未完了（PROCESSING と同じ）</summary>
+		NON = PROCESSING,
+		/// <summary>INCONPLETION と同じ</summary>
+		INCOMPLETE = INCONPLETION,
 	};
 
 	/// <summary>索引印刷の状態</summary>
@@ -80,7 +90,9 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// <summary>出力画像作成済み</summary>
 		OUTIMAGE_RESERVED,
 		/// <summary>Enumの個数</summary>
-		COUNT
+		COUNT,
+		/// <summary>出力画像未作成（判定済みと同じ）</summary>
+		OUTIMAGE_NOT_YET = JUDGE_COMPLETION,
 	}
 
     /// <summary>メディア出力(順次出力)の状態</summary>
@@ -119,7 +131,11 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// <summary>メディアに書込み中</summary>
 		WRITING,
 		/// <summary>Enumの個数</summary>
-		COUNT
+		COUNT,
+		/// <summary>作成中（OUTPUT_IMAGE_IS_BEING_MADE と同じ）</summary>
+		OUTPUT_IMAGE_IS_UNMAKE = OUTPUT_IMAGE_IS_BEING_MADE,
+		/// <summary>作成中（OUTPUT_IMAGE_IS_BEING_MADE と同じ）</summary>
+		ePROCESSING = OUTPUT_IMAGE_IS_BEING_MADE,
 	}
 
 	/// <summary>Operation Up Down SW state</summary>
@@ -366,7 +382,11 @@ namespace ZENROTIX.Controller.ManageOrder
         /// <summary>価格表イメージエラー</summary>
         PRICE_IMAGE_IS_ERROR,
         /// <summary>ステータス数</summary>
-        COUNT
+        COUNT,
+		/// <summary>PRICE_IMAGE_IS_UnMake と同じ</summary>
+		BEFORE_MAKE = PRICE_IMAGE_IS_UnMake,
+		/// <summary>PRICE_IMAGE_IS_BEING_MADE と同じ</summary>
+		PRICE_IMAGE_IS_CREATING = PRICE_IMAGE_IS_BEING_MADE,
     }
 
     /// <summary>プリント状態</summary>
@@ -394,7 +414,11 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// <summary>プリント中</summary>
 		PRINTING,
 		/// <summary>Enumの個数</summary>
-		COUNT
+		COUNT,
+		/// <summary>OUTPUT_IMAGE_IS_COMPLETION と同じ</summary>
+		OUTPUT_COMPLETE = OUTPUT_IMAGE_IS_COMPLETION,
+		/// <summary>OUTPUT_IMAGE_IS_BEING_MADE と同じ</summary>
+		OUTPUT_IMAGE_IN_PROCESS = OUTPUT_IMAGE_IS_BEING_MADE,
 	}
 
 	/// <summary>プリントサイズ</summary>
@@ -454,6 +478,8 @@ namespace ZENROTIX.Controller.ManageOrder
 		PRINT_PLURAL_LABELINDEX,
         /// <summary>プリント(再プリント)</summary>
         PRINT_RE_PRICEPRINT,
+		/// <summary>OTHER と同じ</summary>
+		NONE = OTHER,
 	}
 
 	/// <summary>リターン値</summary>

@@ -794,9 +794,6 @@ namespace ZENROTIX.Controller.ManageOrder
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
 
-            NpgsqlEventLog.Level = LogLevel.Normal;
-            NpgsqlEventLog.LogName = path;
-            NpgsqlEventLog.EchoMessages = false;
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.OperationScreen;
 using ZENROTIX.Controller.Common;
 using System.IO;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -9,12 +9,9 @@ using System.Xml.Serialization;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.OutputManager;
-using ZENROTIX.Controller.ManageData;
 using ZENROTIX.IPC;
 using ZENROTIX.WIN32API;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.PCP.COMMON;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.COMMON.IF;
-using ZENROTIX.Controller.Interface;
 using ZENROTIX.Controller.OperationScreen;
-using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
 
-using ZENROTIX.COMMON.IO;
 using ZENROTIX.COMMON.LOG;
 using System.Diagnostics;
 using System.IO;
@@ -18,7 +15,6 @@ using System.Runtime.InteropServices;
 
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.CtrlIni;
 
 
 
@@ -60,6 +56,12 @@ namespace ZENROTIX.Controller.ManageOrder
 
         #region 構造体宣言
 
+
+        /// <summary>オーダーの印画種別（Printtype）：読取のみ（プリントなし）は 0</summary>
+        public enum PriType : uint
+        {
+            PRI_TYPE_READ = 0,
+        }
 
         public enum NET_SHARE_ERROR
         {

@@ -9,10 +9,8 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.DB;
 using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.Common.XMLACC;
+using TalmevexException = ZENROTIX.Controller.Common.TalmevexException;
 
-using Printer;
-using TRAY;
-using ImageIF;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
 using ZENROTIX.WIN32API;
 
 namespace ZENROTIX.Controller.ManageOrder

@@ -6,7 +6,7 @@ using System.IO;
 
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
 using ZENROTIX.Controller.ManageQueue;
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -57,13 +57,13 @@ namespace ZENROTIX.Controller.ManageOrder
                             {
                                 // The C and P selections map to their own paper and feed settings.
                                 // Any other value falls back to the H settings.
-                                case (short)eCPHSizeSelect.LABSIZE_C:
+                                case (uint)eCPHSizeSelect.LABSIZE_C:
                                     uPaperTypeNum = printCH.m_FPrint_Setting.m_FPrint_C_Size.m_FPaper_Type_No;
                                     uPaperWidthImg = GetPaperWidth(printCH, uPaperTypeNum);
                                     uFeed = printCH.m_FPrint_Setting.m_FPrint_C_Size.m_FFeed;
                                     break;
 
-                                case (short)eCPHSizeSelect.LABSIZE_P:
+                                case (uint)eCPHSizeSelect.LABSIZE_P:
                                     uPaperTypeNum = printCH.m_FPrint_Setting.m_FPrint_P_Size.m_FPaper_Type_No;
                                     uPaperWidthImg = GetPaperWidth(printCH, uPaperTypeNum);
                                     uFeed = printCH.m_FPrint_Setting.m_FPrint_P_Size.m_FFeed;
@@ -761,13 +761,13 @@ namespace ZENROTIX.Controller.ManageOrder
                             {
                                 switch (orderData.printTbl[j].item[k].PrintSize)
                                 {
-                                    case (short)eCPHSizeSelect.LABSIZE_C:
+                                    case (uint)eCPHSizeSelect.LABSIZE_C:
                                         uPaperTypeNum = printCH.m_FPrint_Setting.m_FPrint_C_Size.m_FPaper_Type_No;
                                         uPaperWidthImg = GetPaperWidth(printCH, uPaperTypeNum);
                                         uFeed = printCH.m_FPrint_Setting.m_FPrint_C_Size.m_FFeed;
                                         break;
 
-                                    case (short)eCPHSizeSelect.LABSIZE_P:
+                                    case (uint)eCPHSizeSelect.LABSIZE_P:
                                         uPaperTypeNum = printCH.m_FPrint_Setting.m_FPrint_P_Size.m_FPaper_Type_No;
                                         uPaperWidthImg = GetPaperWidth(printCH, uPaperTypeNum);
                                         uFeed = printCH.m_FPrint_Setting.m_FPrint_P_Size.m_FFeed;

@@ -317,7 +317,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                 }
 
                                 // インデックス以外の印画情報をカウント
-                                if (stPrint_Info.m_FPrint_Kind != (uint)ePrintKind.INDEX)
+                                if (stPrint_Info.m_FPrint_Kind != (uint)ePRINT_SIZE_INFO.SIZE_INDEX)
                                 {
                                     // The repeat check reads the first created image's first frame
                                     // unconditionally, so a nested-only created image throws here
@@ -690,7 +690,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             // record added in this loop shares that frame number.
                             Frame_Info frameInfo = Collect.GetFrameInfo(printInfo);
 
-                            COrderEZSMDataAcc.AddOrderEZSMData(orderData.orderData.Order_ID, ZENROTIX.Controller.Common.ePrintStyle.NORMAL, orderData.judgeTbl[acquireCnt].Piece_ID, frameInfo.m_FFrame_No, printCHData, paperId);
+                            COrderEZSMDataAcc.AddOrderEZSMData(orderData.orderData.Order_ID, ZENROTIX.Controller.Common.ePrintStyle.NORMAL_PRINT, orderData.judgeTbl[acquireCnt].Piece_ID, frameInfo.m_FFrame_No, printCHData, paperId);
                         }
                     }
                 }
@@ -772,7 +772,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                     }
                                 }
 
-                                COrderEZSMDataAcc.AddOrderEZSMData(orderData.orderData.Order_ID, ZENROTIX.Controller.Common.ePrintStyle.INDEX, pieceId, indexId, printCHData, paperid);
+                                COrderEZSMDataAcc.AddOrderEZSMData(orderData.orderData.Order_ID, ZENROTIX.Controller.Common.ePrintStyle.INDEX_PRINT, pieceId, indexId, printCHData, paperid);
                                 indexId++; // 枚数を設定
                             }
                         }
@@ -813,7 +813,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 for (int idx = 0; idx < labelIndexNum; idx++)
                 {
                     ZENROTIX.Controller.Common.COrderEZSMDataAcc.AddOrderEZSMData(orderData.orderData.Order_ID, 
-                                                                                 ePrintStyle.LABELINDEX, 
+                                                                                 ZENROTIX.Controller.Common.ePrintStyle.LABELINDEX_PRINT, 
                                                                                  printLabelId,
                                                                                  (uint)(idx + 1),
                                                                                  printCHData, 
@@ -834,7 +834,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     paperID = printCHData.m_VPricingSheetPrintSetting[0].m_FPaper_Type_No;
                 }
                 ZENROTIX.Controller.Common.COrderEZSMDataAcc.AddOrderEZSMData(orderData.orderData.Order_ID,
-                                                                             ePrintStyle.PRICESHEET,
+                                                                             ZENROTIX.Controller.Common.ePrintStyle.PRICESHEET_PRINT,
                                                                              (uint)1,
                                                                              (uint)1,
                                                                              printCHData,
@@ -865,7 +865,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         break;
                 }
             }
-            COrderEZSMDataAcc.AddOrderEZSMData(orderID, ePrintStyle.TESTPRINT, pieceID, (uint)1, printCHData, paperId);
+            COrderEZSMDataAcc.AddOrderEZSMData(orderID, (ZENROTIX.Controller.Common.ePrintStyle)ePrintStyle.TESTPRINT, pieceID, (uint)1, printCHData, paperId);
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Data;					// DataTable用
 
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.Orderinfo;
 using ZENROTIX.NHFplus;
 using ZENROTIX.DB;
 using ZENROTIX.COMMON.LOG;

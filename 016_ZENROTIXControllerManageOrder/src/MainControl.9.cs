@@ -9,10 +9,7 @@ using ZENROTIX.COMMON.LOG;                   //ログ管理
 using ZENROTIX.DB;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.COMMON.IPC;
 using ZENROTIX.OutDeviceIf;                  //出力デバイス管理
-using ZENROTIX.IMGIF.NKCIMGIF;
-using ZENROTIX.COMMON.IMGOUTCREATE;
 using ZENROTIX.COMMON;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -61,7 +58,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     {
                         // Reservation-only orders are loaded from stored data, not built from the
                         // event, and so they skip createOrderData.
-                        if (s_OrderPath.Order_Register_Kind == (UInt32)TK.Controller.KeyInput.eOrder_Register_Kind.cONLY_RESERVATION)
+                        if (s_OrderPath.Order_Register_Kind == (UInt32)eNKRSVOrderRegKind.NKRSV_OrderKind_ReserveSecond)
                         {
                             // ワンパスオーダーの受付処理(RP1100工程)
                             OrderDataAcc.LoadOrderData(s_oderNo.ToString(), out orderData);
@@ -90,7 +87,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             // normal order as a reservation.
                             orderData.orderData.IsReserveOrder = false;
                             // 展開のみ予約オーダーの受付のため、双方向に再送する
-                            if (s_OrderPath.Order_Register_Kind == (UInt32)TK.Controller.KeyInput.eOrder_Register_Kind.cRESERVATION_AND_DEVELOP)
+                            if (s_OrderPath.Order_Register_Kind == (UInt32)eNKRSVOrderRegKind.NKRSV_OrderKind_DevOnly)
                             {
                                 // Reserve-and-develop orders go through the normal creation path
                                 // and are flagged here so that later steps send them both ways.

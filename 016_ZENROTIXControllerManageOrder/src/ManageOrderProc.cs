@@ -14,6 +14,7 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using ZENROTIX.Controller.Common.TalmevexException;
 using ZENROTIX.DB.manageOrder;
+using static manageOrder.ManageOrderProc.CreateFullScanImage;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -287,7 +288,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 FWWrapper.CFWWrapperCtrl fwwCtrl = new FWWrapper.CFWWrapperCtrl();
                 try
                 {
-                    if(fwwCtrl.Initialize() != FWWrapper.CFWWrapperCtrl.Result.OK)
+                    if(fwwCtrl.Initialize() != FWWrapper.CFWWrapperCtrl.FWW_ERROR.FWW_RTC_SUCCESS)
                     {
                         // Failures from the wrapper become a plain ApplicationException, which the
                         // catch below reports as an unexpected error and not as an engine error
@@ -296,9 +297,9 @@ namespace ZENROTIX.Controller.ManageOrder
                     }
                     Directory.CreateDirectory(Path.GetDirectoryName(mes.APF_FullScan_Image_Path));
                     FWWrapper.CFWWrapperCtrl.FWW_REQUEST WReq = new FWWrapper.CFWWrapperCtrl.FWW_REQUEST();
-                    WReq.inputColorSpace = (mes.colorSpace == eColorSpace.sRGB) ? FWWrapper.CFWWrapperCtrl.InputColorSpace.sRGB : FWWrapper.CFWWrapperCtrl.InputColorSpace.AdobeRGB;
+                    WReq.inputColorSpace = (mes.colorSpace == eColorSpace.sRGB) ? FWWrapper.CFWWrapperCtrl.InputColorSpace.FWW_INPUT_COLOR_SPACE_sRGB : FWWrapper.CFWWrapperCtrl.InputColorSpace.FWW_INPUT_COLOR_SPACE_Adobe;
                     if(fwwCtrl.GetImage(mes.FullScanPath, mes.APF_FullScan_Image_Path, WReq)
-                        != FWWrapper.CFWWrapperCtrl.Result.OK)
+                        != FWWrapper.CFWWrapperCtrl.FWW_ERROR.FWW_RTC_SUCCESS)
                     {
                         throw new ApplicationException();
                     }

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Ipc;
-using ZENROTIX.Controller.ManageOrder.Database;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.ManageQueue.DataItem;
-using ZENROTIX.OutImageCreate.Collect;
+using static ZENROTIX.OutImageCreate.Collect;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

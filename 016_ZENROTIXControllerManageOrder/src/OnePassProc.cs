@@ -569,10 +569,10 @@ namespace ZENROTIX.Controller.ManageOrder
 
                                     updScr.MessageID = EvtMsg.EVENT_RSV_ORDER_UPDATE_SCREEN;
                                     updScr.Order_ID = retData.Order_ID;
-                                    updScr.iReserveStatus = (int)eNKRSVStatus.eNKRSV_STATUS_DEVELOP_END;    //現像終了
+                                    updScr.iReserveStatus = (int)eNKRSVOrderStatus.NKRSV_OrderStatus_Done;    //現像終了
                                     updScr.iReason = (int)eNKRSVReason.eNKRSV_REASON_ERROR_ABORT;            //理由 エラー
-                                    updScr.iGuidSetting = (int)eNkrsvGuideSetting.eNKRSV_GUIDE_ON;          //ガイド作成ON
-                                    updScr.iFilmType = (int)eNkrsvFilmType.eNKRSV_TYPE_135;                 //TYPE
+                                    updScr.iGuidSetting = 1;          //ガイド作成ON
+                                    updScr.iFilmType = (int)eNKRSVFilmType.NKRSV_FilmType_135;                 //TYPE
                                     updScr.iRsvOrderNum = 0;                //リザーブ本数
                                     updScr.iUnderDevNum = 0;                //現像中本数
                                     updScr.iExhaustTime = 0;                //排出待ち時間

@@ -1,33 +1,13 @@
 using System;
 using System.Collections.Generic;
+using ZENROTIX.Controller.Common;
 
 namespace ZENROTIX.Controller.ManageOrder {
 
     /// <summary>
     /// オーダー状態を管理するクラス
     /// </summary>
-    [Serializable]
-    public class OrderStateMachine {
-        #region メンバー
-
-        /// <summary>イベントキューバッファ</summary>
-        private Controller.ManageQueue.ManageQueueBuffer m_Queue;
-
-        /// <summary>ログ</summary>
-        private ZENROTIX.COMMON.LOG.CTalmevexLogCommon2 m_OrderLog;
-
-        /// <summary>イメージ作成インスタンス</summary>
-        private ZENROTIX.OutImageCreate.OutImageCreate m_outImageCreate;
-
-        private DB.manageOrder.manageOrderData m_ManageOrderData;
-
-        /// <summary>
-        /// 4302XML
-        /// </summary>
-        public Common.XMLACC.IPC_4302 m_data4302;
-
-        #endregion
-
+    public partial class OrderStateMachine {
         private void procEVENT_NHF_PLUS_OUTPUT_I_REASON_Media(tOrderData orderData, ManageQueue.EventMessageInpIReason mes, ref List<object> screenEvent,
                                                          uint pieceID, Common.eAcquireItemMedia media
         ) {

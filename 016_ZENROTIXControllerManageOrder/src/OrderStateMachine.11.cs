@@ -583,7 +583,7 @@ namespace ZENROTIX.Controller.ManageOrder {
                         //ジャッジ空OKを送信
                         sendDataToPRM(
                         m_ManageOrderData.Make3402Data(0, "0", 1, 0),
-                        (uint)EvtMsg.SEND_IPC_JUDGE_FIX, orderData.orderData.Order_No_Disp);
+                        IPC_ID_3402, orderData.orderData.Order_No_Disp);
                         orderData.judgeOrderFixSendFlg = false;
                         for(int i = 0; i < wholeData.judge.Count; i++) {
                             if(wholeData.judge[i].Order_ID == orderData.evtData.Order_ID) {
@@ -598,7 +598,7 @@ namespace ZENROTIX.Controller.ManageOrder {
                         //ジャッジ空OKを送信
                         sendDataToPRM(
                         m_ManageOrderData.Make3402Data(0, "0", 1, 0),
-                        (uint)EvtMsg.SEND_IPC_JUDGE_FIX, orderData.orderData.Order_No_Disp);
+                        IPC_ID_3402, orderData.orderData.Order_No_Disp);
                         uint nextFrame = 0;
                         uint nextPieceID = GetJudgePieceID(ref orderData, ref nextFrame);
                         if(nextPieceID > 0) {

@@ -8,7 +8,6 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.DB;
-using ZENROTIX.DB.common;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.Controller.ManageAPCM;
@@ -486,8 +485,8 @@ namespace ZENROTIX.Controller.ManageOrder
 							orderData.orderData.Printtype != 2)
 						{
 							// プライスシート出力OK環境
-							this.changeState(MANAGE_ORDER_STATE_2, 2, eOrderState.PRINT_PRINTING, ref orderData);
-							this.changeState(MANAGE_ORDER_STATE_3, 2, eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
+							this.changeState(2, 2, eOrderState.PRINT_PRINTING, ref orderData);
+							this.changeState(3, 2, eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
 							m_OrderLog.LogToMemory(
 								ZENROTIX.COMMON.LOG.COMMON_DEFINE.LM_INFORM,
 								string.Format("[PRICESHEET][{0}] <ALLPASS_2>  eOrderState.PRINT_WAIT_PRICESHEET",
@@ -499,8 +498,8 @@ namespace ZENROTIX.Controller.ManageOrder
 							if ((orderData.judgeTbl.Count == 0) ||
 								(orderData.judgeTbl[0].item.Count == 0))
 							{
-								this.changeState(MANAGE_ORDER_STATE_2, 2, eOrderState.PRINT_PRINTING, ref orderData);
-								this.changeState(MANAGE_ORDER_STATE_3, 2, eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
+								this.changeState(2, 2, eOrderState.PRINT_PRINTING, ref orderData);
+								this.changeState(3, 2, eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
 								this.changeWholeState(
 									ManageQueue.EvtMsg.EVENT_StatusPriceSheetRequestBOX,
 									orderData.orderData.Order_ID,
@@ -784,10 +783,10 @@ namespace ZENROTIX.Controller.ManageOrder
 						{
 							switch (tmpFrame_Info.m_VGui_Info[0].m_Vprintsize[0])
 							{
-								case (uint)ePrintSizeKind.P_SIZE:
+								case (uint)ePrintSize.P_SIZE:
 									totalPSizeNum += tmpPrint_Info.m_FPrintRept;
 									break;
-								case (uint)ePrintSizeKind.H_SIZE:
+								case (uint)ePrintSize.H_SIZE:
 									totalHSizeNum += tmpPrint_Info.m_FPrintRept;
 									break;
 								// Any size other than P or H is counted as C size.
@@ -912,8 +911,8 @@ namespace ZENROTIX.Controller.ManageOrder
 
 			// Both state levels move to media writing, and the third level then waits for the job
 			// response.
-			this.changeState(MANAGE_ORDER_STATE_2, 3, eOrderState.MEDIA_WRITING, ref orderData);
-			this.changeState(MANAGE_ORDER_STATE_3, 3, eOrderState.MEDIA_WRITING_WAIT_JOB_RESPONSE, ref orderData);
+			this.changeState(2, 3, eOrderState.MEDIA_WRITING, ref orderData);
+			this.changeState(3, 3, eOrderState.MEDIA_WRITING_WAIT_JOB_RESPONSE, ref orderData);
 		}
 
 		///-----------------------------------------------------------------------------------
@@ -957,7 +956,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			// The abort request is chosen by the third-level state. In any other state, or while
 			// writing to a device other than MiBOX, no abort is sent, and only the buttons are
 			// disabled.
-			if (orderData.state03[(int)MANAGE_ORDER_STATE_3] == eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE)
+			if (orderData.state03[3] == eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE)
 			{
 				m_OrderLog.LogToMemory(
 					ZENROTIX.COMMON.LOG.COMMON_DEFINE.LM_INFORM,
@@ -969,7 +968,7 @@ namespace ZENROTIX.Controller.ManageOrder
 				// メディア情報中断要求
 				this.AbortMediaReq(orderData.evtData.Order_ID);
 			}
-			else if (orderData.state03[(int)MANAGE_ORDER_STATE_3] == eOrderState.WAIT_PRICESHEET_MES)
+			else if (orderData.state03[3] == eOrderState.WAIT_PRICESHEET_MES)
 			{
 				// プライスシート待ちの中断要求
 				EventMessageOrderID eventMessageAbort = new EventMessageOrderID();
@@ -980,7 +979,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					ZENROTIX.COMMON.LOG.COMMON_DEFINE.LM_INFORM,
 					string.Format("[{0}]メディア出力中断要求(メディア)", orderData.orderData.Order_No_Disp));
 			}
-			else if (orderData.state03[(int)MANAGE_ORDER_STATE_3] == eOrderState.MEDIA_WRITING_WAIT_JOB_RESPONSE &&
+			else if (orderData.state03[3] == eOrderState.MEDIA_WRITING_WAIT_JOB_RESPONSE &&
 				orderData.orderData.MediaOutDevice == (uint)eMediaOutDevice.MiBOX)
 			{
 				m_OrderLog.LogToMemory(

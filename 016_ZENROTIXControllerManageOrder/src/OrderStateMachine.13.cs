@@ -18,7 +18,7 @@ namespace ZENROTIX.Controller.ManageOrder
         private void stateMEDIA_EVENT_MEDIA_ALL_PASS(ref tOrderData orderData, ref List<object> screenEvent)
         {
             orderData.mediaTblEndMark = eEndMark.COMPLETION;
-            changeState((int)eOrderState.MEDIA_WRITING, (int)eOrderStatePhase.WAIT_FOR_RESPONCE, eOrderState.MEDIA_COMPLETION, ref orderData);
+            changeState(2, 3, eOrderState.MEDIA_COMPLETION, ref orderData);
             orderData.dispData.MEDIA.value = orderData.dispData.MEDIA.maxValue;
             disp_0x0010(orderData, ref screenEvent, true);
 
@@ -68,25 +68,25 @@ namespace ZENROTIX.Controller.ManageOrder
                             // message. The last call puts the media side back into writing while
                             // it waits for a response, so media completion is reported later
                             // through the 30E5 route.
-                            changeState((int)eOrderState.MEDIA_WRITING,  //分離フェーズ
-                                      (int)eOrderStatePhase.NORMAL,  //現在フェーズ
+                            changeState(2,  //分離フェーズ
+                                      2,  //現在フェーズ
                                       eOrderState.PRINT_PRINTING,  //分離フェーズ
                                       ref orderData);
                             // The price-sheet wait is entered in its normal phase first; the next
                             // call then moves it to waiting for a response.
-                            changeState((int)eOrderState.PRINT_WAIT_PRICESHEET,  //分離フェーズ
-                                      (int)eOrderStatePhase.NORMAL,  //現在フェーズ
+                            changeState(3,  //分離フェーズ
+                                      2,  //現在フェーズ
                                       eOrderState.PRINT_WAIT_PRICESHEET,  //分離フェーズ
                                       ref orderData);
-                            changeState((int)eOrderState.PRINT_WAIT_PRICESHEET,  //分離フェーズ
-                                      (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+                            changeState(3,  //分離フェーズ
+                                      3,  //現在フェーズ
                                       eOrderState.WAIT_PRICESHEET_MES,  //分離フェーズ
                                       ref orderData);
-                            changeState((int)eOrderState.MEDIA_WRITING,  //分離フェーズ
-                                      (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+                            changeState(2,  //分離フェーズ
+                                      3,  //現在フェーズ
                                       eOrderState.MEDIA_WRITING,  //分離フェーズ
                                       ref orderData);
-                            m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, String.Format("[PRICESHEET][{0}] <ALLPASS_3>  eOrderState.PRINT_WAIT_PRICESHEET", orderData.dispData.Order_No_Disp));
+                            m_OrderLog.LogToMemory(3, String.Format("[PRICESHEET][{0}] <ALLPASS_3>  eOrderState.PRINT_WAIT_PRICESHEET", orderData.dispData.Order_No_Disp));
                         }
 
 
@@ -212,7 +212,7 @@ namespace ZENROTIX.Controller.ManageOrder
         /// </summary>
         private void stateMEDIA_MEDIA_OUT_MANAGEMENT_END_JOB_FAILURE(object inEvent, ref tOrderData orderData, ref List<object> screenEvent)
         {
-            m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, "⑥messageID==EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_FAILURE received.");
+            m_OrderLog.LogToMemory(3, "⑥messageID==EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_FAILURE received.");
 
             // The publisher's flag is set before the check, so this event can itself be the last
             // of the three. The progress display then ends and reconstruction is queued.
@@ -247,22 +247,22 @@ namespace ZENROTIX.Controller.ManageOrder
                 if (((CHSettings.m_VPricingSheetPrintSetting.Count > 0) && (CHSettings.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eOnOff.ON)) && (orderData.orderData.OutPriceSheetSw == eOnOff.NONE))
                 {
                     orderData.mediaCompleteResult = eEndMark.INCONPLETION;
-                    changeState((int)eOrderState.PRINT_WAIT_PRICESHEET,  //分離フェーズ
-                                 (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+                    changeState(3,  //分離フェーズ
+                                 3,  //現在フェーズ
                                  eOrderState.WAIT_PRICESHEET_MES,  //分離フェーズ
                                  ref orderData);
-                    m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\torderData.orderData.OutPriceSheetSw == eOnOff.NONE && orderData.mediaCompleteResult = eEndMark.INCONPLETION", orderData.orderData.Order_No_Disp));
+                    m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\torderData.orderData.OutPriceSheetSw == eOnOff.NONE && orderData.mediaCompleteResult = eEndMark.INCONPLETION", orderData.orderData.Order_No_Disp));
                     return; //パッケージ書き込みと、プライスシート書き込み完了まで待ち
                 }
             }
             //単独パッケージ通過のみの場合（プライスシートなし単独）、こちらの処理へ
-            m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, "[" + orderData.orderData.Order_No_Disp + "]★★★★ メディア書き込み完了");
+            m_OrderLog.LogToMemory(3, "[" + orderData.orderData.Order_No_Disp + "]★★★★ メディア書き込み完了");
             // inEvent must be an EventMessageOrderID; a cast of any other type throws
             // InvalidCastException.
             int A006Result = ((EventMessageOrderID)inEvent).A006Result;
             orderData.mediaTblEndMark = eEndMark.COMPLETION;
-            changeState((int)eOrderState.MEDIA_WRITING,  //分離フェーズ
-                             (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+            changeState(2,  //分離フェーズ
+                             3,  //現在フェーズ
                              eOrderState.MEDIA_COMPLETION,  //分離フェーズ
                              ref orderData);
             // A failed job still fills the media progress bar, because the media stage is over
@@ -272,7 +272,7 @@ namespace ZENROTIX.Controller.ManageOrder
             // INCONPLETION is kept after the media table is marked complete, so completion checks
             // can tell that the media result was a failure.
             orderData.mediaCompleteResult = eEndMark.INCONPLETION;
-            m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\torderData.mediaCompleteResult = eEndMark.INCONPLETION", orderData.orderData.Order_No_Disp));
+            m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\torderData.mediaCompleteResult = eEndMark.INCONPLETION", orderData.orderData.Order_No_Disp));
             //単独かつ出力なしの場合
             if ((orderData.orderData.OutPrintSw == eOnOff.OFF) && (orderData.orderData.OutIndexSw == eOnOff.OFF) && (orderData.orderData.OutPriceSheetSw == eOnOff.OFF))
             {
@@ -337,7 +337,7 @@ namespace ZENROTIX.Controller.ManageOrder
          ref tOrderData orderData, ref List<object> screenEvent)
         {
 
-            m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★\tRECV EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS", orderData.orderData.Order_No_Disp));
+            m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★\tRECV EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS", orderData.orderData.Order_No_Disp));
 
             PrintCH_Settings CHSettings = new PrintCH_Settings();
             m_ManageOrderData.selectPrintCH_SettingsToStruct(orderData.evtData.Order_ID, ref CHSettings);
@@ -364,11 +364,11 @@ namespace ZENROTIX.Controller.ManageOrder
                     // COMPLETION is stored before the wait, so the next 30E5 queues SUCCESS1 again
                     // and this check repeats until the price sheet is settled.
                     orderData.mediaCompleteResult = eEndMark.COMPLETION;
-                    changeState((int)eOrderState.PRINT_WAIT_PRICESHEET,  //分離フェーズ
-                                 (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+                    changeState(3,  //分離フェーズ
+                                 3,  //現在フェーズ
                                  eOrderState.WAIT_PRICESHEET_MES,  //分離フェーズ
                                  ref orderData);
-                    m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\torderData.orderData.OutPriceSheetSw == eOnOff.NONE && orderData.mediaCompleteResult = eEndMark.COMPLETION", orderData.orderData.Order_No_Disp));
+                    m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\torderData.orderData.OutPriceSheetSw == eOnOff.NONE && orderData.mediaCompleteResult = eEndMark.COMPLETION", orderData.orderData.Order_No_Disp));
                     return;//パッケージ書き込みとプライスシート印刷開始の完了を待ちに遷移
                 }
 
@@ -391,19 +391,19 @@ namespace ZENROTIX.Controller.ManageOrder
                             if (orderData.PricePrint[ii].PrintType == ePrintType.PLURAL_LABELINDEX) //プリント側でプリント対象にならなかった注文が有る
                             {
                                 isCheck = true;
-                                m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\tisCheck = true,  Order_ID = {1}", orderData.orderData.Order_No_Disp, orderData.evtData.Order_ID));
+                                m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\tisCheck = true,  Order_ID = {1}", orderData.orderData.Order_No_Disp, orderData.evtData.Order_ID));
                                 break;
                             }
                             else if (orderData.PricePrint[ii].PrintType == ePrintType.PLURAL_MEDIA) //プリント側でプリント対象にならなかった注文が有る
                             {
                                 isCheck = true;
-                                m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\tisCheck = true,  Order_ID = {1}", orderData.orderData.Order_No_Disp, orderData.evtData.Order_ID));
+                                m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\tisCheck = true,  Order_ID = {1}", orderData.orderData.Order_No_Disp, orderData.evtData.Order_ID));
                                 break;
                             }
                             else if (orderData.PricePrint[ii].PrintType == ePrintType.SINGLE_MEDIA) //プリント側でプリント対象にならなかった注文が有る
                             {
                                 isCheck = true;
-                                m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\tisCheck = true,  Order_ID = {1}", orderData.orderData.Order_No_Disp, orderData.evtData.Order_ID));
+                                m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\tisCheck = true,  Order_ID = {1}", orderData.orderData.Order_No_Disp, orderData.evtData.Order_ID));
                                 break;
                             }
 
@@ -428,17 +428,17 @@ namespace ZENROTIX.Controller.ManageOrder
                     {
 
                         orderData.mediaCompleteResult = eEndMark.COMPLETION;
-                        changeState((int)eOrderState.PRINT_WAIT_PRICESHEET,  //分離フェーズ
-                                     (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+                        changeState(3,  //分離フェーズ
+                                     3,  //現在フェーズ
                                      eOrderState.WAIT_PRICESHEET_MES,  //分離フェーズ
                                      ref orderData);
-                        m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\torderData.orderData.OutPriceSheetSw == eOnOff.NONE && orderData.mediaCompleteResult = eEndMark.COMPLETION,  Order_ID = {1}", orderData.orderData.Order_No_Disp, msg.Order_ID));
+                        m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\torderData.orderData.OutPriceSheetSw == eOnOff.NONE && orderData.mediaCompleteResult = eEndMark.COMPLETION,  Order_ID = {1}", orderData.orderData.Order_No_Disp, msg.Order_ID));
                         return;//プリント処理とプライスシート印刷開始の完了を待ちに遷移
 
                     }
                     else
                     {
-                        m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[{0}]★★★★ \t\tbWaitPriceSheet = fasle,  OutPriceSheetSw = {1},  priceTblEndMark = {2},  Order_ID = {3}", orderData.orderData.Order_No_Disp, orderData.orderData.OutPriceSheetSw, orderData.priceTblEndMark, msg.Order_ID));
+                        m_OrderLog.LogToMemory(3, string.Format("[{0}]★★★★ \t\tbWaitPriceSheet = fasle,  OutPriceSheetSw = {1},  priceTblEndMark = {2},  Order_ID = {3}", orderData.orderData.Order_No_Disp, orderData.orderData.OutPriceSheetSw, orderData.priceTblEndMark, msg.Order_ID));
                     }
 
 
@@ -450,8 +450,8 @@ namespace ZENROTIX.Controller.ManageOrder
             // From here on the media stage counts as finished. The progress bar is filled before
             // the result check so the screen shows full progress first.
             orderData.mediaTblEndMark = eEndMark.COMPLETION;
-            changeState((int)eOrderState.MEDIA_WRITING,  //分離フェーズ
-                             (int)eOrderStatePhase.WAIT_FOR_RESPONCE,  //現在フェーズ
+            changeState(2,  //分離フェーズ
+                             3,  //現在フェーズ
                              eOrderState.MEDIA_COMPLETION,  //分離フェーズ
                              ref orderData);
             orderData.dispData.MEDIA.value = orderData.dispData.MEDIA.maxValue;
@@ -489,7 +489,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
             }
 
-            m_OrderLog.LogToMemory((int)eOrderStatePhase.WAIT_FOR_RESPONCE, string.Format("[PRICESHEET][{0}] RECV EvtMsg.EVENT_30E5 mediaCompleteResult == {1}", orderData.dispData.Order_No_Disp, orderData.mediaCompleteResult.ToString()));
+            m_OrderLog.LogToMemory(3, string.Format("[PRICESHEET][{0}] RECV EvtMsg.EVENT_30E5 mediaCompleteResult == {1}", orderData.dispData.Order_No_Disp, orderData.mediaCompleteResult.ToString()));
 
         }
 
@@ -509,8 +509,8 @@ namespace ZENROTIX.Controller.ManageOrder
                 tmpEvtMsg.Order_ID = orderData.evtData.Order_ID;
                 this.m_Queue.EnqueueEvent(tmpEvtMsg);
 
-                changeState((int)eOrderState.MEDIA_WRITING,
-                              (int)eOrderStatePhase.WAIT_FOR_RESPONCE,
+                changeState(2,
+                              3,
                               eOrderState.MEDIA_WRITING,
                               ref orderData);
             }

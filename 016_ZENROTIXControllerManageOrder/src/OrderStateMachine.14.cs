@@ -2,13 +2,9 @@ using System;
 using System.ServiceProcess;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DB.manageOrder.ConstVal;
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.OutImageCreate.conststruct;
-using ZENROTIX.OutImageCreate.ConstVal;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.ConstVal;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 
@@ -22,14 +18,14 @@ namespace ZENROTIX.Controller.ManageOrder
         /// </summary>
         private bool ChkDuringPrtChgCancel(UInt32 Job_ID, UInt32 Sts, tOrderData orderData , string funcName)
         {
-            if (cOrderStatus.oPaused == Sts && orderData.orderData.changePrinterManagement.isChangePrinterProcessing)
+            if ((uint)eOutputComplete.PRINT_STOP == Sts && orderData.orderData.changePrinterManagement.isChangePrinterProcessing)
             {
                 m_OrderLog.LogToMemory(CCommonLog.CMN_LVL_MODIFY, "[" + orderData.orderData.Order_No_Disp + "]  出力プリンタ変更中のため、Pause 処理を行わない (" + funcName + ") : JobID = " + Job_ID + ", Status = " + Sts);
                 return true;
             }
             // A Pause that arrives while re-distributing is swallowed once: the flag is cleared
             // here, so a second Pause for the same order goes through.
-            if (cOrderStatus.oPaused == Sts && orderData.orderData.DispenserInfo.IsReDistributing)
+            if ((uint)eOutputComplete.PRINT_STOP == Sts && orderData.orderData.DispenserInfo.IsReDistributing)
             {
                 orderData.orderData.DispenserInfo.IsReDistributing = false;
                 m_OrderLog.LogToMemory(CCommonLog.CMN_LVL_MODIFY, "[FAD][" + orderData.orderData.Order_No_Disp + "]  再振り分け処理中のため、Pause 処理を行わない (" + funcName + ") : JobID = " + Job_ID + ", Status = " + Sts);

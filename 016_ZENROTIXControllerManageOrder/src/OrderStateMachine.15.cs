@@ -6,8 +6,6 @@ using System.Diagnostics;
 using System.IO;
 using System;
 using ZENROTIX.WIN32API;
-using ZENROTIX.DSC.CommonCs;
-using ZENROTIX.IPC.Cs;
 using Microsoft.VisualBasic;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -604,33 +602,33 @@ namespace ZENROTIX.Controller.ManageOrder
             orderData.dispData.IsPhotoBookCorrectOrder = orderData.orderData.IsPhotoBookCorrectOrder;
 
 			// READER_TYPE別変更
-			changeState(1,(int)eOrderReaderType.FS,eOrderState.ACQUIRE_IMAGE,ref orderData);
-			changeState(2,(int)eOrderReaderType.FS,eOrderState.ACQUIRE_IMAGE_START,ref orderData);
+			changeState(1,0,eOrderState.ACQUIRE_IMAGE,ref orderData);
+			changeState(2,0,eOrderState.ACQUIRE_IMAGE_START,ref orderData);
 
-            changeState(1, (int)eOrderReaderType.JUDGE, eOrderState.JUDGE, ref orderData);
-			changeState(2, (int)eOrderReaderType.JUDGE, eOrderState.JUDGE_UNPROCESSING, ref orderData);
+            changeState(1, 1, eOrderState.JUDGE, ref orderData);
+			changeState(2, 1, eOrderState.JUDGE_UNPROCESSING, ref orderData);
 			
-			changeState(1, (int)eOrderReaderType.PRINT, eOrderState.PRINT, ref orderData);
-			changeState(2, (int)eOrderReaderType.PRINT, eOrderState.PRINT_UNPRINT, ref orderData);
+			changeState(1, 2, eOrderState.PRINT, ref orderData);
+			changeState(2, 2, eOrderState.PRINT_UNPRINT, ref orderData);
 			
-			changeState(1,(int)eOrderReaderType.MEDIA,eOrderState.MEDIA,ref orderData);
-			changeState(2,(int)eOrderReaderType.MEDIA,eOrderState.MEDIA_UNWRITING,ref orderData);
+			changeState(1,3,eOrderState.MEDIA,ref orderData);
+			changeState(2,3,eOrderState.MEDIA_UNWRITING,ref orderData);
 			
-			changeState(1,(int)eOrderReaderType.PRINTOUTIMAGE,eOrderState.PRINT_OUTIMAGE,ref orderData);
-			changeState(2,(int)eOrderReaderType.PRINTOUTIMAGE,eOrderState.PRINT_OUTIMAGE_UNMAKE,ref orderData);
+			changeState(1,4,eOrderState.PRINT_OUTIMAGE,ref orderData);
+			changeState(2,4,eOrderState.PRINT_OUTIMAGE_UNMAKE,ref orderData);
 			
-			changeState(1,(int)eOrderReaderType.MEDIAOUTIMAGE,eOrderState.MEDIA_OUTIMAGE,ref orderData);
-			changeState(2,(int)eOrderReaderType.MEDIAOUTIMAGE,eOrderState.MEDIA_OUTIMAGE_UNMAKE,ref orderData);
+			changeState(1,5,eOrderState.MEDIA_OUTIMAGE,ref orderData);
+			changeState(2,5,eOrderState.MEDIA_OUTIMAGE_UNMAKE,ref orderData);
 
 			if(procFlg == false)
 			{
-				changeState(1,(int)eOrderReaderType.RESERVE,eOrderState.RESERVE,ref orderData);
-				changeState(2,(int)eOrderReaderType.RESERVE,eOrderState.RESERVE_PROCESSING,ref orderData);
+				changeState(1,6,eOrderState.RESERVE,ref orderData);
+				changeState(2,6,eOrderState.RESERVE_PROCESSING,ref orderData);
             }
             else
 			{
-				changeState(1, (int)eOrderReaderType.RESERVE, eOrderState.NONE, ref orderData);
-				changeState(2, (int)eOrderReaderType.RESERVE, eOrderState.NONE, ref orderData);
+				changeState(1, 6, eOrderState.NONE, ref orderData);
+				changeState(2, 6, eOrderState.NONE, ref orderData);
 			}
 
 			//ガベイジによって内部バッファが開放されないので強制解放
@@ -730,7 +728,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			orderData.dispData.PRINT.dispFlag	= false;
 			orderData.dispData.MEDIA.dispFlag	= false;
 			orderData.dispData.RESERVE.dispFlag	= true;
-			orderData.dispData.RESERVE.State	= (uint)PrintDispStateReserve.STATE_UNDONE;
+			orderData.dispData.RESERVE.State	= (uint)eNKRSVOrderStatus.NKRSV_OrderStatus_Ready;
 			orderData.dispData.RESERVE.StateMessageID = CtrlCommon.GetReserveStatusMessageID((int)orderData.dispData.RESERVE.State, true);
 			
 			orderData.TestPrintNum = 0;
@@ -775,26 +773,26 @@ namespace ZENROTIX.Controller.ManageOrder
 			orderData.dispData.IsFAD = orderData.orderData.IsFAD;
 			
 			// READER_TYPE別変更
-			changeState(1,(int)eOrderReaderType.FS,eOrderState.NONE,ref orderData);
-			changeState(2,(int)eOrderReaderType.FS,eOrderState.NONE,ref orderData);
+			changeState(1,0,eOrderState.NONE,ref orderData);
+			changeState(2,0,eOrderState.NONE,ref orderData);
             
-            changeState(1, (int)eOrderReaderType.JUDGE, eOrderState.NONE, ref orderData);
-			changeState(2, (int)eOrderReaderType.JUDGE, eOrderState.NONE, ref orderData);
+            changeState(1, 1, eOrderState.NONE, ref orderData);
+			changeState(2, 1, eOrderState.NONE, ref orderData);
 			
-			changeState(1, (int)eOrderReaderType.PRINT, eOrderState.NONE, ref orderData);
-			changeState(2, (int)eOrderReaderType.PRINT, eOrderState.NONE, ref orderData);
+			changeState(1, 2, eOrderState.NONE, ref orderData);
+			changeState(2, 2, eOrderState.NONE, ref orderData);
 			
-			changeState(1,(int)eOrderReaderType.MEDIA,eOrderState.NONE,ref orderData);
-			changeState(2,(int)eOrderReaderType.MEDIA,eOrderState.NONE,ref orderData);
+			changeState(1,3,eOrderState.NONE,ref orderData);
+			changeState(2,3,eOrderState.NONE,ref orderData);
 			
-			changeState(1,(int)eOrderReaderType.PRINTOUTIMAGE,eOrderState.NONE,ref orderData);
-			changeState(2,(int)eOrderReaderType.PRINTOUTIMAGE,eOrderState.NONE,ref orderData);
+			changeState(1,4,eOrderState.NONE,ref orderData);
+			changeState(2,4,eOrderState.NONE,ref orderData);
 			
-			changeState(1,(int)eOrderReaderType.MEDIAOUTIMAGE,eOrderState.NONE,ref orderData);
-			changeState(2,(int)eOrderReaderType.MEDIAOUTIMAGE,eOrderState.NONE,ref orderData);
+			changeState(1,5,eOrderState.NONE,ref orderData);
+			changeState(2,5,eOrderState.NONE,ref orderData);
 
-			changeState(1,(int)eOrderReaderType.RESERVE,eOrderState.RESERVE,ref orderData);
-			changeState(2,(int)eOrderReaderType.RESERVE,eOrderState.RESERVE_PROCESSING,ref orderData);
+			changeState(1,6,eOrderState.RESERVE,ref orderData);
+			changeState(2,6,eOrderState.RESERVE_PROCESSING,ref orderData);
 
 			// The detect event is stored last, after all the state has been reset.
 			orderData.orderData.evNPDetOrder = evNPDetOrder;

@@ -6,12 +6,7 @@ using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.Common;
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.NHF;
 using Npgsql;
-using ZENROTIX.OutDev.Ctrl.OutManager;
-using XmlUtilCs;
-using ZENROTIX.Controller.Common.Other;
-using talmevexWin32API.LZ77;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

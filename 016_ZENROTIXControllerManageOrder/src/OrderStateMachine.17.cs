@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.SmXML;
 using ZENROTIX.Controller.Common.XMLACC;
 
 using ZENROTIX.Controller.ManageQueue;
@@ -427,7 +426,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 totalCountUp(ref orderData);
 
                 //画面描画用データ移動
-                orderData.state01[(int)(eOrderStateNumber.STATE_01)] = eOrderState.NONE;
+                orderData.state01[0] = eOrderState.NONE;
 
                 // In EZLab mode acquireTbl[0] is read without a count check. An order with no
                 // acquire rows throws here, and the outer catch then skips all the later cleanup.
@@ -597,8 +596,8 @@ namespace ZENROTIX.Controller.ManageOrder
             m_Queue.EnqueueEvent(wData);
 
             //登録処理完了
-            changeState((int)eProcessNumber.NO_01, (int)eOrderStateNumber.STATE_01, eOrderState.COMPLETION, ref orderData);
-            changeState((int)eProcessNumber.NO_02, (int)eOrderStateNumber.STATE_01, eOrderState.COMPLETION_COMPLETION, ref orderData);
+            changeState(0, 0, eOrderState.COMPLETION, ref orderData);
+            changeState(1, 0, eOrderState.COMPLETION_COMPLETION, ref orderData);
 
         }
 
@@ -703,16 +702,16 @@ namespace ZENROTIX.Controller.ManageOrder
                 screenEvent.Add(wEv);
 
                 //登録処理完了
-                changeState((int)eProcessNumber.NO_01, (int)eOrderStateNumber.STATE_01, eOrderState.COMPLETION, ref orderData);
+                changeState(0, 0, eOrderState.COMPLETION, ref orderData);
                 // Process 2 is marked complete only when stateProc is true. Otherwise it is
                 // recorded as incomplete.
                 if (stateProc)
                 {
-                    changeState((int)eProcessNumber.NO_02, (int)eOrderStateNumber.STATE_01, eOrderState.COMPLETION_COMPLETION, ref orderData);
+                    changeState(1, 0, eOrderState.COMPLETION_COMPLETION, ref orderData);
                 }
                 else
                 {
-                    changeState((int)eProcessNumber.NO_02, (int)eOrderStateNumber.STATE_01, eOrderState.COMPLETION_INCOMPLETION, ref orderData);
+                    changeState(1, 0, eOrderState.COMPLETION_INCOMPLETION, ref orderData);
                 }
 
                 //集計書き込みデータセット
@@ -753,7 +752,7 @@ namespace ZENROTIX.Controller.ManageOrder
         private void disp_0x0010(tOrderData orderData, ref List<object> screenEvent, bool updateFlg)
         {
             // An order whose first state is already COMPLETION is not moved back in line.
-            if (orderData.state00[(int)(eOrderStateNumber.STATE_01)] != eOrderState.COMPLETION)
+            if (orderData.state00[0] != eOrderState.COMPLETION)
             {
                 OpeScreenOrderItemEvent IDs = new OpeScreenOrderItemEvent();
                 IDs.item = orderData.dispData;
@@ -850,7 +849,7 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 orderData.dispData.status_Disp = eOpeScreenOrderStatus.PRINT_ERROR;
                 orderData.dispData.status_Proc = eOpeScreenOrderStatus.INCOMPLETION;
-                orderData.dispData.errFlag = (int)eStatusErr.ERROR;
+                orderData.dispData.errFlag = 1;
             }
             else
             {

@@ -12,6 +12,7 @@ using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.DB.manageOrder;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -599,7 +600,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         // 全体管理から除外
                         changeWholeState(EvtMsg.EVENT_DELETE_ORDER, orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.DATA_ANALYSYS_COMPLETE);
 
-                        changeState((int)eOrderDispMessageState.NORMAL, 0, eOrderState.ACQUIRE_IMAGE_COMPLETION, ref orderData);
+                        changeState(2, 0, eOrderState.ACQUIRE_IMAGE_COMPLETION, ref orderData);
 
                         EventMessageOrderID mes = new EventMessageOrderID();
                         mes.MessageID = EvtMsg.EVENT_ACQUIRE_IMAGE_COMPLETION;

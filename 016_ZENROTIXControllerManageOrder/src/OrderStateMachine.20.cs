@@ -5,18 +5,13 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMONR.IO;
-using ZENROTIX.COMMON.STC;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.OperationScreenIf;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.ManageAPCM;
 using ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.ManageQueueBuffer;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.DB.manageOrder;
-using NHF_PLUS_NAMESPACE;
 using ZENROTIX.WIN32API;
 
 using Gint = System.Int32;
@@ -850,7 +845,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             }
                             else
                             {
-                                blankImage = (uint)NO_YES.NO;
+                                blankImage = (uint)YES_NO.NO;
                             }
                         }
                         else
@@ -861,12 +856,12 @@ namespace ZENROTIX.Controller.ManageOrder
                             }
                             else
                             {
-                                blankImage = (uint)NO_YES.NO;
+                                blankImage = (uint)YES_NO.NO;
                             }
                         }
 
                         //ブランクかどうか
-                        if (blankImage == (uint)NO_YES.NO)
+                        if (blankImage == (uint)YES_NO.NO)
                         {
                             // Two neighbouring entries with the same frame number and piece keep
                             // the later one. The earlier one is removed and the scan restarts.

@@ -11,7 +11,7 @@ using ZENROTIX.IPC;
 using ZENROTIX.NHFplus;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.OutDeviceIf;
-using TALMEVEXImgIFCs;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -470,7 +470,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     if (orderID == wholeData.mediaOut[i].Order_IDs[j])
                     {
-                        if (wholeData.mediaOut[i].outputType == eMediaOutputType.NORMAL)
+                        if (wholeData.mediaOut[i].outputType == eMEDIA_OUT_ITEM_OUTPUT_TYPE.SINGLE_ORDER)
                         {
                             return true;
                         }

@@ -4,12 +4,9 @@ using Npgsql;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.OrderInfo;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.OutDevice;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.OpeScreen;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -23,7 +20,7 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// </summary>
 		private void stateMachine_MEDIA_OUTIMAGE(EvtMsg messageID, object inEvent, ref tOrderData orderData, ref tWholeData wholeData, ref List<object> screenEvent, OprationScreenValue opeScrnVal)
 		{
-			eOrderState stateServiceState = orderData.state01[eOrderStateComponent.MEDIA_OUTIMAGE];
+			eOrderState stateServiceState = orderData.state01[5];
 			if (stateServiceState != eOrderState.MEDIA_OUTIMAGE)
 			{
 				return;
@@ -35,11 +32,11 @@ namespace ZENROTIX.Controller.ManageOrder
 			if (messageID == EvtMsg.chgServiceState_nk)
 			{
 				changeWholeState(EvtMsg.changeOrderStateWhole, orderData.orderData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.ATTENTION_ERROR);
-				changeState(eOrderStateComponent.WHOLE, eOrderStateComponent.MEDIA_OUTIMAGE, eOrderState.MEDIA_OUTIMAGE_ERROR, ref orderData);
+				changeState(2, 5, eOrderState.MEDIA_OUTIMAGE_ERROR, ref orderData);
 				return;
 			}
 
-			eOrderState orderWholeState = orderData.state02[eOrderStateComponent.MEDIA_OUTIMAGE];
+			eOrderState orderWholeState = orderData.state02[5];
 			switch (orderWholeState)
 			{
 			case eOrderState.MEDIA_OUTIMAGE_UNMAKE:
@@ -51,7 +48,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					orderData.dispData.MEDIA.maxValue = 4;
 					disp_0x0010(orderData, ref screenEvent, true);									//ORDER LIST
 					procCreateOutImageMedia(ref orderData, wholeData, ref screenEvent, opeScrnVal);
-					changeState(eOrderStateComponent.WHOLE, eOrderStateComponent.MEDIA_OUTIMAGE, eOrderState.MEDIA_OUTIMAGE_MAKING, ref orderData);
+					changeState(2, 5, eOrderState.MEDIA_OUTIMAGE_MAKING, ref orderData);
 				}
 				break;
 			case eOrderState.MEDIA_OUTIMAGE_MAKING:
@@ -260,7 +257,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
 						///注文完了に変更
 						changeWholeState(EvtMsg.changeOrderStateWhole, orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.COMPLETION);
-						changeState(eOrderStateComponent.WHOLE, eOrderStateComponent.MEDIA_OUTIMAGE, eOrderState.MEDIA_OUTIMAGE_COMPLETION, ref orderData);
+						changeState(2, 5, eOrderState.MEDIA_OUTIMAGE_COMPLETION, ref orderData);
 						m_OrderLog.LogToMemory(3, string.Format("[{0}] Label Index  MAKE_RESULT.Failure  JobID : {1}", orderData.dispData.status_Disp, event305A.Job_ID));
 						return;
 					}
@@ -274,7 +271,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					{
 						orderData.mediaOutImageTblEndMark = eEndMark.COMPLETION;
 						changeWholeState(EvtMsg.changeOrderStateWhole, orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.COMPLETION);
-						changeState(eOrderStateComponent.WHOLE, eOrderStateComponent.MEDIA_OUTIMAGE, eOrderState.MEDIA_OUTIMAGE_COMPLETION, ref orderData);
+						changeState(2, 5, eOrderState.MEDIA_OUTIMAGE_COMPLETION, ref orderData);
 
 						if (orderData.dispData.mediaGroup == eOpeScreenOrderMediaGroup.MEDIAGROUP_NORMAL)
 						{
@@ -296,8 +293,8 @@ namespace ZENROTIX.Controller.ManageOrder
 								m_Queue.EnqueueEvent(event3082);
 								changeWholeState(EvtMsg.changeOrderState, orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.MEDIA_OUTPUT_COMPLETION);
 
-								changeState(eOrderStateComponent.WHOLE, eOrderStateComponent.PRINT, eOrderState.PRINT_PRINTING, ref orderData);		// メディア出力作成時にプリントの状態推移を作る
-								changeState(eOrderStateComponent.PRINTIMAGE_SORT, eOrderStateComponent.PRINT, eOrderState.PRINT_WAIT_LABELINDEX, ref orderData);		// メディア出力作成時にプリントの状態推移を作る
+								changeState(2, 2, eOrderState.PRINT_PRINTING, ref orderData);		// メディア出力作成時にプリントの状態推移を作る
+								changeState(3, 2, eOrderState.PRINT_WAIT_LABELINDEX, ref orderData);		// メディア出力作成時にプリントの状態推移を作る
 
 								//印刷Taskでメディア印刷画像作成自体を行ってもらうため、擬するJobIDを作成、リストに加える
 								orderData.printTbl.Add(new tOrderDataPrint());
@@ -434,7 +431,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							{
 								for (int iItem = 0; iItem < orderData.judgeTbl[iJudge].item.Count; iItem++)
 								{
-									if (orderData.judgeTbl[iJudge].item[iItem].stateMedia == eJudgeTblMediaState.UNMAKE)
+									if (orderData.judgeTbl[iJudge].item[iItem].stateMedia == eJudgeItemState.NONE)
 									{
 										check = false;
 										break;
@@ -598,7 +595,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					{
 						for (int item = 0; item < orderData.judgeTbl[no].item.Count; item++)
 						{
-							if (orderData.judgeTbl[no].item[item].stateMedia == eJudgeTblMediaState.UNMAKE)
+							if (orderData.judgeTbl[no].item[item].stateMedia == eJudgeItemState.NONE)
 							{
 								if( OutImageCreateCheckHD(ref wholeData, ref orderData,	// #3643
 																	ref screenEvent, opeScrnVal)	// #3643

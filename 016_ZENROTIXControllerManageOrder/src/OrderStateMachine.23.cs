@@ -26,12 +26,12 @@ namespace ZENROTIX.Controller.ManageOrder
         /// <param name="PrintRept">PrintRept</param>
         /// <param name="wholeData">wholeData</param>
         /// <param name="printType">printType</param>
-        private void OutPrintMediaImage(string Order_ID, uint Job_ID, int Media_No, ref Print_Info printInfo, OrderStateMachine.tOrderData orderData, uint Piece_ID, uint printKind, int PrintRept, OrderStateMachine.tWholeData wholeData, OrderStateMachine.eOrderDataJudge_PrintType printType)
+        private void OutPrintMediaImage(string Order_ID, uint Job_ID, int Media_No, ref Print_Info printInfo, tOrderData orderData, uint Piece_ID, uint printKind, int PrintRept, tWholeData wholeData, eOrderDataJudge_PrintType printType)
         {
             try
             {
-                OutImageCreate.M_CREATE_PRINTIMAGE_INFO m_CREATE_PRINTIMAGE_INFO = default(OutImageCreate.M_CREATE_PRINTIMAGE_INFO);
-                OutImageCreate.E_RET_ERR e_RET_ERR;
+                ZENROTIX.OutImageCreate.M_CREATE_PRINTIMAGE_INFO m_CREATE_PRINTIMAGE_INFO = default(ZENROTIX.OutImageCreate.M_CREATE_PRINTIMAGE_INFO);
+                ZENROTIX.OutImageCreate.E_RET_ERR e_RET_ERR;
                 CONFIGXML configStruct = default(CONFIGXML);
                 Piece_Info pieceInfo = new Piece_Info();
 
@@ -50,7 +50,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 GetPrintImagePaperInfo(printInfo, apcmXmlStruct, printCHSetting, ref paperInfo, ref printerInfo);
 
                 // メディア画像作成時は画像データに基づいて用紙用紙印刷長を計算しPrint_Info.m_FPaper_Size_Hの値を変更する
-                if (printType == OrderStateMachine.eOrderDataJudge_PrintType.NORMAL_PRINT)
+                if (printType == eOrderDataJudge_PrintType.NORMAL_PRINT)
                 {
                     uint paperSizeH = 0;
                     eAcquireItemMedia media = eAcquireItemMedia.NO_SERVER;

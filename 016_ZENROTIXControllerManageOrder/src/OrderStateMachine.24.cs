@@ -7,35 +7,18 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.NHFplus.Job;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.NHFplus.System;
-using ZENROTIX.WRAP.TALMEVEXImgIFCs;
-using ZENROTIX.COMMON.talmevexIpcCs;
 using System.Windows.Forms;
 using System.Diagnostics;
-using ZENROTIX.PA.EquipmentManagement;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Diagnostics.CodeAnalysis;
 using ZENROTIX.Controller.ManageAPCM;
-using ZENROTIX.Controller.ManageAPCM.Plugin;
-using ZENROTIX.Controller.OutDevice;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
-using NKCSEQ = ZENROTIX.OP.NKCSEQ;
 using System.Runtime.Remoting.Contexts;
-using ZENROTIX.Controller.XSPDRV;
-using ZENROTIX.Controller.OutImage;
-using ZENROTIX.Controller.OutImage.SourceReader;
-using SMC = ZENROTIX.Controller.OutImage.SourceReader.SourceManageControl;
-using ZENROTIX.Controller.OutImageCreate;
-using ZENROTIX.Controller.OutImageCreate.SourceReader;
-using ZENROTIX.Controller.NHFplus.Advanced;
-using ZENROTIX._3000EX;
-using ZENROTIX.Controller.NHFplus.Machine;
-using eJobState = ZENROTIX.Controller.NHFplus.Job.JobManage.eJobState;
 using ZENROTIX.DB.manageOrder;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 
  

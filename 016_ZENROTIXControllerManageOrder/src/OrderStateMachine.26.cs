@@ -6,16 +6,10 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Diagnostics;
 
-using ZENROTIX.Controller.CommonLib;
-using ZENROTIX.COM.TalmevexIpc;
-using ZENROTIX.PCL.TALMEVEX.IF;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.COMMON.IPC;
-using ZENROTIX.Controller.ManageOrder.OrderWorker;
-using ZENROTIX.COMMON.IMAGELIB;
 using Npgsql;
 
 namespace ZENROTIX.Controller.ManageOrder

@@ -10,25 +10,12 @@ using System.Collections.Generic; //NO814 Add
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.Status;
-using ZENROTIX.Controller.Common.Device;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.MAPP;
 
-using ZENROTIX.Controller.CtrlProgram.IniFile.XMLData.Setting;
-using ZENROTIX.Controller.CtrlProgram.IniFile.XMLData.Device;
-using ZENROTIX.Controller.CtrlProgram.IniFile.XMLData.Device.HOT;
 
-using ZENROTIX.Controller.CtrlProgram.Database;
-using ZENROTIX.Controller.CtrlProgram.Database.SQL;
-using ZENROTIX.Controller.CtrlProgram.Cooperation.Status;
-using ZENROTIX.Controller.CtrlProgram.Status; //NO415-1 Add
 
 using ZENROTIX.COMMON.LOG;
 using System.Xml.Schema;
-using ZENROTIX.Controller.CtrlProgram.ResultManagement.Result;
-using ZENROTIX.Controller.CtrlProgram.ResultManagement;
-using ZENROTIX.Controller.CtrlProgram.UI.CMD;
 using System.Drawing.Drawing2D;
 
 namespace ZENROTIX.Controller.ManageOrder

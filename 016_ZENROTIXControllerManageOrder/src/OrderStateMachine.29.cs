@@ -2,7 +2,6 @@ using System;
 
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.OperationScreen.IOTANK;
 using ZENROTIX.COMMON.LOG;
 using T_SP_ADJUEST = ZENROTIX.OutImageCreate.Collect.T_SP_ADJUEST;
 

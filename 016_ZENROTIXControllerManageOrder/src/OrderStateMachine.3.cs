@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using ZENROTIX.COMMON.DB;
-using ZENROTIX.COMMON.CONST;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.Controller.Common.CV;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.ManageQueueBuffer.API;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -403,7 +399,7 @@ namespace ZENROTIX.Controller.ManageOrder
 				{
 					// The state moves only when the end request succeeds. On failure the current
 					// state is left unchanged.
-					if ( eRV_RequestEndJob( ref orderData ) == eRV.RV_SUCCESS )
+					if ( eRV_RequestEndJob( ref orderData ) == eReturnValue.SUCCESS )
 					{
 						changeState( 3, 2, eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData );
 					}
@@ -415,7 +411,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			}
 			else
 			{
-				if ( eRV_RequestEndJob( ref orderData ) == eRV.RV_SUCCESS )
+				if ( eRV_RequestEndJob( ref orderData ) == eReturnValue.SUCCESS )
 				{
 					changeState( 3, 2, eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData );
 				}
@@ -445,7 +441,7 @@ namespace ZENROTIX.Controller.ManageOrder
 				// skipped entry ends the whole loop instead.
 				if (listOrderId[i] != orderData.evtData.Order_ID)
 				{
-					if (orderData.orderData.MediaOutDevice == (uint)eOutDevice.NONE)
+					if (orderData.orderData.MediaOutDevice == (uint)eMediaOutDevice.NONE)
 					{
 						return;
 					}
@@ -460,7 +456,7 @@ namespace ZENROTIX.Controller.ManageOrder
 				// return applies here too.
 				if (info.m_FPrintRept == 0)
 				{
-					if (orderData.orderData.MediaOutDevice == (uint)eOutDevice.NONE)
+					if (orderData.orderData.MediaOutDevice == (uint)eMediaOutDevice.NONE)
 					{
 						return;
 					}
@@ -846,7 +842,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
 				// With no media output device, only the first entry that is actually sent is
 				// processed.
-				if (orderData.orderData.MediaOutDevice == (uint)eOutDevice.NONE)
+				if (orderData.orderData.MediaOutDevice == (uint)eMediaOutDevice.NONE)
 				{
 					//メディア出力デバイスが「無し」場合
 					return;

@@ -7,24 +7,10 @@ using System.Text;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.WIN32API;
-using ZENROTIX.COMMON.RUNNINGMODE;
-using ZENROTIX.DB.Condition;
 using System.IO;
-using ZENROTIX.DB.CartLog;
-using ZENROTIX.Con.Init;
 using System.Net.NetworkInformation;
-using ZENROTIX.COMMON.BI;
-using ZENROTIX.MNT;
-using ZENROTIX.MNT.DispConType;
-using ZENROTIX.SETTING;
-using ZENROTIX.DB.work;
-using ZENROTIX.DB.Common2;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.DB.Daily;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.COMMON.EZLAB;
-using ZENROTIX.COMMON.GAC;
-using CREDIT;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -409,7 +395,7 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 for (int j = 0; j < orderData.printTbl[i].item.Count; j++)
                 {
-                    if (orderData.printTbl[i].item[j].state < ePrintState.PRINTIG_COMPLETE)
+                    if (orderData.printTbl[i].item[j].state < ePrintItemState.PRINT_COMPLETION_OK)
                     {
                         blCompletion = false;
                         ret = eReturnValue.FAILURE;
@@ -473,7 +459,7 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 for (int j = 0; j < orderData.printTbl[i].item.Count; j++)
                 {
-                    if (orderData.printTbl[i].item[j].state < ePrintState.PRINTIG_COMPLETE)
+                    if (orderData.printTbl[i].item[j].state < ePrintItemState.PRINT_COMPLETION_OK)
                     {
                         blCompletion = false;
                         ret = eReturnValue.FAILURE;
@@ -618,7 +604,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     for (int j = 0; j < orderData.printTbl[i].item.Count; j++)
                     {
                         // 画像作成出来てない分のステータスを作れてない
-                        if (orderData.printTbl[i].item[j].state < ePrintState.PRINTIG_COMPLETE)
+                        if (orderData.printTbl[i].item[j].state < ePrintItemState.PRINT_COMPLETION_OK)
                         {
                             ret = eEndMark.PROCESSING;
                             break;
@@ -641,7 +627,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         {
                             // This uses <= PRINTING, a looser test than the < PRINTIG_COMPLETE
                             // check above, so any state past PRINTING counts as finished here.
-                            if (orderData.printTbl[i].item[j].state <= ePrintState.PRINTING)
+                            if (orderData.printTbl[i].item[j].state <= ePrintItemState.PRINTING)
                             {
                                 orderData.printTbl[i].printEndMark = eEndMark.PROCESSING;
                                 ret = eEndMark.PROCESSING;
@@ -740,7 +726,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     for (int j = 0; j < orderData.printTbl[i].item.Count; j++)
                     {
-                        if (orderData.printTbl[i].item[j].state < ePrintState.PRINTIG_COMPLETE)
+                        if (orderData.printTbl[i].item[j].state < ePrintItemState.PRINT_COMPLETION_OK)
                         {
                             blCompletion = false;
                             ret = eEndMark.PROCESSING;
@@ -793,7 +779,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         orderData.printTbl[i].printEndMark = eEndMark.COMPLETION;
                         for (int j = 0; j < orderData.printTbl[i].item.Count; j++)
                         {
-                            if (orderData.printTbl[i].item[j].state <= ePrintState.PRINTING)
+                            if (orderData.printTbl[i].item[j].state <= ePrintItemState.PRINTING)
                             {
                                 orderData.printTbl[i].printEndMark = eEndMark.PROCESSING;
                                 ret = eEndMark.PROCESSING;

@@ -5,25 +5,10 @@ namespace ZENROTIX.Controller.ManageOrder
 	using ZENROTIX.Controller.ManageQueue;
 	using ZENROTIX.COMMON.LOG;
 	using ZENROTIX.DB.manageOrder;
-	using ZENROTIX.Controller.ManageDevice;
 	using ZENROTIX.Controller.Common;
 	using ZENROTIX.Controller.Common.XMLACC;
-	using ZENROTIX.WAKU.Common;
-	using ZENROTIX.PictDataControlWinIf;
-	using ZENROTIX.HotfolderCheckIf;
-	using ZENROTIX.Order2PrintIf;
 	using ZENROTIX.OutDeviceIf;
-	using ZENROTIX.InDeviceIf;
-	using ZENROTIX.GlobalSter;
-	using ZENROTIX.COMMON.NRC;
 	using ZENROTIX.OutImageCreate;
-	using ChangePaperSizeUpdateIf;
-	using NKIpcServerCS_Ezsm;
-	using ClsOD4EZLab;
-	using EZLabAccess;
-	using NKIpcServerCS;
-	using ZENROTIX.XMLPlug;
-	using Shell32;
 	using Microsoft.VisualBasic;
 
 	public partial class OrderStateMachine
@@ -125,7 +110,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					printProfileXml = XMLOrder_Info.m_VPRINTERPROFILEINFOXML[0];
 				}
 			}
-			OutImageCreate.CmsData cmsData = new OutImageCreate.CmsData(printProfileXml);
+			ZENROTIX.OutImageCreate.CmsData cmsData = new ZENROTIX.OutImageCreate.CmsData(printProfileXml);
 			StartJob.PrinterCmsFlag = cmsData.GetPrinterCmsFlag(orderData.printOutImageTbl[i].ipAddress);
 
 			//両面印刷オーダかつ両面印刷データがあるとき
@@ -434,10 +419,10 @@ namespace ZENROTIX.Controller.ManageOrder
 												int ChangePrinterNormalPrintCountIndex = GetChangePrinterNormalPrintCountIndex(ref orderData, chs_No);
 												switch (orderData.printTbl[k].item[m].PrintSize)
 												{
-													case ePrintingPaperSizeForProcessingChangingMachine.C:
+													case (uint)ePrintSize.C_SIZE:
 														orderData.orderData.changePrinterManagement.ChangePrinterNormalPrintCount[ChangePrinterNormalPrintCountIndex].totalNormalPrintedNum_C += printedNum;
 														break;
-													case ePrintingPaperSizeForProcessingChangingMachine.P:
+													case (uint)ePrintSize.P_SIZE:
 														orderData.orderData.changePrinterManagement.ChangePrinterNormalPrintCount[ChangePrinterNormalPrintCountIndex].totalNormalPrintedNum_P += printedNum;
 														break;
 													default:

@@ -1,10 +1,8 @@
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.ManageOperationScreen;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.OutImageCreate;
-using talmevexWin32API;
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
@@ -545,7 +543,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			{
 				resolW = pieceData.m_VScanning_Info[0].m_FFilm_Code;
 			}
-			paperLength = (int)IndexPrint.GetIndexPrintLength(
+			paperLength = (int)ZENROTIX.OutImageCreate.IndexPrint.GetIndexPrintLength(
 					  printInfo.m_VCreated_Image[0].m_VTemplete_Info[0].m_VTempleteID[0]
 					, maxIndexNum
 					, configXml

@@ -2,35 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ZENROTIX.Controller;
-using MESSAGE = ZENROTIX.Controller.ManageApcm.CMessages;
-using printCarrierManage = ZENROTIX.Controller.ManageQueueBuffer.OneWayHandling.PrintCarrierManage;
-using ZENROTIX.Controller.ManageQueueBuffer.InputHandling;
-using ZENROTIX.Controller.ManageQueueBuffer;
 using ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.COMMON.CONST;
 using ZENROTIX.COMMON.LOG;
-using IpcClientAlias = ZENROTIX.IPC.CIpcClient;
-using IpcServerAlias = ZENROTIX.IPC.CIpcServer;
-using splitterOut = ZENROTIX.Controller.SplitterUnit.OutputHandling.CSplitterOutputHandler;
-using splitterPrehandle = ZENROTIX.Controller.SplitterUnit.ComHandler.CMessageHandlerOfSplitter;
-using splitterConstants = ZENROTIX.Controller.SplitterUnit.Common.CMessagesSplitter;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ID = ZENROTIX.Controller.Common.CApcmMessage;
-using MACHINETYPE = ZENROTIX.Controller.Common.CConfigMachineType;
-using CONST = ZENROTIX.Controller.Common.CConst;
-using FLAG = ZENROTIX.Controller.Common.CDecisionFlag;
-using TYPE = ZENROTIX.Controller.Common.CReqType;
-using OPE = ZENROTIX.Controller.OperationScreen.CFormOperation;
-using OpeConfig = ZENROTIX.Controller.OperationScreen.COpeScreenDataConfiguration;
-using printoutReport = ZENROTIX.Controller.OutputDeviceHandling.OutImageCreate.CPrintOutReportXml;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.OperationScreen;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.Controller.ManageAPS;
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.Controller.NHFplus;
-using ZENROTIX.Common.CPrint;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -7,13 +7,8 @@ using System.Threading;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageOrder;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.CtrlCommon;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.Controller.IPC;
-using ZENROTIX.DB.manageNHFplusData;
-using ZENROTIX.DB.manageClistOrderLabelData;
-using ZENROTIX.DB.Common;
 using ZENROTIX.DB.manageEZiSClickData;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -112,7 +107,7 @@ namespace ZENROTIX.Controller.ManageOrder
 				// If the order has already stopped with an error, only a job-complete event with
 				// Job_ID 0 is queued. A Job_ID of 0 makes the PRINT_ERROR branch below treat every
 				// printTbl row as finished, so the delete-finish check runs right away.
-				if (orderData.state02[(int)State.PRINT] == eOrderState.PRINT_ERROR)
+				if (orderData.state02[2] == eOrderState.PRINT_ERROR)
 				{
 					EventMessageCompleteJob eventData = new EventMessageCompleteJob();
 					eventData.MessageID = EvtMsg.EVENT_PRINT_COMPLETE_JOB;
@@ -171,8 +166,8 @@ namespace ZENROTIX.Controller.ManageOrder
 				// The state changes only after both events are queued. They are dequeued later, so
 				// they are handled in PRINT_ERROR.
 				changeState(
-						(int)State.PRINT,
-						(int)State.PRINT,
+						2,
+						2,
 						eOrderState.PRINT_ERROR,
 						ref orderData
 					);
@@ -216,7 +211,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			//以下の受付可否は検討の余地あり。
 			//Iconにて操作した場合、良いかもしれないが、
 			//CE画面その他PM-TC等の外部から受けた場合、よくないかも
-			if (orderData.state02[(int)State.PRINT] == eOrderState.PRINT_ERROR)
+			if (orderData.state02[2] == eOrderState.PRINT_ERROR)
 			{
 				if ((int)messageID == (int)EvtMsg.EVENT_PRINT_COMPLETE_JOB)
 				{
@@ -287,11 +282,11 @@ namespace ZENROTIX.Controller.ManageOrder
 				m_OrderLog.LogToMemory((int)eLogLevel.INFO, string.Format("[{0}]STOPボタン押下処理(印刷)", orderData.orderData.Order_No_Disp));
 				// A stop request while the order is partly interrupted leaves that state alone.
 				// From any other state it moves to PRINT_ALL_INTERRUPTION.
-				if (orderData.state02[(int)State.PRINT] != eOrderState.PRINT_INTERRUPTION)
+				if (orderData.state02[2] != eOrderState.PRINT_INTERRUPTION)
 				{
 					changeState(
-							(int)State.PRINT,
-							(int)State.PRINT,
+							2,
+							2,
 							eOrderState.PRINT_ALL_INTERRUPTION,
 							ref orderData
 						);
@@ -362,7 +357,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			}
 			else
 			{
-				switch (orderData.state02[(int)State.PRINT])
+				switch (orderData.state02[2])
 				{
 					case eOrderState.PRINT_UNPRINT:
 						if ((int)messageID == (int)EvtMsg.EVENT_ORDER_START)
@@ -379,8 +374,8 @@ namespace ZENROTIX.Controller.ManageOrder
 							//印刷指示
 							ProcPrintReq(ref orderData, wholeData);
 							changeState(
-									(int)State.PRINT,
-									(int)State.PRINT,
+									2,
+									2,
 									eOrderState.PRINT_PRINTING,
 									ref orderData
 								);
@@ -389,7 +384,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							// levels stay consistent.
 							changeState(
 									3,
-									(int)State.PRINT,
+									2,
 									eOrderState.PRINT_PRINTING_PRINT,
 									ref orderData
 								);
@@ -440,7 +435,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							completeNfCopyDisplay(ref orderData, ref screenEvent);
 							break;
 						}
-						else if (orderData.state02[(int)State.PRINT] != eOrderState.PRINT_PRINTING
+						else if (orderData.state02[2] != eOrderState.PRINT_PRINTING
 								&& (int)messageID == (int)EvtMsg.EVENT_OUT_COMPLETE_SHEET)
 						{
 
@@ -574,11 +569,11 @@ namespace ZENROTIX.Controller.ManageOrder
 							// This resets every PRINT state level, clears printTbl, and zeroes the
 							// completion counter. It happens before the reset event is queued, so
 							// the order goes back to UNPRINT with nothing left over.
-							orderData.state01[(int)State.PRINT] = eOrderState.PRINT;
-							orderData.state02[(int)State.PRINT] = eOrderState.PRINT_UNPRINT;
-							orderData.state03[(int)State.PRINT] = eOrderState.NONE;
-							orderData.state04[(int)State.PRINT] = eOrderState.NONE;
-							orderData.state05[(int)State.PRINT] = eOrderState.NONE;
+							orderData.state01[2] = eOrderState.PRINT;
+							orderData.state02[2] = eOrderState.PRINT_UNPRINT;
+							orderData.state03[2] = eOrderState.NONE;
+							orderData.state04[2] = eOrderState.NONE;
+							orderData.state05[2] = eOrderState.NONE;
 							orderData.printTbl.Clear();
 							orderData.printTblEndMark = eEndMark.PROCESSING;
 							orderData.iEventOutputCompleteJobReceiveCount = 0;
@@ -597,7 +592,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							break;
 						}
 
-						switch (orderData.state03[(int)State.PRINT])
+						switch (orderData.state03[2])
 						{
 							//印刷中のメッセージ処理は以下に記載
 							case eOrderState.PRINT_PRINTING_PRINT:
@@ -681,7 +676,7 @@ namespace ZENROTIX.Controller.ManageOrder
 									}
 								}
 								break;
-						}//switch (orderData.state03[(int)State.PRINT])
+						}//switch (orderData.state03[2])
 						break;
 					case eOrderState.PRINT_COMPLETION:
 						if ((int)messageID == (int)EvtMsg.EVENT_SLEEP_IN_PROCESS_ORDER_FROM_STOP_ICON)
@@ -705,7 +700,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							m_OrderLog.LogToMemory((int)eLogLevel.INFO, string.Format("[CHANGE_PRINTER]  RECV  EVENT_PRINT_STATE_INITIALIZE  OrderID : {0}  ( statePRINT )", eventData.Order_ID));
 						}
 						break;
-				}//switch (orderData.state02[(int)State.PRINT])
+				}//switch (orderData.state02[2])
 			}
 		}
 

@@ -6,11 +6,9 @@ using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using System.Diagnostics;
 using ZENROTIX.COMMON.LOG;
-using DevIF;
 using System.Data;
 using Npgsql;
 using System.IO;
-using DevIF.Device.CutPaperPrinter.WGPromoPrint;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -27,7 +25,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			// WG拡張機能 Care + 企画 プロモーションプリント
 			if (CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_VPicture_Care_Plus != null &&
 				CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_VPicture_Care_Plus.Count > 0 &&
-				CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_VPicture_Care_Plus[0].m_FPCP_SW == (uint)eOnOff_CutData.KK_ON)
+				CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_VPicture_Care_Plus[0].m_FPCP_SW == (uint)eOnOff.ON)
 			{
 				bDo = true;
 			}

@@ -3,27 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
-using ZENROTIX.MESSAGE;
-using ZENROTIX.EVENT;
-using ZENROTIX.QUEUE;
-using ZENROTIX.OBJECT_STATE_MACHINE;
-using ZENROTIX.OBJECT_STATE_MACHINE.BASE;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageOutput;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.Define;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.Utility;
-using ZENROTIX.Controller.Common.Device;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.COMMON;
-using ZENROTIX.IPCACC;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.Common.CDeviceInfo;
-using ZENROTIX.Controller.Common.RepVst;
 using System.Diagnostics;
-using ZENROTIX.Controller.Common.XMLACC.File;
-using ZENROTIX.Controller.Common.XMLACC.H20;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

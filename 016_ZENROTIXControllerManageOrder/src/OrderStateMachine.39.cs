@@ -4,27 +4,12 @@ using System.IO;
 using System.Xml.Serialization;
 using System.ServiceProcess;
 using Npgsql;
-using ZENROTIX.Component.DataManage;
 using ZENROTIX.COMMON;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMON.BUFFER;
-using ZENROTIX.COMMON.NORIMD;
-using ZENROTIX.DB.manageError;
-using ZENROTIX.DB.Other;
-using ZENROTIX.DB.Users;
-using ZENROTIX.DB.dll.FunkyCustomDB;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DB.connectDB;
-using ZENROTIX.DB.connectPostgreSQL;
-using ZENROTIX.DB.connectRemote;
-using ZENROTIX.Controller.CommCorr;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.ManageAPCM.Ctrl;
-using ZENROTIX.Controller.ManageJob;
-using ZENROTIX.Controller.NJManager;
-using ZENROTIX.Controller.OutDevice.IF;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -99,7 +84,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						if (mathCorrParam(orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, orderData.evtData.Piece_ID, orderData.evtData.Frame_No, orderData) == false)
 						{
 							//画像補正計算エラー
-							EventMessageOrderID stMegOrderID;
+							EventMessageOrderID stMegOrderID = new EventMessageOrderID();
 							stMegOrderID.MessageID = EvtMsg.EVENT_INPUT_CORRECT_PARAM_ERR;
 							stMegOrderID.Order_ID  = orderData.evtData.Order_ID;
 							m_Queue.EnqueueEvent(stMegOrderID);
@@ -284,7 +269,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						disp_0x0010( orderData, ref screenEvent, true );
 
                         // 電送予備注文のジャッジメッセージを出さないように通知
-						EventReaserveOrder eventReaserveOrder;
+						EventReaserveOrder eventReaserveOrder = new EventReaserveOrder();
 						eventReaserveOrder.MessageID = EvtMsg.EVENT_PAIR_RESERVE_ORDER_DATA_INTO_ACQUIRE_ITEM_TBL;
 						eventReaserveOrder.Order_ID = orderData.orderData.Order_ID;
 						// Scan status 3 marks this reserve order so that no judge message is shown
@@ -293,7 +278,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						m_OnePassProc.EnqueueEvent(eventReaserveOrder, false);
 
                         // 予備注文登録通知
-						EventMessageOrderID stMsgOrderID;
+						EventMessageOrderID stMsgOrderID = new EventMessageOrderID();
 						// Two events are queued for a reserve order: one registering it as a new
 						// order and one registering it as a normal order. They are queued in that
 						// order.
@@ -302,7 +287,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						m_Queue.EnqueueEvent(stMsgOrderID);
 
 						// 通常注文登録通知
-						EventMessageOrderID stMsgRegisterNormalOrder;
+						EventMessageOrderID stMsgRegisterNormalOrder = new EventMessageOrderID();
 						stMsgRegisterNormalOrder.MessageID = EvtMsg.EVENT_NBR_NEW_EXPOSURE_ORDER_INFO;
 						stMsgRegisterNormalOrder.Order_ID = orderData.orderData.Order_ID;
 						m_Queue.EnqueueEvent(stMsgRegisterNormalOrder);
@@ -316,7 +301,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						if(orderData.orderData.Order_Register_Kind == 4)
 						{
 							// 電送平行/NHF+は　NORMALオーダーとして置けた通知
-							EventMessageOrderID stNhfPlusStocked;
+							EventMessageOrderID stNhfPlusStocked = new EventMessageOrderID();
 							stNhfPlusStocked.MessageID = EvtMsg.EVENT_NHF_PLUS_STOCKED;
 							stNhfPlusStocked.Order_ID = orderData.orderData.Order_ID;
 							m_Queue.EnqueueEvent(stNhfPlusStocked);
@@ -331,7 +316,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						changeState(2, 0, eOrderState.ACQUIRE_IMAGE_COMPLETION, ref orderData );
 
 						// キューには一度積む
-						EventMessageOrderID stMsg0xC005;
+						EventMessageOrderID stMsg0xC005 = new EventMessageOrderID();
 						// This completion event is queued once here, as the original comment says.
 						stMsg0xC005.MessageID = EvtMsg.EVENT_ACQUIRE_ITEM_TBL_COMPLETION;
 						stMsg0xC005.Order_ID = orderData.evtData.Order_ID;

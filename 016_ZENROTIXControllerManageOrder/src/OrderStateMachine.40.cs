@@ -3,12 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Drawing;
 
-using talmevexWin32API;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageOrder.Event;
-using ZENROTIX.Controller.ManageOrder.Exception;
-using ZENROTIX.Controller.ManageOrder.IndexPrint;
-using ZENROTIX.Controller.ManageOrder.ExInfo;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
@@ -86,7 +81,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         orderData.dispData.status_Disp = eOpeScreenOrderStatus.OPNSCRR_ORDER_ST_ERROR;
                         orderData.dispData.status_Proc = eOpeScreenOrderStatus.OPNSCRR_ORDER_ST_ERROR;
                         orderData.dispData.operationEnable = false;
-                        orderData.dispData.errFlag = (int)eErrFlag.ERROR_ON;
+                        orderData.dispData.errFlag = 1;
                         // The screen is refreshed before the state change below, so the operator
                         // sees the error while state02 still holds its previous value.
                         disp_0x0010(orderData, ref screenEvent, true);

@@ -5,19 +5,15 @@ using ZENROTIX.DB;
 using System.Text;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.DataStore;
 using System.Runtime.InteropServices;
 using ZENROTIX.Controller.Common.XMLACC;
 using System.IO;
 using ZENROTIX.Controller.OperationScreen;
 using System.Xml.Serialization;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.Controller.DBAccess;
-using ZENROTIX.Controller.Preview;
-using ZENROTIX.Controller.Configuration;
-using ZENROTIX.Controller.Common.OperatorCall;
 using ZENROTIX.Controller.ShortCut;
 using System.Windows.Forms;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -25,13 +21,6 @@ namespace ZENROTIX.Controller.ManageOrder
     {
         public XMLACC.IPC_4302 m_data4302 = new XMLACC.IPC_4302();
         private Encoding SjisEnc = Encoding.GetEncoding("Shift_JIS");
-
-        // だいだい調整用ストアドプロシージャ返り値用構造体
-        public struct T_SP_ADJUEST
-        {
-            public int Degree;
-            public int ZoomSize;
-        }
 
         // ＩＸ作成ＤＬのＣＶＰラインに出力する文字数を
         // 返すための構造体
@@ -317,7 +306,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         // 　ジャッジ処理がキャンセルされても取り込まれてしまう可能性があるため、
                         // 　ジャッジ中断を送信する処理を入れている。
                         orderData.waitDeletePRM = eDeleteResult.SEND_ABORT_REQ;
-                        sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), (int)EvtMsg.PRM_1B_PROCCOMP02, orderData.orderData.Order_No_Disp);
+                        sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), IPC_ID_3402, orderData.orderData.Order_No_Disp);
                         orderData.judgeOrderFixSendFlg = false;
                     }
                 }

@@ -8,12 +8,9 @@ namespace ZENROTIX.Controller.ManageOrder
 	using ZENROTIX.Controller.Common;
 	using ZENROTIX.Controller.Common.TalmevexException;
 	using ZENROTIX.Controller.Common.XMLACC;
-	using ZENROTIX.ControllerIF;
 	using ZENROTIX.DB.manageOrder;
-	using ZENROTIX.Log;
 	using ZENROTIX.OutDeviceIf;
 	using ZENROTIX.OutImageCreate;
-	using ZENROTIX.RunningParameter;
 
 	public partial class OrderStateMachine
 	{

@@ -7,7 +7,6 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.OutDevice;
 using ZENROTIX.DB;
 using ZENROTIX.Controller.Common.TalmevexException;
 using ZENROTIX.OutImageCreate;
@@ -44,7 +43,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			if (orderData.judgeTbl.Count <= 1)      return;
 
 			//Whether you want to start a short index image
-			if ((orderData.judgeTbl[orderData.judgeTbl.Count - 1].IndexLaunch & (uint)eSW.ON) == (uint)eSW.OFF) return;
+			if ((orderData.judgeTbl[orderData.judgeTbl.Count - 1].IndexLaunch & (uint)eOnOff.ON) == (uint)eOnOff.OFF) return;
 
 			// Determining the accretion end of the film judging the last COUNT-1
 			if (orderData.judgeTbl[orderData.judgeTbl.Count - 2].judgeEndMark == (uint)eJudgeEndMark.BF) return;
@@ -57,11 +56,11 @@ namespace ZENROTIX.Controller.ManageOrder
 			int outIndexPieceCount;
 			for (judgeCount = 1; judgeCount < orderData.judgeTbl.Count; judgeCount++)
 			{
-				if ((orderData.judgeTbl[judgeCount].IndexLaunch & (uint)eSW.ON) == (uint)eSW.ON)                  // Whether or not the index was launched in judgement 
+				if ((orderData.judgeTbl[judgeCount].IndexLaunch & (uint)eOnOff.ON) == (uint)eOnOff.ON)                  // Whether or not the index was launched in judgement 
 				{
 					for (outIndexPieceCount = 0; outIndexPieceCount < judgeCount; outIndexPieceCount++)                // Determine whether the output of the index , or has it been generated yet 
 					{
-						if (orderData.judgeTbl[outIndexPieceCount].OutIndexSw == (uint)eSW.ON && orderData.judgeTbl[outIndexPieceCount].createIndexFlg == false)
+						if (orderData.judgeTbl[outIndexPieceCount].OutIndexSw == (uint)eOnOff.ON && orderData.judgeTbl[outIndexPieceCount].createIndexFlg == false)
 						{
 							tblIndex = judgeCount;
 							break;
@@ -84,7 +83,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			{
 				//It is index output case		
 				//JudgeTbl2 : PrintImageReOrder 
-				if (orderData.judgeTbl[JudgeNo].OutIndexSw == (uint)eSW.ON && orderData.judgeTbl[JudgeNo].createIndexFlg == false)
+				if (orderData.judgeTbl[JudgeNo].OutIndexSw == (uint)eOnOff.ON && orderData.judgeTbl[JudgeNo].createIndexFlg == false)
 				{
 					//for Beta Index
 					uint pieceIdTmp = 0;
@@ -226,7 +225,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							{
 								//Does not print the empty frame is set case  (pass Koma to eliminate the case )
 
-								if (configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FPass_Koma_Print == (uint)eOORB.ON)
+								if (configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FPass_Koma_Print == (uint)eOnOff.ON)
 								{
 									addIndexPrintInfo(ref indexPrintInfo, info);
 								}
@@ -340,11 +339,11 @@ namespace ZENROTIX.Controller.ManageOrder
                     // In EZ lab mode, index output is skipped when there is no EZ lab input, when
                     // no EZ lab settings exist, or when the make-index setting is on. It continues
                     // only with EZ lab input and the setting off.
-                    if (orderData.acquireTbl[0].IsEZLabIn == (uint)OnOff.OFF)
+                    if (orderData.acquireTbl[0].IsEZLabIn == (uint)eOnOff.OFF)
                     {
                         if (CCommonConfigXml.configXml.m_VEZLab_Settings.Count > 0)
                         {
-                            if (CCommonConfigXml.configXml.m_VEZLab_Settings[0].m_FEZLab_Output_Setting.m_FsMakeIndexType == (uint)OnOff.ON) { return false; }
+                            if (CCommonConfigXml.configXml.m_VEZLab_Settings[0].m_FEZLab_Output_Setting.m_FsMakeIndexType == (uint)eOnOff.ON) { return false; }
                         }
                         else return false;
                     }
@@ -416,7 +415,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                     //25/02/17 Modified for Jira ORDERCONTROL-512 : Empty Frame Print=OFF
                     if (IsAps == false && IsBetaIndexFlg == false && 
-							config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FMinimum_Koma == (uint)OnOff.ON &&
+							config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FMinimum_Koma == (uint)eOnOff.ON &&
 							PrintCount < config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FMinimum_Koma_Count)
                     {
                         // Do not output if Index was finished 
@@ -433,7 +432,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     if (IsBetaIndexFlg == false)
                     {
                         //if Index Koma No Sort is ON OR APS frames exist, do Refine Print Sort.
-                        if (config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FKomaNo_Sort == (uint)OnOff.ON || IsAps)
+                        if (config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FKomaNo_Sort == (uint)eOnOff.ON || IsAps)
                         {
                             if (IsKomaSort(indexPrintInfo, mediaType, ref IndexHseakSort))		//true=KOMAsort false=sort none		//37-34
                             {
@@ -518,7 +517,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         m_OrderLog.LogToMemory((int)eTALMEVEX_LOG_TYPE.NORMALLOG, "[" + orderData.orderData.Order_No_Disp + "]" + "IsBetaIndexFlg == false");
 
                         //KOMANo are not sorted in order 
-                        if (configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FKomaNo_Sort == (uint)OnOff.ON || mediaIsFilm)
+                        if (configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FKomaNo_Sort == (uint)eOnOff.ON || mediaIsFilm)
                         {
                             if (IsKomaSort(indexPrintInfo, mediaType, ref IndexHseakSort))		//true=KOMAsort false=sort none		//37-34
                             {
@@ -532,7 +531,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     }
 
                     if (mediaIsFilm == false && IsBetaIndexFlg == false &&
-                        configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FMinimum_Koma == (uint)OnOff.ON &&
+                        configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FMinimum_Koma == (uint)eOnOff.ON &&
                             PrintCount < configData.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_FIndex_Settings.m_FMinimum_Koma_Count)
                     {
                         m_OrderLog.LogToMemory((int)eTALMEVEX_LOG_TYPE.NORMALLOG, "[" + orderData.orderData.Order_No_Disp + "]" + "PrintCount");
@@ -596,7 +595,7 @@ namespace ZENROTIX.Controller.ManageOrder
             // When high-quality index printing is on, full scans are always kept, since the index
             // may still need them.
             if (CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_VHighQualitySW.Count > 0 &&
-                CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_VHighQualitySW[0] == (uint)OnOff.ON)
+                CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FIndex_Print.m_VHighQualitySW[0] == (uint)eOnOff.ON)
             {
                 return;
             }
@@ -614,7 +613,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 captureImageKeep = 1;
             }
 
-            if (captureImageKeep == (uint)OnOff.OFF)
+            if (captureImageKeep == (uint)eOnOff.OFF)
             {
                 eOnOff onOffRecoveryOut;
 

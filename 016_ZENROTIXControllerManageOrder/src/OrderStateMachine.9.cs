@@ -75,7 +75,7 @@ namespace ZENROTIX.Controller.ManageOrder
 								EventMessage msg = new EventMessage();
 								msg.MessageID = EvtMsg.EVENT_JUDGE_RELEASE;
 								m_Queue.EnqueueEvent(msg);// 一応 ジャッジ中断後のステイトマシンの動作
-								changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_UNPROCESSING, ref orderData);
+								changeState(2, 1, eOrderState.JUDGE_UNPROCESSING, ref orderData);
 
 								//ジャッジ受信文字列送信⇒メディアイジェクト(メディアタイムアウトへ)⇒ジャッジ未処理(受信終了⇒即仕上げ)
 							}
@@ -104,14 +104,14 @@ namespace ZENROTIX.Controller.ManageOrder
 								// The last argument to Make3402Data is 1 here but 0 for stop,
 								// pause and delete. Keep it distinct if the request builder
 								// changes.
-								sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 1), (uint)EvtMsg.EVENT_RESTART_DEMAND, orderData.orderData.Order_No_Disp);//PRMに中断要求を送る
+								sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 1), IPC_ID_3402, orderData.orderData.Order_No_Disp);//PRMに中断要求を送る
 								// A new interruption makes any earlier fix-send obsolete, so the
 								// flag is cleared together with every interruption request.
 								orderData.judgeOrderFixSendFlg = false;
 								m_OrderLog.LogToMemory(3, string.Format("[{0}]ジャッジ中断要求(ジャッジ-ジャッジ中状態)", orderData.orderData.Order_No_Disp));
 								// JUDGE_IMMEDIATE_PREPARING waits for the interruption response or
 								// the judge-complete message before it finishes the order.
-								changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_IMMEDIATE_PREPARING, ref orderData);
+								changeState(2, 1, eOrderState.JUDGE_IMMEDIATE_PREPARING, ref orderData);
 							}
 						}
 					}
@@ -124,7 +124,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							CancelJudge(orderData);// メディア投入キャンセル要求(キャンセルがあるまでジャッジをしない)
 							//PRM がジャッジ中でないとき
 							m_OrderLog.LogToMemory(3, String.Format("[{0}]ジャッジ中だがPRM起動中ではない", orderData.orderData.Order_No_Disp));
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_UNPROCESSING, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_UNPROCESSING, ref orderData);
 						}
 						else if(orderData.state02[1] == eOrderState.JUDGE_INTERRUPTION)
 						{
@@ -139,7 +139,7 @@ namespace ZENROTIX.Controller.ManageOrder
 								if(orderData.state03[1] == eOrderState.JUDGE_PARAM_PIECE_END_WAITING)
 								{
 									m_OrderLog.LogToMemory(3, String.Format("[{0}]ジャッジ中断要求を送信したので、ステイトを変更する  state03[1] : eOrderState.JUDGE_PARAM_PIECE_END_WAITING ⇒ eOrderState.JUDGE_PARAM_CALCULATING", orderData.orderData.Order_No_Disp));
-									changeState(ORDER_STATE.PARAMETER, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_PARAM_CALCULATING, ref orderData);
+									changeState(3, 1, eOrderState.JUDGE_PARAM_CALCULATING, ref orderData);
 								}
 							}
 							CancelJudge(orderData);// メディア投入キャンセル要求(キャンセルがあるまでジャッジをしない)
@@ -151,11 +151,11 @@ namespace ZENROTIX.Controller.ManageOrder
 							{
 								wholeData.WaitPRM = true;//全体のPRM 停止を喚起 2016/09/20 +chg No.20160920
 								m_OrderLog.LogToMemory(3, string.Format("[{0}]PRM 全体停止(WaitPRM:{1}, 全体WaitPOM:{2})", orderData.orderData.Order_No_Disp, wholeData.WaitPRM.ToString(), wholeData.WaitPOM.ToString()));
-								sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), (uint)EvtMsg.EVENT_RESTART_DEMAND, orderData.orderData.Order_No_Disp);//PRMに中断要求を送る
+								sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), IPC_ID_3402, orderData.orderData.Order_No_Disp);//PRMに中断要求を送る
 								orderData.judgeOrderFixSendFlg = false;
 								m_OrderLog.LogToMemory(3, string.Format("[{0}]ジャッジ中断要求(ジャッジ-ジャッジ中状態)", orderData.orderData.Order_No_Disp));
 							}
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_ALL_INTERRUPTION, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_ALL_INTERRUPTION, ref orderData);
 						}
 					}
 					//2016/09/20 +add StairSystem状態反映 vq
@@ -193,7 +193,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						{
 							//PRM がジャッジ中でないとき
 							m_OrderLog.LogToMemory(3, String.Format("[{0}]ジャッジ中だがPRM起動中ではない", orderData.orderData.Order_No_Disp));
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_UNPROCESSING, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_UNPROCESSING, ref orderData);
 						}
 						else // PRM がジャッジ中の時
 						{
@@ -206,16 +206,16 @@ namespace ZENROTIX.Controller.ManageOrder
 							m_OrderLog.LogToMemory(3, string.Format("[{0}]ジャッジ中断要求(ジャッジ-ジャッジ中状態) : オーダー操作ボタン無効化", orderData.orderData.Order_No_Disp));
 							orderData.dispData.operationEnable = false;
 							disp_0x0010(orderData, ref screenEvent, true);
-							sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), (uint)EvtMsg.EVENT_RESTART_DEMAND, orderData.orderData.Order_No_Disp);//PRMに中断要求を送る
+							sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), IPC_ID_3402, orderData.orderData.Order_No_Disp);//PRMに中断要求を送る
 							orderData.judgeOrderFixSendFlg = false;
 							// The state changes to JUDGE_INTERRUPTION before the state03 check
 							// below. The second changeState then updates the parameter-level state
 							// only.
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_INTERRUPTION, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_INTERRUPTION, ref orderData);
 							if(!IsAllCorrectionIssueState(orderData) && (orderData.state03[1] == eOrderState.JUDGE_PARAM_PIECE_END_WAITING))
 							{
 								m_OrderLog.LogToMemory(3, String.Format("[{0}]ジャッジ中断要求を送信したので、ステイトを変更する  state03[1] : eOrderState.JUDGE_PARAM_PIECE_END_WAITING ⇒ eOrderState.JUDGE_PARAM_CALCULATING", orderData.orderData.Order_No_Disp));
-								changeState(ORDER_STATE.PARAMETER, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_PARAM_CALCULATING, ref orderData);
+								changeState(3, 1, eOrderState.JUDGE_PARAM_CALCULATING, ref orderData);
 							}
 						}
 					}
@@ -227,9 +227,9 @@ namespace ZENROTIX.Controller.ManageOrder
 						if(!((orderData.state03[1] == eOrderState.JUDGE_PARAM_NEXT_PIECE_WAITING) || (orderData.state03[1] == eOrderState.JUDGE_EDIT_NEXT_PIECE_WAITING)))
 						{
 							orderData.waitDeletePRM = eDeleteResult.SEND_ABORT_REQ;
-							sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), (uint)EvtMsg.EVENT_RESTART_DEMAND, orderData.orderData.Order_No_Disp);//中断を送る
+							sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), IPC_ID_3402, orderData.orderData.Order_No_Disp);//中断を送る
 							orderData.judgeOrderFixSendFlg = false;
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_DELETE, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_DELETE, ref orderData);
 							orderData.OpenJudgeWindow = false;
 						}
 						else
@@ -246,9 +246,9 @@ namespace ZENROTIX.Controller.ManageOrder
 								{
 									//オーダーダイアログが開いている場合
 									orderData.waitDeletePRM = eDeleteResult.SEND_ABORT_REQ;//中断要求送った
-									sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), (uint)EvtMsg.EVENT_RESTART_DEMAND, orderData.orderData.Order_No_Disp);//中断を送る
+									sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), IPC_ID_3402, orderData.orderData.Order_No_Disp);//中断を送る
 									orderData.judgeOrderFixSendFlg = false;
-									changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_DELETE, ref orderData);
+									changeState(2, 1, eOrderState.JUDGE_DELETE, ref orderData);
 									orderData.OpenJudgeWindow = false;
 								}
 								else
@@ -309,14 +309,14 @@ namespace ZENROTIX.Controller.ManageOrder
 							orderData.dispData.operationEnable = true;
 							disp_0x0010(orderData, ref screenEvent, true);
 						}
-						changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_INTERRUPTION, ref orderData);
+						changeState(2, 1, eOrderState.JUDGE_INTERRUPTION, ref orderData);
 					}
 					break;
 				case eOrderState.JUDGE_ALL_INTERRUPTION:
 					if(messageID == EvtMsg.EVENT_JUDGE_ALL_START_BUTTON_PRESS)
 					{
 						m_OrderLog.LogToMemory(3, string.Format("[{0}]スタートボタン押下(ジャッジ-全停止状態)", orderData.orderData.Order_No_Disp));
-						changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_UNPROCESSING, ref orderData);
+						changeState(2, 1, eOrderState.JUDGE_UNPROCESSING, ref orderData);
 					}
 					//オーダーの調整が完了した場合は、次オーダーに移行する
 					else if(messageID == EvtMsg.EVENT_JUDGE_CORRECT_PARAMETER)
@@ -378,7 +378,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					}
 					else if(messageID == EvtMsg.EVENT_JUDGE_INTERRUPTION_BUTTON_PRESS)
 					{
-						changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_INTERRUPTION, ref orderData);
+						changeState(2, 1, eOrderState.JUDGE_INTERRUPTION, ref orderData);
 					}
 					break;
 				case eOrderState.JUDGE_INTERRUPTION:
@@ -399,12 +399,12 @@ namespace ZENROTIX.Controller.ManageOrder
 						// JUDGE_ALL_INTERRUPTION instead of making it eligible for judging.
 						if(opeScrnVal.AllStop == false)
 						{
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_UNPROCESSING, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_UNPROCESSING, ref orderData);
 						}
 						else
 						{
 							//全体停止中の場合は全停止状態にする
-							changeState(ORDER_STATE.JUDGE, JUDGE_FLAG.NORMAL, eOrderState.JUDGE_ALL_INTERRUPTION, ref orderData);
+							changeState(2, 1, eOrderState.JUDGE_ALL_INTERRUPTION, ref orderData);
 						}
 					}
 					//オーダーの調整が完了した場合は、次オーダーに移行する

@@ -1,23 +1,12 @@
 using System;
 using System.Linq;
-using ZENROTIX.Cmn;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.Manage.UDI;
-using ZENROTIX.Controller.Manage.CTP;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Cmn.Constants;
-using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.ReceiveData.Data;
-using ZENROTIX.Controller.Manage.CMD;
-using ZENROTIX.Controller.RoboticsCtrl;
-using ZENROTIX.Controller.ReceiveData;
-using ZENROTIX.Controller.Manage;
 using ZENROTIX.Controller.OperationScreen;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.Manage.Print;
-using ZENROTIX.Controller.Manage.CND;
 
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -226,7 +215,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // Only PRINTTYPE_PRINT orders are classified by the edit mode of the first
                     // print-channel entry. Other orders stay NONE, and an empty m_PrintChData3401
                     // throws and also returns NONE.
-                    if (orderData.orderData.Printtype == (int)eOrder_Printtype.PRINTTYPE_PRINT)
+                    if (orderData.orderData.Printtype == (int)ePrintCategory.NORMAL)
                     {
                         //編集設定・編集機能ごとに取得
                         switch ((ePCH_EditType)orderData.m_PrintChData3401[0].m_FEditModeNo)
@@ -325,8 +314,8 @@ namespace ZENROTIX.Controller.ManageOrder
             try
             {
                 //プリントサイズ
-                OutputInfoForClick.Paper_Width = (uint)eventPrint.printOutInfo.PaperW;
-                OutputInfoForClick.Paper_Height = (uint)eventPrint.printOutInfo.PaperH;
+                OutputInfoForClick.Paper_Width = (int)eventPrint.printOutInfo.PaperW;
+                OutputInfoForClick.Paper_Height = (int)eventPrint.printOutInfo.PaperH;
 
                 //給紙部
                 OutputInfoForClick.Paper_Supply = (int)eventPrint.printOutInfo.Feed;
@@ -421,7 +410,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // and media group 0 together select the label-index path. Every index here is
                     // [0], so an Order_Info with empty media-out, label or repeat lists throws
                     // instead of falling through.
-                    if ((orderInfo.m_VMediaOut_Info[0].m_FOutMediaSw == (uint)eOutMediaSwitch.ON) && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == (uint)eLBL_Flag_Switch.ON) && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_VOutLabelRept[0] > 0) && (orderData.dispData.mediaGroup == eOpeScreenOrderMediaGroup.mediaGroup0))
+                    if ((orderInfo.m_VMediaOut_Info[0].m_FOutMediaSw == (uint)eOnOff.ON) && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == (uint)eOnOff.ON) && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_VOutLabelRept[0] > 0) && (orderData.dispData.mediaGroup == eOpeScreenOrderMediaGroup.mediaGroup0))
                     {
                         // On the label-index path the order ends only when the print table's end
                         // mark reads COMPLETION; any other mark leaves the state unchanged and
@@ -438,7 +427,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             }
                             else if (orderData.eOON_MediaOutIsAllPass == eOnOffNone.eONOFFNONE_NONE)
                             {
-                                changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)(eChangeOrderState.MIX_BIT_TT_), eOrderState.PRINT_WAIT_LABELINDEX, ref orderData);
+                                changeState(3, 2, eOrderState.PRINT_WAIT_LABELINDEX, ref orderData);
                             }
                         }
                     }
@@ -485,7 +474,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                 if (!orderData.IsCancel)
                                 {
                                     // RVが印刷中でない場合は、「価格表印刷終了待ち」状態へ（EVENT_OUTPUT_COMPLETE_JOBとRETUREN_FEEDER_LIST受信待ち）
-                                    changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)eChangeOrderState.MIX_BIT_TT_,
+                                    changeState(3, 2,
                                             eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
                                     m_OrderLog.LogToMemory((int)eLogType.Info, string.Format("[PRICESHEET][{0}] PRINT_WAIT_PRICESHEET No.1", orderData.dispData.Order_No_Disp));
 
@@ -501,7 +490,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                         if ((orderData.orderData.OutPrintSw == eOnOff.ON
                                             || orderData.orderData.OutIndexSw == eOnOff.ON)
                                             && orderData.orderData.OutMediaSw == eOnOff.ON
-                                            && orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == (uint)eLBL_Flag_Switch.ON
+                                            && orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == (uint)eOnOff.ON
                                             && orderData.dispData.mediaGroup == eOpeScreenOrderMediaGroup.mediaGroup1)
                                         {
                                             // Sending a print-end with result true here goes
@@ -513,7 +502,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                         }
                                         else
                                         {
-                                            changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)(eChangeOrderState.MIX_BIT_TT_),
+                                            changeState(3, 2,
                                                         eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData);
                                             m_OrderLog.LogToMemory((int)eLogType.Info, string.Format("[PRICESHEET][{0}] PRINT_PRINTING_WAIT_JOB_RESPONSE", orderData.dispData.Order_No_Disp));
                                         }
@@ -566,7 +555,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                     #region ドライラボ状態のときの処理
 
-                    if ((orderInfo.m_VMediaOut_Info[0].m_FOutMediaSw == (int)eOutMediaSwitch.ON) && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == (int)eLBL_Flag_Switch.ON)
+                    if ((orderInfo.m_VMediaOut_Info[0].m_FOutMediaSw == (int)eOnOff.ON) && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == (int)eOnOff.ON)
                         && (orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_VOutLabelRept[0] > 0) && (orderData.dispData.mediaGroup == eOpeScreenOrderMediaGroup.mediaGroup0))
                     {
                         if (eRV_CheckPrinting(orderData) == 0)
@@ -585,7 +574,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                         // 印刷終了状態の場合は、印刷終了とする
                                         if (eRV_RequestEndJob(ref orderData) == 0)
                                         {
-                                            changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)(eChangeOrderState.MIX_BIT_TT_),
+                                            changeState(3, 2,
                                                         eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData);
                                             m_OrderLog.LogToMemory((int)eLogType.Info, string.Format("[{0}][EZLab]PRINT_PRINTING_WAIT_JOB_RESPONSE", orderData.dispData.Order_No_Disp));
                                         }
@@ -599,8 +588,8 @@ namespace ZENROTIX.Controller.ManageOrder
 
                                 if (bChangeState == true)
                                 {
-                                    changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE,
-                                                    (int)eChangeOrderState.MIX_BIT_TT_,
+                                    changeState(3,
+                                                    2,
                                                     eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
                                     return;
                                 }
@@ -608,8 +597,8 @@ namespace ZENROTIX.Controller.ManageOrder
                             else
                             {
                                 // ラベルインデックス待ち状態に遷移する
-                                changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE,
-                                            (int)eChangeOrderState.MIX_BIT_TT_,
+                                changeState(3,
+                                            2,
                                             eOrderState.PRINT_WAIT_LABELINDEX, ref orderData);
 
                                 return;
@@ -633,7 +622,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             // 印刷終了状態の場合は、印刷終了とする
                             if (eRV_RequestEndJob(ref orderData) == 0)
                             {
-                                changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)(eChangeOrderState.MIX_BIT_TT_),
+                                changeState(3, 2,
                                             eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData);
                             }
                             bContinue = false;
@@ -645,7 +634,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                 // 印刷終了状態の場合は、印刷終了とする
                                 if (eRV_RequestEndJob(ref orderData) == 0)
                                 {
-                                    changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)(eChangeOrderState.MIX_BIT_TT_),
+                                    changeState(3, 2,
                                                 eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData);
                                 }
                                 bContinue = false;
@@ -659,7 +648,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                 if (!orderData.IsCancel)
                                 {
                                     // RVが印刷中でない場合は、「価格表印刷終了待ち」状態へ（EVENT_OUTPUT_COMPLETE_JOBとRETUREN_FEEDER_LIST受信待ち）
-                                    changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)eChangeOrderState.MIX_BIT_TT_,
+                                    changeState(3, 2,
                                             eOrderState.PRINT_WAIT_PRICESHEET, ref orderData);
                                     m_OrderLog.LogToMemory((int)eLogType.Info, string.Format("[PRICESHEET][{0}] PRINT_WAIT_PRICESHEET No.2", orderData.dispData.Order_No_Disp));
                                     return;
@@ -670,7 +659,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                     // 印刷終了状態の場合は、印刷終了とする
                                     if (eRV_RequestEndJob(ref orderData) == 0)
                                     {
-                                        changeState((int)eChangeOrderState.LOWERING + (int)eChangeOrderState.CHANGE, (int)(eChangeOrderState.MIX_BIT_TT_),
+                                        changeState(3, 2,
                                                     eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE, ref orderData);
                                         m_OrderLog.LogToMemory((int)eLogType.Info, string.Format("[PRICESHEET][{0}] PRINT_PRINTING_WAIT_JOB_RESPONSE", orderData.dispData.Order_No_Disp));
                                     }
@@ -784,7 +773,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 else
                 {
                     // 終了
-                    Proc_ORDER_COMPLETE_Chk(evt.Job_ID, orderData, (int)eChangeOrderState.CHANGE);
+                    Proc_ORDER_COMPLETE_Chk(evt.Job_ID, orderData, 2);
                 }
             }
         }
@@ -862,7 +851,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     if (evt.Status == (int)eOutputComplete.NORMALEND)
                     {
-                        if ((Proc_ORDER_COMPLETE_Chk(evt.Job_ID, orderData, (int)eChangeOrderState.RECVACQUIRE_PRINTOUTIMAGELIST)))
+                        if ((Proc_ORDER_COMPLETE_Chk(evt.Job_ID, orderData, 4)))
                         {// ここで完了するなら抜ける
                             return true;
                         }
@@ -890,7 +879,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     {
                         //「印刷・印画中→印刷完了」状態へ（ORDER_COMPLETE受信待ち状態に移行）
                         //すでに受信済みだったら完了処理へ
-                        Proc_ORDER_COMPLETE_Chk(evt.Job_ID, orderData, (int)eChangeOrderState.LOWERING + (int)eChangeOrderState.RECVACQUIRE_PRINTOUTIMAGELIST);
+                        Proc_ORDER_COMPLETE_Chk(evt.Job_ID, orderData, 5);
                     }
                 }
             }
@@ -911,7 +900,7 @@ namespace ZENROTIX.Controller.ManageOrder
             // completed order.
             changeWholeState(EvtMsg.PRINT_STATE_RESPONSE, orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.PRINT_BEFORE);
             orderData.printTblEndMark = eEndMark.COMPLETION; // 印刷終了状態を作る
-            changeState((int)eChangeOrderState.CHANGE, (int)eChangeOrderState.MIX_BIT_TT_,
+            changeState(2, 2,
                                             eOrderState.PRINT_COMPLETION, ref orderData);
 
             bool result = true;

@@ -4,11 +4,7 @@ using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.Controller.ManageStatus;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.BusinessLogic;
-using ZENROTIX.apcmCtrlCommon;
-using ZENROTIX.APCM.Use;
 using OUT_IMAGE = ZENROTIX.OutImageCreate;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -404,7 +400,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     changeWholeState(EvtMsg.EVENT_SET_PARAM_COMPLETE, message.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.DEVELOP_COMPLETION);
                     // The whole-data state changes to develop completion before the order state
                     // moves to judge completion.
-                    changeState((uint)eOrderState.JUDGE_NEXT_PIECE_WAITING, (uint)eOrderStateEvent.C_EVENT_JUDGE_OK, eOrderState.JUDGE_COMPLETION, ref orderData);
+                    changeState(2, 1, eOrderState.JUDGE_COMPLETION, ref orderData);
                     //ABCD_ORDER_CMPは仕上待ち、仕上待ち中、仕上処理中で発生するが仕上待ち中、仕上待ち中はCで発生したときのみのため
                     //D面判定できてC面判定できてないCO_C_PIECE_WAITINGで"C_EVENT_JUDGE_OK"が発生したとき
 
@@ -447,7 +443,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 // The fix-sent flag is cleared after the abort is sent, so a later cancel does not
                 // send 0x3402 again.
                 orderData.judgeOrderFixSendFlg = false;
-                changeState((uint)eOrderState.JUDGE_UNPROCESSING, (uint)eOrderStateEvent.C_EVENT_IN_PROCESS_ORDER_DELETE, eOrderState.JUDGE_DELETE, ref orderData);
+                changeState(2, 1, eOrderState.JUDGE_DELETE, ref orderData);
 
                 orderData.OpenJudgeWindow = false;
             }
@@ -472,7 +468,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     m_OrderLog.LogToMemory(3, String.Format("[{0}]PRMからのダミー中断応答(PRMウィンドウなし状態)", orderData.orderData.Order_No_Disp));
                 }
                 orderData.OpenJudgeWindow = false;
-                changeState((uint)eOrderState.JUDGE_UNPROCESSING, (uint)eOrderStateEvent.C_EVENT_IN_PROCESS_ORDER_DELETE, eOrderState.JUDGE_DELETE, ref orderData);
+                changeState(2, 1, eOrderState.JUDGE_DELETE, ref orderData);
                 // キューイングはしない
             }
             return orderData;
@@ -498,7 +494,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                 sendDataToPRM(m_ManageOrderData.Make3402Data(0, "0", 1, 0), (uint)CtfExeKind.CTF_KIND_IF_PMC_DATA_CHECK_END, orderData.orderData.Order_No_Disp);
                 orderData.judgeOrderFixSendFlg = false;
-                changeState((uint)eOrderState.JUDGE_UNPROCESSING, (uint)eOrderStateEvent.C_EVENT_IN_PROCESS_ORDER_DELETE, eOrderState.JUDGE_DELETE, ref orderData);
+                changeState(2, 1, eOrderState.JUDGE_DELETE, ref orderData);
 
                 orderData.OpenJudgeWindow = false;
             }
@@ -508,7 +504,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 // edit piece is pending.
                 orderData.OpenJudgeWindow = false;
                 // JUDGE_DELETEキューイング
-                changeState((uint)eOrderState.JUDGE_UNPROCESSING, (uint)eOrderStateEvent.C_EVENT_IN_PROCESS_ORDER_DELETE, eOrderState.JUDGE_DELETE, ref orderData);
+                changeState(2, 1, eOrderState.JUDGE_DELETE, ref orderData);
                 m_OrderLog.LogToMemory(3, String.Format("[{0}]PRMからのダミー中断応答(PRMウィンドウなし状態)", orderData.orderData.Order_No_Disp));
             }
             return orderData;

@@ -2,14 +2,9 @@ using System;
 using System.IO;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.ConstVal;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.OutImageCreate.conststruct;
-using ZENROTIX.OutImageCreate.lib;
-using ZENROTIX.OutImageCreate.ConstVal;
-using ZENROTIX.DB.COrderAdjust;
 using System.Drawing.Imaging;
 
 namespace ZENROTIX.Controller.ManageOrder

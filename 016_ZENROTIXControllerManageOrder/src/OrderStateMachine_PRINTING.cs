@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.ManageOrder.Orders;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.OutDeviceIf;
 
@@ -32,10 +31,10 @@ namespace ZENROTIX.Controller.ManageOrder
                 // preparing states, the order buttons stay disabled even though POM has answered.
                 // Enabling them here would let the operator act before PRM has stopped.
                 if (wholeData.WaitPRM == true &&
-                    (orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_INTERRUPTION_PRM ||
-                     orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_ALL_INTERRUPTION ||
-                     orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_INTERRUPTION ||
-                     orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_IMMEDIATE_PREPARING))
+                    (orderData.state02[1] == eOrderState.JUDGE_INTERRUPTION_PRM ||
+                     orderData.state02[1] == eOrderState.JUDGE_ALL_INTERRUPTION ||
+                     orderData.state02[1] == eOrderState.JUDGE_INTERRUPTION ||
+                     orderData.state02[1] == eOrderState.JUDGE_IMMEDIATE_PREPARING))
                 {
                     // PRM 一時停止中は操作禁止
                 }
@@ -45,7 +44,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     m_OrderLog.LogToMemory(3,
                         string.Format("[{0}]POM 一時停止応答→操作許可(WaitPRM:{1}, オーダーWaitPOM:{2}, ジャッジステイト:{3})",
                             orderData.orderData.Order_No_Disp, wholeData.WaitPRM.ToString(), orderData.WaitPOM.ToString(),
-                            orderData.state02[(int)eOrderStep.JUDGE]));
+                            orderData.state02[1]));
 
                     var e = new OpeScreenOrderID();
                     e.Order_ID = orderData.evtData.Order_ID;
@@ -83,7 +82,7 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             // Both branches end in PRINT_INTERRUPTION. The WaitPOM flag alone records whether job
             // replies are still outstanding.
-            changeState((int)eOrderStep.PRINT, (int)eOrderLine.WACTIVE, eOrderState.PRINT_INTERRUPTION, ref orderData);
+            changeState(2, 2, eOrderState.PRINT_INTERRUPTION, ref orderData);
         }
 
         private void PRINT__IN_PROCESS_ORDER_DELETE(EvtMsg messageID, ref tOrderData orderData,
@@ -112,9 +111,9 @@ namespace ZENROTIX.Controller.ManageOrder
                 "   < SEND > MESSAGE_0x0010  Order_ID = " + orderData.evtData.Order_ID);
             // Abort requests go to the printers only when printing is running or paused. Orders
             // that have not started printing skip straight to the self-issued completion.
-            if (orderData.state02[(int)eOrderStep.PRINT] == eOrderState.PRINT_PRINTING ||
-                orderData.state02[(int)eOrderStep.PRINT] == eOrderState.PRINT_INTERRUPTION ||
-                orderData.state02[(int)eOrderStep.PRINT] == eOrderState.PRINT_ALL_INTERRUPTION)
+            if (orderData.state02[2] == eOrderState.PRINT_PRINTING ||
+                orderData.state02[2] == eOrderState.PRINT_INTERRUPTION ||
+                orderData.state02[2] == eOrderState.PRINT_ALL_INTERRUPTION)
             {
                 m_OrderLog.LogToMemory(3, string.Format("[{0}]印刷中断要求(印刷)", orderData.orderData.Order_No_Disp));
                 // 印刷に発注しRx-900に発行なしの場合は自ら中断応答を出す。
@@ -170,7 +169,7 @@ namespace ZENROTIX.Controller.ManageOrder
             m_Queue.EnqueueEvent(msg1);
 
             changeState(
-                (int)eOrderStep.PRINT, (int)eOrderLine.WACTIVE, eOrderState.PRINT_COMPLETION, ref orderData);
+                2, 2, eOrderState.PRINT_COMPLETION, ref orderData);
         }
 
         private void PRINT__EVENT_IN_PROCESS_ORDER_START(ref tOrderData orderData,
@@ -213,14 +212,14 @@ namespace ZENROTIX.Controller.ManageOrder
                     && orderInfo.m_VMediaOut_Info[0].m_VLabel_Info[0].m_FOutLabelSw == 1u)
                 {
                     changeState(
-                        (int)eOrderStep.PRINT, (int)eOrderLine.WACTIVE, eOrderState.PRINT_PRINTING, ref orderData);
+                        2, 2, eOrderState.PRINT_PRINTING, ref orderData);
                     // Waiting for label-index use is entered only when no job response is already
                     // pending.
-                    if (orderData.state03[(int)eOrderStep.PRINT] != eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE)
+                    if (orderData.state03[2] != eOrderState.PRINT_PRINTING_WAIT_JOB_RESPONSE)
                     {
                         // 印刷機全てからの延長機能利用要求受信待ち
                         changeState(
-                            (int)eOrderLine.WCOMPLETION, (int)eOrderStep.PRINT, eOrderState.PRINT_WAIT_LABELINDEX,
+                            3, 2, eOrderState.PRINT_WAIT_LABELINDEX,
                             ref orderData);
                     }
                 }
@@ -229,32 +228,32 @@ namespace ZENROTIX.Controller.ManageOrder
             else
             {
                 changeState(
-                    (int)eOrderStep.PRINT, (int)eOrderLine.WACTIVE, eOrderState.PRINT_PRINTING, ref orderData);
+                    2, 2, eOrderState.PRINT_PRINTING, ref orderData);
                 // The print sub-state is started only when no sub-state has been set yet, so an
                 // existing one is not overwritten.
-                if ((int)orderData.state03[(int)eOrderStep.PRINT] == 0)
+                if ((int)orderData.state03[2] == 0)
                 {
                     // ポンドの印刷要求
                     changeState(
-                        (int)eOrderLine.WCOMPLETION, (int)eOrderStep.PRINT, eOrderState.PRINT_PRINTING_PRINT, ref orderData);
+                        3, 2, eOrderState.PRINT_PRINTING_PRINT, ref orderData);
                 }
             }
         }
 
         private tOrderData PRINT__EVENT_ORDER_START_FOR_PRINT(tOrderData orderData, tWholeData wholeData)
         {
-            if (orderData.state02[(int)eOrderStep.PRINT] != eOrderState.PRINT_INTERRUPTION)
+            if (orderData.state02[2] != eOrderState.PRINT_INTERRUPTION)
             {
                 m_OrderLog.LogToMemory(3, string.Format("[{0}]STARTボタン押下処理(印刷)", orderData.orderData.Order_No_Disp));
                 // 印刷開始要求
                 ProcPrintReq(ref orderData, wholeData);
                 changeState(
-                    (int)eOrderStep.PRINT, (int)eOrderLine.WACTIVE, eOrderState.PRINT_PRINTING, ref orderData);
-                if ((int)orderData.state03[(int)eOrderStep.PRINT] == 0)
+                    2, 2, eOrderState.PRINT_PRINTING, ref orderData);
+                if ((int)orderData.state03[2] == 0)
                 {
                     // ポンドの印刷要求
                     changeState(
-                        (int)eOrderLine.WCOMPLETION, (int)eOrderStep.PRINT, eOrderState.PRINT_PRINTING_PRINT, ref orderData);
+                        3, 2, eOrderState.PRINT_PRINTING_PRINT, ref orderData);
                 }
             }
             return orderData;
@@ -329,10 +328,10 @@ namespace ZENROTIX.Controller.ManageOrder
                     // after a pause during reserved-image registration must keep its buttons
                     // locked until PRM also answers.
                     if (wholeData.WaitPRM == true &&
-                        (orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_INTERRUPTION_PRM ||
-                         orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_ALL_INTERRUPTION ||
-                         orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_INTERRUPTION ||
-                         orderData.state02[(int)eOrderStep.JUDGE] == eOrderState.JUDGE_IMMEDIATE_PREPARING))
+                        (orderData.state02[1] == eOrderState.JUDGE_INTERRUPTION_PRM ||
+                         orderData.state02[1] == eOrderState.JUDGE_ALL_INTERRUPTION ||
+                         orderData.state02[1] == eOrderState.JUDGE_INTERRUPTION ||
+                         orderData.state02[1] == eOrderState.JUDGE_IMMEDIATE_PREPARING))
                     {
                         // PRM 一時停止中は操作禁止
                         // 静止時、予約画像登録中に一時停止実行ののち発注したオーダーが
@@ -345,7 +344,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                 "[{0}]POM 一時停止応答→操作許可(WaitPRM:{1}, オーダーWaitPOM:{2}, ジャッジステイト:{3})",
                                 orderData.orderData.Order_No_Disp, wholeData.WaitPRM.ToString(),
                                 orderData.WaitPOM.ToString(),
-                                orderData.state02[(int)eOrderStep.JUDGE]));
+                                orderData.state02[1]));
                         // 操作許可を画面に送る。
                         OpeScreenOrderID e = new OpeScreenOrderID();
                         e.Order_ID = orderData.evtData.Order_ID;
@@ -709,7 +708,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                 // Once the order has reached PRINT_COMPLETION, late print notices are only logged,
                 // so the order service records are not updated again after completion.
-                if (eventPrint.IsPrintComplete && orderData.state02[(int)eOrderStep.PRINT] == eOrderState.PRINT_COMPLETION)
+                if (eventPrint.IsPrintComplete && orderData.state02[2] == eOrderState.PRINT_COMPLETION)
                 {
                     m_OrderLog.LogToMemory(3, string.Format("[EZiS Click][{0}]  PRINT_COMPLETION になっているため、DBの更新処理等は行わない  JobID : {1}, PrintNo : {2}", eventPrint.Order_No_Disp, eventPrint.Job_ID, eventPrint.printOutInfo.PrintNo));
                     return;

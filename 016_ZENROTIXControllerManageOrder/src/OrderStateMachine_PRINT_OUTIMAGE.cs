@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.OrderWebExportXMLACC;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.XMLACC.PhotoBook;
-using ZENROTIX.Controller.Common.XMLACC.WebExport;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.DAO.Common;
-using ZENROTIX.DB.common;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DB.Screen;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.OutDevice.AffData.EasyLAB;
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.Controller.Common.XMLACC.OtherOrder;
-using ZENROTIX.Controller.Common.XMLACC.OtherOrder.WebAPI;
 
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -36,7 +27,7 @@ namespace ZENROTIX.Controller.ManageOrder
 		{
 			// The handler acts only while this order's PRINT_OUTIMAGE group is in the
 			// PRINT_OUTIMAGE state; in any other state every event is dropped here.
-			eOrderState orderStateChk = orderData.state01[(int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE];
+			eOrderState orderStateChk = orderData.state01[4];
 			if (orderStateChk != eOrderState.PRINT_OUTIMAGE)
 			{
 				return;
@@ -50,7 +41,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					// Image generation for the order is aborted before the state moves to error,
 					// so no further output is produced for an order already marked failed.
 					m_outImageCreate.Abort(orderData.dispData.Order_ID, orderData.orderData.Order_No_Disp);
-					changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
+					changeState(2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
 					break;
 				#endregion
 
@@ -64,7 +55,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					changeWholeState(EvtMsg.EVENT_PROC_ERROR_CONTROL, orderData.orderData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.IPC_BUSY_ERROR);
 
 
-					changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
+					changeState(2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
 					break;
 				#endregion
 
@@ -76,7 +67,7 @@ namespace ZENROTIX.Controller.ManageOrder
 						// UNMAKE; an order with entries keeps its current sub-state.
 						if (orderData.printOutImageTbl.Count == 0)
 						{
-							changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_UNMAKE, ref orderData);
+							changeState(2, 4, eOrderState.PRINT_OUTIMAGE_UNMAKE, ref orderData);
 						}
 					}
 					break;
@@ -85,7 +76,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					// state02 holds the sub-state inside PRINT_OUTIMAGE, and the event is
 					// dispatched a second time on it, so the same message can mean different
 					// things in each sub-state.
-					eOrderState orderState = orderData.state02[(int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE];
+					eOrderState orderState = orderData.state02[4];
 					switch (orderState)
 					{
 						case eOrderState.PRINT_OUTIMAGE_UNMAKE:
@@ -118,7 +109,7 @@ namespace ZENROTIX.Controller.ManageOrder
 									// REQUEST, so the next FULL_WORK in REQUEST finds the request
 									// already issued.
 									procCreateOutImage(ref orderData, ref screenEvent, wholeData, opeScrnVal);
-									changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_REQUEST, ref orderData);
+									changeState(2, 4, eOrderState.PRINT_OUTIMAGE_REQUEST, ref orderData);
 									break;
 
 
@@ -142,12 +133,12 @@ namespace ZENROTIX.Controller.ManageOrder
 										//  インデックス有
 										if (makeIndexPrint(ref orderData, true, ref screenEvent, wholeData))
 										{
-											changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
+											changeState(2, 4, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
 										}
 										//  インデックス無
 										else
 										{
-											changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_MAKING, ref orderData);
+											changeState(2, 4, eOrderState.PRINT_OUTIMAGE_MAKING, ref orderData);
 										}
 									}
 									else
@@ -163,12 +154,12 @@ namespace ZENROTIX.Controller.ManageOrder
 												//  インデックス有
 												if (makeIndexPrint(ref orderData, true, ref screenEvent, wholeData))
 												{
-													changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
+													changeState(2, 4, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
 												}
 											}
 											else
 											{
-												changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_MAKING, ref orderData);
+												changeState(2, 4, eOrderState.PRINT_OUTIMAGE_MAKING, ref orderData);
 											}
 										}
 									}
@@ -208,7 +199,7 @@ namespace ZENROTIX.Controller.ManageOrder
 										//  インデックス有
 										if (makeIndexPrint(ref orderData, true, ref screenEvent, wholeData))
 										{
-											changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
+											changeState(2, 4, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
 										}
 										//  インデックス無
 										else
@@ -226,7 +217,7 @@ namespace ZENROTIX.Controller.ManageOrder
 												//  インデックス有
 												if (makeIndexPrint(ref orderData, true, ref screenEvent, wholeData))
 												{
-													changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
+													changeState(2, 4, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
 												}
 											}
 										}
@@ -304,7 +295,7 @@ namespace ZENROTIX.Controller.ManageOrder
 												//  インデックス有
 												if (makeIndexPrint(ref orderData, true, ref screenEvent, wholeData))
 												{
-													changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
+													changeState(2, 4, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
 												}
 											}
 										}
@@ -330,7 +321,7 @@ namespace ZENROTIX.Controller.ManageOrder
 												//  インデックス有
 												if (makeIndexPrint(ref orderData, true, ref screenEvent, wholeData))
 												{
-													changeState((int)eOrderGroup.eOrderGr_MAIN, (int)eOrderGroup.eOrderGr_PRINT_OUTIMAGE, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
+													changeState(2, 4, eOrderState.PRINT_OUTIMAGE_INDEX_MAKING, ref orderData);
 												}
 											}
 										}

@@ -7,11 +7,7 @@ using LIB = ZENROTIX.Controller.Common;
 using ZENROTIX.COMMON;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.ManageAPCM;
-using ZENROTIX.TALMEVEXImgIF.SetUp;
-using ZENROTIX.TALMEVEXImgIF;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.Controller.Common.Resources;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -104,7 +100,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                                 // The state change must come before the judge item is reset and
                                 // the exception is thrown, or the order is left half-distributed.
-                                changeState(CTalmevexLogCommon2.enmLogFile.LOG2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
+                                changeState(2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
 
                                 // 印刷実行中を初期値へ未印
                                 tOrderDataJudge_Item w_OrderDataJudge_Item = orderData.judgeTbl[piecePos].item[JudgePos];
@@ -152,7 +148,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             resultMessage = string.Format("[{0}][FAD] 機器トラブル等で出力できない！！！ プリンタ指定 : {1}", orderData.orderData.Order_No_Disp, ipAddress);
 
                             // 失敗         *オーダは取り込みは否として復活させる*
-                            changeState(CTalmevexLogCommon2.enmLogFile.LOG2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
+                            changeState(2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
 
                             // 印刷実行中を初期値へ未印
                             tOrderDataJudge_Item w_OrderDataJudge_Item = orderData.judgeTbl[piecePos].item[JudgePos];
@@ -194,7 +190,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         if (UInt32.MaxValue == FadAttachNo)
                         {
                             // 失敗         *オーダは取り込みは否として復活させる*
-                            changeState(CTalmevexLogCommon2.enmLogFile.LOG2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
+                            changeState(2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
 
                             // 印刷実行中を初期値へ未印
                             tOrderDataJudge_Item w_OrderDataJudge_Item = orderData.judgeTbl[piecePos].item[JudgePos];
@@ -393,7 +389,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                     string resultMessage = string.Format("[{0}][FAD] 出力先が見つからない！！！", orderData.orderData.Order_No_Disp);
 
-                    changeState(CTalmevexLogCommon2.enmLogFile.LOG2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
+                    changeState(2, 4, eOrderState.PRINT_OUTIMAGE_ERROR, ref orderData);
 
                     // 印刷実行中を初期値へ未印
                     tOrderDataJudge_Item w_OrderDataJudge_Item = orderData.judgeTbl[piecePos].item[JudgePos];

@@ -2,40 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient; //databaseのために追加
 using System.Linq;
-using ZENROTIX.CONTROLLER.MANAGEQUEUEBUFFER;
 using ZENROTIX.COMMON;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.XmlFile;
-using ZENROTIX.TALMEVEX.OutImg;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.COMTOOL.IPC;
-using ZENROTIX.TALMEVEX.OutDevice;
 using System.Windows.Forms;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.TALMEVEX.WIN32API;
-using ZENROTIX.NHF.NHFdef;     //CPQHttpExecuteUtil の引数の定義
-using CPQ.CMN;   //Product_Definition.InfoObject の定義
 using System.Management;
 using System.Net.Http;
-using ManageOrder.API.APIConnection;
-using ZENROTIX.Maintenance.ManageAPCM.RemoteAccess;
-using ManageOrder.API.EZLabConnection;
-using ManageOrder.API.LFSConnection;
-using LFSConnection;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using ZENROTIX.Controller.ManageOrder.BackUpData;
-using ZENROTIX.Controller.Common.XmlFile.SeqCreate;
-using SeqCreate = ZENROTIX.Controller.Common.XmlFile.SeqCreate;
 using System.Collections.Concurrent;
-using ZENROTIX.Controller.Common.XmlFile.DataJudge;
-using ZENROTIX.Com.NORMAN.Queue.Object;
-using ZENROTIX.Controller.Common.XmlIFCommon;
-using ZENROTIX.NORMAN.Queue;
 using System.Security.Cryptography;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.Controller.Common.XmlFile;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

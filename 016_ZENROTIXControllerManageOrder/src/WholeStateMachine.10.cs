@@ -5,9 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.MasterDataAccess;
 using ZENROTIX.Controller.Common.TalmevexException;
-using ZENROTIX.Controller.Common.FsProcess;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.OutDeviceIf;

@@ -6,53 +6,15 @@ using System.ServiceProcess;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.IPC;
 
-using ZENROTIX.Controller.Data;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.MessageDefine;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.OperationScreen;
-using ZENROTIX.Controller.OperationScreen.Dialog;
 
 using ZENROTIX.DB.manageOrder;
 
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.OutImageCreate.Print;
-using ZENROTIX.OutImageCreate.LiveView;
-using ZENROTIX.OutImageCreate.Exif;
-using ZENROTIX.OutImageCreate.Common;
-using ZENROTIX.OutImageCreate.PrinterDevice;
-using ZENROTIX.OutImageCreate.Locale;
 
-using ZENROTIX.Controller.ManageOrder.Time;
-using ZENROTIX.Controller.ManageOrder.DBManage;
-using ZENROTIX.Controller.ManageOrder.Dispacth;
-using ZENROTIX.Controller.ManageOrder.Printer;
-using ZENROTIX.Controller.JobProgress;
-using ZENROTIX.Controller.JobProgress.JobStep;
-using ZENROTIX.Controller.JobProgress.StepTable;
-using ZENROTIX.Controller.JobProgress.JobStep.JobStepEntry;
-using ZENROTIX.Controller.JobProgress.JobStep.StepEntry;
-using ZENROTIX.Controller.JobProgress.JobStep.StepTrans;
-using ZENROTIX.Controller.JobProgress.JobStep.StepUpdate;
-using ZENROTIX.Controller.JobProgress.JobStep.StepOutputResult;
-using ZENROTIX.Controller.JobProgress.JobStep.StepState;
-using ZENROTIX.Controller.JobProgress.JobStep.StepOutput;
-using ZENROTIX.Controller.JobProgress.JobStep.StepPrintNo;
-using ZENROTIX.Controller.JobProgress.JobStep.StepJobData;
-using ZENROTIX.Controller.JobProgress.JobStep.StepEstimation;
-using ZENROTIX.Controller.JobProgress.JobStep.StepTray;
-using ZENROTIX.Controller.JobProgress.JobStep.StepMRname;
-using ZENROTIX.Controller.JobProgress.JobStep.StepDNPMarkSq;
-using ZENROTIX.Controller.JobProgress.JobStep.StepCardState;
-using ZENROTIX.Controller.JobProgress.JobStep.StepCartridge;
-using ZENROTIX.Controller.JobProgress.JobStep.StepPaper;
-using ZENROTIX.Controller.JobProgress.JobStep.StepModuleInfo;
-using ZENROTIX.Controller.JobProgress.JobStep.StepLaserPower;
-using ZENROTIX.Controller.JobProgress.JobStep.StepEstimationNew;
-using ZENROTIX.Controller.JobProgress.JobStep.StepLinePitch;
-using ZENROTIX.Controller.ManageOrder.CMaker;
-using ZENROTIX.Controller.IOAdapter;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -229,7 +191,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                                 //M単体とM混注対応デバイス(MP600,MP700,MP720,MP750,MA700)は、
                                 //作成完了(プリント前)で以下の共通情報を画面に表示させる必要があります。
-                                if (tOrderDataOrg.dispData.mediaGroup == (eOpeScreenOrderMediaGroup)ePrintDevice.OPE_SCREEN_MEDIA_COLOR
+                                if (tOrderDataOrg.dispData.mediaGroup == eOpeScreenOrderMediaGroup.ON
                                     && wholeData.PriceImageData[ori].SubOrder_ID != null)
                                 {
                                     tOrderData tOrderDataOrgSub;

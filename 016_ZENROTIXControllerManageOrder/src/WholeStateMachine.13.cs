@@ -1,37 +1,16 @@
 using System;
 using System.Collections.Generic;
-using NKLockJP;
-using ZENROTIX.FPCommon;
-using ZENROTIX.ORDER;
 
 
 using ZENROTIX.Controller.Common;
 
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.ManageOutputDevice;
 using ZENROTIX.Controller.ManageOrder;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.Common.OperationLog;
-using ZENROTIX.Controller.Common.ImagePrintStock;
-using ZENROTIX.Controller.Common.ErrDataAccBase;
-using ZENROTIX.Controller.Const;
-using ZENROTIX.Controller.Common.PNCommon;
-using ZENROTIX.Controller.Common.ImageIF;
-using ZENROTIX.COMMON.OutDevice;
 
-using ZENROTIX.Controller.Common.NHF;
 using System.Net.NetworkInformation;
-using ZENROTIX.Controller.Common.PVCommon;
-using ZENROTIX.Controller.Port.PortA2Controller;
 
-using ZENROTIX.Controller.HAL;
 
-using ZENROTIX.DB.mntDeviceAttentionSetting;
-using ZENROTIX.Controller.ManageAttention.ManageAttention;
-using ZENROTIX.Controller.Common.AttentionAccBase;
-using ZENROTIX.Controller.ManageAttention.LIB;
-using ZENROTIX.DB.mntBatchData;
-using ZENROTIX.LIB.LIBCLASS;
 
 
 
@@ -62,8 +41,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
 
             changeStateW(
-                (int)TALMEVEX_Object.WHOLE_MACHINE,
-                (int)TALMEVEX_Message.EVENT_PRICESHEET_PRINT_LOOP,
+                3,
+                16,
                 eWholeState.PRICESHEETPRINT_STOP);
 
             // プライス印画待ち
@@ -207,8 +186,8 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
             }
             changeStateW(
-                (int)TALMEVEX_Object.WHOLE_MACHINE,
-                (int)TALMEVEX_Message.EVENT_PRICESHEET_PRINT_LOOP,
+                3,
+                16,
                 eWholeState.PRICESHEETPRINT_STOP);
             //送り作業
             //印刷待ち削除
@@ -839,8 +818,8 @@ namespace ZENROTIX.Controller.ManageOrder
             if (orData.orderData.IsFAD)
             {
                 // プライスシートプリント停止中 へ移行
-                changeStateW((int)TALMEVEX_Object.WHOLE_MACHINE,
-                (int)TALMEVEX_Message.EVENT_PRICESHEET_PRINT_LOOP,
+                changeStateW(3,
+                16,
                 eWholeState.PRICESHEETPRINT_STOP);
             }
 

@@ -7,9 +7,7 @@ using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.OperationScreen;
 using ZENROTIX.Controller.ShortCut;
-using ZENROTIX.Controller.OutImageCreate;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMON.UTILITY;
 using ZENROTIX.DB;
 using ZENROTIX.DB.manageOrder;
 
@@ -245,7 +243,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 // only a log line is written.
                 if (et38E8.PrintRept != 0)
                 {
-                    changeStateW(3, m_ciEZCSerialPlusIPAddrLen, eWholeState.PRICESHEETPRINT_STOP);
+                    changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
                     m_Queue.EnqueueEvent (et38E8);
                     this.m_OrderLog.LogToMemory(TalmevexLog2CSDef.LogLv.ALWAYS, string.Format("[PRICESHEET] EvtMsg.EVENT_38E7(MediaCopy Disp) : eExecCancel.EXCECUTE　orderID : {0}", et38E8.Order_ID));
                 }
@@ -418,7 +416,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     // The state change is made before any order data is touched. An exception
                     // later in this block is only logged, so the state stays changed.
-                    changeStateW(3, m_ciEZCSerialPlusIPAddrLen, eWholeState.PRICESHEETPRINT_STOP);
+                    changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 
                     // PricePrint[0] is always written below, so an empty list gets one entry
                     // first.

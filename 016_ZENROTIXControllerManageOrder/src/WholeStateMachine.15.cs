@@ -3,34 +3,16 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ZENROTIX.Log.File;
-using ZENROTIX.Ipc;
-using ZENROTIX.Db;
-using ZENROTIX.Comm;
-using ZENROTIX.SessionData;
-using ECOM01.HardfolderDll;
-using ICS.Bin.CesbkeCe;
-using ZENROTIX.Thread;
 using System.Diagnostics;
-using NORCOMMON;
-using Zenrotix.Controller.Common;
-using Matrix.Frame.IntData.Controller;
-using Matrix.Frame.IntData;
-using talmevexNHFPlusDeviceContLib;    //マジックナンバー撲滅対応
-using Mirror.Enum;
-using Zenrotix.Db.Properties;
 
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.ShortCut;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.NesicaENC;
-using ZENROTIX.Controller.Common.NesicaENC.log;
 
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.COMMON;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.IpcCs;
 
 using ZENROTIX.OutImageCreate.Price.PriceSheet;
 #endregion
@@ -137,7 +119,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 // matching list empty.
                 if (ipc.m_FIPC_Body_B30B.m_VCPH_PrintCount.Count > 0)
                 {
-                    wholeData.PriceImageData[tempCount].RePrintImg.CPHPrintCount.Add(new RePrintImageInfo.CPH_PrintCount());
+                    wholeData.PriceImageData[tempCount].RePrintImg.CPHPrintCount.Add(new CPH_PrintCount());
                     wholeData.PriceImageData[tempCount].RePrintImg.CPHPrintCount[0].C_PrintCount = ipc.m_FIPC_Body_B30B.m_VCPH_PrintCount[0].m_FC_PrintCount;
                     wholeData.PriceImageData[tempCount].RePrintImg.CPHPrintCount[0].P_PrintCount = ipc.m_FIPC_Body_B30B.m_VCPH_PrintCount[0].m_FP_PrintCount;
                     wholeData.PriceImageData[tempCount].RePrintImg.CPHPrintCount[0].H_PrintCount = ipc.m_FIPC_Body_B30B.m_VCPH_PrintCount[0].m_FH_PrintCount;
@@ -145,14 +127,14 @@ namespace ZENROTIX.Controller.ManageOrder
 
                 if (ipc.m_FIPC_Body_B30B.m_VFIDNo.Count > 0)
                 {
-                    wholeData.PriceImageData[tempCount].RePrintImg.FIDNo.Add(new RePrintImageInfo.FID_No());
+                    wholeData.PriceImageData[tempCount].RePrintImg.FIDNo.Add(new FID_No());
                     wholeData.PriceImageData[tempCount].RePrintImg.FIDNo[0].Upper = (Int32)ipc.m_FIPC_Body_B30B.m_VFIDNo[0].m_FUpper;
                     wholeData.PriceImageData[tempCount].RePrintImg.FIDNo[0].Lower = (Int32)ipc.m_FIPC_Body_B30B.m_VFIDNo[0].m_FLower;
                 }
 
                 if (ipc.m_FIPC_Body_B30B.m_VOutMedia.Count > 0)
                 {
-                    wholeData.PriceImageData[tempCount].RePrintImg.OutMedia.Add(new RePrintImageInfo.Out_Media());
+                    wholeData.PriceImageData[tempCount].RePrintImg.OutMedia.Add(new Out_Media());
                     wholeData.PriceImageData[tempCount].RePrintImg.OutMedia[0].OutImageCount = ipc.m_FIPC_Body_B30B.m_VOutMedia[0].m_FOutImageCount;
                     wholeData.PriceImageData[tempCount].RePrintImg.OutMedia[0].OutMediaRept = ipc.m_FIPC_Body_B30B.m_VOutMedia[0].m_FOutMediaCount;
                     wholeData.PriceImageData[tempCount].RePrintImg.OutMedia[0].OutMediaServiceName = ipc.m_FIPC_Body_B30B.m_VOutMedia[0].m_FOutMediaServiceName;
@@ -197,7 +179,7 @@ namespace ZENROTIX.Controller.ManageOrder
             if ((0 == ipc.m_FIPC_Body_B30B.m_FResult) && (0 != wholeData.PriceImageData[tempCount].RePrintImg.PriceSheetCount))
             { 
                 // プライスシート停止状態へ移行
-                changeStateW(Tins.PRICESHEETPRINT, m_ciEZCSerialPlusIPAddrLen, eWholeState.PRICESHEETPRINT_STOP);
+                changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 
                 m_OrderLog.LogToMemory(3, string.Format("[PRICESHEET] EvtMsg.EVENT_38E7(RePrint) : eExecCancel.EXCECUTE\u3000orderID : {0}", orderID));
             }
@@ -541,7 +523,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 EventMessageFASHeatupPrinter eventMsgFASHeatupPrinter = new EventMessageFASHeatupPrinter(eventData.Order_ID);
                 m_Queue.EnqueueEvent(eventMsgFASHeatupPrinter); //現像用のヒートアップ解除追加
                 // プライスシート停止状態へ移行
-                changeStateW(Tins.PRICESHEETPRINT, m_ciEZCSerialPlusIPAddrLen, eWholeState.PRICESHEETPRINT_STOP);
+                changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 
                 m_Queue.EnqueueEvent(eventData);
                 m_OrderLog.LogToMemory(3, string.Format("[PRICESHEET] EvtMsg.EVENT_38E7(MediaCopy Disp) : eExecCancel.EXCECUTE\u3000orderID : {0}", eventData.Order_ID));

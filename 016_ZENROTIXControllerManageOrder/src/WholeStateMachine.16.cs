@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.ServiceProcess;
 using Microsoft.Win32;
-using ZENROTIX.COMMON.API;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX;
 using ZENROTIX.Controller.Common;
@@ -11,7 +10,6 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.DB;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.DB.manageTotalData;
-using ZENROTIX.ManageApcm;
 using ZENROTIX.OutDeviceIf;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -292,8 +290,8 @@ namespace ZENROTIX.Controller.ManageOrder
             
             // This runs on every path, including an early return or an exception, so the machine
             // always goes back to the price-sheet stop state.
-            changeStateW(1,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEET_MANAGEMENT);
-            changeStateW(3,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEETPRINT_STOP);
+            changeStateW(1, 16, eWholeState.PRICESHEET_MANAGEMENT);
+            changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 
 			//Timer開始依頼	全印刷について、印刷指示をしたまま、止まってしまうケースがあるので
 			//				一定時間、印刷完了のイベントが上がってこない際には、
@@ -427,9 +425,9 @@ namespace ZENROTIX.Controller.ManageOrder
 
 
 				            //BUFF_OR_PRINTから戻す
-				            changeStateW(1,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEET_MANAGEMENT);
-				            changeStateW(2,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEETPRINT_LOOP);
-				            changeStateW(3,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEETPRINT_STOP);
+				            changeStateW(1, 16, eWholeState.PRICESHEET_MANAGEMENT);
+				            changeStateW(2, 16, eWholeState.PRICESHEETPRINT_LOOP);
+				            changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 				            
 
                             break;
@@ -546,9 +544,9 @@ namespace ZENROTIX.Controller.ManageOrder
 					        }
 
 				            //BUFF_OR_PRINTから戻す
-				            changeStateW(1,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEET_MANAGEMENT);
-				            changeStateW(2,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEETPRINT_LOOP);
-				            changeStateW(3,m_ciEZCSerialPlusIPAddrLen,eWholeState.PRICESHEETPRINT_STOP);
+				            changeStateW(1, 16, eWholeState.PRICESHEET_MANAGEMENT);
+				            changeStateW(2, 16, eWholeState.PRICESHEETPRINT_LOOP);
+				            changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 
 				            break;
 

@@ -849,7 +849,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
 
                 //EZ-LAB マルチメディア対応出力データ
-                if (RunningMode.IsEZLabMode() && orderData.orderData.EzLabOutPrintSW == (uint)eOn.Off)
+                if (RunningMode.IsEZLabMode() && orderData.orderData.EzLabOutPrintSW == (uint)eOnOff.OFF)
                 {
                     orderData.PrintSizeCount.CSizeCount = 0;
                     orderData.PrintSizeCount.PSizeCount = 0;

@@ -6,17 +6,11 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
+using static ZENROTIX.OutDeviceIf.OutDeviceRenveRex;
 
-using ZENROTIX.Controller.OutImage.BinShare;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.OpeScreen;
-using ZENROTIX.Controller.Common.Capri;
-using ZENROTIX.OutImageIf.OutImageCreateIfPublisher;
 
-using ZENROTIX.OutDeviceIf.OutDevicePublisher;
 
-using Communication;
 
 using Npgsql;
 
@@ -384,7 +378,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         if (orderID == wholeData.PriceImageData[i].Order_ID)
                         {
                             m_OrderLog.LogToMemory(3, String.Format("[PRICESHEET][{0}]  Match OrderID : {1}   wholeData.PriceImageData[{2}].Order_ID : {3}  PrintKind : {4}", orderData.orderData.Order_No_Disp, orderID, i, wholeData.PriceImageData[i].Order_ID, wholeData.PriceImageData[i].PrintType));
-                            if (wholeData.PriceImageData[i].PrintType == ePricePrintKind.OTHER)
+                            if (wholeData.PriceImageData[i].PrintType == ePrintType.OTHER)
                             {
                                 m_OrderLog.LogToMemory(1, String.Format("[PRICESHEET][{0}] PrintType == OTHER", orderData.orderData.Order_No_Disp));
                             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMON.UDO;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
 
@@ -19,7 +18,7 @@ namespace ZENROTIX.Controller.ManageOrder
 		/// <param name="screenEvent">操作画面転送メッセージ格納エリア</param>
 		private void stateMachine_REORDER_MANAGEMENT(EvtMsg messageID, object inEvent, ref tWholeData wholeData, ref List<object> screenEvent)
 		{
-			eWholeState nowState = this.state[(int)eWholeChannel.REORDER, (int)eWholeState_REORDER.REORDER_MANAGEMENT_LOOP];
+			eWholeState nowState = this.state[2, 14];
 
 			// Reorder messages are handled only while this channel is in its management loop; in
 			// any other state they are dropped.
@@ -147,7 +146,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			else if (messageID == EvtMsg.sWholeMessage_REQ_DELETE)
 			{
 				EventMessageOrderID mes = (EventMessageOrderID)inEvent;
-                m_OrderLog.LogToMemory(TALMEVEX_COMMON_LOG_KIND.LOG_NORMAL, "[" + mes.Order_No_Disp + "]" + "state=" + this.state[(int)eWholeChannel.REORDER, (int)eWholeState_REORDER.REORDER_MANAGEMENT_LOOP].ToString() + " - messageID=" + messageID);
+                m_OrderLog.LogToMemory(TALMEVEX_COMMON_LOG_KIND.LOG_NORMAL, "[" + mes.Order_No_Disp + "]" + "state=" + this.state[2, 14].ToString() + " - messageID=" + messageID);
 
 				ProcDelete(mes.Order_ID, mes.Order_No_Disp, ref wholeData, ref screenEvent);
 			}

@@ -3,25 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using ZENROTIX.Behaviors.Interfaces;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageDevice;
 using ZENROTIX.Controller.OperationScreen;
-using ZENROTIX.Controller.OutputDevice;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.OutImageCreateUseCase;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageAPCM;
-using ZENROTIX.TALMEVEX.Peripheral.Optical;
 using ZENROTIX.DB.manageOrder;
 using Microsoft.VisualBasic.CompilerServices;
-using ZENROTIX.TALMEVEX.LOG;
-using ZENROTIX.TALMEVEX.FILE;
-using ZENROTIX.TALMEVEX.IPC;
-using ZENROTIX.TALMEVEX.WRAPPER.OS.WIN32.API;
-using ZENROTIX.TALMEVEX;
-using ZENROTIX.Controller.ManageOrder.Common;
-using ZENROTIX.Controller.NHFplusCtrl.Common;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

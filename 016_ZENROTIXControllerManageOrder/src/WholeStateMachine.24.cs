@@ -9,11 +9,9 @@ using ZENROTIX.Controller.ManageOrder;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.ManageBussinessLogic;
 
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.TalmevexImgIF3;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.DB;
 using System.Windows.Forms;
@@ -23,31 +21,8 @@ namespace ZENROTIX.Controller.ManageOrder
     /// <summary>
     /// 物理データ状態遷移マシーンクラス
     /// </summary>
-    public class WholeStateMachine
+    public partial class WholeStateMachine
     {
-        #region "ステートの数を定義"
-        private const int STATE_COUNT2 = 19;
-        #endregion
-
-        #region フィールド定義
-        private ManageQueueBuffer m_Queue;            // メッセージキュー
-        private OutImageCreate.OutImageCreate m_outImageCreate;      // 画像出力インスタンス
-
-        // プリンタごとのインタフェースクラスインスタンス
-        private OutDevice4TalmevexPrinter m_OD4P;            // プリンタの物理出力インタフェースクラス
-        private OutDevice4EZLab m_OD4EZLab;             // EZLabの物理出力インタフェースクラス
-        private OutDevice4EZSM m_OD4EZSM;               // EZSMの物理出力インタフェースクラス
-
-        private OprationScreenValue m_opeScrnVal;
-
-        private CTalmevexLogCommon2 m_OrderLog;            // ログ出力インスタンス
-
-        private manageOrderData m_manageOrderData;
-        #endregion
-
-        // 物理データの状態遷移テーブル
-        private eWholeState[,] state;
-
         // プリンタ出力リクエストを物理データ出力IFへ転送するデリゲート
         private void OD4P_OutImage(ZENROTIX.OutDeviceIf.OutDeviceIf.T_OUT_IMAGE outImg)
         {

@@ -753,7 +753,7 @@ namespace ZENROTIX.Controller.ManageOrder
             bool delFlg = true;
             try
             {
-                if ((int)status.PaymentComplite >= (int)eOrderPaymentComplite.PAYCOMPLITE)
+                if ((int)status.PaymentComplite >= (int)ePaymentComplite.PAY_CHANGE)
                 {
                     statusXML.m_FPayStatus = (uint)enumPayStatus.PAYMENT_END; // 支払いステータス
                     if (("0000/00/00 00:00" != statusXML.m_VFinishedTime[0] && "0001/01/01 00:00" != statusXML.m_VFinishedTime[0]) &&

@@ -4,14 +4,11 @@ using System.Windows.Forms;
 using Npgsql;
 using System.Collections.Generic;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.ControlCommon.RetKind;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.ManageAPCM;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Utility;
 using ZENROTIX.DB;
-using ZENROTIX.OperationScreen;
 using ZENROTIX.NHFplus;
 using ZENROTIX.OutImageCreate;
 namespace ZENROTIX.Controller.ManageOrder
@@ -35,7 +32,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 
 				// Appends an empty print slot so the slot search below has at least one entry with
 				// JobID 0 to claim.
-				wholeData.PricePrintData.Add(new WholeStateMachine.tWholeDataPricePrint());
+				wholeData.PricePrintData.Add(new tWholeDataPricePrint());
                 			
 				int iPriceIndex = 0;
 				if (TmpOrderData.PricePrint == null)

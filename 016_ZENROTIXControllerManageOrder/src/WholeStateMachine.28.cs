@@ -6,32 +6,13 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageOrder;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common.TalmevexException;
-using ZENROTIX.Controller.Common.Msg.ManageOrder;
-using ZENROTIX.LANBase.Common.queue;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DB.QueueBuffer;
-using ZENROTIX.DB.Common;
 using ZENROTIX.DB;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
-using ZENROTIX.Controller.ManageOrder.Services.Special;
-using ZENROTIX.Controller.ManageOrder.Services;
-using ZENROTIX.Controller.ImageLibControl;
-using ZENROTIX.XmlConfig;
-using ZENROTIX.COMMON.WinAPI.SpLftDev;
-using ZENROTIX.COMMON.FILECMN;
-using ZENROTIX.COMMON.WinAPI.SysProc;
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.COMMON.FILECMN.CsvThermoCmn;
-using ZENROTIX.EasyOrderCtrlIF;
-using ZENROTIX.LockLayerBuff;
-using ZENROTIX.DispatchCtrlDll;
-using ZENROTIX.Controller.Function;
 using System.Drawing;
-using ZENROTIX.COMMON.WinAPI.PtyProc;
-using ZENROTIX.Controller.Common.Msg.Operation;
-using ZENROTIX.Micro.ColorEquipGlobal.ManageAPCM;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

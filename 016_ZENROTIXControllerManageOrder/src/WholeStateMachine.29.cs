@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.Logic.Order.PieceOrderNo;
-using ZENROTIX.OutImageCreate.PrintOut;
-using ZENROTIX.KSK.LotGetterSetForKSS;
-using ZENROTIX.Controller.Common.Logic.Order;
+using TalmevexException = ZENROTIX.Controller.Common.TalmevexException;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
     //全体状態遷移
-    public partial class WholeStateMachine : MainControl
+    public partial class WholeStateMachine
     {
         #region 価格シート複数媒体出力要求
 

@@ -6,37 +6,19 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.TalmevexException;
 using ZENROTIX.Controller.Common.XMLACC;
 
-using ZENROTIX.KioskCtrl.IF.SendCmdService;
-using ZENROTIX.KioskCtrl.IF.SendMessageResultService;
-using ZENROTIX.OrderService.IF.DB;
-using ZENROTIX.OrderService.IF.DB.DBOrderDetail;
-using ZENROTIX.RecieveIF.IF.DB;
 
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.IPC;
-using ZENROTIX.MobileOrder.WEB.WSIF.WSReqResCommon;
 
-using ZENROTIX.ComnOutIF.OutImageCreateReq;
 using ZENROTIX.OutImageCreate.Price.PriceSheet;
 using ZENROTIX.OutImageCreate;
-using ZENROTIX.KshCommon.Common;
-using ZENROTIX.Device.LOG;
-using ZENROTIX.ManageAPCM;
-using ZENROTIX.ManageAPCM.ManageAPCMDeviceIF;
-using ZENROTIX.NPM;
-using ZENROTIX.MessageChecker;
-using ZENROTIX.COMMON.COMMON;
 
 // Add for async
-using ZENROTIX.StateMachine.ArticleImg;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
     public partial class WholeStateMachine
     {
-        // メンバー
-        CTalmevexLogCommon2 m_OrderLog;
-
         public global::OutImageCreate.Price.PriceSettingIf.PriceSettingIf priceSettingIf
                                                  = new global::OutImageCreate.Price.PriceSettingIf.PriceSettingIf();
 

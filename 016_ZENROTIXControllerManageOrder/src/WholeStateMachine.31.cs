@@ -13,20 +13,11 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.COMMON;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.OutDevice;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.talmevexIPCCS;
-using ZENROTIX.Controller.Comp.DB;
-using ZENROTIX.DB.manageCommon;
-using ZENROTIX.talmevexWin32API;
-using ZENROTIX.Controller.Terminals;
-using ZENROTIX.talmevexOperationScreen;
 
 using ZENROTIX.OutImageCreate;
 using OutImageCreate.Price.PriceSettingIf;
 using ZENROTIX.OutImageCreate.Price.PriceSheet;
-using ZENROTIX.OutImageCreate.Licence;
-using ZENROTIX.OutImageCreate.ImageInf;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -775,7 +766,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
                 else
                 {
-                    maxIndex = (uint)IndexPrint.GetMaxIndexNum(indexID, configData, FilmCode);
+                    maxIndex = (uint)ZENROTIX.OutImageCreate.IndexPrint.GetMaxIndexNum(indexID, configData, FilmCode);
                     //プリント枚数算出
                     if (maxIndex != 0)
                     {

@@ -4,18 +4,14 @@ using System.Linq;
 
 using ZENROTIX.Controller.Common;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.MANAGE_QUEUE_BUFFER;
 using ZENROTIX.Controller.Common;
 using System.IO;
-using ZENROTIX.Comm.NSIPCif;
-using ZENROTIX.Controller.Common.ImageInformation;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.ManageOrder;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.ManageOrder.OrderInfo.DispenserOrder;
 using System.Drawing.Printing;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -40,7 +36,7 @@ namespace ZENROTIX.Controller.ManageOrder
             string strPrinterIP = string.Empty;
             eWholeState nextState = eWholeState.PRICESHEETPRINT_LOOP;
 
-            switch (this.state[(int)eState.eLevel2, (int)eStateMachine.PriceSheetPrint])
+            switch (this.state[2, 16])
             {
                 //価格シートプリント出力管理 -> ループ
                 case eWholeState.PRICESHEETPRINT_LOOP:
@@ -182,7 +178,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             // Level 2 moves to PRICESHEETPRINT_CHANGE_PRINTER, so later 38E5,
                             // 38E8, 38EF, 38E6 and image-complete events go to the printer-change
                             // branch below.
-                            changeStateW((int)eState.eLevel2, (int)eStateMachine.PriceSheetPrint, nextState);
+                            changeStateW(2, 16, nextState);
 
 
                             //価格シート確認画面を，表示抑止をして閉じる。
@@ -207,7 +203,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                             //価格シート確認画面は，ここでは閉じない。
 
-                            this.changeStateW((int)eState.eLevel3, (int)eStateMachine.PriceSheetPrint, eWholeState.PRICESHEETPRINT_DISPENSER_FULL);
+                            this.changeStateW(3, 16, eWholeState.PRICESHEETPRINT_DISPENSER_FULL);
 
                             this.m_OrderLog.LogToMemory(
                                 (int)eLogLevel.DEBUG,
@@ -306,7 +302,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                     else
                                     {
                                         // 全ディスペンサフル時は EVENT_STATE_INITIALIZEを送らない
-                                        changeStateW((int)eState.eLevel3, (int)eStateMachine.PriceSheetPrint, eWholeState.PRICESHEETPRINT_STOP);
+                                        changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
                                         // When every dispenser is full, no re-initialize is
                                         // queued. The level 3 state stops and the display count is
                                         // cleared to 0.
@@ -329,10 +325,10 @@ namespace ZENROTIX.Controller.ManageOrder
 
                             //価格シートが無い場合は、価格シート管理ステートとFAD対応ステートは
                             //そのまま、価格シートプリント出力管理ステートに戻す
-                            this.changeStateW((int)eState.eLevel2, (int)eStateMachine.PriceSheetPrint, eWholeState.PRICESHEETPRINT_LOOP);
+                            this.changeStateW(2, 16, eWholeState.PRICESHEETPRINT_LOOP);
                             // Without a price sheet both levels are reset, so the earlier move to
                             // the dispenser-full or printer-change state has no lasting effect.
-                            this.changeStateW((int)eState.eLevel3, (int)eStateMachine.PriceSheetPrint, eWholeState.PRICESHEETPRINT_STOP);
+                            this.changeStateW(3, 16, eWholeState.PRICESHEETPRINT_STOP);
 
                         }
                     }
@@ -375,7 +371,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     else
                     {
                         // Events not matched above fall through to the level 3 sub-state.
-                        switch (this.state[(int)eState.eLevel3, (int)eStateMachine.PriceSheetPrint])
+                        switch (this.state[3, 16])
                         {
                             //全体ステートマシン 価格シート印刷管理
                             //停止
@@ -528,7 +524,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         // The level 2 state returns to the loop before the image queues are
                         // cleared and the new price message is sent, so the events that follow are
                         // handled by the normal loop.
-                        this.changeStateW((int)eState.eLevel2, (int)eStateMachine.PriceSheetPrint, eWholeState.PRICESHEETPRINT_LOOP);
+                        this.changeStateW(2, 16, eWholeState.PRICESHEETPRINT_LOOP);
                         // Removes pending image-creation work for this order so it is not produced
                         // with the old printer settings.
                         m_outImageCreate.AbortClear(em.Order_ID);    //画像作成キュー削除
@@ -655,7 +651,7 @@ namespace ZENROTIX.Controller.ManageOrder
         {
             // Test print events are dispatched by the level 2 state first, then by the level 3
             // sub-state.
-            switch (this.state[(int)eState.eLevel2, (int)eStateMachine.TestPrint])
+            switch (this.state[2, 15])
             {
                 //テストプリント管理 -> ループ
                 case eWholeState.TESTPRINT_LOOP:
@@ -691,7 +687,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     }
                     else
                     {
-                        switch (this.state[(int)eState.eLevel3, (int)eStateMachine.TestPrint])
+                        switch (this.state[3, 15])
                         {
                             //テストプリント管理 -> テストプリント停止
                             case eWholeState.TESTPRINT_STOP:
@@ -773,7 +769,7 @@ namespace ZENROTIX.Controller.ManageOrder
         private void stateMachine_WGPOS(EvtMsg messageID, object inEvent, ref List<object> screenEvent, ref tWholeData wholeData)
         {
             // No WGPOS state currently does any work. Every value falls through to break.
-            switch (this.state[(int)eState.eLevel2, (int)eStateMachine.WGPOSManagement])
+            switch (this.state[2, 17])
             {
                 case eWholeState.WGPOS_MANAGEMENT_PROCESSING:
                     break;

@@ -18,16 +18,6 @@ namespace ZENROTIX.Controller.ManageOrder
     {
         #region 変数
         /// <summary>
-        /// ログオブジェクト
-        /// </summary>
-        private CTalmevexLogCommon2 m_OrderLog;
-
-        /// <summary>
-        /// 監視フォルダオブジェクト
-        /// </summary>
-        private ObserveFolder m_obf;
-
-        /// <summary>
         /// ステートマシン
         /// </summary>
         /// <example>
@@ -866,7 +856,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // An order that fails to load is left as it is.
                     if (OrderDataAcc.LoadOrderData(opeScrnVal.opeScrnData.orderInProcess[ctr].Order_ID, out ord))
                     {
-                        if (ord.state00[(int)eOrder_Node.FINISH] == eOrderState.COMPLETION)
+                        if (ord.state00[0] == eOrderState.COMPLETION)
                         {
                             deleteDbAndFolderData_sub1(deleteDB, opeScrnVal.opeScrnData.orderInProcess[ctr].Order_ID,ref wholeData,opeScrnVal, 8);
                             endCommand = false;

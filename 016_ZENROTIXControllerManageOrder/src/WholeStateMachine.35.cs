@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
-    using ZENROTIX.COMMON.IPC;
     using ZENROTIX.Controller.ManageQueue;
     using ZENROTIX.Controller.Common;
     using ZENROTIX.Controller.Common.XMLACC;
@@ -32,8 +31,8 @@ namespace ZENROTIX.Controller.ManageOrder
             PrintCH_Settings printCH_Settings = new PrintCH_Settings();
             m_manageOrderData.selectPrintCH_SettingsToStruct(Order_ID, ref printCH_Settings);
 
-            if (printCH_Settings.m_FPrint_Setting.m_FOutPrintSw == (uint)eOpeScreenOrderPrintOutType.notOut &&
-               printCH_Settings.m_FIndex_Print_Setting.m_FOutIndexSw == (uint)eOpeScreenOrderIndexOutType.notOut)
+            if (printCH_Settings.m_FPrint_Setting.m_FOutPrintSw == (uint)eOnOff.OFF &&
+               printCH_Settings.m_FIndex_Print_Setting.m_FOutIndexSw == (uint)eOnOff.OFF)
             {
                 // With no pricing-sheet settings the order is media-only, because print and index
                 // output are both off.
@@ -44,13 +43,13 @@ namespace ZENROTIX.Controller.ManageOrder
 
                 // Only the first pricing sheet is checked; other entries in the list do not affect
                 // the result.
-                if (printCH_Settings.m_VPricingSheetPrintSetting[(int)eOpeScrnPricingSheetType.PRINTSHEET_1].m_FOutPricingSheetSw == (uint)eOpeScreenOrderLabelIndexOutType.notOut)
+                if (printCH_Settings.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eOnOff.OFF)
                 {
                     // A label index switch blocks media-only just for single-order jobs; for
                     // plural jobs it is ignored.
                     if (outType == eMEDIA_OUT_ITEM_OUTPUT_TYPE.SINGLE_ORDER)
                     {
-                        if (printCH_Settings.m_FOutput_Media_Setting.m_FLabelIndexSw == (uint)eMediaOutLabelIndexOutType.notOut)
+                        if (printCH_Settings.m_FOutput_Media_Setting.m_FLabelIndexSw == (uint)eOnOff.OFF)
                         {
                             return true;
                         }
@@ -798,7 +797,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 PrintCH_Settings printCH_Setting = new PrintCH_Settings();
                 m_manageOrderData.selectPrintCH_SettingsToStruct(Order_ID, ref printCH_Setting);
                 if (0 < printCH_Setting.m_VPricingSheetPrintSetting.Count &&
-                    printCH_Setting.m_VPricingSheetPrintSetting[(int)eOpeScrnPricingSheetType.PRINTSHEET_1].m_FOutPricingSheetSw == (uint)eOpeScreenOrderLabelIndexOutType.Out)
+                    printCH_Setting.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eOnOff.ON)
                 {
                     tOrderData orderData;
                     if (OrderDataAcc.LoadOrderData(Order_ID, out orderData) &&

@@ -6,22 +6,14 @@ using System.Diagnostics;
 using System.IO;
 
 using ZENROTIX.Controller.OperationScreen;
-using ZENROTIX.Debug;
 
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageQueue.Determine;
-using ZENROTIX.Controller.ManageOrder.StatusManage;
-using ZENROTIX.Controller.TalmevexExvssCtrl;
 using ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.Controller.ManageOperating;
 
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.ErrStopMessage;
 
-using ZENROTIX.Controller.ManageQueue.ExternalCtrl;
-using ZENROTIX.COMMON.DB;
 
 #endregion
 

@@ -8,22 +8,8 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DB.CommonDB;
-using ZENROTIX.Controller.Escort.Papersetting;
 using System.Xml.Serialization;
-using ZENROTIX.Controller.Operation;
-using ZENROTIX.Controller.Common.CClass;
-using ZENROTIX.NKComm.Common;
-using ZENROTIX.Controller.ManageOrder.ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.DB.Common.DBqueue;
-using ZENROTIX.Controller.Common.HotFolder;
-using ZENROTIX.Controller.HotFolder;
-using ZENROTIX.NKM.Interface.Controller;
-using ZENROTIX.DB.ApplicationData;
-using ZENROTIX.Controller.ManageOrder.DeliveryFiscalPrinter;
-using ZENROTIX.Controller.Inspection;
 using System.Security.Policy;
-using static ZENROTIX.Controller.ManageOrder.TicketPresentationSizeControl;
 
 namespace ZENROTIX.Controller.ManageOrder
 {
@@ -494,8 +480,8 @@ namespace ZENROTIX.Controller.ManageOrder
             orderData.dispData.isLockIcon = eIsPrintLockEnabled.OFF;
 
             orderData.dispData.mediaGroupSelected = false;
-            orderData.dispData.attnFlag = ATTENTIONALARM.NONE;
-            orderData.dispData.errFlag = ERRORALARM.NONE;
+            orderData.dispData.attnFlag = 0;
+            orderData.dispData.errFlag = 0;
             orderData.dispData.HighPriorityReason = false;
             orderData.dispData.isPriceIcon = eIsPriceSheetEnabled.OFF;
             orderData.dispData.HighPriorityDisableFlg = false;

@@ -11,16 +11,9 @@ using System.Globalization;      // 最終日付取得用
 
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.LogMan;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.IPC;
-using ZENROTIX.NKFOUNDATION;
-using ZENROTIX.NKCOMMONController;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.OUTDEVIC; //OutDevice.dll
-using ZENROTIX.Controller.OutImage;
-using ZENROTIX.INIDATAManager;
-using ZENROTIX.DATABASEAccess;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -301,7 +301,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
             }
 
-            eChangeResult res = changeStateW(eHandle.COM_HANDLE, eProc.LOGONOFF, eWholeState.CONFIG_MANAGEMENT_UNSTART);
+            changeStateW(2, 9, eWholeState.CONFIG_MANAGEMENT_UNSTART);
         }
 
         /// <summary>
@@ -327,8 +327,8 @@ namespace ZENROTIX.Controller.ManageOrder
 
             // Both the main and timer handles move to waiting states, so either the response or
             // the timeout can drive the next transition.
-            eChangeResult res = changeStateW(eHandle.MAIN_HANDLE, eProc.LOGONOFF, eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE);
-            eChangeResult ret2 = changeStateW(eHandle.TIMER_HANDLE, eProc.LOGONOFF, eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT1);
+            changeStateW(3, 9, eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE);
+            changeStateW(4, 9, eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT1);
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace ZENROTIX.Controller.ManageOrder
             //Redundancy control
             this.sendMessage(CRegAcc.getIpcName(eRegAcc_MODULE.enOrderComtrol), 15104, s2);
 
-            eChangeResult res = changeStateW(eHandle.MAIN_HANDLE, eProc.LOGONOFF, eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE);
+            changeStateW(3, 9, eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE);
         }
 
         /// <summary>

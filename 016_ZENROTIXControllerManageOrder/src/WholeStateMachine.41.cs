@@ -13,13 +13,11 @@ using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.OutDeviceIf;
-using ManageAPCM;
 using ZENROTIX.OutImageCreate;
 
 using ZENROTIX.Controller.OperationScreen;
 using ZENROTIX.DB;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.ManageOrder.PaperInfo;
 using Microsoft.VisualBasic;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -736,7 +734,7 @@ namespace ZENROTIX.Controller.ManageOrder
         /// </history>
         private void stateMachine_CONFIG_MANAGEMENT(EvtMsg messageID, object inEvent, ref List<object> screenEvent, ref tWholeData wholeData)
         {
-            switch (this.state[2, (int)eWholeStateKind.CONFIG_MANAGEMENT])
+            switch (this.state[2, 9])
             {
                 case eWholeState.CONFIG_MANAGEMENT_UNSTART:
                     // The first launch request starts the module but does not change state. The
@@ -748,9 +746,9 @@ namespace ZENROTIX.Controller.ManageOrder
                         if (((EventMessageBool)inEvent).Value == true)
                         {
                             // 環境設定状態遷移-起動中
-                            changeStateW(2, (int)eWholeStateKind.CONFIG_MANAGEMENT, eWholeState.CONFIG_MANAGEMENT_STARTING);
+                            changeStateW(2, 9, eWholeState.CONFIG_MANAGEMENT_STARTING);
                             //環境設定状態遷移-起動中待機
-                            changeStateW(3, (int)eWholeStateKind.CONFIG_MANAGEMENT, eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE);
+                            changeStateW(3, 9, eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE);
                         }
                     }
                     break;
@@ -758,8 +756,8 @@ namespace ZENROTIX.Controller.ManageOrder
                 case eWholeState.CONFIG_MANAGEMENT_STARTING_RESPONSE: // 環境設定状態遷移-起動中-応答受領待ち
                     if (messageID == EvtMsg.MSG_EVENT_SET_MAINTENANCE_STANDBY_WINDOW_VISIBLE_ON_RES_OK)//OK応答
                     {
-                        changeStateW(2, (int)eWholeStateKind.CONFIG_MANAGEMENT, eWholeState.CONFIG_MANAGEMENT_STARTING);
-                        changeStateW(3, (int)eWholeStateKind.CONFIG_MANAGEMENT, eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE);
+                        changeStateW(2, 9, eWholeState.CONFIG_MANAGEMENT_STARTING);
+                        changeStateW(3, 9, eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE);
                         try
                         {
                             // Waits one second after the OK reply before bringing the setting
@@ -868,7 +866,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         if (((EventMessageBool)inEvent).Value == false)
                         {
                             //環境設定状態遷移-未起動
-                            changeStateW(2, (int)eWholeStateKind.CONFIG_MANAGEMENT, eWholeState.CONFIG_MANAGEMENT_UNSTART);
+                            changeStateW(2, 9, eWholeState.CONFIG_MANAGEMENT_UNSTART);
                         }
 
                     }
@@ -878,7 +876,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     {
                         // Messages that none of the branches above handle fall through to the
                         // level-3 sub-state. Anything not matched there is dropped.
-                        switch (this.state[3, (int)eWholeStateKind.CONFIG_MANAGEMENT])
+                        switch (this.state[3, 9])
                         {
                             case eWholeState.CONFIG_MANAGEMENT_STARTING_IDLE:
                                 if (messageID == EvtMsg.MSG_EVENT_B300_START_NOTICE_REQ)
@@ -892,14 +890,14 @@ namespace ZENROTIX.Controller.ManageOrder
                                     func_3BE6(inEvent);  // 3BE6処理
                                 }
                                 #region [サブ状態遷移：CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT]
-                                else if (this.state[4, (int)eWholeStateKind.CONFIG_MANAGEMENT] == eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT1)
+                                else if (this.state[4, 9] == eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT1)
                                 {
                                     if (messageID == EvtMsg.TIMER_EXPERATION_SET_MAINTENANCE_STANDBY_WINDOW_RES1)
                                     {
                                         func_CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT((uint)2);//送信/ｴﾗｰ分岐はここで処理を行う
                                     }
                                 }
-                                else if (this.state[4, (int)eWholeStateKind.CONFIG_MANAGEMENT] == eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT2)
+                                else if (this.state[4, 9] == eWholeState.CONFIG_MANAGEMENT_STARTING_WAIT_APCM_RESPONSE_WAIT_TIMEOUT2)
                                 {
                                     if (messageID == EvtMsg.TIMER_EXPERATION_SET_MAINTENANCE_STANDBY_WINDOW_RES1)
                                     {

@@ -4,23 +4,9 @@ using System.IO;
 using System.Diagnostics;
 using System.Drawing.Imaging;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.ManageOrder.Common;
-using ZENROTIX.Controller.ManageOrder.ManageOutDevice;
-using ZENROTIX.Controller.ManageQueuLib;
-using ZENROTIX.Controller.ManageBuffer;
-using ZENROTIX.Controller.ManageBuffer.API;
-using ZENROTIX.Controller.ManageOrder.API;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageOrder.ManageOutImage;
-using ZENROTIX.Controller.ManageOrder.ManageCalculation;
-using CmnFunc = ZENROTIX.Controller.ManageOrder.Common.CommonFunc;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.Controller.ManageOrder.ManageAcquisition.API;
 using ZENROTIX.Controller.ManageAPCM;
-using ZENROTIX.Controller.ManageAPCM.API;
-using ZENROTIX.Controller.ManageCorrection.API;
-using ZENROTIX.Controller.Supervise.UTILITY.API;
-using ZENROTIX.Controller.Supervise.UTILITY;
 using System.ServiceProcess;
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -45,7 +31,7 @@ namespace ZENROTIX.Controller.ManageOrder
             try
             {
                 //プリントオーダであれば
-                if ((BoolSts == true) && (orderData.orderData.Printtype == (uint)EnumPrintType.PRINT))
+                if ((BoolSts == true) && (orderData.orderData.Printtype == (uint)ePrintCategory.NORMAL))
                 {
                     //----------------------------------
                     //物理コマ番号化
@@ -489,7 +475,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             }
                         }
                         //媒体ファイル作成処理をここで中断する
-                        changeStateW((int)eWholeStateIndex.MACHINE, (int)MachineState.STATE_STATUS_COUNT_2, eWholeState.MEDIA_OUTIMAGE_LOOP_STOP);
+                        changeStateW(3, 4, eWholeState.MEDIA_OUTIMAGE_LOOP_STOP);
                         //オーダを除去する
                         EventMessage evnt = new EventMessage();
                         evnt.MessageID = EvtMsg.TIMEOUT_MEDIA_OUTIMAGE_ORDER;
@@ -508,7 +494,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // An order whose data cannot be loaded is handled like an error order: the
                     // media loop stops and the removal timer starts, but no media entry state is
                     // changed.
-                    changeStateW((int)eWholeStateIndex.MACHINE, (int)MachineState.STATE_STATUS_COUNT_2, eWholeState.MEDIA_OUTIMAGE_LOOP_STOP);
+                    changeStateW(3, 4, eWholeState.MEDIA_OUTIMAGE_LOOP_STOP);
                     //オーダを除去する
                     EventMessage evnt = new EventMessage();
                     evnt.MessageID = EvtMsg.TIMEOUT_MEDIA_OUTIMAGE_ORDER;
@@ -567,7 +553,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
 
                 //媒体ファイル作成処理をここで中断する
-                changeStateW((int)eWholeStateIndex.MACHINE, (int)MachineState.STATE_STATUS_COUNT_2, eWholeState.MEDIA_OUTIMAGE_LOOP_STOP);
+                changeStateW(3, 4, eWholeState.MEDIA_OUTIMAGE_LOOP_STOP);
                 //オーダを除去する
                 EventMessage evnt = new EventMessage();
                 evnt.MessageID = EvtMsg.TIMEOUT_MEDIA_OUTIMAGE_ORDER;

@@ -250,7 +250,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					}
 				}
 			}
-			else if (state[iUNIT_ID_HD_MANAGEMENT, iUNIT_ID_PRINT] != eWholeState.PRINT_LOOP)
+			else if (state[2, 3] != eWholeState.PRINT_LOOP)
 			{
 				// 印刷ループ中でない場合は処理しない
 				return;
@@ -345,7 +345,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			{
 				// Each printer-change request adds one to this count. Printing resumes only when
 				// the same number of EVENT_STATE_INITIALIZE_PRINT_WHOLE events has arrived.
-				changeStateW(iUNIT_ID_PRINT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP_CHANGE_PRINTER);
+				changeStateW(3, 3, eWholeState.PRINT_LOOP_CHANGE_PRINTER);
 				m_nPRINT_LOOP_CHANGE_PRINTER++;		// HIST_07-11 (Ver2.0.1.1) プリンタ切替え回数をカウントする変数
 
 				// HIST1-43
@@ -421,7 +421,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			}
 			else
 			{
-				switch (state[iUNIT_ID_PRINT, iUNIT_ID_PRINT])
+				switch (state[3, 3])
 				{
 					case eWholeState.PRINT_LOOP_STOP:
 						if (messageID == EvtMsg.EVENT_MANAGE_PRINT_TIMEOUT)
@@ -431,7 +431,7 @@ namespace ZENROTIX.Controller.ManageOrder
 							if (checkProcPrintOrder(ref wholeData) || IsPrintProcessing(ref wholeData))
 							{
 								// 印刷対象オーダーが存在する場合
-								changeStateW(iUNIT_ID_PRINT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP_START);
+								changeStateW(3, 3, eWholeState.PRINT_LOOP_START);
 							}
 
 							// The timer is re-armed on every tick in either loop state, so the
@@ -457,7 +457,7 @@ namespace ZENROTIX.Controller.ManageOrder
 								if (!checkProcPrintOrderComplete(wholeData))
 								{
 									// 出力終了したら、状態を変更
-									changeStateW(iUNIT_ID_PRINT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP_STOP);
+									changeStateW(3, 3, eWholeState.PRINT_LOOP_STOP);
 								}
 								else
 								{
@@ -488,8 +488,8 @@ namespace ZENROTIX.Controller.ManageOrder
 							if (m_nPRINT_LOOP_CHANGE_PRINTER == m_nEVENT_STATE_INITIALIZE_print)
 							{
 								// ★　処理再開
-								changeStateW(iUNIT_ID_HD_MANAGEMENT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP);
-								changeStateW(iUNIT_ID_PRINT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP_STOP);
+								changeStateW(2, 3, eWholeState.PRINT_LOOP);
+								changeStateW(3, 3, eWholeState.PRINT_LOOP_STOP);
 								m_nPRINT_LOOP_CHANGE_PRINTER = m_nEVENT_STATE_INITIALIZE_print = 0;
 								// Only the first resume path resets the order's
 								// ChangePrinterCount.
@@ -498,8 +498,8 @@ namespace ZENROTIX.Controller.ManageOrder
 							// CHANGE_PRINTER_ID.0005 対応 
 							else if (order.orderData.DispenserInfo.ChangePrinterCount == m_nEVENT_STATE_INITIALIZE_print)
 							{
-								changeStateW(iUNIT_ID_HD_MANAGEMENT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP);
-								changeStateW(iUNIT_ID_PRINT, iUNIT_ID_PRINT, eWholeState.PRINT_LOOP_STOP);
+								changeStateW(2, 3, eWholeState.PRINT_LOOP);
+								changeStateW(3, 3, eWholeState.PRINT_LOOP_STOP);
 								m_nPRINT_LOOP_CHANGE_PRINTER = m_nEVENT_STATE_INITIALIZE_print = 0;
 							}
 							else
@@ -897,7 +897,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             }
                         }
 
-                        changeStateW(iUNIT_ID_PRINT, iUNIT_ID_HD_MANAGEMENT, eWholeState.PRINT_OUTIMAGE_LOOP_STOP);
+                        changeStateW(3, 2, eWholeState.PRINT_OUTIMAGE_LOOP_STOP);
 
                         EventMessage emsg = new EventMessage();
                         emsg.MessageID = EvtMsg.EVENT_MANAGE_PRINT_OUTIMAGE_TIMEOUT;
@@ -916,7 +916,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     // If the order data cannot be loaded, the out-image loop is stopped and
                     // restarted in the same way as for an error order.
-                    changeStateW(iUNIT_ID_PRINT, iUNIT_ID_HD_MANAGEMENT, eWholeState.PRINT_OUTIMAGE_LOOP_STOP);
+                    changeStateW(3, 2, eWholeState.PRINT_OUTIMAGE_LOOP_STOP);
 
                     EventMessage emsg = new EventMessage();
                     emsg.MessageID = EvtMsg.EVENT_MANAGE_PRINT_OUTIMAGE_TIMEOUT;

@@ -5,8 +5,6 @@ using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageQueue.DequeueEvent;
-using ZENROTIX.Controller.ManageOrder.State;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -21,7 +21,7 @@ namespace ZENROTIX.Controller.ManageOrder
         {
             // Only act while the ACQUIRE IMAGE slot of the whole-state table is waiting for a
             // command response; any other state drops the event silently.
-            if (state[(int)eWholeState.ALL_LOOP, 11]
+            if (state[2, 11]
                     != eWholeState.ACQUIRE_IMAGE_MANAGEMENT_CMD_RESPONSE)
                 return;
 
@@ -117,9 +117,9 @@ namespace ZENROTIX.Controller.ManageOrder
                         {
                             OrderDataAcc.LoadOrderData(wholeData.acqImage[loop-1].Order_ID, out tempOrderData);
                             tempOrderData.dispData.status_Disp = eOpeScreenOrderStatus.ACQUIRE_IMAGE_ABORT;         // 画面表示用のオーダー状態
-                            tempOrderData.dispData.RESERVE.State = (uint)eOpeScreenReserverStatus.ACQUIRE_IMAGE_ABORT;
+                            tempOrderData.dispData.RESERVE.State = (uint)eNKRSVOrderStatus.NKRSV_OrderStatus_Aborting;
                             tempOrderData.dispData.RESERVE.StateMessageID = CtrlCommon.GetReserveStatusMessageID((int)tempOrderData.dispData.RESERVE.State, true);
-                            tempOrderData.dispData.RESERVE.nReason = (uint)eReserveEjectReason.NONE_EJECT_REASON;  // 中間排出理由
+                            tempOrderData.dispData.RESERVE.nReason = (uint)eNKRSVReason.NKRSV_Reason_None;  // 中間排出理由
                             tempOrderData.dispData.RESERVE.ReasonMessageID = (uint)CtrlCommon.GetReserveEjectReasonMessageID((int)tempOrderData.dispData.RESERVE.nReason);
                             
                             disp_0x0010_WholeStateMachine(tempOrderData, ref screenEvent, true);
@@ -416,7 +416,7 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 JUDGE__EVENT_NHF_PLUS_OUTPUT_I_REASON_WHOLE(inEvent, wholeData);
             }
-            else if (state[(int)eWholeState.ALL_LOOP, (int)eState.STATE_1] == eWholeState.JUDGE_LOOP)
+            else if (state[2, 1] == eWholeState.JUDGE_LOOP)
             {
                 if (messageID == EvtMsg.EVENT_CHANGE_ORDER_IN_JUDGEQ)      //オーダー変更イベント
                 {
@@ -524,7 +524,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         }
                     }
                 }
-                else if (state[(int)eWholeState.JUDGE_LOOP, (int)eState.STATE_1] == eWholeState.JUDGE_LOOP_PAUSE)
+                else if (state[3, 1] == eWholeState.JUDGE_LOOP_PAUSE)
                 {
                     //チェック周期用タイマスタート
                     if (messageID == EvtMsg.EVENT_TIMEOUT_JUDGE_ORDER)
@@ -551,7 +551,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         }
                     }
                 }
-                else if (state[(int)eWholeState.JUDGE_LOOP, (int)eState.STATE_1] == eWholeState.JUDGE_LOOP_STOP)
+                else if (state[3, 1] == eWholeState.JUDGE_LOOP_STOP)
                 {
                     //チェック周期用タイマスタート
                     if (messageID == EvtMsg.EVENT_TIMEOUT_JUDGE_ORDER)
@@ -561,7 +561,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         if (checkJudgeOk(ref wholeData) == true)
                         {
                             //JUDGE中状態へ遷移
-                            changeStateW((int)eWholeState.JUDGE_LOOP, (int)eState.STATE_1, eWholeState.JUDGE_LOOP_JUDGE);
+                            changeStateW(3, 1, eWholeState.JUDGE_LOOP_JUDGE);
                         }
 
                         //タイマスタート
@@ -583,7 +583,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     }
 
                 }
-                else if (state[(int)eWholeState.JUDGE_LOOP, (int)eState.STATE_1] == eWholeState.JUDGE_LOOP_JUDGE)
+                else if (state[3, 1] == eWholeState.JUDGE_LOOP_JUDGE)
                 {
                     //チェック周期用タイマスタート
                     if (messageID == EvtMsg.EVENT_TIMEOUT_JUDGE_ORDER)
@@ -596,7 +596,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             wholeData.JudgeProcOrder = String.Empty;
 
                             //STOP中状態へ遷移
-                            changeStateW((int)eWholeState.JUDGE_LOOP, (int)eState.STATE_1, eWholeState.JUDGE_LOOP_STOP);
+                            changeStateW(3, 1, eWholeState.JUDGE_LOOP_STOP);
                         }
                         else                                        // JUDGE有り
                         {
@@ -626,7 +626,7 @@ namespace ZENROTIX.Controller.ManageOrder
         {
             // Printer events are handled only while the printer slot of the whole-state table
             // shows display info; in any other state they are dropped.
-            if (state[(int)eWholeState.ALL_LOOP, 7] == eWholeState.PRINTER_DSP_INFO)
+            if (state[2, 7] == eWholeState.PRINTER_DSP_INFO)
             {
                 if (messageID == EvtMsg.EVENT_PRINTER_STATUS)
                 {

@@ -8,12 +8,9 @@ using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.Controller.Common;
 using System.Xml.Serialization;
-using ZENROTIX.LibCsNHF.plus;
 using System.Text;
 using System.Threading;
 using System.Collections.Generic;
-using ZENROTIX.Controller.ManageOrder.Customer;
-using ZENROTIX.Framework;
 using System.ServiceProcess;
 using ZENROTIX.Controller.ManageAPCM;
 
@@ -604,10 +601,10 @@ namespace ZENROTIX.Controller.ManageOrder
                             OrderDataAcc.LoadOrderData(orderData.orderData.DispenserInfo.tEventMessageCopyResult[i].OrderID, out tempOrderData);
 
                             //orderIDから持ってきたディレクトリ情報が保持済みの場合、情報が保持されない場合、一度リトライする感じで
-                            tempOrderData.state00[(int)eState00ID.PROCESS_STATUS_1] = eOrderState.PROCESSING;
-                            tempOrderData.state01[(int)eState01ID.PRINT_OUTIMAGE] = eOrderState.PRINT_OUTIMAGE;
-                            tempOrderData.state01[(int)eState01ID.MEDIA_OUTIMAGE] = eOrderState.MEDIA_OUTIMAGE;
-                            tempOrderData.state02[(int)eState02ID.MEDIA_OUTIMAGE_WAITING_FRAME_SORT_XML] = eOrderState.MEDIA_OUTIMAGE_WAITING_FRAME_SORT_XML;
+                            tempOrderData.state00[0] = eOrderState.PROCESSING;
+                            tempOrderData.state01[4] = eOrderState.PRINT_OUTIMAGE;
+                            tempOrderData.state01[5] = eOrderState.MEDIA_OUTIMAGE;
+                            tempOrderData.state02[5] = eOrderState.MEDIA_OUTIMAGE_WAITING_FRAME_SORT_XML;
                         }
                     }
 

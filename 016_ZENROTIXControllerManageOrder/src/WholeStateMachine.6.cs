@@ -107,7 +107,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     if (orderData.orderData.DuplexPrintingInfo.Count == 0)
                     {
                         temp.state = setJudgeState(temp, ManageQueue.eWholeDataState.PRM_COLLECTION_WAIT);
-                        changeStateW((int)ManageQueue.eTask.TASK_JOB_CONTROL, (int)eStateAssigned.JUDGE, eWholeState.JUDGE_LOOP_PAUSE);
+                        changeStateW(3, 1, eWholeState.JUDGE_LOOP_PAUSE);
                         ManageQueue.EventMessageOrderID evtwork = new ManageQueue.EventMessageOrderID();
                         evtwork.MessageID = ManageQueue.EvtMsg.EVENT_FINISHED_JUDGE_PRINT_PRICE_DISP_EXIT;
                         evtwork.Order_ID = wholeData.judge[m].Order_ID;
@@ -190,7 +190,7 @@ namespace ZENROTIX.Controller.ManageOrder
             if (wholeData.JudgeProcOrder == inEvent_local.Order_ID)
             {
                 wholeData.JudgeProcOrder = string.Empty;
-                changeStateW((int)ManageQueue.eTask.TASK_JOB_CONTROL, (int)eStateAssigned.JUDGE, eWholeState.JUDGE_LOOP_STOP);
+                changeStateW(3, 1, eWholeState.JUDGE_LOOP_STOP);
             }
         }
 
@@ -209,7 +209,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     wholeData.judge[i].state = setJudgeState(wholeData.judge[i], ManageQueue.eWholeDataState.PRM_COLLECTION_WAIT);
                 }
             }
-            changeStateW((int)ManageQueue.eTask.TASK_JOB_CONTROL, (int)eStateAssigned.JUDGE, eWholeState.JUDGE_LOOP_STOP);
+            changeStateW(3, 1, eWholeState.JUDGE_LOOP_STOP);
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 evtwork.Order_ID = wholeData.JudgeProcOrder;
                 m_Queue.EnqueueEvent(evtwork);
                 wholeData.JudgeProcOrder = string.Empty;
-                changeStateW((int)ManageQueue.eTask.TASK_JOB_CONTROL, (int)eStateAssigned.JUDGE, eWholeState.JUDGE_LOOP_STOP);
+                changeStateW(3, 1, eWholeState.JUDGE_LOOP_STOP);
             }
         }
 
@@ -335,7 +335,7 @@ namespace ZENROTIX.Controller.ManageOrder
         /// <param name="screenEvent">スクリーンイベント格納用</param>
         private void stateMachine_LABEL_INDEX_MANAGEMENT(ManageQueue.EvtMsg messageID, object inEvent, ref tWholeData wholeData, ref List<object> screenEvent)
         {
-            eWholeState assignment_fromState = state[(int)eStateAssigned.LABEL_INDEX_MANAGEMENT, (int)eStateFrom.WHOLE];
+            eWholeState assignment_fromState = state[2, 18];
 
             switch (assignment_fromState)
             {

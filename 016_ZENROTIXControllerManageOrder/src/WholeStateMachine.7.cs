@@ -2,21 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMON.MESSAGE;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.CtrlCommon.ManageImage;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.Controller.Common.OperationScreenManageOrder;
-using TALMEVEX.Controller.CtrlCommon.ManageImage;
-using ZENROTIX.Controller.AdjustManager;
-using ZENROTIX.COMMON.PRINTER_CONTROL;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.COMMON.DEVICE;
-using Messaging = ZENROTIX.Controller.Common.Messaging;
-using ZENROTIX.COMMON.IPC;
-using ZENROTIX.Controller.Common.FAD;
-using ZENROTIX.OS.Win32Api;
 
 namespace ZENROTIX.Controller.ManageOrder
 {

@@ -1,27 +1,11 @@
 using System;
 using System.Collections.Generic;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.COMMONACC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.QueueBuffer;
 using ZENROTIX.Controller.OperationScreen;
-using ZENROTIX.Controller.OperationScreen.XMLACC;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.CommonByManageOrder;
-using ZENROTIX.Controller.Common.LOG;
-using ZENROTIX.Controller.ManageOrder.Common.XMLACC;
-using ZENROTIX.Controller.ManageOrder.FunctionDefine;
-using ZENROTIX.Controller.ManageOrder.ShareInfo;
-using ZENROTIX.Controller.ManageOrder.Common.COMMONACC;
-using ZENROTIX.Controller.ManageOrder.SleepPrint;
-using ZENROTIX.Controller.ManageOrder.Common;
-using ZENROTIX.Controller.ManageOrder.Common.LOG;
-using ZENROTIX.Controller.ManageOrder.CRct;
-using ZENROTIX.Controller.OperationScreenPartOfStateMachine;
 using System.Windows.Forms;
-using TALMEVEX.Utility;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.COMMON.PGRES;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.COMMON.LOG;
 

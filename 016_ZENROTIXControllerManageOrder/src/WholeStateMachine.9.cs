@@ -12,7 +12,7 @@ namespace ZENROTIX.Controller.ManageOrder
     {
         private void procEVENT_3B31_ex(
           object inEvent,
-          ref WholeStateMachine.tWholeData wholeData,
+          ref tWholeData wholeData,
           ref List<object> screenEvent)
         {
             ZENROTIX.OutDeviceIf.OutDeviceRenveRex.EventMessageEndOutJob eventMessageEndOutJob = (ZENROTIX.OutDeviceIf.OutDeviceRenveRex.EventMessageEndOutJob)inEvent;
@@ -95,7 +95,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
         private void procEVENT_MEDIA_MOVE_IN_PROCESS_TO_RESULT(
           object inEvent,
-          WholeStateMachine.tWholeData wholeData)
+          tWholeData wholeData)
         {
             EventMessageOrderID eventMessageOrderID = (EventMessageOrderID)inEvent;
             this.m_OrderLog.LogToMemory(3, string.Format("★[MEDIA_OUT_MANAGEMENT][{0}]EvtMsg.EVENT_MEDIA_MOVE_IN_PROCESS_TO_RESULT received", eventMessageOrderID.Order_No_Disp));
@@ -138,7 +138,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             // keeps its current state.
                             if ((int)orderData.state03[3] == 0 && wholeData.mediaOut.Count == 0)
                             {
-                                this.changeStateW(3, 13, WholeStateMachine.eWholeState.MEDIA_OUT_MANAGEMENT_LOOP_STOP);
+                                this.changeStateW(3, 13, eWholeState.MEDIA_OUT_MANAGEMENT_LOOP_STOP);
                                 EventMessage eventMessage = new EventMessage();
                                 eventMessage.MessageID = EvtMsg.EVENT_3B77_MEDIA_MANAGE_TIMEOUT;
                                 // This is a one-second timeout that posts
@@ -172,7 +172,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         if (wholeData.mediaOut[index1].state == eWholeDataState.MEDIA_OUT_PROCESS_END)
                         {
                             wholeData.mediaOut.RemoveAt(index1);
-                            this.changeStateW(3, 13, WholeStateMachine.eWholeState.MEDIA_OUT_MANAGEMENT_LOOP_STOP);
+                            this.changeStateW(3, 13, eWholeState.MEDIA_OUT_MANAGEMENT_LOOP_STOP);
                             EventMessage eventMessage = new EventMessage();
                             eventMessage.MessageID = EvtMsg.EVENT_3B77_MEDIA_MANAGE_TIMEOUT;
                             this.m_Timer.TimerStart(eTimerNumber.Timer_TIMEOUT_MEDIA_MANAGE, 1000, (object)eventMessage);
@@ -193,9 +193,9 @@ namespace ZENROTIX.Controller.ManageOrder
             this.SendMediaNo(wholeData);
         }
 
-        private WholeStateMachine.tWholeData procEVENT_3B32(
+        private tWholeData procEVENT_3B32(
           object inEvent,
-          WholeStateMachine.tWholeData wholeData)
+          tWholeData wholeData)
         {
             EventMessageOrderID eventMessageOrderID = (EventMessageOrderID)inEvent;
             this.m_OrderLog.LogToMemory(3, "★[MEDIA_OUT_MANAGEMENT]EvtMsg.EVENT_3B32 received, mes.Order_ID==[" + eventMessageOrderID.Order_ID + "]");

@@ -5,17 +5,13 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.QueueDeliver;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.OperationScreen;
-using ZENROTIX.Controller.ManageOrder.IF;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.OutImageCreate.OutImage;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using ZENROTIX.Controller.Common.XMLACC;
 
-using ZENROTIX.OutDeviceIf.ReportImage;
 
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -210,7 +206,7 @@ namespace ZENROTIX.Controller.ManageOrder
             // never jumps ahead of an operator's raise. With no raised order it goes to the front.
             for (int i = wholeData.acqImage.Count - 1; i >= 0; i--)
             {   // 最後尾から逆順LOOP：OrderOperationUpDown判定１回目
-                if (ZENROTIX.Controller.Common.eOperationUpDown.OPERATED_UP == wholeData.acqImage[i].OrderOperationUpDown)
+                if (eOperationUpDown.OPERATED_UP == wholeData.acqImage[i].OrderOperationUpDown)
                 {   // OrderOperationUpDownがOPERATED_UPならループを脱ける
                     int iNextPos = i + 1;
                     if (iNextPos >= wholeData.acqImage.Count)
@@ -269,7 +265,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 // プライスシートオーダーには発注枚数があるため、搭載カラーサイズオーダーだが出力しない場合があるため個別に扱う。                
                 if(printChInfo.m_VPricingSheetPrintSetting.Count > 0 )
                 {
-                    if (printChInfo.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eSwitchValue_OnOff.ON)
+                    if (printChInfo.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eOnOff.ON)
                     {
                         usePaper[printChInfo.m_VPricingSheetPrintSetting[0].m_FPaper_Type_No - 1] = true;
                     }
@@ -279,14 +275,14 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 // 台紙ラベル情報には発注枚数があるため、搭載カラーサイズオーダーだが出力しない場合があるため個別に扱う。
                 
-                if (printChInfo.m_FOutput_Media_Setting.m_FLabelIndexSw == (uint)eSwitchValue_OnOff.ON)
+                if (printChInfo.m_FOutput_Media_Setting.m_FLabelIndexSw == (uint)eOnOff.ON)
                 {
                     usePaper[printChInfo.m_FOutput_Media_Setting.m_FPaper_Type_No - 1] = true;
                 }
             }
             else
             {
-                if (printChInfo.m_FPrint_Setting.m_FOutPrintSw == (uint)eSwitchValue_OnOff.ON)
+                if (printChInfo.m_FPrint_Setting.m_FOutPrintSw == (uint)eOnOff.ON)
                 {
                     usePaper[printChInfo.m_FPrint_Setting.m_FPrint_C_Size.m_FPaper_Type_No-1] = true;
                     usePaper[printChInfo.m_FPrint_Setting.m_FPrint_P_Size.m_FPaper_Type_No-1] = true;
@@ -296,7 +292,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {   // SW off=1個 
                     offSwCount++;
                 }
-                if (printChInfo.m_FIndex_Print_Setting.m_FOutIndexSw == (uint)eSwitchValue_OnOff.ON)
+                if (printChInfo.m_FIndex_Print_Setting.m_FOutIndexSw == (uint)eOnOff.ON)
                 {
                     usePaper[printChInfo.m_FIndex_Print_Setting.m_FIndex_135.m_FPaper_Type_No-1] = true;
                     usePaper[printChInfo.m_FIndex_Print_Setting.m_FIndex_240.m_FPaper_Type_No-1] = true;
@@ -306,7 +302,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {   // SW off=1個 
                     offSwCount++;
                 }
-                if (printChInfo.m_FOutput_Media_Setting.m_FLabelIndexSw == (uint)eSwitchValue_OnOff.ON)
+                if (printChInfo.m_FOutput_Media_Setting.m_FLabelIndexSw == (uint)eOnOff.ON)
                 {
                     ZENROTIX.Controller.Common.XMLACC.Order_Info order_Data;
                     if (m_manageOrderData.selectOrder_InfoToStruct(Order_ID, out order_Data))
@@ -324,7 +320,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
                 if (printChInfo.m_VPricingSheetPrintSetting.Count > 0)
                 {
-                    if (printChInfo.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eSwitchValue_OnOff.ON)
+                    if (printChInfo.m_VPricingSheetPrintSetting[0].m_FOutPricingSheetSw == (uint)eOnOff.ON)
                     {
                         usePaper[printChInfo.m_VPricingSheetPrintSetting[0].m_FPaper_Type_No-1] = true;
                     }
@@ -557,7 +553,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     try
                     {
                         // A value of 1 selects the ascending strings. The sort helpers test the
-                        // same setting against eOrderPriority.ON.
+                        // same setting against eOnOff.ON.
                         if ( 1 == CCommonConfigXml.getOrderPriority())
                         {
                             m_OrderLog.LogToMemory(3, string.Format("■■PaperSortLog ソート結果(小さい順)■■{0} : OrderID={1} : OrderNoDisp={2} : ASC = [{3}],[{4}]", i, wholeData.acqImage[i].Order_ID, wholeData.acqImage[i].OrderNoDisp, wholeData.acqImage[i].paperResInfo.validPaperAscStr, wholeData.acqImage[i].paperResInfo.invalidPaperAscStr));
@@ -660,7 +656,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     {
                         // The position i in sortOrders travels with each entry alongside the paper
                         // counts and strings.
-                        if (CCommonConfigXml.getOrderPriority() == (uint)eOrderPriority.ON)
+                        if (CCommonConfigXml.getOrderPriority() == (uint)eOnOff.ON)
                         {
                             paperSortAsc.Add(new paperSortAsc(
                                     aquImage[j].paperResInfo.validPaperNum,
@@ -687,7 +683,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
             // The setting is read again here, so it must not change between filling the list and
             // sorting it.
-            if (CCommonConfigXml.getOrderPriority() == (uint)eOrderPriority.ON)
+            if (CCommonConfigXml.getOrderPriority() == (uint)eOnOff.ON)
             {
                 paperSortAsc.Sort();
                 for (int i = 0; i < paperSortAsc.Count; i++)
@@ -717,7 +713,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     if (aquImage[j].Order_ID == sortOrders[i])
                     {
-                        if (CCommonConfigXml.getOrderPriority() == (uint)eOrderPriority.ON)
+                        if (CCommonConfigXml.getOrderPriority() == (uint)eOnOff.ON)
                         {
                             // All orders here have zero valid papers. A non-media order keeps its
                             // papers in the invalid string. A media-only order marks every paper
@@ -760,7 +756,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
             }
 
-            if (CCommonConfigXml.getOrderPriority() == (uint)eOrderPriority.ON)
+            if (CCommonConfigXml.getOrderPriority() == (uint)eOnOff.ON)
             {
                 paperSortAsc.Sort();
                 for (int i = 0; i < paperSortAsc.Count; i++)

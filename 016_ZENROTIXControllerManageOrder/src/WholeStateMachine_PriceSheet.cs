@@ -7,17 +7,11 @@ namespace ZENROTIX.Controller.ManageOrder
     using ZENROTIX.Controller.Common.XMLACC;    //Add 110825
     using ZENROTIX.Controller.ManageQueue;      //Add 110825
     using ZENROTIX.OutDeviceIf;                 //Add 110825
-    using ZENROTIX.COMMON.TIMER;                //Add 110825
-    using ZENROTIX.Controller.Common.Exceptions;//Add 110825
     using ZENROTIX.Controller.ManageOrder;
-    using ZENROTIX.ControllerIF.GUIShareMemory; //Add 130305
     using System.Net;
     using ZENROTIX.COMMON.LOG;
     using ZENROTIX.DB.manageOrder;
     using ZENROTIX.DB;
-    using ZENROTIX.DB.DBAccess;
-    using ZENROTIX.DB.deviceEventLogData;
-    using ZENROTIX.DB.shareMemory;
     using System.Diagnostics;
     ///<summary>WorkFlow Controller</summary>
     public partial class WholeStateMachine
@@ -462,8 +456,8 @@ namespace ZENROTIX.Controller.ManageOrder
 
                 // Both end marks are set to completion, so the acquire and judge stages count as
                 // done for a price-sheet order.
-                priceOrderData.acquireTblEndMark = ZENROTIX.Controller.Common.eEndMark.COMPLETION;
-                priceOrderData.judgeTblEndMark = ZENROTIX.Controller.Common.eEndMark.COMPLETION;
+                priceOrderData.acquireTblEndMark = eEndMark.COMPLETION;
+                priceOrderData.judgeTblEndMark = eEndMark.COMPLETION;
                 //オーダー情報表示
                 ZENROTIX.Controller.ManageQueue.EventMessageChangeOrder msg;
                 msg = new EventMessageChangeOrder();

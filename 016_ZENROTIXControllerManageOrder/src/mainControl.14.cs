@@ -3,14 +3,10 @@ using System.IO;
 using System.Threading;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.Controller.Order;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.user;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.ManageOrder;
-using ZENROTIX.Controller.ManageOrder.HotFolder;
-using ZENROTIX.Controller.ManageOrder.FPixology;
 
 using System.Diagnostics;
 using System.ServiceProcess;
@@ -202,7 +198,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 NET_SHARE_ERROR share_ret = (NET_SHARE_ERROR)iRet;
                 UInt32 SubNo;
 
-                if(share_ret != NET_SHARE_ERROR.NERR_Success)
+                if(share_ret != NET_SHARE_ERROR.NERR_SUCCESS)
                 {
                     // When the scheduler is installed, any share error other than a duplicate
                     // blocks on attention 15000 and returns false. Otherwise the error only shows

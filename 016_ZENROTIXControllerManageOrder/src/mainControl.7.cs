@@ -240,18 +240,18 @@ namespace ZENROTIX.Controller.ManageOrder
 			{
 				if (CheckFilmCode.FilmCodeAnalysis(pieceInfo.m_VScanning_Info[0].m_FFilm_Code) == FilmeType.film_APS_SIZE_FILM) // APS
 				{
-					maxIndexNum = IndexPrint.GetMaxIndexNum((int)printChSettings.m_FIndex_Print_Setting.m_FIndex_240.m_FIndex_ID, configXml, pieceInfo.m_VScanning_Info[0].m_FFilm_Code);
+					maxIndexNum = ZENROTIX.OutImageCreate.IndexPrint.GetMaxIndexNum((int)printChSettings.m_FIndex_Print_Setting.m_FIndex_240.m_FIndex_ID, configXml, pieceInfo.m_VScanning_Info[0].m_FFilm_Code);
 				}
 				else
 				{
-					maxIndexNum = IndexPrint.GetMaxIndexNum((int)printChSettings.m_FIndex_Print_Setting.m_FIndex_135.m_FIndex_ID, configXml, pieceInfo.m_VScanning_Info[0].m_FFilm_Code);
+					maxIndexNum = ZENROTIX.OutImageCreate.IndexPrint.GetMaxIndexNum((int)printChSettings.m_FIndex_Print_Setting.m_FIndex_135.m_FIndex_ID, configXml, pieceInfo.m_VScanning_Info[0].m_FFilm_Code);
 				}
 			}
 			else
 			{
 				// Non-film media passes 0 as the film code because the index layout does not
 				// depend on it.
-				maxIndexNum = IndexPrint.GetMaxIndexNum((int)printChSettings.m_FIndex_Print_Setting.m_FIndex_Media.m_FIndex_ID, configXml, 0);
+				maxIndexNum = ZENROTIX.OutImageCreate.IndexPrint.GetMaxIndexNum((int)printChSettings.m_FIndex_Print_Setting.m_FIndex_Media.m_FIndex_ID, configXml, 0);
 			}
 
 			return maxIndexNum;

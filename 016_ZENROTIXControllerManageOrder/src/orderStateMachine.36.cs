@@ -8,7 +8,6 @@ using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.DB.manageOrder;
 
-using ZENROTIX.OperationScreen;
 using System.Windows.Forms;
 using ZENROTIX.NHFplus;
 

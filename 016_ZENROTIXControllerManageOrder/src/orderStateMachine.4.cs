@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.DB;
-using ZENROTIX.KNEPRN;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.DigitalPrinter.NHFplus;
-using ZENROTIX.talmevexIpcPipe;
 using ZENROTIX.Controller.ManageQueue;
 
 
@@ -30,13 +27,13 @@ namespace ZENROTIX.Controller.ManageOrder
                                                int JudgePos,
                                                eOrderDataJudge_PrintType printType,
                                                bool forcePrint,
-                                               ZENROTIX.Controller.ManageQueue.tWholeData wholeData,
+                                               tWholeData wholeData,
                                                ref UInt32 Job_ID,
                                                ZENROTIX.Controller.Common.XMLACC.Print_Info printInfoStrct,
                                                string Order_ID, UInt32 Piece_ID, int Judge_No,
                                                ZENROTIX.Controller.Common.XMLACC.PrintCH_Settings printChStruct,
                                                ZENROTIX.Controller.Common.XMLACC.ALLPRNXML apcmXmlStruct,
-                                               ref ZENROTIX.Controller.ManageQueue.tOrderDataJudge_Item tmp1,
+                                               ref tOrderDataJudge_Item tmp1,
                                                string specialPrinter,
                                                ref int printInfoNo, ref int paperInfoNo, ref string ipAddress, ref string ext,
                                                ZENROTIX.Controller.Common.XMLACC.CONFIGXML configXml,
@@ -244,7 +241,7 @@ namespace ZENROTIX.Controller.ManageOrder
         /// </summary>
         private void Distribution_Unit_2(ref tOrderData orderData,
                                                eOrderDataJudge_PrintType printType,
-                                               ZENROTIX.Controller.ManageQueue.tWholeData wholeData,
+                                               tWholeData wholeData,
                                                ref UInt32 Job_ID,
                                                ref ZENROTIX.Controller.Common.XMLACC.Print_Info printInfoStrct,
                                                string Order_ID, UInt32 Piece_ID, int Judge_No,

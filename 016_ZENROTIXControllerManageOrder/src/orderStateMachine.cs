@@ -1,21 +1,10 @@
 using System;
 using System.Collections.Generic;
-using ZENROTIX.COMMON.CONTROL;
 using ZENROTIX.COMMON.LOG;
-using NK_LIB_CONTROLLER.Common.IPC;
-using ZENROTIX.Controller.Common.IPC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.Common.File;
 using ZENROTIX.Controller.Common;
-using ManageOrderCtrl.resources;
-using ZENROTIX.Controller.Operation;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.RecoveryControl;
-using ManageOrderCtrl;
-using CtrlCommonCs.global;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DB.CND;
-using NK_LIB_CONTROLLER.Common.IPC.STRUCT;
 using System.IO;
 
 namespace ZENROTIX.Controller.ManageOrder

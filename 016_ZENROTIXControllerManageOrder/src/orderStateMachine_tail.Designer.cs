@@ -10,17 +10,13 @@ using ZENROTIX.OutImageCreate;
 using ZENROTIX.OutDeviceIf;
 using ZENROTIX.Controller.OperationScreen;
 using ZENROTIX.DB.manageEZiSClickData;
-using ZENROTIX.DB.manageInpData;
 using ZENROTIX.DB.manageOrder;
 using ZENROTIX.DB.manageTotalData;
 using ZENROTIX.DB.OperationScreenData;
 using ZENROTIX.Controller.Common;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
-using ZENROTIX.TalmevexDevCtrlManager;
-using ZENROTIX.Controller.Common.ManageApAcs;
 using Npgsql;
-using ZENROTIX.Controller.CtrlCommon;
 
 
 namespace ZENROTIX.Controller.ManageOrder
@@ -190,7 +186,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             break;
                         }
 
-                        if ( orderData.printOutImageTbl[i].item[j].state != eJobState.ePROCESSING
+                        if ( orderData.printOutImageTbl[i].item[j].state != ePrintOutImageItemState.OUTPUT_IMAGE_IS_BEING_MADE
                             && !orderData.printOutImageTbl[i].item[j].PrintImageDeletePossibleFlg )
                         {
                             uint j_Piece_ID;
@@ -348,7 +344,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             {
                                 foreach (tOrderDataPrintOutImage_Item ii_item in orderData.printOutImageTbl[i3].item)
                                 {
-                                    if (ii_item.FrameNo == Frame_No && ii_item.state == eJobState.ePROCESSING)
+                                    if (ii_item.FrameNo == Frame_No && ii_item.state == ePrintOutImageItemState.OUTPUT_IMAGE_IS_BEING_MADE)
                                     {
                                         deleteFlag = false;
                                     }

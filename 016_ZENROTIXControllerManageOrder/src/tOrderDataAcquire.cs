@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using ZENROTIX.COMMON;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.DataStore;
 using ZENROTIX.Controller.ManageQueue;
 
 namespace ZENROTIX.Controller.ManageOrder

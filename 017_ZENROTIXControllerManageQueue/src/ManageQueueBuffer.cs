@@ -122,6 +122,7 @@ namespace ZENROTIX.Controller.ManageQueue
                         // - オーダー終了状態にすること無し。       TEL
             , EndOrder  // 全停止ためオーダー終了状態にする
                         // - 機器全停止の為、オーダー終了状態にする TEL
+            , PRG_STOP = Normal  // 運転画面の停止ボタン
         };
 
         /// <summary>動作モード選択</summary>
@@ -284,7 +285,7 @@ namespace ZENROTIX.Controller.ManageQueue
             PrintCount = Item.countDiff;
             FinishTime = Item.TimeState_old;
             priority = Item.priority_old;
-            PaymentComplite = ePaymentComplite.COMPLETE;
+            PaymentComplite = ePaymentComplite.PAY_CHANGE;
         }
         /// <summary> constructor</summary>
         public EventMessageOrderChangeStatus()
@@ -297,7 +298,7 @@ namespace ZENROTIX.Controller.ManageQueue
             // yyyy/MM/dd HH:mm layout that FinishTime receives from the item.
             FinishTime = "0000/00/00 00:00";
             priority = 0;
-            PaymentComplite = ePaymentComplite.COMPLETE;
+            PaymentComplite = ePaymentComplite.PAY_CHANGE;
         }
 
         /// <summary>コンストラクタ</summary>
@@ -313,7 +314,7 @@ namespace ZENROTIX.Controller.ManageQueue
             priority = Item.priority_old;
             // Unlike the other constructors, this one marks payment as not complete and the status
             // as printing.
-            PaymentComplite = ePaymentComplite.NOT_COMPLETE;
+            PaymentComplite = ePaymentComplite.NON_PAY_CHANGE;
         }
     }
 
@@ -815,6 +816,24 @@ namespace ZENROTIX.Controller.ManageQueue
         CHANGE,
         RESERVE_CHANGE,
         COUNT,
+
+        // The other parts' names for the same process types
+        Registration = REGISTRATION,
+        regist = REGISTRATION,
+        J_REGIST = REGISTRATION,
+        ADD = REGISTRATION,
+        INSERT = REGISTRATION,
+        IDLING_TO_ACQUIRE = REGISTRATION,
+        EVENTMESSAGECHANGEORDER = REGISTRATION,
+        CONVERSION_TYPE_EVENT = REGISTRATION,
+        Change = CHANGE,
+        change = CHANGE,
+        J_KEY_CHANGE = CHANGE,
+        CHANGE_STATE = CHANGE,
+        CHANGE_ORDER = CHANGE,
+        RESETTIME = CHANGE,
+        START_ORDER = CHANGE,
+        ACQUIRE_TO_RESERVED = RESERVE_CHANGE,
     }
 
     /// <summary>
@@ -1030,6 +1049,10 @@ namespace ZENROTIX.Controller.ManageQueue
         public uint PrintChNo;                  // CT連携
         /// <summary>原稿が「画像なし」</summary>
         public bool IsNoneImage;    // CT連携
+        /// <summary>EZQA orderGUID</summary>
+        public string EZQA_orderGUID;
+        /// <summary>EZQA 一括アップロード情報</summary>
+        public string EZQA_orderBlkPath;
     }
 
     /// <summary>
@@ -1264,6 +1287,8 @@ namespace ZENROTIX.Controller.ManageQueue
         //（C#-SPEC V2.00）
         /// <summary>コマ指示XML格納先ﾊﾟｽ</summary>
         public string commandOrderXmlPath;
+        /// <summary>仕分けプリントトレイ (コマ指示XML)</summary>
+        public uint SortPrintTray;
 
         /// <summary> CT Edit Printをサポートメディアプリント網羅判定</summary>
         public bool OutCTMediaSW;

@@ -4,6 +4,9 @@ namespace ZENROTIX.Controller.ManageQueue {
 	/// </summary>
 	public enum RESULT : int {
 		RSLT_FALSE = 0,	///< FALSE
-		RSLT_TRUE = 1	///< TRUE
+		RSLT_TRUE = 1,	///< TRUE
+		NG = RSLT_FALSE,
+		OK = RSLT_TRUE,
+		NORMAL = RSLT_TRUE
 	}
 }

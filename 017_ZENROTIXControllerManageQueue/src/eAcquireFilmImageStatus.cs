@@ -8,6 +8,12 @@ namespace ZENROTIX.Controller.ManageQueue {
         /// <summary>
         /// COUNT is 2, the number of real states.
         /// </summary>
-        COUNT
+        COUNT,
+
+        NOT_ACQUIRED = UNACQUISITION,
+        DEVICE_COMPLETION = ACQUISITION,
+        NONE = COUNT + 1,
+        NOTCHECKED,
+        HAS_RESPONSE
     }
 }

@@ -9,6 +9,7 @@ namespace ZENROTIX.Controller.ManageQueue
 		/// A zeroed value reads as ERROR_RELEASE.
 		/// </summary>
 		ERROR_RELEASE,		/// ジャム解除
-		ERROR_OCCOR			/// ジャム発生
+		ERROR_OCCOR,			/// ジャム発生
+		CONTINUE_ORDER
 	}
 }

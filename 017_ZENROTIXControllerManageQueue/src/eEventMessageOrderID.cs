@@ -8,7 +8,10 @@ namespace ZENROTIX.Controller.ManageQueue
 		/// NORMAL is 0 and is the default.
 		/// </summary>
 		NORMAL,				//	通常
-		DELETE_PROCESS_ORDER//	削除処理中オーダを削除する時
+		DELETE_PROCESS_ORDER,//	削除処理中オーダを削除する時
+		NOT_ORDER_WIN,
+		PAGE_SUCCESS4PRINTIND,
+		TOTALCNTUP
 
 	}
 }

@@ -10,5 +10,7 @@ namespace ZENROTIX.Controller.ManageQueue
         /// </summary>
         EXCECUTE,    /// 実行
         CANCEL,     /// 中断
+        EXEC = EXCECUTE,
+        EXECUTE = EXCECUTE,
     }
 }

@@ -7,6 +7,21 @@ namespace ZENROTIX.Controller.ManageQueue
         /// <summary>
         /// COUNT is 2 and is usable as an array length.
         /// </summary>
-        COUNT
+        COUNT,
+
+        OPERATION = ORDER,
+        BtnPress = IN_PROCESS_BUTTON,
+        NONE = COUNT + 1,
+        NOT = NONE,
+        NO_HIGH = NONE,
+        IsST,
+        IsNotST,
+        Job,
+        ONDEMAND_ORDER,
+        PAPER_OUT,
+        PRESCAN_FINISHED,
+        REASON_MANUAL,
+        REASON_UNIQUE_ORDER,
+        START_FRAME
     }
 }

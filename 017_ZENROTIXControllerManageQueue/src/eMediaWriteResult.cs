@@ -7,6 +7,8 @@ namespace ZENROTIX.Controller.ManageQueue {
         /// SUCCESS is 0, the default.
         /// </summary>
         SUCCESS,    /// 正常
-        ERROR       /// 異常
+        ERROR,       /// 異常
+        eWRITING_INTERFACE_SUCCESS = SUCCESS,
+        eSEND_SCRIPT_FAIL = ERROR
     }
 }

@@ -14,6 +14,13 @@ namespace ZENROTIX.Controller.ManageQueue
 		ORDER_PRINT_PRINTING,				// プリント中
 		ORDER_PRINT_CONPLITE,				// プリント終了
 		ORDER_ERROR_STOP,					// オーダ停止スキャナエラー
-		ORDER_ERROR_POSE					// オーダ一時停止スキャナエラー
+		ORDER_ERROR_POSE,					// オーダ一時停止スキャナエラー
+
+		// The operation screen's names
+		Waiting = ORDER_PRINT_WAIT,
+		Printing = ORDER_PRINT_PRINTING,
+		Complete = ORDER_PRINT_CONPLITE,
+		Error = ORDER_ERROR_STOP,
+		Deleted
 	}
 }

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Runtime.Remoting.Messaging;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.DB.PF_DATA;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.ManageQueue;
@@ -43,25 +42,25 @@ namespace ZENROTIX.NHFplus
             // Example: a keeping drive of "d:" with install path "C:\App" gives "D:\App\NHF_Plus".
             // Only the drive letter comes from config, and the rest of the path comes from the
             // install path. With no install path, a fixed sub-path chosen by system mode is
-            // appended.
+            // appended. KeepingDrive tells where the drive lies under Mono.
             string drive = CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive[0].ToUpper();
             string driveType = drive;
             string strRootPath = CRegAcc.getInstallPath();
             if (strRootPath != String.Empty)
             {
-                drive = drive[0] + strRootPath.Substring(1) + "\\NHF_Plus";
+                drive = KeepingDrive.PathOn(drive, strRootPath + "\\NHF_Plus");
             }
             else if (CRegAcc.System == SYSTEM_MODE.EPSON)
             {
-                drive += "\\epson\\NHF_Plus";
+                drive = KeepingDrive.PathOn(drive, "\\epson\\NHF_Plus");
             }
             else
             {
-                drive += "\\talnoVex\\NHF_Plus";
+                drive = KeepingDrive.PathOn(drive, "\\talnoVex\\NHF_Plus");
             }
 
             // ﾄﾞﾗｲﾌﾞの存在ﾁｪｯｸ
-            string[] logicalDrives = Directory.GetLogicalDrives();
+            string[] logicalDrives = KeepingDrive.GetLogicalDrives();
             bool boFindDriveType = false;
             for (int i = 0; i < logicalDrives.Length; i++)
             {
@@ -83,24 +82,10 @@ namespace ZENROTIX.NHFplus
             }
 
             // ｵﾌﾞｻﾞｰﾊﾞﾌｫﾙﾀﾞが置かれるﾄﾞﾗｲﾌﾞがﾛﾜ対応されているかﾁｪｯｸ
-            DriveInfo[] drivesInfo = DriveInfo.GetDrives();
+            // The order folder is created only on a fixed drive. On other drive types,
+            // addFileSystemWatcher still runs but watches nothing unless the folder already exists.
             string driveSelection = CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive[0] + Path.DirectorySeparatorChar;
-            bool boKeepingDrive = false;
-            for (int i = 0; i < drivesInfo.Length; i++)
-            {
-                if (drivesInfo[i].Name.ToUpper() == driveSelection)
-                {
-                    // The order folder is created only on a fixed drive. On other drive types,
-                    // addFileSystemWatcher still runs but watches nothing unless the folder
-                    // already exists.
-                    if (drivesInfo[i].DriveType != DriveType.Fixed)
-                    {
-                        break;
-                    }
-                    boKeepingDrive = true;
-                    break;
-                }
-            }
+            bool boKeepingDrive = KeepingDrive.IsFixed(driveSelection);
 
             // ofﾌｫﾙﾀﾞ作成
             if (boKeepingDrive == true)
@@ -376,7 +361,7 @@ namespace ZENROTIX.NHFplus
                             {
                                 // ===== input -> controller MessageCode:0x0010 =====
                                 if (File.Exists(strCode + Path.DirectorySeparatorChar + "CancelReq.xml") &&
-                                    File.Exists(strCode + Path.DirectorySeparatorChar + "command_order.xml"))
+                                    File.Exists(strCode + Path.DirectorySeparatorChar + ConstNHFPlus.DemTrigFileName))
                                 {
                                     // ====== CancelReq.xml Acc ======
                                     NHF_Plus_Cancel cReq;
@@ -386,7 +371,7 @@ namespace ZENROTIX.NHFplus
                                     // ====== command_order.xml Acc ======
                                     NHF_Plus_Order_Info cOrderOrg;
                                     XmlAccess.XMLFile2Struct<NHF_Plus_Order_Info>(
-                                        strCode + Path.DirectorySeparatorChar + "command_order.xml", out cOrderOrg);
+                                        strCode + Path.DirectorySeparatorChar + ConstNHFPlus.DemTrigFileName, out cOrderOrg);
 
                                     // An empty kind list is logged and still treated as a cancel
                                     // notice. A kind other than CANCEL_NOTICE sends nothing, but
@@ -529,7 +514,7 @@ namespace ZENROTIX.NHFplus
         }
 
         /// <summary>
-        /// Reason carries the CancelType as a number: BY_APPLICATION is 0 and BY_TIMEOUT is 1.
+        /// Reason carries the CancelType as a number: BY_APPLICATION is 0.
         /// </summary>
         private void MessageOrderCancelReq_I(string Order_ID, string folder, CancelType ct)
         {
@@ -1161,7 +1146,7 @@ namespace ZENROTIX.NHFplus
         /// </summary>
         public void ChangeFolderList(string addDrive)
         {
-            string addDriveType = Directory.GetDirectoryRoot(addDrive).ToUpper();
+            string addDriveType = KeepingDrive.GetRoot(addDrive).ToUpper();
 
             bool isAddd = false;
             if (m_FolderList.Count > 0)
@@ -1169,7 +1154,7 @@ namespace ZENROTIX.NHFplus
                 for (int i = 0; i < m_FolderList.Count; i++)
                 {
                     string tmpFolder = (string)m_FolderList[i];
-                    string tmpPath = Directory.GetDirectoryRoot(tmpFolder).ToUpper();
+                    string tmpPath = KeepingDrive.GetRoot(tmpFolder).ToUpper();
 
                     if (tmpPath == addDriveType)
                     {
@@ -1308,15 +1293,6 @@ namespace ZENROTIX.NHFplus
                 CCommonLog.putLogStackTrace(CCommonLog.aqulog, ex.StackTrace);
             }
         }
-    }
-
-    /// <summary>
-    /// Stored as uint in the cancel notice's Reason field.
-    /// </summary>
-    public enum CancelType
-    {
-        BY_APPLICATION,
-        BY_TIMEOUT
     }
 
 }

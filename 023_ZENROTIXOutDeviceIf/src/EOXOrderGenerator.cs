@@ -5,12 +5,19 @@ using System.Xml;
 using System.Xml.Serialization;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.OutDeviceInfo;
+using TalmevexException = ZENROTIX.Controller.Common.TalmevexException;
 
 namespace ZENROTIX.OutDeviceIf
 {
 	class EOXOrderGenerator : OrderGeneratorBase
 	{
+		/// <summary>Log levels of this generator (0 FATAL ... 3 DEBUG).</summary>
+		private static class LogLevel
+		{
+			public const int Error = ZENROTIX.COMMON.LOG.CTalmevexLogCommonBase.LOG_FATAL;
+			public const int Trace = ZENROTIX.COMMON.LOG.CTalmevexLogCommonBase.LOG_DEBUG;
+		}
+
 		private string mCVPText1;
 		private string mCVPText2;
 

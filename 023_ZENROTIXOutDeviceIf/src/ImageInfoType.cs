@@ -1,5 +1,4 @@
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.OutDeviceInfo;
 
 namespace ZENROTIX.OutDeviceIf
 {

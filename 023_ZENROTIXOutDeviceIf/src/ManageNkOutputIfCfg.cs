@@ -1,6 +1,3 @@
-using nkLogCommonNs;
-using ZENROTIX.NkCtrlCommon;
-using ZENROTIX.RegCommon;
 
 namespace ZENROTIX.OutDeviceIf
 {
@@ -25,7 +22,18 @@ namespace ZENROTIX.OutDeviceIf
         /// 135、240以外
         /// </summary>
         TYPE_MEDIA,
+        // Names the manage-order part uses for the same kinds.
+        TYPE135 = TYPE_135,
+        FILM = TYPE_135,
+        MEDIATYPE_FILM = TYPE_135,
+        TYPE120 = TYPE_240,
+        BR = TYPE_240,
+        MEDIATYPE_NA = TYPE_240,
+        TYPE_OTHER = TYPE_MEDIA,
+        DSC = TYPE_MEDIA,
+        PRINT = TYPE_MEDIA,
+        MEDIATYPE_INPUT_QUALITY = TYPE_MEDIA,
     };
 
-    public enum WEBAUTH_TYPE { BASIC, DIGEST, NTLM };
+    public enum WEBAUTH_TYPE { BASIC, DIGEST, NTLM, NONE = -1 };
 }

@@ -6,13 +6,9 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.IO;
 using System.Runtime.InteropServices;
-using ZENROTIX.COMMON.GUI;
-using ZENROTIX.COMMON.IPC;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMON.NKCERROR;
 
 
-using ZENROTIX.Controller.Ctrl;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.TalmevexException;
 using ZENROTIX.Controller.ManageQueue;
@@ -479,11 +475,11 @@ namespace ZENROTIX.OutDeviceIf
 
                     // Job番号別のメッセージ通知
                     if ((m_JobInfList[procPos].Job_ID >= 55001) && (m_JobInfList[procPos].Job_ID <= 55100)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_AUTO_TEST_PRINT;   // AsyncCode108
                     } else if ((m_JobInfList[procPos].Job_ID >= 55101) && (m_JobInfList[procPos].Job_ID <= 60000)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_TRANS_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_3AF1;   // AsyncCode108
                     } else {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_OUT_DEVICE_ORDER_JOB_COMPLETE;   // 1.4.0.0追加
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_OUT_COMPLETE_SHEET;   // 1.4.0.0追加
                     }
 
                     evtMsgCompJob.Order_No_Disp = m_JobInfList[procPos].Order_No_Disp;
@@ -921,11 +917,11 @@ namespace ZENROTIX.OutDeviceIf
                         // 55101–60000 does not look at the print number.
                         if ((m_JobInfList[procPos].Job_ID >= 55001) && (m_JobInfList[procPos].Job_ID <= 55100)
                             && (OutImageInf.PrtInf[i].Print_No >= 40000)) {
-                            evtMsgCompPrint.MessageID = EvtMsg.Q_EZLAB_ORDER_PRINT_COMPLETE;
+                            evtMsgCompPrint.MessageID = EvtMsg.EVENT_MANUAL_TEST_PRINT;
                         } else if ((m_JobInfList[procPos].Job_ID >= 55101) && (m_JobInfList[procPos].Job_ID <= 60000)) {
-                            evtMsgCompPrint.MessageID = EvtMsg.Q_EZLAB_TRANS_PRINT_COMPLETE;
+                            evtMsgCompPrint.MessageID = EvtMsg.EVENT_3AF2;
                         } else {
-                            evtMsgCompPrint.MessageID = EvtMsg.Q_OUT_DEVICE_PRINT_COMPLETE;
+                            evtMsgCompPrint.MessageID = EvtMsg.EVENT_OUT_COMPLETE_JOB;
                         }
 
                         // 全ての画像の排紙を通知
@@ -942,11 +938,11 @@ namespace ZENROTIX.OutDeviceIf
                         // the order-index message even outside 55001–55100.
                         if ((m_JobInfList[procPos].Job_ID >= 55001) && (m_JobInfList[procPos].Job_ID <= 55100)
                             || (OutImageInf.PrtInf[i].Print_No >= 40000)) {
-                            evtMsgCompShowIndex.MessageID = EvtMsg.Q_EZLAB_INDEX_PRINT_COMPLETE;
+                            evtMsgCompShowIndex.MessageID = EvtMsg.EVENT_BTN_SELECT_PRINT;
                         } else if ((m_JobInfList[procPos].Job_ID >= 55101) && (m_JobInfList[procPos].Job_ID <= 60000)) {
-                            evtMsgCompShowIndex.MessageID = EvtMsg.Q_EZLAB_TRANS_INDEX_PRINT_COMPLETE;
+                            evtMsgCompShowIndex.MessageID = EvtMsg.EVENT_3AF3;
                         } else {
-                            evtMsgCompShowIndex.MessageID = EvtMsg.Q_OUT_DEVICE_INDEX_PRINT_COMPLETE;
+                            evtMsgCompShowIndex.MessageID = EvtMsg.EVENT_COMPLETE_PRINT;
                         }
 
                         // ShowIndex画面にPrint枚数を通知
@@ -970,7 +966,7 @@ namespace ZENROTIX.OutDeviceIf
                         m_QueueBuffer.EnqueueEvent(evtMsgCompShowIndex);
 
                         // Micro回転画像のとき、Photo2CD隠し機能のときExEvtQOUT_PRINT_COMPLETE処理実行
-                        if (evtMsgCompShowIndex.MessageID == EvtMsg.Q_OUT_DEVICE_INDEX_PRINT_COMPLETE) {
+                        if (evtMsgCompShowIndex.MessageID == EvtMsg.EVENT_COMPLETE_PRINT) {
                             evtMsgCompletePrintEx.MessageID = EvtMsg.Q_EZLAB_INDEX_PRINT_COMPLETE_EX;
                             evtMsgCompletePrintEx.Order_ID = m_JobInfList[procPos].Order_ID;
                             evtMsgCompletePrintEx.Job_ID = m_JobInfList[procPos].Job_ID;
@@ -1189,11 +1185,11 @@ namespace ZENROTIX.OutDeviceIf
                     // 処理中のジョブで pause orderが来た
                     //=================================================
                     if ((m_JobInfList[procPos].Job_ID >= 55001) && (m_JobInfList[procPos].Job_ID <= 55100)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_AUTO_TEST_PRINT;   // AsyncCode108
                     } else if ((m_JobInfList[procPos].Job_ID >= 55101) && (m_JobInfList[procPos].Job_ID <= 60000)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_TRANS_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_3AF1;   // AsyncCode108
                     } else {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_OUT_DEVICE_ORDER_JOB_COMPLETE;   // 1.4.0.0追加 
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_OUT_COMPLETE_SHEET;   // 1.4.0.0追加 
                     }
 
                     evtMsgCompJob.Order_No_Disp = m_JobInfList[procPos].Order_No_Disp;
@@ -1213,11 +1209,11 @@ namespace ZENROTIX.OutDeviceIf
                     // 終了通知済、m_JobInfList削除済の場合
                     //=================================================
                     if ((DelJobInf.Job_ID >= 55001) && (DelJobInf.Job_ID <= 55100)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_AUTO_TEST_PRINT;   // AsyncCode108
                     } else if ((DelJobInf.Job_ID >= 55101) && (DelJobInf.Job_ID <= 60000)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_TRANS_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_3AF1;   // AsyncCode108
                     } else {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_OUT_DEVICE_ORDER_JOB_COMPLETE;   // 1.4.0.0追加 
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_OUT_COMPLETE_SHEET;   // 1.4.0.0追加 
                     }
 
                     evtMsgCompJob.Order_No_Disp = DelJobInf.Order_No_Disp;
@@ -1250,7 +1246,7 @@ namespace ZENROTIX.OutDeviceIf
 
             // A global stop is answered at once with success. It is not tied to any order.
             EventMessage evtMsg = new EventMessage();
-            evtMsg.MessageID = EvtMsg.Q_EZLAB_PAUSE_SUCESS;
+            evtMsg.MessageID = EvtMsg.EVENT_PAUSE_ALL_RES_W;
             m_QueueBuffer.EnqueueEvent(evtMsg);
         }
 
@@ -1267,11 +1263,11 @@ namespace ZENROTIX.OutDeviceIf
                 int procPos;
                 if (GetProcOrder(AbortJobInf.Order_ID, out procPos, AbortJobInf.Job_ID)) {
                     if ((m_JobInfList[procPos].Job_ID >= 55001) && (m_JobInfList[procPos].Job_ID <= 55100)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_AUTO_TEST_PRINT;   // AsyncCode108
                     } else if ((m_JobInfList[procPos].Job_ID >= 55101) && (m_JobInfList[procPos].Job_ID <= 60000)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_TRANS_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_3AF1;   // AsyncCode108
                     } else {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_OUT_DEVICE_ORDER_JOB_COMPLETE;   // 1.4.0.0追加 
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_OUT_COMPLETE_SHEET;   // 1.4.0.0追加 
                     }
 
                     evtMsgCompJob.Order_No_Disp = m_JobInfList[procPos].Order_No_Disp;
@@ -1289,11 +1285,11 @@ namespace ZENROTIX.OutDeviceIf
 
                 } else {
                     if ((AbortJobInf.Job_ID >= 55001) && (AbortJobInf.Job_ID <= 55100)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_AUTO_TEST_PRINT;   // AsyncCode108
                     } else if ((AbortJobInf.Job_ID >= 55101) && (AbortJobInf.Job_ID <= 60000)) {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_EZLAB_TRANS_ORDER_JOB_COMPLETE;   // AsyncCode108
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_3AF1;   // AsyncCode108
                     } else {
-                        evtMsgCompJob.MessageID = EvtMsg.Q_OUT_DEVICE_ORDER_JOB_COMPLETE;   // 1.4.0.0追加 
+                        evtMsgCompJob.MessageID = EvtMsg.EVENT_OUT_COMPLETE_SHEET;   // 1.4.0.0追加 
                     }
 
                     evtMsgCompJob.Order_No_Disp = AbortJobInf.Order_No_Disp;

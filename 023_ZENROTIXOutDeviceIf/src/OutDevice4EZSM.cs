@@ -116,12 +116,12 @@ namespace ZENROTIX.OutDeviceIf
         {
             for (int i = 0; i < MultiPrnInf.Length; i++)
             {
-                MultiPrnInf[i].stop = Status.Status_OFF;
+                MultiPrnInf[i].stop = Status.OPERATE;
                 MultiPrnInf[i].Out_Result = 0;
             }
 
             EventMessageStartPrint evStartPrint = new EventMessageStartPrint();
-            evStartPrint.MessageID = EvtMsg.Event_PRINT_INIT;
+            evStartPrint.MessageID = EvtMsg.EVENT_PRINT_START_COMPLETION;
             evStartPrint.MultiPrnInf = MultiPrnInf;
             m_QueueBuffer.EnqueueEvent(evStartPrint);
         }
@@ -135,7 +135,7 @@ namespace ZENROTIX.OutDeviceIf
             for (int i = 0; i < MultiPrnInf.Length; i++)
             {
                 EventMessageChangePrinterStatus eventMessageChangePrinterStatus = new EventMessageChangePrinterStatus();
-                eventMessageChangePrinterStatus.MessageID = EvtMsg.Event_PRINTERSTATUS_UPDATE;
+                eventMessageChangePrinterStatus.MessageID = EvtMsg.EVENT_PRINTER_STATUS;
                 eventMessageChangePrinterStatus.IPAddress = MultiPrnInf[i].IN_IpAddr;
                 eventMessageChangePrinterStatus.PrnState = MultiPrnInf[i].prnState;
                 eventMessageChangePrinterStatus.RcvState = 1;
@@ -218,7 +218,7 @@ namespace ZENROTIX.OutDeviceIf
                         }
 
                         ZENROTIX.Controller.ManageQueue.EventMessageChangeMagazine evMsg = new ZENROTIX.Controller.ManageQueue.EventMessageChangeMagazine();
-                        evMsg.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.Event_MAGAZINE_UPDATE;
+                        evMsg.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_MAGAZIZE_STATUS;
                         evMsg.IPAddress = strIPAddress;
                         evMsg.Out_Magagine = listMagzineA003;
                        
@@ -551,8 +551,8 @@ namespace ZENROTIX.OutDeviceIf
                                 }
 
                                 // 接続情報を設定
-                                m_MultiPrnInf[index].Out_ipsName = CRegAcc.getIpcName(eRegAcc_MODULE.TALMEVEX_PRINTER) + index;
-                                m_MultiPrnInf[index].stop = Status.Status_OFF;
+                                m_MultiPrnInf[index].Out_ipsName = CRegAcc.getIpcName(eRegAcc_MODULE.POM) + index;
+                                m_MultiPrnInf[index].stop = Status.OPERATE;
                                 m_MultiPrnInf[index].Out_Result = 0;
                                 index++;
                             }
@@ -564,7 +564,7 @@ namespace ZENROTIX.OutDeviceIf
 
                 // Sends printer initialization complete to control panel
                 EventMessageStartPrint evStartPrint = new EventMessageStartPrint();
-                evStartPrint.MessageID = EvtMsg.Event_PRINT_INIT;
+                evStartPrint.MessageID = EvtMsg.EVENT_PRINT_START_COMPLETION;
                 evStartPrint.MultiPrnInf = m_MultiPrnInf;
                 m_QueueBuffer.EnqueueEvent(evStartPrint);
 
@@ -572,7 +572,7 @@ namespace ZENROTIX.OutDeviceIf
                 for (int i = 0; i < m_MultiPrnInf.Length; i++)
                 {
                     EventMessageChangePrinterStatus eventMessageChangePrinterStatus = new EventMessageChangePrinterStatus();
-                    eventMessageChangePrinterStatus.MessageID = EvtMsg.Event_PRINTERSTATUS_UPDATE;
+                    eventMessageChangePrinterStatus.MessageID = EvtMsg.EVENT_PRINTER_STATUS;
                     eventMessageChangePrinterStatus.IPAddress = m_MultiPrnInf[i].IN_IpAddr;
 
                     if (m_MultiPrnInf[i].prnState == 2)
@@ -853,7 +853,7 @@ namespace ZENROTIX.OutDeviceIf
                             item.PrinterOnLineFlg = false;
                             if (clsNewAllPrinterInfo.m_VPrinters_Info[i].m_FIsExist == 1)  //Printer online(1)
                             {
-                                item.PrnStatus = eOpeScreenPrinterStatus.ON_LINE;
+                                item.PrnStatus = eOpeScreenPrinterStatus.IDLING;
                             }
                             else  //Printer offline(2)
                             {
@@ -1629,7 +1629,7 @@ namespace ZENROTIX.OutDeviceIf
                     if (strOrderID != string.Empty)
                     {
                         EventMessageOrderID evOrder = new EventMessageOrderID();
-                        evOrder.MessageID = EvtMsg.Event_ORDER_EXCEPTION;
+                        evOrder.MessageID = EvtMsg.EVENT_ORDER_EXCEPTION;
                         evOrder.Order_ID = strOrderID;
                         // イベント通知専用の処理になるので、イベント用プロセススレッドへ渡すように変更
                         m_QueueBuffer.EnqueueEvent(evOrder);
@@ -2044,7 +2044,7 @@ namespace ZENROTIX.OutDeviceIf
             if (!bRetVal)
             {
                 EventMessageOrderID evOrder = new EventMessageOrderID();
-                evOrder.MessageID = EvtMsg.Event_ORDER_EXCEPTION;
+                evOrder.MessageID = EvtMsg.EVENT_ORDER_EXCEPTION;
                 evOrder.Order_ID = StartJobInf.Order_ID;
                 // イベント通知専用の処理になるので、イベント用プロセススレッドへ渡すように変更
                 m_QueueBuffer.EnqueueEvent(evOrder);
@@ -2557,7 +2557,7 @@ namespace ZENROTIX.OutDeviceIf
         private void sendPrintNoToScreen()
         {
             Event_PRINT_NO_UPDATE ev_PnoSet = new Event_PRINT_NO_UPDATE();
-            ev_PnoSet.MessageID = EvtMsg.Event_PRINT_NO_UPDATE;
+            ev_PnoSet.MessageID = EvtMsg.EVENT_PROCESSING_PRINT_NO_UPDATE;
             ev_PnoSet.Order_IDs = new List<string>();
             ev_PnoSet.Order_No_Disps = new List<string>();
             ev_PnoSet.IsExpress = new List<bool>();
@@ -3366,11 +3366,11 @@ namespace ZENROTIX.OutDeviceIf
             // 60000, get their own completion message types. All others get the normal one.
             if ((tOutImage.Job_ID >= 55001 && tOutImage.Job_ID <= 55100) && (tOutImage.PrtInf[0].Print_No >= 40000))
             {
-                evCompPrint.MessageID = EvtMsg.Event_LOW_IMG_PRINT_COMPLETE;
+                evCompPrint.MessageID = EvtMsg.EVENT_MANUAL_TEST_PRINT;
             }
             else if (tOutImage.Job_ID >= 55101 && tOutImage.Job_ID <= 60000)
             {
-                evCompPrint.MessageID = EvtMsg.Event_RESERVE_PRINT_COMPLETE;
+                evCompPrint.MessageID = EvtMsg.EVENT_3AF2;
                 if (evCompPrint.Order_ID == null)
                 {
                     CCommonLog.outimagelog.LogToMemory(ECommonLog.LOG_LEVEL.INFO, "OrderID == null");
@@ -3378,7 +3378,7 @@ namespace ZENROTIX.OutDeviceIf
             }
             else
             {
-                evCompPrint.MessageID = EvtMsg.Event_PRINT_COMPLETE;
+                evCompPrint.MessageID = EvtMsg.EVENT_COMPLETE_NF_COPY;
             }
             // Queue to dispatcher
             m_QueueBuffer.EnqueueEvent(evCompPrint);
@@ -3411,13 +3411,13 @@ namespace ZENROTIX.OutDeviceIf
             // the low-image path.
             if ((OutImgInf.Job_ID >= 55001 && OutImgInf.Job_ID <= 55100) || (OutImgInf.PrtInf[0].Print_No >= 40000))
             {
-                evCompPrint.MessageID = EvtMsg.Event_LOW_IMG_OUT_PRINT;
+                evCompPrint.MessageID = EvtMsg.EVENT_BTN_SELECT_PRINT;
                 // Queue to dispatcher
                 m_QueueBuffer.EnqueueEvent(evCompPrint);
             }
             else if (OutImgInf.Job_ID >= 55101 && OutImgInf.Job_ID <= 60000)
             {
-                evCompPrint.MessageID = EvtMsg.Event_RESERVE_OUT_PRINT;
+                evCompPrint.MessageID = EvtMsg.EVENT_3AF3;
                 if (tStartJob.IsDuplexPrinting == true)
                 {
                     // 偶数枚目の出力直後に放出完了を通知
@@ -3443,7 +3443,7 @@ namespace ZENROTIX.OutDeviceIf
             }
             else
             {
-                evCompPrint.MessageID = EvtMsg.Event_OUT_PRINT;
+                evCompPrint.MessageID = EvtMsg.EVENT_OUT_COMPLETE_JOB;
                 if (tStartJob.IsDuplexPrinting == true)
                 {
                     // 偶数枚目の出力直後に放出完了を通知
@@ -3487,7 +3487,7 @@ namespace ZENROTIX.OutDeviceIf
 
             EventMessageCompletePrint evCompPrint = new EventMessageCompletePrint();
             evCompPrint.OutInfo = new T_OUTINFO[1];
-            evCompPrint.MessageID = EvtMsg.Event_MEDIA_OUT;
+            evCompPrint.MessageID = EvtMsg.EVENT_COMPLETE_PRINT;
             evCompPrint.Order_ID = OutImgInf.Order_ID;
             evCompPrint.Job_ID = OutImgInf.Job_ID;
             evCompPrint.OutInfo[0].uiOutCnt = printRept;
@@ -3540,15 +3540,15 @@ namespace ZENROTIX.OutDeviceIf
 
                 if (EndJobInf.Job_ID >= 55001 && EndJobInf.Job_ID <= 55100)
                 {
-                    evOutComJob.MessageID = EvtMsg.Event_LOW_IMG_OUT_COMPLETE;
+                    evOutComJob.MessageID = EvtMsg.EVENT_AUTO_TEST_PRINT;
                 }
                 else if (EndJobInf.Job_ID >= 55101 && EndJobInf.Job_ID <= 60000)
                 {
-                    evOutComJob.MessageID = EvtMsg.Event_RESERVE_OUT_COMPLETE;
+                    evOutComJob.MessageID = EvtMsg.EVENT_3AF1;
                 }
                 else
                 {
-                    evOutComJob.MessageID = EvtMsg.Event_OUT_COMPLETE;
+                    evOutComJob.MessageID = EvtMsg.EVENT_OUT_COMPLETE_SHEET;
                 }
 
                 endorder.m_VOrderID = strEZSMOrderId;
@@ -3686,7 +3686,7 @@ namespace ZENROTIX.OutDeviceIf
                 CCommonLog.outimagelog.LogToMemory(ECommonLog.LOG_LEVEL.INFO, string.Format("EndOutJob()" + ex.Message + ex.GetType().ToString()));
 
                 EventMessageOrderID evOrder = new EventMessageOrderID();
-                evOrder.MessageID = EvtMsg.Event_ORDER_EXCEPTION;
+                evOrder.MessageID = EvtMsg.EVENT_ORDER_EXCEPTION;
                 evOrder.Order_ID = strOrderIDCom;
                 // イベント通知専用の処理になるので、イベント用プロセススレッドへ渡すように変更
                 m_QueueBuffer.EnqueueEvent(evOrder);
@@ -4226,7 +4226,7 @@ namespace ZENROTIX.OutDeviceIf
         private void SendEventOrderException(string strOrderID)
         {
             EventMessageOrderID evOrder = new EventMessageOrderID();
-            evOrder.MessageID = EvtMsg.Event_ORDER_EXCEPTION;
+            evOrder.MessageID = EvtMsg.EVENT_ORDER_EXCEPTION;
             evOrder.Order_ID = strOrderID;
             // イベント通知専用の処理になるので、イベント用プロセススレッドへ渡すように変更
             m_QueueBuffer.EnqueueEvent(evOrder);
@@ -4256,7 +4256,7 @@ namespace ZENROTIX.OutDeviceIf
         {
             CCommonLog.outimagelog.LogToMemory(ECommonLog.LOG_LEVEL.INFO, String.Format("CreateStopJobInfo() called"));
             EventMessage evOutMsg = new EventMessage();
-            evOutMsg.MessageID = EvtMsg.Event_OUT_STOP;
+            evOutMsg.MessageID = EvtMsg.EVENT_PAUSE_ALL_RES_W;
             m_QueueBuffer.EnqueueEvent(evOutMsg);
         }
 

@@ -3,39 +3,22 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
-using ZENROTIX.COMMON.NET;
 using ZENROTIX.COMMON.LOG;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.DataManager;
 using ZENROTIX.Controller.Common.XMLACC;                    // for NQA2XML
-using ZENROTIX.Controller.Common.CRegistry.FORMAT;
-using ZENROTIX.Controller.Common.FileHandling;
-using ZENROTIX.Controller.Common.StatusSector;
-using ZENROTIX.Controller.Common.StatusSector.FormatInfo;
 
-using ZENROTIX.Controller.IPCCommon;
-using ZENROTIX.Controller.IPCCommon.IPCMessage;
-using ZENROTIX.Controller.IPCCommon.IPCMessage.IPCMessageType;
-using ZENROTIX.Controller.IPCCommon.IPCServer;
 
 using ZENROTIX.Controller.ManageQueue;                        // for EventMessage---n
-using ZENROTIX.Controller.Order.STSF.SQL;
 
-using ZENROTIX.TwoDimen.Symbol;
 
 using System.Security.Principal;
 using System.Reflection.Emit;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using ZENROTIX.Controller.Common.XMLACC.paper;
-using ZENROTIX.Controller.Common.XMLACC.SaiprintInfo;
 
-using ZENROTIX.Controller.PrintSystem.PrintLog;
-using ZENROTIX.Controller.Common.CRegistry;
 
-using ZENROTIX.Controller.PrintSystem;
 
 namespace ZENROTIX.OutDeviceIf
 {
@@ -71,7 +54,7 @@ namespace ZENROTIX.OutDeviceIf
                 XmlAccess.XMLMem2Struct<NQA2XML_A002>(BufCopy(obj), out NormalItem);
                 // EvXXX　ステータス情報をManageQueue経由でGUIに通知
                 QueueMessage = new EventMessageChangePrinterStatus();
-                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.PRINTER_STATUS_CHANGE;
+                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_PRINTER_STATUS;
                 QueueMessage.IPAddress = string.Copy(NormalItem.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_Vhost[0]);
                 QueueMessage.PrnState = (int)NormalItem.m_FIPC_Body_A002.m_FPrnState;
                 QueueMessage.RcvState = (int)NormalItem.m_FIPC_Body_A002.m_FRcvState;
@@ -271,7 +254,7 @@ namespace ZENROTIX.OutDeviceIf
                 }
                 // EvXXX　マガジン受取数をManageQueue経由でGUIに通知
                 EventMessageChangeMagazine QueueMessage = new EventMessageChangeMagazine();
-                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.PRINTER_COUNTER_CHANGE;
+                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_MAGAZIZE_STATUS;
                 QueueMessage.IPAddress = string.Copy(NormalItem.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_Vhost[0]);
                 QueueMessage.Out_Magagine = NormalItem.m_FIPC_Body_A003.m_VMagazine_A003;
                 m_queBuffer.EnqueueEvent(QueueMessage);
@@ -385,7 +368,7 @@ namespace ZENROTIX.OutDeviceIf
                         }
                         // Once an abort has been received, late frame messages are logged but not
                         // counted or reported.
-                        if (jobInfo.RecieveAbortFlg == eOnOff.Off)
+                        if (jobInfo.RecieveAbortFlg == eOnOff.OFF)
                         {
                             ///プリント終了通知をマネージャーキューに積む。
                             EventMessageCompletePrint QueueMessage = new EventMessageCompletePrint();
@@ -405,13 +388,13 @@ namespace ZENROTIX.OutDeviceIf
                             if ((55001 <= uiJobID && uiJobID <= 55100) || (FrameNo >= 40000))
                             {
                                 // テストプリントのジョブ
-                                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVNET_OUTPUT_FINISH_TESTPRINT;
+                                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_BTN_SELECT_PRINT;
                                 m_queBuffer.EnqueueEvent(QueueMessage);
                             }
                             else if (55101 <= uiJobID && uiJobID <= 60000)
                             {
                                 // ReservePrintで送信したのジョブ
-                                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVNET_OUTPUT_FINISH_CORRECHTION;
+                                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_3AF3;
                                 // For duplex ReservePrint jobs only the back side raises the
                                 // completion event, so one sheet counts once rather than once per
                                 // side.
@@ -430,7 +413,7 @@ namespace ZENROTIX.OutDeviceIf
                             else
                             {
                                 // 通常のプリントジョブ
-                                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_OUTPUT_FINISH;
+                                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_OUT_COMPLETE_JOB;
                                 // 両面対応
                                 if (jobInfo.IsDuplexPrinting)
                                 {
@@ -493,13 +476,13 @@ namespace ZENROTIX.OutDeviceIf
             try
             {
                 EventMessageOutputInfo QueueMessage = new EventMessageOutputInfo();
-                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_OUTPUT_FOR_CLICK;
+                QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_PRINT_FOR_CLICK;
                 // ReservePrint jobs, IDs 55101 to 60000, use their own click event so they are
                 // kept apart from normal output.
                 if ((55101 <= JobInfo.Job_ID) && (JobInfo.Job_ID <= 60000))
                 {
                     // ReservePrintで送信したのジョブ
-                    QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_OUTPUT_FOR_CLICK_CORRECHTION;
+                    QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_OUTPUT_PRINT_FOR_CLICK;
                 }
                 QueueMessage.Order_ID = JobInfo.Order_ID;
                 QueueMessage.Order_No_Disp = JobInfo.Order_No_Disp;
@@ -540,7 +523,7 @@ namespace ZENROTIX.OutDeviceIf
                 QueueMessage.IsPrintComplete = true;
 
                 m_queBuffer.EnqueueEvent(QueueMessage);
-                CCommonLog.outimagelog.LogToMemory(LOG_KIND.DBG, string.Format("[A005 Rcv    ][{0}] send EvtMsg.EVENT_OUTPUT_FOR_CLICK  Order_No : {1}, Print_No : {2}", JobInfo.Job_ID, JobInfo.Order_No_Disp, printNo));
+                CCommonLog.outimagelog.LogToMemory(LOG_KIND.DBG, string.Format("[A005 Rcv    ][{0}] send EvtMsg.EVENT_PRINT_FOR_CLICK  Order_No : {1}, Print_No : {2}", JobInfo.Job_ID, JobInfo.Order_No_Disp, printNo));
             }
             catch(Exception e)
             {
@@ -604,7 +587,7 @@ namespace ZENROTIX.OutDeviceIf
             /// push back 305E queue
             EventMessageCompletePrint EventData = new EventMessageCompletePrint();
             EventData.OutInfo = new T_OUTINFO[1];
-            EventData.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.R_PRINT_COMPLETE;
+            EventData.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_COMPLETE_PRINT;
             EventData.Order_ID = strOrderID;
             EventData.Job_ID = JobID;
             EventData.OutInfo[0].uiOutCnt = uiPrintCnt;
@@ -678,7 +661,7 @@ namespace ZENROTIX.OutDeviceIf
                         if ((uint.Parse(NormalItem.m_FIPC_Body_A006.m_FJobID) >= 55001) && (uint.Parse(NormalItem.m_FIPC_Body_A006.m_FJobID) <= 55100))
                         {
                             // テストプリントのジョブ
-                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.TEST_PRINT_JOB_COMP;
+                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_AUTO_TEST_PRINT;
 
                             // Status 4 sends an abort for the test print job back to the printer.
                             if (NormalItem.m_FIPC_Body_A006.m_FStatus == 4)
@@ -690,7 +673,7 @@ namespace ZENROTIX.OutDeviceIf
                         else if ((uint.Parse(NormalItem.m_FIPC_Body_A006.m_FJobID) >= 55101) && (uint.Parse(NormalItem.m_FIPC_Body_A006.m_FJobID) <= 60000))
                         {
                             // 補正枚数対応 ReservePrintのジョブ
-                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.TEST_PRINT_JOB_COMP_CORRECHTION;
+                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_3AF1;
                             if (NormalItem.m_FIPC_Body_A006.m_FStatus == (int)eStatus.ABORT)
                             {
                                 //プリンタに対して中止要求を出す
@@ -700,7 +683,7 @@ namespace ZENROTIX.OutDeviceIf
                         else
                         {
                             // 通常ジョブの場合
-                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_JOB_COMP;
+                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_OUT_COMPLETE_SHEET;
                         }
                         m_queBuffer.EnqueueEvent(QueueMessage);
 
@@ -763,7 +746,7 @@ namespace ZENROTIX.OutDeviceIf
                             EventMessageCompleteJob QueueMessage = new EventMessageCompleteJob();
                             QueueMessage.Job_ID = uint.Parse(NormalItem.m_FIPC_Body_A006.m_FJobID);
                             QueueMessage.Status = NormalItem.m_FIPC_Body_A006.m_FStatus;
-                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.TEST_PRINT_JOB_COMP;
+                            QueueMessage.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_AUTO_TEST_PRINT;
 
                             if (NormalItem.m_FIPC_Body_A006.m_FStatus == 4)
                             {

@@ -3,19 +3,10 @@ using System.Drawing.Printing;
 using System.Windows;
 using System.IO;
 using System.Diagnostics;
-using ZENROTIX.COMMON.ANGEL;
-using ZENROTIX.COMMON.NKCSCI;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.OutDevice;
-using ZENROTIX.Controller.Common.DB;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.OutScan;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.COMMON.Win32API;
 using ZENROTIX.COMMON.LOG;
-using PRTSHARE;
-using ZENROTIX.Controller.Common.FileAccess;
-using PrinterCommand_Normal;
 namespace ZENROTIX.OutDeviceIf
 {
 	////////////////////////////////////////////////////////////////////////////////
@@ -123,7 +114,7 @@ namespace ZENROTIX.OutDeviceIf
 
 				EventMessageResult result;
 				result = new EventMessageResult();
-				result.MessageID = EvtMsg.OutputModuleStopConfirmFinish;	
+				result.MessageID = EvtMsg.TIMEOUT_WATING_RESPONCE_CLOSEEQUIP_PRINTER1;	
 				result.Result = aa007_t.m_FIPC_Body_A007.m_FResult;	     
 				m_queBuffer.EnqueueEvent(result);
 				CCommonLog.outimagelog.LogToMemory(3 , "[A007 Rcv    ]プリント出力モジュール終了応答受信(プリンタ:" + aa007_t.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_Vhost[0] + ")");

@@ -6,6 +6,7 @@ namespace ZENROTIX.OutDeviceIf
     using System.Windows.Forms;
     using ZENROTIX.Controller.Common;
     using ZENROTIX.Controller.Common.XMLACC;
+    using XMLACC = ZENROTIX.Controller.Common.XMLACC;
     using ZENROTIX.Controller.ManageQueue;
 
     public partial class OutDevice4TalmevexPrinter : OutDeviceIf
@@ -192,7 +193,7 @@ namespace ZENROTIX.OutDeviceIf
                                 this.WriteIniFile("Frame", "RepeatNum", koma.PrtInf.PrintRept.ToString(), fullPath);
                                 // IJ printers always get ESPCorrection 0, whatever the frame asks
                                 // for.
-                                if (this.getPrinterType(jobInfo.IPAddress) != PrinterType.IJ)
+                                if (getPrinterType(jobInfo.IPAddress) != PrinterType.IJ)
                                 {
                                     this.WriteIniFile("Frame", "ESPCorrection", koma.PrtInf.ESPCorrection.ToString(), fullPath);
                                 }
@@ -222,21 +223,21 @@ namespace ZENROTIX.OutDeviceIf
                                         // font-size flag is 1, also as hex.
                                         if (Path.GetExtension(strArray2[j]) == ".uni")
                                         {
-                                            str17 = base.LoadFromBinaryFile(strArray2[j], "Unicode");
+                                            str17 = LoadFromBinaryFile(strArray2[j], "Unicode");
                                         }
                                         else
                                         {
-                                            str17 = base.LoadFromBinaryFile(strArray2[j], "Shift_JIS");
+                                            str17 = LoadFromBinaryFile(strArray2[j], "Shift_JIS");
                                             if (j == 0)
                                             {
                                                 if (koma.PrtInf.CvpFontSize1stLine == 1)
                                                 {
-                                                    str5 = base.LoadFromBinaryFileHex(strArray2[j], "Shift_JIS");
+                                                    str5 = LoadFromBinaryFileHex(strArray2[j], "Shift_JIS");
                                                 }
                                             }
                                             else if (koma.PrtInf.CvpFontSize2ndLine == 1)
                                             {
-                                                str5 = base.LoadFromBinaryFileHex(strArray2[j], "Shift_JIS");
+                                                str5 = LoadFromBinaryFileHex(strArray2[j], "Shift_JIS");
                                             }
                                         }
                                         if (str5 != null)
@@ -383,7 +384,7 @@ namespace ZENROTIX.OutDeviceIf
                                 {
                                     if (this.JobInfList.Count > 0)
                                     {
-                                        this.CheckStart(eCmdOrderStartReason.CmdOrderStartReason_PrintOrder);
+                                        this.CheckStart(eCmdOrderStartReason.OUTIMAGE);
                                     }
                                 }
                                 else
@@ -402,11 +403,11 @@ namespace ZENROTIX.OutDeviceIf
                                 // the fallback event below.
                                 if (((OutImage.Job_ID >= 55001) && (OutImage.Job_ID <= 55100)) && (koma.Print_No >= 40000))
                                 {
-                                    item.MessageID = EvtMsg.TEST_PRINT_START;
+                                    item.MessageID = EvtMsg.EVENT_MANUAL_TEST_PRINT;
                                 }
                                 else if ((OutImage.Job_ID >= 55101) && (OutImage.Job_ID <= 60000))
                                 {
-                                    item.MessageID = EvtMsg.TEST_PRINT_END;
+                                    item.MessageID = EvtMsg.EVENT_3AF2;
                                     if (item.Order_ID == null)
                                     {
                                         CCommonLog.outimagelog.LogToMemory(3, "OrderID == null");
@@ -414,7 +415,7 @@ namespace ZENROTIX.OutDeviceIf
                                 }
                                 else
                                 {
-                                    item.MessageID = EvtMsg.COMPLETE_PRINT;
+                                    item.MessageID = EvtMsg.EVENT_COMPLETE_NF_COPY;
                                 }
                                 // The frame is added to the job only after its file is handed
                                 // over. The count is later used for image-name prefixes and the
@@ -436,11 +437,11 @@ namespace ZENROTIX.OutDeviceIf
                         print2.Order_No_Disp = OutImage.Order_No_Disp;
                         if (((OutImage.Job_ID >= 55001) && (OutImage.Job_ID <= 55100)) && (OutImage.PrtInf[0].Print_No >= 40000))
                         {
-                            print2.MessageID = EvtMsg.TEST_PRINT_START;
+                            print2.MessageID = EvtMsg.EVENT_MANUAL_TEST_PRINT;
                         }
                         else if ((OutImage.Job_ID >= 55101) && (OutImage.Job_ID <= 60000))
                         {
-                            print2.MessageID = EvtMsg.TEST_PRINT_END;
+                            print2.MessageID = EvtMsg.EVENT_3AF2;
                             if (print2.Order_ID == null)
                             {
                                 CCommonLog.outimagelog.LogToMemory(3, "OrderID == null");
@@ -448,7 +449,7 @@ namespace ZENROTIX.OutDeviceIf
                         }
                         else
                         {
-                            print2.MessageID = EvtMsg.COMPLETE_PRINT;
+                            print2.MessageID = EvtMsg.EVENT_COMPLETE_NF_COPY;
                         }
                         this.m_queBuffer.EnqueueEvent(print2);
                     }
@@ -489,7 +490,7 @@ namespace ZENROTIX.OutDeviceIf
                 }
                 // No job matches this ID, so the order is asked to be deleted instead of printed.
                 EventMessageOrderID id = new EventMessageOrderID();
-                id.MessageID = EvtMsg.DELETE_ORDER;
+                id.MessageID = EvtMsg.EVENT_DELETE_IN_PROCESS_ORDER;
                 id.Order_ID = OutImage.Order_ID;
                 this.m_queBuffer.EnqueueEvent(id);
             }

@@ -4,7 +4,6 @@ using System.IO;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.InternalIO;
 using ZENROTIX.IPC;
 using System.Threading;
 using ZENROTIX.Controller.Common.XMLACC;
@@ -37,12 +36,6 @@ namespace ZENROTIX.OutDeviceIf
             commonGlobal.ErrAttn15010Semaphore[8] = new Semaphore(0, 10,
                                             "ErrAttn15010Semaphore_8");
 
-            ProThread pc = new ProThread(this.StartDeviceProcess);
-
-            // StartDeviceProcess starts on another thread before m_queBuffer and the paths below
-            // are assigned.
-            pc.BeginInvoke(null, null);
-
             m_queBuffer = QueueBuffer;
 
             // The command queue semaphore starts at 0 with a limit of 5000. Releasing it past that
@@ -50,6 +43,10 @@ namespace ZENROTIX.OutDeviceIf
             semaphore_commandque = new Semaphore(0, 5000, COMMAND_QUE_SEMAPHO_NAME);
             NQAStartupXmlPath = CCommonCtrlConfig.contConfig.PrintOutput.XmlFileName;
             HotFoldePath = CCommonCtrlConfig.contConfig.PrintOutput.NHFPath;
+
+            // StartDeviceProcess starts on another thread once the fields above are set.
+            ProThread pc = new ProThread(this.StartDeviceProcess);
+            pc.BeginInvoke(null, null);
         }
 
 
@@ -396,7 +393,7 @@ namespace ZENROTIX.OutDeviceIf
             ExchangeFolderName(txtFile, JobInfo.Job_ID);
 
             // UI向けに、「プリント開始したのでプリンタ1台目使用中に更新するイベント」を投げる(プリンタ1台目使用中になった時点で更新すると遅くて間に合わないため)
-            EventMessageOrderID OrderID;
+            EventMessageOrderID OrderID = new EventMessageOrderID();
             OrderID.MessageID = EvtMsg.UPDATE_PRINTER_WORKING_STATUS_DOWN;
             OrderID.Order_ID = JobInfo.Order_ID;
             m_queBuffer.EnqueueEvent(OrderID, true);
@@ -500,7 +497,7 @@ namespace ZENROTIX.OutDeviceIf
                                 if (JobInfList[i].Job_ID == JobNo)
                                 {
                                     JobInfList[i].IsPauseJobFlg = true;
-                                    JobInfList[i].RecieveAbortFlg = eOnOff.STATUS_ON;
+                                    JobInfList[i].RecieveAbortFlg = eOnOff.ON;
                                 }
                             }
                         }
@@ -520,7 +517,7 @@ namespace ZENROTIX.OutDeviceIf
                         for (var i = 0; i < JobInfList.Count; i++)
                         {
                             JobInfList[i].IsPauseJobFlg = true;
-                            JobInfList[i].RecieveAbortFlg = eOnOff.STATUS_ON;
+                            JobInfList[i].RecieveAbortFlg = eOnOff.ON;
                         }
                     }
                 }

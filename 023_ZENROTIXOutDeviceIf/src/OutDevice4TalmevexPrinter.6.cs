@@ -550,7 +550,7 @@ namespace ZENROTIX.OutDeviceIf
 			msg.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_VForward_To.Add("0000");
 
 			// If reading the mode throws, NON is sent.
-			EventMessageStopAll.eModeStopAll stopAllMode = EventMessageStopAll.eModeStopAll.NON;
+			EventMessageStopAll.eModeStopAll stopAllMode = EventMessageStopAll.eModeStopAll.Default;
 			try
 			{
 				stopAllMode = eventStopAll.StopAllMode;
@@ -585,7 +585,7 @@ namespace ZENROTIX.OutDeviceIf
 						else
 						{
 							// 停止失敗
-							MultiPrnInf[i].stop = Status.RUN; // 稼動
+							MultiPrnInf[i].stop = Status.OPERATE; // 稼動
 						}
 					}
 				}
@@ -638,7 +638,7 @@ namespace ZENROTIX.OutDeviceIf
 				for (uint i = 0; i < MultiPrnInf.Length; i++)
 				{
 					// 全体停止はしていない場合
-					if (MultiPrnInf[i].stop == Status.RUN)
+					if (MultiPrnInf[i].stop == Status.OPERATE)
 					{
 
 					}
@@ -651,7 +651,7 @@ namespace ZENROTIX.OutDeviceIf
 					else
 					{
 						// 再開失敗
-						MultiPrnInf[i].stop = Status.RUN;
+						MultiPrnInf[i].stop = Status.OPERATE;
 					}
 				}
 			}

@@ -10,7 +10,6 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.IPC;
-using ZENROTIX.Win32API;
 
 using ICSharpCode.SharpZipLib.Zip;
 

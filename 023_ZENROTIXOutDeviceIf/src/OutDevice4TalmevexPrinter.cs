@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.ORDER;
 using System.Collections.Generic;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common;
@@ -78,10 +77,10 @@ namespace ZENROTIX.OutDeviceIf
                 switch (act)
                 {
                     case 1:
-                        errorMsg.Action = eDispenserErrorAction.FULLAUTOPAUSE;
+                        errorMsg.Action = eDispenserErrorAction.ERROR_OCCOR;
                         break;
                     default:
-                        errorMsg.Action = eDispenserErrorAction.FULLAUTORESUME;
+                        errorMsg.Action = eDispenserErrorAction.ERROR_RELEASE;
                         break;
 
                 }
@@ -401,7 +400,7 @@ namespace ZENROTIX.OutDeviceIf
                     // CheckStart is called outside the JobInfList lock. It fires only when the
                     // matched job's counter has just become 1, so a repeated frame-1 notice for
                     // the same job does not start it again.
-                    if (1 == index) CheckStart(eCmdOrderStartReason.START_1FRAME_IMAGECTRL_ORDER);
+                    if (1 == index) CheckStart(eCmdOrderStartReason.A30C);
                 }
             }
             catch (System.Exception exc)
@@ -510,7 +509,7 @@ namespace ZENROTIX.OutDeviceIf
                         // one IP are all marked.
                         if (MultiPrnInf[printNo].IN_IpAddr == object0xA309.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_Vhost[0])
                         {
-                            MultiPrnInf[printNo].stop = Status.Stop;
+                            MultiPrnInf[printNo].stop = Status.STOP;
                         }
                     }
 
@@ -518,7 +517,7 @@ namespace ZENROTIX.OutDeviceIf
                     // EVT_PRINTER_END_RECV waits until every printer has answered.
                     for (int j = 0; j < MultiPrnInf.Length; j++)
                     {
-                        if (MultiPrnInf[j].stop == Status.Continue)
+                        if (MultiPrnInf[j].stop == Status.OPERATE)
                         {
                             return 1;
                         }
@@ -528,16 +527,16 @@ namespace ZENROTIX.OutDeviceIf
                     // duplicate stop reply then starts a new count.
                     for (int j = 0; j < MultiPrnInf.Length; j++)
                     {
-                        if (MultiPrnInf[j].stop == Status.Stop)
+                        if (MultiPrnInf[j].stop == Status.STOP)
                         {
-                            MultiPrnInf[j].stop = Status.Continue;
+                            MultiPrnInf[j].stop = Status.OPERATE;
                         }
                     }
                 }
                 // This runs after the lock is released, and only on the call where the last
                 // printer stops.
                 EventMessage Event = new EventMessage();
-                Event.MessageID = EvtMsg.EVT_PRINTER_END_RECV;
+                Event.MessageID = EvtMsg.EVENT_PAUSE_ALL_RES_W;
                 m_queBuffer.EnqueueEvent(Event);
             }
             catch (System.Exception exc)
@@ -605,7 +604,7 @@ namespace ZENROTIX.OutDeviceIf
         private void sendPrintNoToScreen()
         {
             Event_PRINT_NO_UPDATE msg = new Event_PRINT_NO_UPDATE();
-            msg.MessageID = EvtMsg.PRINT_NO_UPDATE;
+            msg.MessageID = EvtMsg.EVENT_PROCESSING_PRINT_NO_UPDATE;
             msg.Order_IDs = new List<string>();
             msg.Order_No_Disps = new List<string>();
             msg.IsExpress = new List<bool>();
@@ -673,17 +672,17 @@ namespace ZENROTIX.OutDeviceIf
                     {
                         // Any start notice resets the stop state to Continue, whether the start
                         // succeeded or failed.
-                        MultiPrnInf[printNo].stop = Status.Continue;
+                        MultiPrnInf[printNo].stop = Status.OPERATE;
                         if (0u == object0xA001.m_FIPC_Body_A001.m_VResult[0])
                         {
                             // StartFlag is set on any single successful printer start and is never
                             // cleared here. It is volatile because it is read from other threads.
                             StartFlag = true;
-                            MultiPrnInf[printNo].Out_Result = (uint)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_SUCCESS;
+                            MultiPrnInf[printNo].Out_Result = (int)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_SUCCESS;
                         }
                         else
                         {
-                            MultiPrnInf[printNo].Out_Result = (uint)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_FAILED;
+                            MultiPrnInf[printNo].Out_Result = (int)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_FAILED;
                         }
                     }
 
@@ -697,7 +696,7 @@ namespace ZENROTIX.OutDeviceIf
                 }
 
                 EventMessageStartPrint Event=new EventMessageStartPrint();
-                Event.MessageID = EvtMsg.EVT_PRINTER_START;
+                Event.MessageID = EvtMsg.EVENT_PRINT_START_COMPLETION;
                 Event.MultiPrnInf = MultiPrnInf;
                 m_queBuffer.EnqueueEvent(Event);
             }
@@ -720,15 +719,15 @@ namespace ZENROTIX.OutDeviceIf
                 {
                     if (MultiPrnInf[printNo].IN_IpAddr == object0xA001.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_Vhost[0])
                     {
-                        MultiPrnInf[printNo].stop = Status.Continue;
+                        MultiPrnInf[printNo].stop = Status.OPERATE;
                         if (0u == object0xA001.m_FIPC_Body_A001.m_VResult[0])
                         {
                             StartFlag = true;
-                            MultiPrnInf[printNo].Out_Result = (uint)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_SUCCESS;
+                            MultiPrnInf[printNo].Out_Result = (int)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_SUCCESS;
                         }
                         else
                         {
-                            MultiPrnInf[printNo].Out_Result = (uint)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_FAILED;
+                            MultiPrnInf[printNo].Out_Result = (int)TALMEVEX_CommonDefC.eCONNECT_RESULT.PRINTER_CONNECT_FAILED;
                         }
                     }
 

@@ -4,15 +4,9 @@ using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.Win32API;
-using ZENROTIX.Controller.Ctrl.ControlModel;
-using ZENROTIX.Controller.Ctrl.Common;
-using ZENROTIX.Controller.Ctrl.Admin;
-using ZENROTIX.Controller.Ctrl.DiskAccess;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Ctrl.IPAccess;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.Ctrl.Persistence.Records;
 
 namespace ZENROTIX.OutDeviceIf
 {

@@ -38,6 +38,42 @@ namespace ZENROTIX.OutDeviceIf
         }
 
         /// <summary>
+        /// バックプリント文字ファイルの読み込み: the text of the file in the named encoding
+        /// ("Unicode", "Shift_JIS"), trailing NULs removed; null when it cannot be read.
+        /// </summary>
+        public static string LoadFromBinaryFile(string path, string encodingName)
+        {
+            byte[] data = ReadBackPrintFile(path);
+            return (data == null) ? null : System.Text.Encoding.GetEncoding(encodingName).GetString(data);
+        }
+
+        /// <summary>
+        /// バックプリント文字ファイルの16進表記: the bytes of the file (already in the named
+        /// encoding) as hexadecimal text, two digits a byte; null when it cannot be read.
+        /// </summary>
+        public static string LoadFromBinaryFileHex(string path, string encodingName)
+        {
+            byte[] data = ReadBackPrintFile(path);
+            return (data == null) ? null : BitConverter.ToString(data).Replace("-", string.Empty);
+        }
+
+        private static byte[] ReadBackPrintFile(string path)
+        {
+            if (!System.IO.File.Exists(path))
+            {
+                return null;
+            }
+            byte[] data = System.IO.File.ReadAllBytes(path);
+            int length = data.Length;
+            while (length > 0 && data[length - 1] == 0)
+            {
+                length--;
+            }
+            Array.Resize(ref data, length);
+            return data;
+        }
+
+        /// <summary>
         /// 終了処理
         /// </summary>
         /// <param name="ErrCode"></param>
@@ -203,6 +239,7 @@ namespace ZENROTIX.OutDeviceIf
         {
             ERR_SUCCESS = 0,
             ERR_INIT,
+            ERR_NORMAL = ERR_SUCCESS,
         }
 
         /// <summary>
@@ -971,7 +1008,11 @@ namespace ZENROTIX.OutDeviceIf
             /// COUNT is the number of order types, not an order type itself, so new types must be
             /// added before it.
             /// </summary>
-            COUNT
+            COUNT,
+            // Names the manage-order part uses for a normal (image-carrying) order.
+            OUT_BASE_ORDER = NORMAL,
+            FIRST = NORMAL,
+            REORDER = NORMAL,
         }
 
         /// <summary>
@@ -992,7 +1033,29 @@ namespace ZENROTIX.OutDeviceIf
             /// <summary>
             /// COUNT stays last so that it equals the number of size settings.
             /// </summary>
-            COUNT
+            COUNT,
+            // Names the manage-order part uses for the same sizes.
+            C_size = SizeC,
+            E_PRINT_C_SIZE = SizeC,
+            eNORMAL = SizeC,
+            Normal = SizeC,
+            E_PRINT_COMPANYPRINT = SizeC,
+            P_size = SizeP,
+            E_PRINT_P_SIZE = SizeP,
+            ePANO = SizeP,
+            E_PRINT_PANORAMA = SizeP,
+            HG_size = SizeH,
+            E_PRINT_H_SIZE = SizeH,
+            eHAGAKI = SizeH,
+            E_PRINT_FILMSIZE_135 = Idx135,
+            PSSZ_PrintSizeYoko8in = Idx135,
+            E_PRINT_FILMSIZE_240 = Idx240,
+            PSSZ_PrintSizeYoko9in = Idx240,
+            E_PRINT_MEDIASIZE = IdxMedia,
+            PSSZ_PrintSizeYoko10in = IdxMedia,
+            E_PRINT_INDEX_TONEINDEX = Label,
+            LLONG_SIZE = Price,
+            PRINT_SINGLE_SHEET_SIZE = Price,
         }
         /// <summary>
         /// プリント方式の種類
@@ -1007,6 +1070,10 @@ namespace ZENROTIX.OutDeviceIf
             Printer = 0,//アドビプリンタ（ほとんど使われないイメージ）
             Normal = 1, //マニキュア
             Quality1 = 2,//高画質
+            // Names the manage-order part uses for "not set" and for the plain method.
+            Undefind = None,
+            Invalid = None,
+            FrameBuffer = Normal,
         };
 
         public class SupportedImageFileType

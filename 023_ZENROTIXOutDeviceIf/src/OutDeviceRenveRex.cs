@@ -7,8 +7,8 @@ using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common.XMLACC;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 using System.IO;
-using talmevexWin32API;
 
 namespace ZENROTIX.OutDeviceIf
 {
@@ -84,6 +84,19 @@ namespace ZENROTIX.OutDeviceIf
             NKPB_EMediaType_CD8_MediaCopy = 16, // CD8 MediaCopy    Simple_Win
             NKPB_EMediaType_DVD_MediaCopy = 17, // DVD MediaCopy     Simple_Win
             NKPB_EMediaType_DVDL_MediaCopy = 18, // DVDL MediaCopy    Simple_Win
+            // Names the manage-order part uses for the DVD kinds 9 to 14.
+            DVD_VMAE_VideoDVD = 9,
+            DVD_VR_VideoDVD = 10,
+            DVD_VMAE_Picture_Music_PC = 11,
+            DVD_VR_Picture_Music_PC = 12,
+            DVD_VMAE_MP4 = 13,
+            DVD_VR_MP4 = 14,
+            DVD_R = 9,
+            DVD_RW = 10,
+            DVD_PLUSR = 11,
+            DVD_PLUSRW = 12,
+            DVD_PLUSR_DL = 13,
+            DVD_PLUSRW_DL = 14,
         };
 
         //メディア価格シートプリント種別
@@ -176,6 +189,11 @@ namespace ZENROTIX.OutDeviceIf
             NKPB_TotalType_DAILY = 0,   // 日計
             NKPB_TotalType_TOTAL1 = 1,  // 総計1
             NKPB_TotalType_TOTAL2 = 2,  // 総計2
+            // Names the manage-order part uses for the same totals (the day change resets the daily total).
+            NKPB_DAILY_TOTAL = NKPB_TotalType_DAILY,
+            NKPB_COUNTER1 = NKPB_TotalType_TOTAL1,
+            NKPB_COUNTER2 = NKPB_TotalType_TOTAL2,
+            NO_TOTAL_DELITE = NKPB_TotalType_DAILY,
         };
 
         // Win32エラー
@@ -639,7 +657,7 @@ namespace ZENROTIX.OutDeviceIf
                         if (stCopyResult.szFrameSortXmlPath.Length != 0)
                         {
                             // ポータルにフレーム抜取り順パスを通知
-                            stCopy.MessageID = EvtMsg.GET_SORTXML_PATH_EVENT;
+                            stCopy.MessageID = EvtMsg.EVENT_30B2;
                             stCopy.OrderID = stCopyResult.szOrderNo;
                             stCopy.pCopyResult = stCopyResult;
                             stCopy.pCopyResult.szFrameSortXmlPath = stCopyResult.szFrameSortXmlPath;
@@ -769,7 +787,7 @@ namespace ZENROTIX.OutDeviceIf
         {
             // Portalへのイベント通知
             EventMessageEndOutJob stEndOutJob = new EventMessageEndOutJob();
-            stEndOutJob.MessageID = EvtMsg.END_OUT_JOB_EVENT;
+            stEndOutJob.MessageID = EvtMsg.EVENT_3B31;
             stEndOutJob.Order_ID = pCopyResult.szOrderNo;
             if (result == false)
             {
@@ -791,7 +809,7 @@ namespace ZENROTIX.OutDeviceIf
         //書込み状況　キューイング
         private static void Queuing_3B3B(ref PT_NKPB_COPYRESULT pCopyResult, ref ID_ADMINISTRATION admi, ref EventMessageCopyResult stCopy)
         {
-            stCopy.MessageID = EvtMsg.COPY_RESULT_EVENT;
+            stCopy.MessageID = EvtMsg.EVENT_3B3B;
             stCopy.OrderID = pCopyResult.szOrderNo;
             stCopy.pCopyResult = pCopyResult;
             if (admi.FrameSortXmlPath.Count != 0)
@@ -808,7 +826,7 @@ namespace ZENROTIX.OutDeviceIf
         private static void Queuing_GET_SORTXML_PATH_EVENT(ref PT_NKPB_COPYRESULT pCopyResult, ref ID_ADMINISTRATION admi, ref EventMessageCopyResult stCopy)
         {
             // フレーム抜き取り順パス
-            stCopy.MessageID = EvtMsg.GET_SORTXML_PATH_EVENT;
+            stCopy.MessageID = EvtMsg.EVENT_30B2;
             stCopy.OrderID = pCopyResult.szOrderNo;
             stCopy.pCopyResult = pCopyResult;
 
@@ -835,7 +853,7 @@ namespace ZENROTIX.OutDeviceIf
             try
             {
                 EventMessageOutputInfo evtMsg = new EventMessageOutputInfo();
-                evtMsg.MessageID = EvtMsg.EVENT_OUTPUT_FOR_CLICK;
+                evtMsg.MessageID = EvtMsg.EVENT_PRINT_FOR_CLICK;
                 evtMsg.Order_ID = copyResult.szOrderNo;
                 evtMsg.Order_No_Disp = copyResult.usOrderNo.ToString("00000000");
                 evtMsg.Job_ID = 0;
@@ -844,7 +862,7 @@ namespace ZENROTIX.OutDeviceIf
                 evtMsg.mediaOutInfo.MediaOutNum = copyResult.nWriteNum;
                 evtMsg.IsPrintComplete = false;
                 adm.queBuf.EnqueueEvent(evtMsg);
-                CCommonLog.outimagelog.LogToMemory(LogMsg.Level.TRACE, String.Format("[EZiS Click][{0}] send EvtMsg.EVENT_OUTPUT_FOR_CLICK ( MEDIA )", evtMsg.Order_No_Disp));
+                CCommonLog.outimagelog.LogToMemory(LogMsg.Level.TRACE, String.Format("[EZiS Click][{0}] send EvtMsg.EVENT_PRINT_FOR_CLICK ( MEDIA )", evtMsg.Order_No_Disp));
             }
             catch (Exception e)
             {

@@ -1769,7 +1769,7 @@ namespace ZENROTIX.OutDeviceIf
         private void EnqueueRetrievingFinishedEvent(string strOrderID)
         {
             EventMessageEndOutJob stOutJobEndInfo = new EventMessageEndOutJob();
-            stOutJobEndInfo.MessageID = EvtMsg.END_OUT_JOB_EVENT;
+            stOutJobEndInfo.MessageID = EvtMsg.EVENT_3B31;
             stOutJobEndInfo.Order_ID = strOrderID;
             stOutJobEndInfo.result = true;
             queBuf.EnqueueEvent(stOutJobEndInfo);

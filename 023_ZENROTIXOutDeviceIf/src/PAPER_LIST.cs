@@ -1,11 +1,5 @@
 using System.Windows.Forms;
 
-using nkLogCommonNs;
-using ZENROTIX.QueueBufferCommon;
-using ZENROTIX.RegCommon;
-using ZENROTIX.NkCtrlCommon;
-using ZENROTIX.LanguageCommon;
-using ZENROTIX.OutDeviceIf.Common;
 
 namespace ZENROTIX.OutDeviceIf
 {

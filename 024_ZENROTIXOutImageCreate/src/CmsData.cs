@@ -42,6 +42,30 @@ namespace ZENROTIX.OutImageCreate
             AdobeRGB = 0,
             sRGB = 1,
         };
+        /// <summary>
+        /// 取得するCMSデータの種類 (GetPrintCmsDataPath の wkSpace)
+        /// </summary>
+        public enum CMSFILE_KIND : int
+        {
+            PRINT = WKSPACE.sRGB,
+        };
+        /// <summary>
+        /// CMS補正の出力チャンネル (Collect.DoCmsIf の BmpCh)
+        /// </summary>
+        /// <summary>
+        /// ガンマデータの種類 (SetGammaTxtData の GammaType)
+        /// FILE0:取得できなかった FILE1:標準値に戻す FILE2:ファイルの値に戻す
+        /// </summary>
+        public static class E_CMS_DATA_TYPE
+        {
+            public const int E_CMS_FILE0 = 0;
+            public const int E_CMS_FILE1 = 1;
+            public const int E_CMS_FILE2 = 2;
+        }
+        public enum CORRECTION_LEVEL : int
+        {
+            Normal = 4,
+        };
         #region CMS
         // プロファイルCDがインストールされているかどうか
         [DllImport("GFunction.dll")]

@@ -6,8 +6,6 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common.TalmevexException;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
-using ZENROTIX.Controller.ManageQueueBuffer;
-using ZENROTIX.Controller.MemoryIF;
 
 namespace ZENROTIX.OutImageCreate
 {

@@ -4,24 +4,11 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.IO;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.Data;
-using ZENROTIX.Controller.Common.Data.SpecialAdjustMD;
-using ZENROTIX.Controller.Common.MapSpCor;
 using System.Diagnostics;
-using ZENROTIX.Controller.Common.SpFilmType;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using System.Windows.Forms;
 using System.Drawing;
-using CommonGUIParts;
-using TALMEVEXImgIFCsDataStructs;
-using TALMEVEXImgIFCsDataConsts;
-using ZENROTIX.Controller.OutImage;
 using ZENROTIX.Controller.Common.TalmevexException;
-using ZENROTIX.Controller.Common.ImgCommon;
-using ControllerForDrive;
-using talmevexWin32API;
-using NORIAPIciDataDefs;
-using NORIAPIciDataConsts;
 using ZENROTIX.Controller.Common.XMLACC;
 
 namespace ZENROTIX.OutImageCreate
@@ -772,7 +759,8 @@ namespace ZENROTIX.OutImageCreate
 		{
 			ePrint,
 			ePrintImgMO,
-			eEZLabOut
+			eEZLabOut,
+			Media = ePrintImgMO,
 		}
 
 		/// <summary>

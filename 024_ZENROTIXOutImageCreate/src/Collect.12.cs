@@ -3,7 +3,7 @@ using System.Drawing.Imaging;
 
 namespace ZENROTIX.OutImageCreate
 {
-    public static class Collect
+    public static partial class Collect
     {
         /// <summary>
         /// Structs default to sequential layout, so field order here is the native field order.
@@ -147,15 +147,6 @@ namespace ZENROTIX.OutImageCreate
         }
 
         // for Rounder -->
-        public struct T_LIMITSIZE_INFO
-        {   
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-            public int[] LimitSize;
-            public int Offset;
-            public int WBHabaHosei;
-            public int Correction;
-        }
-
         /// <summary>
         /// Nesting embeds both structs inline, so each of their fixed arrays must also be filled
         /// before marshalling.

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.WIN32API;
-using TalmevexIF;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 
 namespace ZENROTIX.OutImageCreate

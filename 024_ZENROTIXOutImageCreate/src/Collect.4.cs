@@ -7,10 +7,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.File.AccSheet;
 using ZENROTIX.WIN32API;
-using ZENROTIX.Controller.Common.Configulation.Machine;
-using ZENROTIX.Controller.Common.LangResources;
 
 namespace ZENROTIX.OutImageCreate
 {
@@ -61,7 +58,7 @@ namespace ZENROTIX.OutImageCreate
                 tmpFiles.Add(str);
 
                 /* Rev1の出力形式(コマンドID[4Byte]+ビットデップス[1Byte]+BMP) */
-                iccs.m_VCmdHD[0].m_FCmdID = (uint)ICCSDataID.TMP_IMGEDT_WRITE;
+                iccs.m_VCmdHD[0].m_FCmdID = (int)ICCSDataID.TMP_IMGEDT_WRITE;
                 iccs.m_VCmdHD[0].m_VDstCacheEnable2.Clear();
                 iccs.m_VCmdHD[0].m_VDstCacheEnable2.Add(0);
 
@@ -105,7 +102,7 @@ namespace ZENROTIX.OutImageCreate
                 // and the method returns false.
                 if (Revisionprocess(iccs, 0, FrameInf, printInfo, true))
                 {
-                    iccs.m_VCmdHD[0].m_FCmdID = (uint)ICCSDataID.TMPREV_CNV;
+                    iccs.m_VCmdHD[0].m_FCmdID = (int)ICCSDataID.TMPREV_CNV;
 
                     // The image list is rebuilt from scratch so the second pass reads only the
                     // intermediate bitmap and no source entries left from the first pass.
@@ -114,7 +111,7 @@ namespace ZENROTIX.OutImageCreate
                     iccs.m_VFramPara[0].m_VImgInf.Add(new ImgInf());
                     iccs.m_VFramPara[0].m_VImgInf[0].m_VSrcImg.Clear();
                     iccs.m_VFramPara[0].m_VImgInf[0].m_VSrcImg.Add(str);
-                    iccs.m_VFramPara[0].m_VImgInf[0].m_VDstCh.Add((uint)ChannelInfo.BGR24);
+                    iccs.m_VFramPara[0].m_VImgInf[0].m_VDstCh.Add((int)ChannelInfo.BGR24);
                     iccs.m_VFramPara[0].m_VImgInf[0].m_VDstImg.Clear();
                     iccs.m_VFramPara[0].m_VImgInf[0].m_VDstImg.Add(printInfo.m_VCreated_Image[0].m_VCreated_Image[i].m_FCreated_Image_Path);
 
@@ -158,12 +155,12 @@ namespace ZENROTIX.OutImageCreate
                     {
                         uint editParaNo = 0;
                         Frame_Info frameInfo = GetFrameInfo(printInfo);
-                        ePrintStyle printStyle = ePrintStyle.EZorder_PrintStyle_SIZE_STANDARD;
+                        ePrintStyle printStyle = ePrintStyle.NORMAL_PRINT;
                         // The print style sent to the EZSM lookup depends on whether this is a
                         // label index print.
                         if (bIsLblIndex == true)
                         {
-                            printStyle = ePrintStyle.EZorder_PrintStyle_INDEX;
+                            printStyle = ePrintStyle.INDEX_PRINT;
                         }
                         if (COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref editParaNo, strOrderID, printStyle, pieceInfo.m_FPiece_ID, frameInfo.m_FFrame_No) == true)
                         {
@@ -202,7 +199,7 @@ namespace ZENROTIX.OutImageCreate
                                 // exists; no new entry is added.
                                 if (0 < iccs.m_VFramPara.Count && 0 < iccs.m_VFramPara[0].m_VImgInf.Count && 0 < iccs.m_VFramPara[0].m_VImgInf[0].m_VQlt.Count)
                                 {
-                                    iccs.m_VFramPara[0].m_VImgInf[0].m_VQlt[0] = (uint)RemotePJP.JpegQuality;
+                                    iccs.m_VFramPara[0].m_VImgInf[0].m_VQlt[0] = (int)RemotePJP.JpegQuality;
                                     CCommonLog.outimageCreateLog.LogToMemory(3, string.Format(
                                         "+-+-+-+-+- Remote PJP JPEG Quality {0} +-+-+-+-+-",
                                         iccs.m_VFramPara[0].m_VImgInf[0].m_VQlt[0].ToString())

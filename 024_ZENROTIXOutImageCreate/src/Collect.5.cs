@@ -25,7 +25,7 @@ namespace ZENROTIX.OutImageCreate
             Paper_Info paperInfo = arg.paperInfo;
             Piece_Info pieceInfo = arg.pieceInfo;
             Printers_Info printerInfo = arg.printerInfo;
-            Config_Info configInfo = arg.configInfo;
+            CONFIGXML configInfo = arg.configInfo;
             PRINTERPROFILEINFOXML printerProfile = arg.PProfile;
             int numberId = arg.number;
             PrintCH_Settings pchsetting = arg.pchSetting;
@@ -511,7 +511,7 @@ namespace ZENROTIX.OutImageCreate
                         // style.
                         if (printInfo.m_FPrint_Kind == 1)
                         {
-                            printStyle = ePrintStyle.TestPrint;
+                            printStyle = ePrintStyle.TESTPRINT;
                         }
 
                         if (COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref imgProc

@@ -7,6 +7,8 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 
+using TalmevexException = ZENROTIX.Controller.Common.TalmevexException;
+
 namespace ZENROTIX.OutImageCreate
 {
     public static partial class Collect
@@ -324,7 +326,7 @@ namespace ZENROTIX.OutImageCreate
 
                 if (IsThumbnail == false)
                 {
-                    SetCalcCoordinate4PrintImgValue(image_W_Org, image_H_Org, (UInt32)PJPComm.CCD.FALSE, printInfo, paperInfo, frameInfo, imFlmCode, out outFittingInf, mPrintImg.PrnSize_W, mPrintImg.PrnSize_H);
+                    SetCalcCoordinate4PrintImgValue(image_W_Org, image_H_Org, (int)PJPComm.CCD.FALSE, printInfo, paperInfo, frameInfo, imFlmCode, out outFittingInf, mPrintImg.PrnSize_W, mPrintImg.PrnSize_H);
 
                     outFittingInf.ValidSizeW = (Int32)frameInfo.m_FOriginal_Image_Source.m_VFullScan_Image_Valid_Size_W[0];      //入力画像有効サイズ幅 ：[フルスキャン画像]有効領域画素数（幅）
                     outFittingInf.ValidSizeH = (Int32)frameInfo.m_FOriginal_Image_Source.m_VFullScan_Image_Valid_Size_H[0];      //入力画像有効サイズ高さ ：[フルスキャン画像]有効領域画素数（高さ）
@@ -359,7 +361,7 @@ namespace ZENROTIX.OutImageCreate
                 }
                 else
                 {
-                    SetCalcCoordinateMediaValue(image_W_Org, image_H_Org, (UInt32)PJPComm.CCD.FALSE, mPrintImg.PrnSize_W, mPrintImg.PrnSize_H,
+                    SetCalcCoordinateMediaValue(image_W_Org, image_H_Org, (int)PJPComm.CCD.FALSE, mPrintImg.PrnSize_W, mPrintImg.PrnSize_H,
                                                            frameInfo, out outFittingInf, IsThumbnail);
 
                     DoCalcCoodinate(pieceInfo, IsThumbnail, false, frameInfo, rotAngle, ref outFittingInf, ref TImgFltInf);

@@ -8,7 +8,6 @@ using System.Text;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using ZENROTIX.WIN32API;
-using ZENROTIX.CommonLogCs;
 using XMLACC = ZENROTIX.Controller.Common.XMLACC;
 
 /// <summary>

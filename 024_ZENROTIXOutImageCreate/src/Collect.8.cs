@@ -16,14 +16,6 @@ namespace ZENROTIX.OutImageCreate
     /// </summary>
     public static partial class Collect
     {
-        #region 内部で使用するライブラリインポート
-        /// <summary>
-        /// PPN2222 ネットプリント有効化拡張 add 2011/8/30(実験結果より作成)
-        /// </summary>
-        [DllImport("CalcCoordinate.dll")]
-        private static extern void ReadSpecialAdjParam(string SpecialAdjFileName, ref Collect.T_SP_ADJUEST pAdjustInfo);
-        #endregion
-
         /// <summary>
         /// 設定可能なプリント解像度最小フィード量取得
         /// </summary>

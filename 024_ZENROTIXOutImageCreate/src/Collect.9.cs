@@ -7,8 +7,6 @@ using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.CCommonLog.Log;
-using ManageQueueBuffer;			// Info APIで必要
 
 
 

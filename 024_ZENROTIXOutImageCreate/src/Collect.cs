@@ -393,7 +393,7 @@ namespace ZENROTIX.OutImageCreate
                     {   //CMS補正の適用有無及び適用CMSの変更をおこなう
                         uint uiPatternNo = 0;
                         Frame_Info ezFrm = GetFrameInfo(printInfo);
-                        if (ZENROTIX.Controller.Common.COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref uiPatternNo, strOrder_ID, ZENROTIX.Controller.Common.ePrintStyle.Standard
+                        if (ZENROTIX.Controller.Common.COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref uiPatternNo, strOrder_ID, ZENROTIX.Controller.Common.ePrintStyle.NORMAL_PRINT
                                                                                                                             , pieceInfo.m_FPiece_ID, ezFrm.m_FFrame_No))
                         {
                             // Under EZSM the pattern number can change the CMS path, or clear it

@@ -7,8 +7,6 @@ namespace ZENROTIX.OutImageCreate
 	using ZENROTIX.COMMON.LOG;
 	using ZENROTIX.Controller.Common;
 	using ZENROTIX.Controller.Common.XMLACC;
-	using ZENROTIX.ImageStudioCs;
-	using ZENROTIX.LABOLATORY.LOG;
 	using ZENROTIX.WIN32API;
 
 	public partial class CompositeImage
@@ -39,8 +37,8 @@ namespace ZENROTIX.OutImageCreate
 					string prefix = string.Copy(CCommonCtrlConfig.contConfig.idxKey.IDX_SECTION_PREFIX);
 					section = prefix + this.OrgID.ToString();
 
-					bIsContact = IndexPrint.IsContactIndex(this.OrgID);
-					if (IndexPrint.IsCustom(this.OrgID))
+					bIsContact = ZENROTIX.OutImageCreate.IndexPrint.IsContactIndex(this.OrgID);
+					if (ZENROTIX.OutImageCreate.IndexPrint.IsCustom(this.OrgID))
 					{
 						FilePath = CCommonCtrlConfig.contConfig.PathReference.CustomIDX;
 					}
@@ -76,7 +74,7 @@ namespace ZENROTIX.OutImageCreate
 					LOGFONTPLUS fontPata;
 					// Resolution divided by ten is passed to the font builder as a scale.
 					float calcRes = this.PaperInf.m_VSetResolusion[SystemDefine.FRAME_TO_PRINT_SCOPE] / 10;
-					IndexPrint.MakeFileNameLogfont(this.OrgID, out fontPata, komaNo, this.fDpiComp, strFileName, strLblIdxFileInfo, this.strSpilOver, calcRes);
+					ZENROTIX.OutImageCreate.IndexPrint.MakeFileNameLogfont(this.OrgID, out fontPata, komaNo, this.fDpiComp, strFileName, strLblIdxFileInfo, this.strSpilOver, calcRes);
 
 					SetDrawText(strFileName, ref drawText, fontPata, icsXml.m_FTarget.m_VInitialize[SystemDefine.FRAME_TO_PRINT_SCOPE].m_FBaseSize.m_FWidth, icsXml.m_FTarget.m_VInitialize[SystemDefine.FRAME_TO_PRINT_SCOPE].m_FBaseSize.m_FHeight);
 				}
@@ -141,7 +139,7 @@ namespace ZENROTIX.OutImageCreate
 					string strDateTime = GetDateTime(komaNo, section, FilePath);
 					LOGFONTPLUS font;
 					float calcRes = this.PaperInf.m_VSetResolusion[SystemDefine.FRAME_TO_PRINT_SCOPE] / 10;
-					IndexPrint.MakeDateTimeLogfont(this.OrgID, out font, komaNo, this.fDpiComp, strDateTime, this.strSpilOver, calcRes);
+					ZENROTIX.OutImageCreate.IndexPrint.MakeDateTimeLogfont(this.OrgID, out font, komaNo, this.fDpiComp, strDateTime, this.strSpilOver, calcRes);
 
 					SetDrawText(strDateTime, ref drawText, font, icsXml.m_FTarget.m_VInitialize[SystemDefine.FRAME_TO_PRINT_SCOPE].m_FBaseSize.m_FWidth, icsXml.m_FTarget.m_VInitialize[SystemDefine.FRAME_TO_PRINT_SCOPE].m_FBaseSize.m_FHeight);
 				}
@@ -466,7 +464,7 @@ namespace ZENROTIX.OutImageCreate
 							{
 								// On a contact index, only frames accepted by IsCPIndexTarget get
 								// text. Other indexes print every frame.
-								if (!bIsContact || IndexPrint.IsCPIndexTarget(i, CPIdxPieceInfo))
+								if (!bIsContact || ZENROTIX.OutImageCreate.IndexPrint.IsCPIndexTarget(i, CPIdxPieceInfo))
 								{
 									CreateFileNameTextICS(ref icsXml, i);
 									CreateDateTimeTextICS(ref icsXml, i);
@@ -478,7 +476,7 @@ namespace ZENROTIX.OutImageCreate
 						{
 							for (int i = 0; i < this.numImage; ++i)
 							{
-								if (!bIsContact || IndexPrint.IsCPIndexTarget(i, CPIdxPieceInfo))
+								if (!bIsContact || ZENROTIX.OutImageCreate.IndexPrint.IsCPIndexTarget(i, CPIdxPieceInfo))
 								{
 									// コマNo
 									CreateTextICS(ref icsXml, INDEX_AREA.KOMA, i);
@@ -524,7 +522,7 @@ namespace ZENROTIX.OutImageCreate
 			string prefix = string.Copy(CCommonCtrlConfig.contConfig.idxKey.IDX_SECTION_PREFIX);
 			string section = prefix + this.OrgID.ToString();
 			string FilePath;
-			if (IndexPrint.IsCustom(this.OrgID))
+			if (ZENROTIX.OutImageCreate.IndexPrint.IsCustom(this.OrgID))
 			{
 				FilePath = CCommonCtrlConfig.contConfig.PathReference.CustomIDX;
 			}
@@ -670,7 +668,7 @@ namespace ZENROTIX.OutImageCreate
 			{
 				prefix = string.Copy(CCommonCtrlConfig.contConfig.idxKey.IDX_SECTION_PREFIX);
 				section = prefix + this.OrgID.ToString();
-				if (IndexPrint.IsCustom(this.OrgID))
+				if (ZENROTIX.OutImageCreate.IndexPrint.IsCustom(this.OrgID))
 				{
 					FilePath = CCommonCtrlConfig.contConfig.PathReference.CustomIDX;
 				}

@@ -11,7 +11,7 @@ namespace ZENROTIX.OutImageCreate
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
-    public class CompositeImage
+    public partial class CompositeImage
     {
         [DllImport("EditFrame.dll")]
         private static extern int AddStringData(string stStringFileName, nint pBitmapData, int nOutXSize, int nOutYSize, int nInXSize, int nInYSize);
@@ -89,7 +89,7 @@ namespace ZENROTIX.OutImageCreate
                 }
             }
 
-            ZENROTIX.Controller.Common.XMLACC.Frame_Info frame_Info = ZENROTIX.Controller.Common.XMLACC.Collect.GetFrameInfo(printInfo);
+            ZENROTIX.Controller.Common.XMLACC.Frame_Info frame_Info = Collect.GetFrameInfo(printInfo);
 
             this.FPCreate = new FrontPrintCreate(printInfo, paperInf, pieceInf, strConfig, this.PrinterInfo);
             this.PrinterProfInfo = PProfile;
@@ -110,9 +110,9 @@ namespace ZENROTIX.OutImageCreate
                 ePrintStyle print_Style = 0;
                 if (prnInf.m_FPrint_Kind == 1)
                 {
-                    print_Style = ZENROTIX.Controller.Common.ePrintStyle.PRINTSTYLE_CP;
+                    print_Style = ZENROTIX.Controller.Common.ePrintStyle.TESTPRINT;
                 }
-                ZENROTIX.Controller.Common.XMLACC.Frame_Info cf = ZENROTIX.Controller.Common.XMLACC.Collect.GetFrameInfo(prnInf);
+                ZENROTIX.Controller.Common.XMLACC.Frame_Info cf = Collect.GetFrameInfo(prnInf);
                 bool f = ZENROTIX.Controller.Common.COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref ImgProcMode, this.Order_ID, print_Style, pieceInf.m_FPiece_ID, cf.m_FFrame_No);
                 if (f == false)
                 {
@@ -242,14 +242,14 @@ namespace ZENROTIX.OutImageCreate
                 ZENROTIX.Controller.Common.ePrintStyle print_Style;
                 if (strLblIdxFileInfo.bIsLblIndex == true)
                 {
-                    print_Style = ZENROTIX.Controller.Common.ePrintStyle.PRINTSTYLE_LABEL;
+                    print_Style = ZENROTIX.Controller.Common.ePrintStyle.LABELINDEX_PRINT;
                 }
                 else
                 {
-                    print_Style = ZENROTIX.Controller.Common.ePrintStyle.PRINTSTYLE_INDEX;
+                    print_Style = ZENROTIX.Controller.Common.ePrintStyle.INDEX_PRINT;
                 }
                 uint ImgProcMode = 0;
-                ZENROTIX.Controller.Common.XMLACC.Frame_Info cf = ZENROTIX.Controller.Common.XMLACC.Collect.GetFrameInfo(prnInf);
+                ZENROTIX.Controller.Common.XMLACC.Frame_Info cf = Collect.GetFrameInfo(prnInf);
                 bool f = ZENROTIX.Controller.Common.COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref ImgProcMode, OrderID, print_Style, pieceInf.m_FPiece_ID, cf.m_FFrame_No);
                 if (f == true)
                 {
@@ -597,7 +597,7 @@ namespace ZENROTIX.OutImageCreate
                 // 雛型情報のExtractionから取得した「画質補正後雛型画像」と
                 // フレームの情報の「切り出し状態」は、対応していないので、横幅のチェックのみ行う。
                 //
-                BitmapInfoStruct strBitmapImg;
+                OutImageCreate.BitmapInfoStruct strBitmapImg;
 
                 if (false == OutImageCreate.GetBitmapImgSize(template.m_VTemplete_Created_Path[0], out strBitmapImg))
                 {
@@ -665,7 +665,7 @@ namespace ZENROTIX.OutImageCreate
                 // This way the strings are placed on the unrotated, correctly sized template.
                 if (1 <= this.template.m_VInsetStrings_Info_File.Count)
                 {
-                    if (false == ZENROTIX.Controller.Common.XMLACC.Collect.CreateTemplateImage(this.printInfo, this.PaperInf, true, false, out iccs))
+                    if (false == Collect.CreateTemplateImage(this.printInfo, this.PaperInf, true, false, out iccs))
                     {
                         CCommonLog.outimageCreateLog.LogToMemory(3, "失敗：テンプレート画像の拡大と縮小");
                         return false;

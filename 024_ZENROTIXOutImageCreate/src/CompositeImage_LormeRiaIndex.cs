@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Nkcwin32API;
 
 
 namespace ZENROTIX.OutImageCreate
@@ -56,7 +55,7 @@ namespace ZENROTIX.OutImageCreate
             bool bNeedIdxRot = false;
 
             // 縦短チェック用
-            if (IndexPrint.NeedIndexPrintRotate(
+            if (ZENROTIX.OutImageCreate.IndexPrint.NeedIndexPrintRotate(
                 this.OrgID, PaperInf.m_VResol_Info[(int)m_ciROOL].m_FLengthMin, (int)printInfo.m_FPaper_Size_W, strLblIdxFileInfo))
             {
                 // 運用仕様チェック

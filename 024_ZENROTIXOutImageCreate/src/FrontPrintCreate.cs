@@ -4,7 +4,6 @@ using System.Text;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using System.Runtime.InteropServices;
-using ZENROTIX.TALMEVEXImgIFCs;
 using System.Drawing;
 
 using AnalysisCode = ZENROTIX.Controller.Common.FilmeType;

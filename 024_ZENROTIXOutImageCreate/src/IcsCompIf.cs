@@ -3,8 +3,6 @@ using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using System.Collections.Generic;
-using ZENROTIX.Controller.Common.DB;
-using ZENROTIX.Controller.Common.Utility;
 
 namespace ZENROTIX.OutImageCreate
 {
@@ -122,7 +120,7 @@ namespace ZENROTIX.OutImageCreate
         /// 画像合成の合成情報追加
         /// </summary>
         /// <param name="CompImageInf">追加する合成画像の情報</param>
-        public void AddCompImage(CompositeImage CompImageInf)
+        public void AddCompImage(ZENROTIX.Controller.Common.XMLACC.CompositeImage CompImageInf)
         {
             m_CompImageList.Add(CompImageInf);
             return;
@@ -130,7 +128,7 @@ namespace ZENROTIX.OutImageCreate
 
         protected List<DrawText> m_DrawTextList = new List<DrawText>();
         protected List<DrawFrame> m_DrawFrameList = new List<DrawFrame>();
-        protected List<CompositeImage> m_CompImageList = new List<CompositeImage>();
+        protected List<ZENROTIX.Controller.Common.XMLACC.CompositeImage> m_CompImageList = new List<ZENROTIX.Controller.Common.XMLACC.CompositeImage>();
 
         /// <summary>
         /// 画像の合成処理

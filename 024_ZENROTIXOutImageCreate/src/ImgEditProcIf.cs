@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using ZENROTIX.KOACOMMON;
 using ZENROTIX.WIN32API;
 using ZENROTIX.COMMON;
-using ZENROTIX.BMPINFO;
 using ZENROTIX.Controller.Common;
 using System.Diagnostics;
 

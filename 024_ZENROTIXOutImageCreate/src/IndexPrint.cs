@@ -1353,6 +1353,7 @@ namespace ZENROTIX.OutImageCreate
 		/// </summary>
 		public static void MakeFileNameLogfont(int ID, out LOGFONTPLUS strLogFont, int komaNo, float fDpiComp, string fileName, CompositeImage.LabelIndexFileInfo strLabelIdxInfo, CompositeImage.SpilOver strSpilOver, float outputDPI)
 		{
+			strLogFont = default(LOGFONTPLUS);
 			string idxFileName;
 			string idxSecName;
 			if (!strLabelIdxInfo.bIsLblIndex)
@@ -1486,6 +1487,7 @@ namespace ZENROTIX.OutImageCreate
 		/// </summary>
 		public static void MakeDateTimeLogfont(int ID, out LOGFONTPLUS strLogFont, int komaNo, float fDpiComp, string fileName, CompositeImage.SpilOver strSpilOver, float outputDPI)
 		{
+			strLogFont = default(LOGFONTPLUS);
 			string idxFileName = CCommonCtrlConfig.contConfig.PathReference.CustomIDX;
 			string sectionkeyPrefix = string.Copy(CCommonCtrlConfig.contConfig.idxKey.IDX_SECTION_PREFIX);
 			string idxSecName = sectionkeyPrefix + ID.ToString();

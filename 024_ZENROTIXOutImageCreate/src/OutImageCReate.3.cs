@@ -3,7 +3,6 @@ using System.Collections;
 using System.Threading;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
-using talmevexPreOperation;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
 using System.Collections.Generic;
 using System.Net;
@@ -11,10 +10,8 @@ using System.Net.Sockets;
 using System.Drawing;
 using System.Diagnostics;
 using System.Drawing.Imaging;
-using ZENROTIX.Controller.iWriterInterface;
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common.XMLACC;
-using talmevexWin32API;
 
 namespace ZENROTIX.OutImageCreate
 {

@@ -8,8 +8,6 @@ using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common.TalmevexException;
 using ZENROTIX.COMMON.LOG;
-using ZENROTIX.COMMON.CONSTANT;
-using ZENROTIX.COMMON.DEFSTRUCT;
 using System.Threading;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
@@ -132,7 +130,7 @@ namespace ZENROTIX.OutImageCreate
             else if (Collect.IsIndexType(PrintInfo))
             {
                 //PrintInfoから使用メディアタイプを取得（フィルムタイプ or 次世代エンコードデータ）
-                bool isNTO5 = Collect.GetInpMediaType(pieceInfo);
+                Collect.EInpMediaType isNTO5 = Collect.GetInpMediaType(pieceInfo);
 
                 // Index prints choose by media type and by whether this is a label index, not by
                 // print size.

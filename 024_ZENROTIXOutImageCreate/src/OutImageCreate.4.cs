@@ -397,7 +397,7 @@ namespace ZENROTIX.OutImageCreate
 
                 // Publish the number of pending export and common jobs before waiting for a free
                 // worker.
-                TALMEVEXImgCommon.stockNum = m_cPrinterQueueAdmin.GetAllExpQueCnt() + 
+                ZENROTIX.Controller.VelleBex.TALMEVEXImgCommon.stockNum = m_cPrinterQueueAdmin.GetAllExpQueCnt() + 
                                         m_cPrinterQueueAdmin.GetAllComQueCnt();
 
                 CCommonLog.outimageCreateLog.LogToMemory(3, string.Format("[QUEUE      ]画像作成スレッド待ち状態"));
@@ -720,7 +720,7 @@ namespace ZENROTIX.OutImageCreate
                         T_CREATEIMAGE_INFO pCreateImage = ((T_CREATEIMAGE_INFO)pEventObj);
                         Print_Info structPrintInf = ((Print_Info)pCreateImage.structPrintInf[0]);
 
-                        TALMEVEXImgCommon.stockNum = m_cPrinterQueueAdmin.GetAllExpQueCnt() +
+                        ZENROTIX.Controller.VelleBex.TALMEVEXImgCommon.stockNum = m_cPrinterQueueAdmin.GetAllExpQueCnt() +
                                                 m_cPrinterQueueAdmin.GetAllComQueCnt();
 
                         //PDFアボートチェック

@@ -2,8 +2,6 @@ using System.Drawing.Drawing2D;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.Function;
-using ZENROTIX.Controller.Common.File;
 
 
 namespace ZENROTIX.OutImageCreate

@@ -472,7 +472,7 @@ namespace ZENROTIX.OutImageCreate
             if (PrintInfo.m_VCreated_Image[0].m_VTemplete_Info[0].m_VTemplete_Kind[0] == 4)
             {
                 Common.CCommonLog.outimageCreateLog.LogToMemory(3, "○インデックス用クリティカルセクション準備[インデックス]");
-                lock (ZENROTIX.Controller.TALMEVEXImgIFCs.TALMEVEXImgCommon.syncObject)
+                lock (ZENROTIX.Controller.VelleBex.TALMEVEXImgCommon.syncObject)
                 {
                     Common.CCommonLog.outimageCreateLog.LogToMemory(3, "○インデックス用クリティカルセクション開始[インデックス]");
                     Common.CCommonLog.outimageCreateLog.LogToMemory(3, "--------- インデックス画像作成開始 ---------");

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.File;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.ManageQueue;
 using System.Windows.Forms;

@@ -13,12 +13,14 @@ namespace ZENROTIX.OutImageCreate
     public enum MAKE_RESULT : int
     {
         Success = 0,
-        Failure = 1
+        Failure = 1,
+        Finish = Success,
     }
 
     public enum E_RET_ERR : int
     {
-        ERR_SUCCESS = 0
+        ERR_SUCCESS = 0,
+        RET_OK = ERR_SUCCESS,
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Text;
 using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.COMMON.form;
 
 namespace ZENROTIX.OutImageCreate
 {
@@ -351,11 +350,11 @@ namespace ZENROTIX.OutImageCreate
                             ZENROTIX.Controller.Common.ePrintStyle enPrintStyle;
                             if ( strLblIdxFileInfo.bIsLblIndex )
                             {
-                                enPrintStyle = ePrintStyle.IndexWidthLabel;
+                                enPrintStyle = ePrintStyle.LABELINDEX_PRINT;
                             }
                             else
                             {
-                                enPrintStyle = ePrintStyle.IndexWidthoutLabel;
+                                enPrintStyle = ePrintStyle.INDEX_PRINT;
                             }
 
                             uint unOutPutFileFormat = 0;

@@ -4,8 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.OS;
-using ZENROTIX.OS.Win32;
 
 namespace ZENROTIX.OutImageCreate;
 

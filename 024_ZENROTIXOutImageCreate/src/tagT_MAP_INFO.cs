@@ -2,8 +2,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.OS;
-using ZENROTIX.OS.Win32;
 
 namespace ZENROTIX.OutImageCreate;
 

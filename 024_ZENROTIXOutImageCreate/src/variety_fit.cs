@@ -16,6 +16,31 @@ namespace ZENROTIX.OutImageCreate
         /// paper size unchanged. 4 fits the long side. Any other value above 2, including 10, takes
         /// the short-side ratio in GetOutputSize.
         /// </summary>
+        /// <summary>
+        /// ExecVarietyFitIF の nCreateType: 用紙への基本送り量
+        /// </summary>
+        public enum enumOutputArea : int
+        {
+            OUTPUT_PAPER = 0,
+        }
+
+        /// <summary>
+        /// ExecVarietyFitIF の nCreateType: 送り量(高さ方向)の上限指定
+        /// </summary>
+        public enum TAG_DIRECTION : int
+        {
+            TAG_DIRECTION_HEIGHT = 2,
+        }
+
+        /// <summary>
+        /// 画像取込制限 (T_OUTFITTING_INFO.LimitFeedFlg)
+        /// </summary>
+        public enum enumFlags : int
+        {
+            OFF = 0,
+            ON = 1,
+        }
+
         public enum eMEDIA_FIT : int
         {
             CUT_FITTING = 0,
@@ -75,7 +100,7 @@ namespace ZENROTIX.OutImageCreate
             T_VARIETY_FITTING_INFO FittingInfo = new T_VARIETY_FITTING_INFO();
             FittingInfo.Paper_Fitting = printInfo.m_FPaper_Fitting;
 
-            ZENROTIX.Controller.Common.XMLACC.Frame_Info srctFrame = ZENROTIX.Controller.Common.XMLACC.Collect.GetFrameInfo(printInfo);
+            ZENROTIX.Controller.Common.XMLACC.Frame_Info srctFrame = Collect.GetFrameInfo(printInfo);
             // The long side always goes to cx, so the fitting-3 ratio cy/cx is at most 1 and the
             // fitting-4 ratio cx/cy is at least 1.
             if (srctFrame.m_FOriginal_Image_Source.m_VFullScan_Image_Size_W[0] > srctFrame.m_FOriginal_Image_Source.m_VFullScan_Image_Size_H[0])

@@ -1,6 +1,5 @@
 using System.Xml;
 using System.Xml.Serialization;
-using ZENROTIX.CEC.XMLACC;
 using ZENROTIX.Controller.Common;
 using System.Drawing.Imaging;
 using System.Collections.Generic;

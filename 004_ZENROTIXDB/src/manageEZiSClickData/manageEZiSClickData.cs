@@ -746,7 +746,7 @@ namespace ZENROTIX.DB.manageEZiSClickData
             {
                 if (m_DB.IsTableExists("tbl_system_info") != manageDB.eTalmevexDbRes.TALMEVEX_DB_RES_SUCCESS)
                 {
-                    if (createNewTable("tbl_system_info", "(system_name text,serial_no text,pc_name text) WITH OIDS;") == true)
+                    if (createNewTable("tbl_system_info", "(system_name text,serial_no text,pc_name text);") == true)
                     {
                         result = insertTable_SystemInfo("", "");
                     }
@@ -794,7 +794,7 @@ namespace ZENROTIX.DB.manageEZiSClickData
                 {
                     // This column list must stay in step with STR_TBL_01 and with the insert and
                     // select statements in this class.
-                    if (createNewTable("tbl_print_info_for_click", "(order_id text,usr_cid text,order_no_disp text,print_datetime timestamp,paper_name text,paper_supply int4,paper_width int4,paper_height int4,print_repeat int4,print_type int4,input_source int4,printer text,printer_serial text,print_kind int4,pch_no int4,pch_name text,ezc_end_flg int4,output_flg int4,latest_update timestamp) WITH OIDS;") == false)
+                    if (createNewTable("tbl_print_info_for_click", "(order_id text,usr_cid text,order_no_disp text,print_datetime timestamp,paper_name text,paper_supply int4,paper_width int4,paper_height int4,print_repeat int4,print_type int4,input_source int4,printer text,printer_serial text,print_kind int4,pch_no int4,pch_name text,ezc_end_flg int4,output_flg int4,latest_update timestamp);") == false)
                     {
                         closeDB();
                         CCommonLog.dbLog.LogToMemory(LOG_LEVEL.LOG_LEVEL_0, "[EZiS Click]Tableの新規作成失敗 createTable_PrintInfo()");
@@ -822,7 +822,7 @@ namespace ZENROTIX.DB.manageEZiSClickData
                 {
                     // The seed row is written only when the table is newly created. A failed seed
                     // insert is only logged, and true is still returned.
-                    if (createNewTable("tbl_start_click", "(status int4) WITH OIDS;") == true)
+                    if (createNewTable("tbl_start_click", "(status int4);") == true)
                     {
                         insertTable_StartClick();
                     }
@@ -971,9 +971,9 @@ namespace ZENROTIX.DB.manageEZiSClickData
         public const string STATUS = "status";
 
         //Table構築用
-        public const string STR_TBL_00 = "(system_name text,serial_no text,pc_name text) WITH OIDS;";
-        public const string STR_TBL_01 = "(order_id text,usr_cid text,order_no_disp text,print_datetime timestamp,paper_name text,paper_supply int4,paper_width int4,paper_height int4,print_repeat int4,print_type int4,input_source int4,printer text,printer_serial text,print_kind int4,pch_no int4,pch_name text,ezc_end_flg int4,output_flg int4,latest_update timestamp) WITH OIDS;";
-        public const string STR_TBL_02 = "(status int4) WITH OIDS;";
+        public const string STR_TBL_00 = "(system_name text,serial_no text,pc_name text);";
+        public const string STR_TBL_01 = "(order_id text,usr_cid text,order_no_disp text,print_datetime timestamp,paper_name text,paper_supply int4,paper_width int4,paper_height int4,print_repeat int4,print_type int4,input_source int4,printer text,printer_serial text,print_kind int4,pch_no int4,pch_name text,ezc_end_flg int4,output_flg int4,latest_update timestamp);";
+        public const string STR_TBL_02 = "(status int4);";
 
         //システム名
         public const string SystemName = "EZ Controller";

@@ -450,7 +450,7 @@ namespace ZENROTIX.DB.manageOrder {
             }
             // The main images are copied first. The APF files are then moved out of newFolderPath,
             // and the sizes are read at the destinations.
-            this.commandFrameImageCopy(mediaType, frameXmlData, dstOriginalPath, dstThumbnailPath, dstFullScanPath, dstNoneImagePath, newOriginalPath, newThumbnailPath, newFullScanPath, newNoneImagePath);
+            commandFrameImageCopy(mediaType, frameXmlData, dstOriginalPath, dstThumbnailPath, dstFullScanPath, dstNoneImagePath, newOriginalPath, newThumbnailPath, newFullScanPath, newNoneImagePath);
             if (ZENROTIX.Controller.Common.CRegAcc.System == ZENROTIX.Controller.Common.SYSTEM_MODE.APF)
             {
                 try

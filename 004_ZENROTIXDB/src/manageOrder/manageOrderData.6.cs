@@ -541,7 +541,7 @@ namespace ZENROTIX.DB.manageOrder {
 		/// <param name="tableName">テーブル名</param>
 		/// <param name="Order_ID">注文ID</param>
 		/// <param name="Order_No_Disp">表示用注文番号</param>
-		/// <param name="CustomerName">顧客名（空の場合は登録しない）</param>
+		/// <param name="CustomerName">顧客名（tbl_order_info 以外では空の場合は登録しない）</param>
 		/// <param name="insertData">登録データ</param>
 		public void InsertCommandOrderData(string tableName	 , string  Order_ID, string	 Order_No_Disp ,
 										   string CustomerName, byte[] insertData)
@@ -554,7 +554,8 @@ namespace ZENROTIX.DB.manageOrder {
 				sb.Append("insert into " + tableName + " values('" + m_DB.addYen(Order_ID ?? string.Empty) + "',");
 				sb.Append("'" + m_DB.addYen(Order_No_Disp ?? string.Empty) + "',");
 				sb.Append("inet'" + hostip + "',");
-				if(CustomerName != string.Empty)
+				// tbl_order_info has the Name column, so it always gets a value there
+				if(CustomerName != string.Empty || string.Equals(tableName, "tbl_order_info", StringComparison.OrdinalIgnoreCase))
 				{
 					sb.Append("'" + m_DB.addYen(CustomerName) + "',");
 				}

@@ -8,39 +8,42 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Collections.Concurrent;
+using enmDB_Result = ZENROTIX.DB.manageDB.eTalmevexDbRes;
 
-using ZENROTIX.LOG;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.Common.ErrStateMgr;
-using talmevexModCommand;
-
-using nsOutputFileFromHotFolder;
-using PaperCuts = nsOutputFileFromHotFolder.PaperCuts;
-
 
 namespace ZENROTIX.DB.manageOrder
 {
     public partial class manageOrderData
     {
+        /// <summary>
+        /// INI access for the template settings. The managed INI code of CTalmevexWin32API does
+        /// the work (there is no KERNEL32 on Linux).
+        /// </summary>
         public class iniFileHandler
         {
-            [System.Runtime.InteropServices.DllImport("KERNEL32.DLL")]
-            public static extern uint GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, System.Text.StringBuilder lpReturnedString, uint nSize, string lpFileName);
+            public static uint GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, System.Text.StringBuilder lpReturnedString, uint nSize, string lpFileName)
+            {
+                return ZENROTIX.WIN32API.CTalmevexWin32API.GetPrivateProfileString(lpAppName, lpKeyName, lpDefault, lpReturnedString, nSize, lpFileName);
+            }
 
             /// <summary>
             /// This is the ANSI entry point and fills a raw byte buffer, so the caller decodes the
-            /// bytes with whatever code page it chooses. The declaration above uses the default
-            /// marshaling into a StringBuilder instead.
+            /// bytes with whatever code page it chooses.
             /// </summary>
             [System.Runtime.InteropServices.DllImport("KERNEL32.DLL", EntryPoint = "GetPrivateProfileStringA", CharSet = CharSet.Ansi)]
             public static extern uint GetPrivateProfileStringByByteArray(string lpAppName, string lpKeyName, string lpDefault, byte[] lpReturnedString, uint nSize, string lpFileName);
 
-            [System.Runtime.InteropServices.DllImport("KERNEL32.DLL")]
-            public static extern uint GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName);
+            public static uint GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName)
+            {
+                return ZENROTIX.WIN32API.CTalmevexWin32API.GetPrivateProfileInt(lpAppName, lpKeyName, nDefault, lpFileName);
+            }
 
-            [System.Runtime.InteropServices.DllImport("KERNEL32.DLL")]
-            public static extern uint WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
+            public static uint WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName)
+            {
+                return ZENROTIX.WIN32API.CTalmevexWin32API.WritePrivateProfileString(lpAppName, lpKeyName, lpString, lpFileName);
+            }
         }
 
         #region データベース検索
@@ -646,36 +649,16 @@ namespace ZENROTIX.DB.manageOrder
                     while(!cursor_end_)
                     {
                         // Each pass opens a new reader for a single "fetch next" and disposes it
-                        // before the next pass. The reader must be closed before the same
-                        // connection can run another command, including the
-                        // selectPiece_InfoToStruct call inside this block.
+                        // before the row is used: the connection runs one command at a time, and
+                        // the selectPiece_InfoToStruct call below is another command.
+                        string orderID = null;
+                        string xmlData = null;
                         using (NpgsqlDataReader reader = command.ExecuteReader() as NpgsqlDataReader)
                         {
                             if( reader.Read())
                             {
-                                PrintCH_Settings pchs;
-                                byte[] memXml = XmlAccess.XMLString2Mem(reader.GetString(1));
-                                ZENROTIX.Controller.Common.XMLACC.XmlAccess.XMLMem2Struct<PrintCH_Settings>(memXml, out pchs);
-                                // The buffer is dropped as soon as the struct is built, so it is
-                                // not held while the piece lookup runs.
-                                memXml = null;
-                                // An order counts only when its print type is frame or album and
-                                // it lists at least one frame setting file path. Channels of other
-                                // types, or with an empty path list, are skipped.
-                                bool isPrintFrameChannel = (pchs.m_FPrinttype == (uint)PrintSettings.enmPrintType.FramePrint) && (pchs.m_FPrint_Setting.m_VFrameSettingFilePath.Count > 0);
-                                bool isPrintAlbumChannel = (pchs.m_FPrinttype == (uint)PrintSettings.enmPrintType.AlbumPrint) && (pchs.m_FPrint_Setting.m_VFrameSettingFilePath.Count > 0);
-                                if ( isPrintFrameChannel || isPrintAlbumChannel )
-                                {
-                                    Piece_Info pieceInfo = new Piece_Info();
-                                    string orderIDtemp;
-                                    // The piece number is fixed at 1, so only the first piece's
-                                    // frame setting path is recorded. If the piece lookup fails or
-                                    // the piece has no paths, the order is silently left out.
-                                    if (selectPiece_InfoToStruct(reader.GetString(0), (uint) 1, out orderIDtemp, ref pieceInfo) && pieceInfo.m_VFrameSettingFilePath.Count > 0)
-                                    {
-                                        deleteTmplateBKFolderInfo.addItemList(reader.GetString(0), pieceInfo.m_VFrameSettingFilePath[0]);
-                                    }
-                                }
+                                orderID = reader.GetString(0);
+                                xmlData = reader.GetString(1);
                             }
                             else
                             {
@@ -683,6 +666,33 @@ namespace ZENROTIX.DB.manageOrder
                                 // only exit; an exception from parsing or lookup leaves the loop
                                 // and disposes the transaction without committing.
                                 cursor_end_ = true;
+                            }
+                        }
+                        if (!cursor_end_)
+                        {
+                            PrintCH_Settings pchs;
+                            byte[] memXml = XmlAccess.XMLString2Mem(xmlData);
+                            ZENROTIX.Controller.Common.XMLACC.XmlAccess.XMLMem2Struct<PrintCH_Settings>(memXml, out pchs);
+                            // The buffer is dropped as soon as the struct is built, so it is
+                            // not held while the piece lookup runs.
+                            memXml = null;
+                            // An order counts only when its print type is frame (a normal channel
+                            // with frame settings) or album and it lists at least one frame setting
+                            // file path. Channels of other types, or with an empty path list, are
+                            // skipped.
+                            bool isPrintFrameChannel = (pchs.m_FPrinttype == (uint)ePCH_PrintType.PCH_PRTYPE_NORMAL) && (pchs.m_FPrint_Setting.m_VFrameSettingFilePath.Count > 0);
+                            bool isPrintAlbumChannel = (pchs.m_FPrinttype == (uint)ePCH_PrintType.PCH_PRTYPE_ALBUM) && (pchs.m_FPrint_Setting.m_VFrameSettingFilePath.Count > 0);
+                            if ( isPrintFrameChannel || isPrintAlbumChannel )
+                            {
+                                Piece_Info pieceInfo = new Piece_Info();
+                                string orderIDtemp;
+                                // The piece number is fixed at 1, so only the first piece's
+                                // frame setting path is recorded. If the piece lookup fails or
+                                // the piece has no paths, the order is silently left out.
+                                if (selectPiece_InfoToStruct(orderID, (uint) 1, out orderIDtemp, ref pieceInfo) && pieceInfo.m_VFrameSettingFilePath.Count > 0)
+                                {
+                                    deleteTmplateBKFolderInfo.addItemList(orderID, pieceInfo.m_VFrameSettingFilePath[0]);
+                                }
                             }
                         }
                     }

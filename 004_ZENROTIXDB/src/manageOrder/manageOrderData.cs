@@ -10,11 +10,6 @@ namespace ZENROTIX.DB.manageOrder
 {
     public partial class manageOrderData
     {
-        private static string escapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         #region commandFrameXmlData射影メソッド
         /// <summary>
         /// Frame_Infoを保存するメソッド
@@ -348,7 +343,7 @@ namespace ZENROTIX.DB.manageOrder
                 strSQL2.Append("0,0,");
                 // The host IP is stored as a PostgreSQL inet literal. If getIpAddress returns
                 // something other than a valid address, the insert fails.
-                strSQL2.Append("inet'" + this.getIpAddress() + "',");
+                strSQL2.Append("inet'" + getIpAddress() + "',");
                 strSQL2.Append("'-',");
                 // 'now' is a PostgreSQL literal that is evaluated at statement time for the
                 // timestamp columns.
@@ -448,7 +443,7 @@ namespace ZENROTIX.DB.manageOrder
                 strSQL2.Append("'-',");
                 strSQL2.Append("'-',");
                 strSQL2.Append("0,0,");
-                strSQL2.Append("inet'" + this.getIpAddress() + "',");
+                strSQL2.Append("inet'" + getIpAddress() + "',");
                 strSQL2.Append("'-',");
                 strSQL2.Append("'now',");
                 strSQL2.Append("'now')");
@@ -563,7 +558,7 @@ namespace ZENROTIX.DB.manageOrder
                 strSQL2.Append("'-',");
                 strSQL2.Append("'-',");
                 strSQL2.Append("0,0,");
-                strSQL2.Append("inet'" + this.getIpAddress() + "',");
+                strSQL2.Append("inet'" + getIpAddress() + "',");
                 strSQL2.Append("'-',");
                 strSQL2.Append("'now',");
                 strSQL2.Append("'now')");
@@ -675,7 +670,7 @@ namespace ZENROTIX.DB.manageOrder
                 strSQL2.Append("'-',");
                 strSQL2.Append("'-',");
                 strSQL2.Append("0,0,");
-                strSQL2.Append("inet'" + this.getIpAddress() + "',");
+                strSQL2.Append("inet'" + getIpAddress() + "',");
                 strSQL2.Append("'-',");
                 strSQL2.Append("'now',");
                 strSQL2.Append("'now')");

@@ -134,7 +134,14 @@ namespace ZENROTIX.DB.manageTotalData
         {
             TALMEVEX_DB_TOTAL_DAILY = 1, //当日分集計
             TALMEVEX_DB_TOTAL_TOTALCOUNTER = 2,  //トータルカウンター
-            TALMEVEX_DB_TOTAL_TOTALCOUNTER2 = 3  //トータルカウンター2
+            TALMEVEX_DB_TOTAL_TOTALCOUNTER2 = 3,  //トータルカウンター2
+
+            // 呼び出し側が使う別名
+            NKCDB_DAILY_TOTAL = TALMEVEX_DB_TOTAL_DAILY,
+            CHANGE_DAY_RESET = TALMEVEX_DB_TOTAL_DAILY,         //日付が変わった時のリセット（当日分）
+            NKCDB_COUNTER1 = TALMEVEX_DB_TOTAL_TOTALCOUNTER,
+            NKCDB_COUNTER2 = TALMEVEX_DB_TOTAL_TOTALCOUNTER2,
+            ME_ND_DB_TOTALTYPE_FDEV = TALMEVEX_DB_TOTAL_TOTALCOUNTER2   //Total_Counter2.XML に書く集計
         };
 
         private manageDB m_DB = new manageDB();
@@ -167,7 +174,7 @@ namespace ZENROTIX.DB.manageTotalData
                 // counter 2. These values match eTalmevexDbTotalType. The countupReOrder and
                 // countupTax methods only update rows and never insert them, so these rows must
                 // exist.
-                string strSQL = "create table " + tableName + "(type int4, timereset timestamp, timeget timestamp, reorder int8, tax int8) WITH OIDS;";
+                string strSQL = "create table " + tableName + "(type int4, timereset timestamp, timeget timestamp, reorder int8, tax int8);";
                 if (manageDB.eTalmevexDbRes.TALMEVEX_DB_RES_OK == m_DB.ExecuteNonQuery(strSQL))
                 {
                     string strSQL2 = "insert into " + tableName + " values(";
@@ -206,12 +213,12 @@ namespace ZENROTIX.DB.manageTotalData
             // tbl_total_系(プリント、出力メディア、インデックスプリント、ラベルインデックスプリント)がなかったら作る
             string[] sqltables = 
             {
-                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_PRINT ) + "(type int4, printch int4, inputmediakind int4, printsize int4, printpricetype int4, sold int8, printed int8, sales int8, timestamp timestamp) WITH OIDS;",
-                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_INPUTMEDIAEXTRA ) + "(type int4, inputmediakind int4, inputmediaextrapricetype int4, sold int8, printed int8, sales int8, timestamp timestamp) WITH OIDS;",
-                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_INDEXPRINT ) + "(type int4, indexprintkind int4, indexprintpricetype int4, sold int8, printed int8, sales int8, timestamp timestamp) WITH OIDS;",
-                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_LABELINDEXPRINT ) + "(type int4, printed int8, timestamp timestamp) WITH OIDS;",
-                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_PRICINGSHEETPRINT ) + "(type int4, printed int8, timestamp timestamp) WITH OIDS;",
-                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_TESTPRINT ) + "(type int4, printed int8, timestamp timestamp) WITH OIDS;"
+                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_PRINT ) + "(type int4, printch int4, inputmediakind int4, printsize int4, printpricetype int4, sold int8, printed int8, sales int8, timestamp timestamp);",
+                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_INPUTMEDIAEXTRA ) + "(type int4, inputmediakind int4, inputmediaextrapricetype int4, sold int8, printed int8, sales int8, timestamp timestamp);",
+                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_INDEXPRINT ) + "(type int4, indexprintkind int4, indexprintpricetype int4, sold int8, printed int8, sales int8, timestamp timestamp);",
+                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_LABELINDEXPRINT ) + "(type int4, printed int8, timestamp timestamp);",
+                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_PRICINGSHEETPRINT ) + "(type int4, printed int8, timestamp timestamp);",
+                getTableName( eTalmevexDbTotalType2.TALMEVEX_DB_TOTAL_TESTPRINT ) + "(type int4, printed int8, timestamp timestamp);"
             };
             for (int i = 0; i < sqltables.Length; i++)
             {

@@ -9,8 +9,7 @@ namespace ZENROTIX
 			/// <summary>
 			/// OrderState -> Ipc
 			/// </summary>
-			[Serializable]
-			public class OrderStateMachine
+			public partial class OrderStateMachine
 			{
 
 				#region (org)

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.CtrlCommon;
 
 namespace AMNameSpace
 {

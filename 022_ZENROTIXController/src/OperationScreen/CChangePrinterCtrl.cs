@@ -3,7 +3,6 @@ namespace ZENROTIX.Controller.OperationScreen
     using ZENROTIX.Controller.Common;
     using ZENROTIX.Controller.Common.XMLACC;
     using ZENROTIX.Controller.ManageQueue;
-    using ZENROTIX.Controller.OperationScreen.Error;
     using ZENROTIX.DB.manageOrder;
     using System;
     using System.Runtime.CompilerServices;
@@ -49,7 +48,7 @@ namespace ZENROTIX.Controller.OperationScreen
                     case ZENROTIX.Controller.Common.eOpeScreenPrinterStatus.StartPrinting:
                     case ZENROTIX.Controller.Common.eOpeScreenPrinterStatus.Printing:
                     {
-                        ushort isDuplexPrinter = item2.IsDuplexPrinter;
+                        ushort isDuplexPrinter = (ushort)item2.IsDuplexPrinter;
                         // A non-duplex printer counts only when its FAD flag matches the order's:
                         // FAD orders need FAD printers and non-FAD orders need non-FAD printers.
                         if (isDuplexPrinter == 0)
@@ -155,7 +154,9 @@ namespace ZENROTIX.Controller.OperationScreen
         {
             SUCCESS,
             ERROR,
-            CANCEL
+            CANCEL,
+            /// <summary>Nothing went wrong: the change was queued (frmOrderInformation closes on it).</summary>
+            NONE = SUCCESS
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.Button;
 
 namespace ZENROTIX.Controller.OperationScreen
 {

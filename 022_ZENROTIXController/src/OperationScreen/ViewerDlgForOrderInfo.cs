@@ -2,7 +2,6 @@ using ZENROTIX.Controller.OperationScreen;
 using System;
 using System.Windows.Forms;
 
-using talmevexIpcCs;
 
 namespace ZENROTIX.Controller.OperationScreen
 {

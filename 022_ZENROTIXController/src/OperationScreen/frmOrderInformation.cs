@@ -1882,8 +1882,9 @@ namespace ZENROTIX.Controller.OperationScreen
 				{
 					m_pickingOutSettings												= new ZENROTIX.Controller.Common.CPickingOutSettings();
 					m_pickingOutSettings.m_strDstDir									= sheet.DstDir;
-					m_pickingOutSettings.m_eFormat										= sheet.Format;
+					m_pickingOutSettings.m_eFormat										= (ZENROTIX.Controller.Common.CPickingOutSettings.eFormat)sheet.Format;
 					m_pickingOutSettings.m_bChangeFileName								= (sheet.NameFormat == AMNameSpace.CPickOutWizardNamePage.eNameFormat.Ctrl);
+					sheet.SaveData();
 					DialogResult														= DialogResult.OK;
 				}
 			}

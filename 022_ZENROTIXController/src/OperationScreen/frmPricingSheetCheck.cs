@@ -190,7 +190,7 @@ namespace ZENROTIX.Controller.OperationScreen
 			DialogResult = DialogResult.OK;
 			// Server送信メッセージ作成
 			EventMessageCloseDisp msgToServer = default(EventMessageCloseDisp);
-			msgToServer.MessageID = (UInt16)EvtMsg.pricesheetchk_r;
+			msgToServer.MessageID = EvtMsg.pricesheetchk_r;
 			msgToServer.Order_ID = m_OrderID;
 			msgToServer.outPutType = m_outPutType;
 			msgToServer.execOrCancel=eExecCancel.EXEC;
@@ -228,7 +228,7 @@ namespace ZENROTIX.Controller.OperationScreen
 
 			// Server送信メッセージ作成
 			EventMessageCloseDisp msgToServer = default(EventMessageCloseDisp);
-			msgToServer.MessageID = (UInt16)EvtMsg.pricesheetchk_r;
+			msgToServer.MessageID = EvtMsg.pricesheetchk_r;
 			msgToServer.Order_ID = m_OrderID;
 			msgToServer.outPutType = m_outPutType;
 			msgToServer.execOrCancel = eExecCancel.CANCEL;

@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ZENROTIX.Controller.IP;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.OutDevice;
-using ZENROTIX.Controller.ManageQueueBuffer;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.LibCYDENOR.API;
-using ZENROTIX.LibCYDENOR.Win32API;
-using ZENROTIXLibCSharp;
 using Properties = OperationScreen.Properties;
 using msg = ZENROTIX.Controller.Common.CMessageMan;
 
@@ -460,9 +454,9 @@ namespace ZENROTIX.Controller.OperationScreen
 			lblNumberOfOrders.Text = "0";
 			lblFreeSpace.Text = "0.0GB";
 
-			lblInProcess.Text = msg.getMessage( (uint) ResCommonID.COMMON_ID_3829);
+			lblInProcess.Text = msg.getMessage((int)ResCommonID.COMMON_ID_3829);
 
-			lblResult.Text = msg.getMessage(( uint)ResOpeID.OPE_ID_40655 );
+			lblResult.Text = msg.getMessage((int)ResOpeID.OPE_ID_40655 );
 			//20220411 不具合精査_3-22
 			if (CCommonCtrlConfig.contConfig.Debug.ONE_PASS_TEST_DLG_SW != 0)
 			{
@@ -530,8 +524,8 @@ namespace ZENROTIX.Controller.OperationScreen
 			lblResultR.Height = lblResult.Height;
 
 			//テキスト再設定
-			lblInProcessR.Text = msg.getMessage((uint)ResCommonID.COMMON_ID_3829);
-			lblResultR.Text = msg.getMessage((uint)ResOpeID.OPE_ID_40655);
+			lblInProcessR.Text = msg.getMessage((int)ResCommonID.COMMON_ID_3829);
+			lblResultR.Text = msg.getMessage((int)ResOpeID.OPE_ID_40655);
 
 			// 注文件数表示部
 			lblNumberOfOrdersR.Top = lblNumberOfOrders.Top;

@@ -52,43 +52,43 @@ namespace ZENROTIX.Controller.OperationScreen
 
         #region LoadBMP
         /// <summary>START Onの画像ビットマップ</summary>
-        Bitmap bitmap_BTN_START_ON = new Bitmap(@"..\Data\bmp\BTN_START_ON.bmp");
+        Bitmap bitmap_BTN_START_ON = LoadBitmap(@"..\Data\bmp\BTN_START_ON.bmp");
         /// <summary>↑N状態の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_UP_N = new Bitmap(@"..\Data\bmp\BTN_UP_N.bmp");
+        Bitmap bitmap_BTN_UP_N = LoadBitmap(@"..\Data\bmp\BTN_UP_N.bmp");
         /// <summary>↓N状態の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_DOWN_N = new Bitmap(@"..\Data\bmp\BTN_DOWN_N.bmp");
+        Bitmap bitmap_BTN_DOWN_N = LoadBitmap(@"..\Data\bmp\BTN_DOWN_N.bmp");
         /// <summary>INFON状態の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_info_N = new Bitmap(@"..\Data\bmp\BTN_info_N.bmp");
+        Bitmap bitmap_BTN_info_N = LoadBitmap(@"..\Data\bmp\BTN_info_N.bmp");
         /// <summary>START Offの画像ビットマップ</summary>
-        Bitmap bitmap_BTN_START_OFF = new Bitmap(@"..\Data\bmp\BTN_START_OFF.bmp");
+        Bitmap bitmap_BTN_START_OFF = LoadBitmap(@"..\Data\bmp\BTN_START_OFF.bmp");
         /// <summary>↑P状態の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_UP_P = new Bitmap(@"..\Data\bmp\BTN_UP_P.bmp");
+        Bitmap bitmap_BTN_UP_P = LoadBitmap(@"..\Data\bmp\BTN_UP_P.bmp");
         /// <summary>↓P状態の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_DOWN_P = new Bitmap(@"..\Data\bmp\BTN_DOWN_P.bmp");
+        Bitmap bitmap_BTN_DOWN_P = LoadBitmap(@"..\Data\bmp\BTN_DOWN_P.bmp");
         /// <summary>INFOP状態の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_info_P = new Bitmap(@"..\Data\bmp\BTN_info_P.bmp");
+        Bitmap bitmap_BTN_info_P = LoadBitmap(@"..\Data\bmp\BTN_info_P.bmp");
         /// <summary>infoボタングレー</summary>
-        Bitmap bitmap_BTN_info_Gray = new Bitmap(@"..\Data\bmp\BTN_info_Gray.bmp");
+        Bitmap bitmap_BTN_info_Gray = LoadBitmap(@"..\Data\bmp\BTN_info_Gray.bmp");
         #endregion
 
         #region disableLoadBMP
         /// <summary>STARTボタン（disable）の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_START_DISABLE = new Bitmap(@"..\Data\bmp\BTN_Stop05.BMP");
+        Bitmap bitmap_BTN_START_DISABLE = LoadBitmap(@"..\Data\bmp\BTN_Stop05.BMP");
         /// <summary>↑ボタン（disable）の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_UP_DISABLE = new Bitmap(@"..\Data\bmp\BTN_UP_Gray.BMP");
+        Bitmap bitmap_BTN_UP_DISABLE = LoadBitmap(@"..\Data\bmp\BTN_UP_Gray.BMP");
         /// <summary>↓ボタン（disable）の画像ビットマップ</summary>
-        Bitmap bitmap_BTN_DOWN_DISABLE = new Bitmap(@"..\Data\bmp\BTN_DOWN_Gray.BMP");
+        Bitmap bitmap_BTN_DOWN_DISABLE = LoadBitmap(@"..\Data\bmp\BTN_DOWN_Gray.BMP");
         #endregion
 
         #region Result
         /// <summary>印画紙管理ボタン状態（選択）の画像ビットマップ</summary>
-        Bitmap bitmap_ILST_MachineName_Bk_S = new Bitmap(@"..\Data\bmp\ILST_MachineName_Bk_S.bmp");
+        Bitmap bitmap_ILST_MachineName_Bk_S = LoadBitmap(@"..\Data\bmp\ILST_MachineName_Bk_S.bmp");
         /// <summary>印画紙管理ボタン状態（印画紙残量通常）の画像ビットマップ</summary>
-        Bitmap bitmap_ILST_MachineName_Bk_N = new Bitmap(@"..\Data\bmp\ILST_MachineName_Bk_N.bmp");
+        Bitmap bitmap_ILST_MachineName_Bk_N = LoadBitmap(@"..\Data\bmp\ILST_MachineName_Bk_N.bmp");
         /// <summary>印画紙管理ボタン状態（印画紙残量あと少し）の画像ビットマップ</summary>
-        Bitmap bitmap_ILST_MachineName_Bk_Att = new Bitmap(@"..\Data\bmp\ILST_MachineName_Bk_Att.bmp");
+        Bitmap bitmap_ILST_MachineName_Bk_Att = LoadBitmap(@"..\Data\bmp\ILST_MachineName_Bk_Att.bmp");
         /// <summary>印画紙管理ボタン状態（印画紙残量インク無し）の画像ビットマップ</summary>
-        Bitmap bitmap_ILST_MachineName_Bk_Err = new Bitmap(@"..\Data\bmp\ILST_MachineName_Bk_Err.bmp");
+        Bitmap bitmap_ILST_MachineName_Bk_Err = LoadBitmap(@"..\Data\bmp\ILST_MachineName_Bk_Err.bmp");
         #endregion     
 
         /// <summary>プロオペレーションメインフォーム生成時のプロセス終了強制ダイアログを生成するオブジェクト</summary>

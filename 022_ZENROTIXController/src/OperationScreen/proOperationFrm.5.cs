@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DB;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
 using OperationScreen.Properties;

@@ -74,7 +74,7 @@ public partial class proOperationFrm : System.Windows.Forms.Form {
 					// Starting needs either activation or a zero result from the head key check;
 					// on failure an attention is shown once and the handler blocks on the
 					// semaphore until it is released.
-					if ((!ZENROTIX.Controller.Common.CRegAcc.IsActivate() && (this.talmevexCore2_CheckHeadKey(0, 500, 7) != 0))) {
+					if ((!ZENROTIX.Controller.Common.CRegAcc.IsActivate() && (talmevexCore2_CheckHeadKey(0, 500, 7) != 0))) {
 						// The display flag keeps a second press from opening another attention
 						// while one is already waiting.
 						if (!ZENROTIX.Controller.Common.commonGlobal.ErrAttn15001SemaphoreDispFlg) {
@@ -85,7 +85,7 @@ public partial class proOperationFrm : System.Windows.Forms.Form {
 						}
 						// The check is repeated after the wait so that a key plugged in while the
 						// attention was shown still starts processing.
-						if ((ZENROTIX.Controller.Common.CRegAcc.IsActivate() || (this.talmevexCore2_CheckHeadKey(0, 500, 7) == 0))) {
+						if ((ZENROTIX.Controller.Common.CRegAcc.IsActivate() || (talmevexCore2_CheckHeadKey(0, 500, 7) == 0))) {
 							this.AllStartByUsbHardwareKeyDetected();
 						}
 					}

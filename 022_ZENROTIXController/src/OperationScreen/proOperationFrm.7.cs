@@ -8,13 +8,7 @@ using System.Collections.Generic;
 using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.Common.XMLACC;
-using ZENROTIX.Controller.talmevexXMLibrary;
-using ZENROTIX.Controller.ManageOutDevice;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.Controller.ManageClientData;
-using ZENROTIX.Controller.ManageOrderData;
-using ZENROTIX.Controller.Common.WinAPI;
-using ZENROTIX.Controller.DC;
 
 
 namespace ZENROTIX.Controller.OperationScreen

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Drawing.Printing;
 using ZENROTIX.Controller.Common;
-using TalmevexLogCommonCs;
 using Properties = global::OperationScreen.Properties;
 
 namespace ZENROTIX.Controller.OperationScreen

@@ -7,13 +7,8 @@ using System.Threading;
 using System.Windows.Forms;
 using ZENROTIX.Controller.Common;
 using ZENROTIX.Controller.ManageQueue;
-using ZENROTIX.DB.manageLogDB;
 using ZENROTIX.DB.manageOrder;
-using ZENROTIX.DDB.DBbase;
-using ZENROTIX.Log;
-using ZENROTIX.talmevexIpc;
 using ZENROTIX.OutDeviceIf;
-using ZENROTIX.SC.Tool.Printer;
 
 namespace ZENROTIX.Controller.OperationScreen
 {
@@ -176,21 +171,6 @@ namespace ZENROTIX.Controller.OperationScreen
 		private PictureBox picPrinterPaperR04;
 		private PictureBox picOrderStartStop;
 
-		// 変更時要確認
-		[StructLayout(LayoutKind.Sequential)]
-			private struct APPBARDATA
-		{
-			/// <summary>
-			/// This layout must match the native structure passed to SHAppBarMessage field for
-			/// field; check the native side before changing it.
-			/// </summary>
-			public uint cbSize;
-			public IntPtr hWnd;
-			public uint uCallbackMessage;
-			public uint uEdge;
-			public RECT rc;
-			public Int32 lParam;
-		}
 		[DllImport("SHELL32", CallingConvention=CallingConvention.StdCall)]
 		private static extern uint SHAppBarMessage(int dwMessage, ref APPBARDATA pData);
 

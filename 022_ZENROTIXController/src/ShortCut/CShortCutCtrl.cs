@@ -438,7 +438,7 @@ namespace ZENROTIX.Controller.ShortCut
 			// adding twice.
 			m_keyDictionary.Clear();
 
-			CShortCutScreenInfo[] screenList = m_settingsXml.Xml.ScreenList;
+			List<CShortCutScreenInfo> screenList = m_settingsXml.Xml.ScreenList;
 			foreach ( CShortCutScreenInfo _screenInfo in screenList )
 			{
 				try

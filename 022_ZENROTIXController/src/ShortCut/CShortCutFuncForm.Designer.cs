@@ -618,7 +618,7 @@ namespace ZENROTIX.Controller.ShortCut
 			/// <param name="e">イベントデータ</param>
 			private void button_Click( object sender, EventArgs e )
 			{
-				if ( m_screenInfo.OpeInfo.Module != EM_DEVICETYPE.NONE )
+				if ( m_screenInfo.OpeInfo.Module != CShortCutScreenOpeInfo.eModuleType.NONE )
 				{
 					((Form)this.Parent).Opacity = 0;
 					m_screenInfo.OpeInfo.RunShortCut( false );

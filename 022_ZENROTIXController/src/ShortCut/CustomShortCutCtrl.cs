@@ -83,7 +83,7 @@ namespace ZENROTIX.Controller.ShortCut
             }
             catch (Exception e)
             {
-                CCommonLog.opeLog.LogToMemory(CCommonLog.opeLog.eLogLevel.ERROR, string.Format("Exception : {0} : {1}", e.Message, e.GetType().ToString()));
+                CCommonLog.opeLog.LogToMemory(ZENROTIX.COMMON.LOG.CTalmevexLogCommon2.eLogLevel.ERROR, string.Format("Exception : {0} : {1}", e.Message, e.GetType().ToString()));
                 CCommonLog.putLogStackTrace(CCommonLog.opeLog, e.StackTrace);
             }
         }

@@ -211,6 +211,8 @@ namespace ZENROTIX.Controller.ShortCut
             NOT_SPECIFIED = 0x80,
             USER = 0x81,
             OWNER = 0x82,
+            /// <summary>First level that needs a password (the owner's).</summary>
+            LEVEL2 = OWNER,
             SERVICEMAN = 0x84,
             FACTORY = 0x86,
             DEVELOPER = 0x88,
@@ -281,7 +283,7 @@ namespace ZENROTIX.Controller.ShortCut
             }
             catch (Exception e)
             {
-                CCommonLog.opeLog.LogToMemory(CCommonLog.opeLog.eLogLevel.ERROR, string.Format("Exception : {0} : {1}", e.Message, e.GetType().ToString()));
+                CCommonLog.opeLog.LogToMemory(ZENROTIX.COMMON.LOG.CTalmevexLogCommon2.eLogLevel.ERROR, string.Format("Exception : {0} : {1}", e.Message, e.GetType().ToString()));
                 CCommonLog.putLogStackTrace(CCommonLog.opeLog, e.StackTrace);
             }
             return false;

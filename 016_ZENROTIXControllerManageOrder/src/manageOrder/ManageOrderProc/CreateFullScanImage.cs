@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.ePSS;
 
 
 namespace manageOrder.ManageOrderProc

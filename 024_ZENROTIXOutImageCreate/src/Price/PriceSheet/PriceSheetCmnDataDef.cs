@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using ZENROTIX.OutImageCreate;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.Common;
-using ZENROTIX.Controller.Common.DB;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
-using ZENROTIX.Controller.Common.Utility;
-using ZENROTIX.Controller.TAMMANAGTIf;
 
 namespace ZENROTIX.OutImageCreate.Price.PriceSheet
 {

@@ -305,13 +305,13 @@ namespace ZENROTIX.OutImageCreate.Price.PriceSheet
 
 			// CMSチェック
 			CmsData m_CmsData = new CmsData(cmnSet.PrinterProfile);
-			string CmsDataPath = m_CmsData.GetPrintCmsDataPath(cmnSet.PrinterInfo, cmnSet.PapInfo, (uint)CmsData.CMSFILE_KIND.PRINT, null, null);
+			string CmsDataPath = m_CmsData.GetPrintCmsDataPath(cmnSet.PrinterInfo, cmnSet.PapInfo, (int)CmsData.CMSFILE_KIND.PRINT, null, null);
 
 			if (RunningMode.IsEZSMMode())
 			{
 				uint DoImgProcPattern = 0;
 
-				if (COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref DoImgProcPattern, strOrderID, ePrintStyle.ePrint, (uint)ePageNo.First, 1))
+				if (COrderEZSMDataAcc.GetDoImgProcOnEZSM_OnOrderEZSMData(ref DoImgProcPattern, strOrderID, ePrintStyle.PRICESHEET_PRINT, (uint)ePageNo.First, 1))
 				{
 					m_CmsData.GetCmsPathForEZKidsMode(DoImgProcPattern, cmnSet.PrinterInfo, tmpPapInfo, ref CmsDataPath);
 					// An empty CMS path here means no colour profile is applied in this mode.
@@ -369,7 +369,7 @@ namespace ZENROTIX.OutImageCreate.Price.PriceSheet
 					tmpPath2 = _CreateTmpFilePath(".bmp");
 				}
 
-				bRes = Collect.DoCmsIf(tmpPath, tmpPath2, CmsDataPath, (uint)CmsData.CORRECTION_LEVEL.Normal);
+				bRes = Collect.DoCmsIf(tmpPath, tmpPath2, CmsDataPath, (int)CmsData.CORRECTION_LEVEL.Normal);
 
 				// テンポラリを削除する
 				try
@@ -556,7 +556,7 @@ namespace ZENROTIX.OutImageCreate.Price.PriceSheet
 			///////////////////////////////////////////////////////////////////////////////
 			// ICSCompに渡す為の情報を作成する
 			///////////////////////////////////////////////////////////////////////////////
-			CompositeImage tmpImg = new CompositeImage();
+			ZENROTIX.Controller.Common.XMLACC.CompositeImage tmpImg = new ZENROTIX.Controller.Common.XMLACC.CompositeImage();
 			tmpImg.m_FImageFilePath = srcPath;
 			tmpImg.m_FStart.m_FX = PastPnt.X;
 			tmpImg.m_FStart.m_FY = PastPnt.Y;
@@ -638,7 +638,7 @@ namespace ZENROTIX.OutImageCreate.Price.PriceSheet
 
 					Point tmpPutInPnt = _GetPutInPoint(hdl, seekNo, PutInImgSize);
 
-					CompositeImage tmpImg = new CompositeImage();
+					ZENROTIX.Controller.Common.XMLACC.CompositeImage tmpImg = new ZENROTIX.Controller.Common.XMLACC.CompositeImage();
 					tmpImg.m_FImageFilePath = tmpWorkPath;
 					tmpImg.m_FStart.m_FX = tmpPutInPnt.X;
 					tmpImg.m_FStart.m_FY = tmpPutInPnt.Y;

@@ -620,7 +620,7 @@ namespace ZENROTIX.OutImageCreate.Price.PriceSheet
 
         protected void _AddCompImage(string ImgPath, Point PutInPnt)
         {
-            CompositeImage CompInf = new CompositeImage();
+            ZENROTIX.Controller.Common.XMLACC.CompositeImage CompInf = new ZENROTIX.Controller.Common.XMLACC.CompositeImage();
 
             CompInf.m_FImageFilePath = ImgPath;
             CompInf.m_FStart.m_FX = PutInPnt.X;

@@ -36,6 +36,21 @@ namespace OutImageCreate.Price.PriceSettingIf
             Film240,
             Film110,
             Film120,
+            INPUT_OTHER,
+
+            // 受注側の呼び名
+            E_IPMEDIA_KIND_PAPER = MEDIA,
+            E_IPMEDIA_KIND_135 = Film135,
+            E_IPMEDIA_KIND_240 = Film240,
+            E_IPMEDIA_KIND_CS4 = Film110,
+            E_IPMEDIA_KIND_CS2 = Film120,
+            INPUT_PICTURE = MEDIA,
+            INPUT_135 = Film135,
+            INPUT_BR = Film240,
+            INPUT_ADVANCE = Film240,
+            FPS_135 = MEDIA,
+            FPS_24 = Film240,
+            MOVIE = Film240,
         }
 
         private enum eInpPriceType
@@ -58,6 +73,20 @@ namespace OutImageCreate.Price.PriceSettingIf
             EDIT,
             Package,
             Album,
+            PhotoBook,
+            ClassPhoto,
+            Pano,
+            TEMPLATE,
+            INDEX_A,
+
+            // 受注側の呼び名
+            Normal = SIZE_C,
+            PhotoBookHagaki = SIZE_P,
+            Hard = SIZE_H,
+            PRINT_N = SIZE_C,
+            PRINT_C = SIZE_P,
+            PRINT_H = SIZE_H,
+            PRINT_TEMPLATE = EDIT,
         }
 
         private PRICEXML m_PriceXml = null;
@@ -68,10 +97,11 @@ namespace OutImageCreate.Price.PriceSettingIf
         /// </summary>
         /// <param name="PriceXml">価格情報</param>
         /// <param name="PriceSetting">価格タイプ</param>
-        public void SetPriceInfo(PRICEXML PriceXml, ePriceType PriceSetting)
+        public void SetPriceInfo(PRICEXML PriceXml, ePriceSetting PriceSetting)
         {
             m_PriceXml = PriceXml;
-            m_PriceType = PriceSetting;
+            // ePriceSetting と ePriceType は同じ並び
+            m_PriceType = (ePriceType)PriceSetting;
         }
 
         /// <summary>
