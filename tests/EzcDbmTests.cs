@@ -80,7 +80,8 @@ namespace Tests
 
         public string WaitWindow(string regex)
         {
-            for (int i = 0; i < 600; i++)
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.Elapsed.TotalSeconds < 40)
             {
                 string id = Find(regex);
                 if (id != null)
@@ -96,7 +97,8 @@ namespace Tests
 
         public void WaitGone(string regex)
         {
-            for (int i = 0; i < 600 && Find(regex) != null; i++) Thread.Sleep(100);
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.Elapsed.TotalSeconds < 40 && Find(regex) != null) Thread.Sleep(100);
         }
 
         public List<string> Names()

@@ -14,6 +14,7 @@ using ZENROTIX.COMMON.LOG;
 using ZENROTIX.Controller.ShortCut;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.Controller.TALMEVEXImgIFCs;
+using ZENROTIX.Controller.VelleBex;
 using ZENROTIX.Controller.Common;
 
 namespace ZENROTIX.Controller
@@ -327,7 +328,7 @@ namespace ZENROTIX.Controller
                         // returns nonzero. Both screens and this form close, and the early return
                         // means MainControl is never created.
                         string sMeasges = "15001-00001" + Environment.NewLine + CMessageMan.getMessage(55066);
-                        TalmevexMessageBox nskMsgBox = new TalmevexMessageBox("EZ Controller", sMeasges, eTalmevexMessageBoxButtonType.OK);
+                        TalmevexMessageBox nskMsgBox = new TalmevexMessageBox("EZ Controller", sMeasges, eTalmevexMessageBoxButtonType.OK_ONLY);
 
                         nskMsgBox.ShowDialog();
                         nskMsgBox.Dispose();
@@ -348,7 +349,7 @@ namespace ZENROTIX.Controller
                     // Any exception from the key check, such as the native DLL failing to load, is
                     // treated as a failed check. The screens are left to frmMain_FormClosed.
                     string sMeasges = "15001-00001" + Environment.NewLine + CMessageMan.getMessage(55066);
-                    TalmevexMessageBox nskMsgBox = new TalmevexMessageBox("EZ Controller", sMeasges, eTalmevexMessageBoxButtonType.OK);
+                    TalmevexMessageBox nskMsgBox = new TalmevexMessageBox("EZ Controller", sMeasges, eTalmevexMessageBoxButtonType.OK_ONLY);
 
                     nskMsgBox.ShowDialog();
                     nskMsgBox.Dispose();
@@ -357,15 +358,18 @@ namespace ZENROTIX.Controller
                     return;
                 }
 
-                string strSubsystem = CRegAcc.System;
+                SYSTEM_MODE strSubsystem = CRegAcc.System;
             }
             catch (Exception ex)
             {
-                // Errors while creating the screens are only logged; startup still goes on to
-                // create MainControl.
+                // Errors while creating the screens end the boot like a failed key check, so
+                // MainControl never starts without it. The screens are left to frmMain_FormClosed.
                 m_log.LogToMemory((int)LogLevel.ERROR, ex.Message);
                 CCommonLog.putLogStackTrace(m_log, ex.StackTrace);
                 m_log.FileOut();
+
+                this.Close();
+                return;
             }
 
             m_log.LogToMemory((int)LogLevel.CONFIG, "メインスレッド開始");

@@ -1,11 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using FolderList.Common.CCommonLog;
+using static FolderList.Common.CCommonLog;
 using FolderList.Properties;
 using FolderList.Common;
-using FolderList.Common.XmlTbl;
+using ZENROTIX.Controller.Common.XMLACC;
 using FolderList.Common.XmlFunc;
+using XmlAccess = FolderList.Common.XmlFunc.XmlAccess;
 
 
 namespace FolderList

@@ -139,8 +139,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetNormalPrtNumPerPaperSize()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetNormalPrtNumPerPaperSize()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }
@@ -177,7 +177,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     if (FilmeType.eOther == filmType)
                     {
                         CCommonLog.ctrCommonLog.LogToMemory(
-                            LogLevel.ERR_LOG, "[FINISH TIME]  GetPaperLengthMin4Index() FilmeType.eOther == filmType");
+                            ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  GetPaperLengthMin4Index() FilmeType.eOther == filmType");
                         return;
                     }
 
@@ -205,7 +205,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                 ref ePaperSize, ref iMaxIndexNum))
                             {
                                 CCommonLog.ctrCommonLog.LogToMemory(
-                                    LogLevel.ERR_LOG, 
+                                    ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, 
                                     "[FINISH TIME]  GetPaperLengthMin4Index() GetIndexPaperSize == false DevelopOrder");
                                 return;
                             }
@@ -284,7 +284,7 @@ namespace ZENROTIX.Controller.ManageOrder
                                     ref ePaperSize, ref iMaxIndexNum))
                                 {
                                     CCommonLog.ctrCommonLog.LogToMemory(
-                                        LogLevel.ERR_LOG, 
+                                        ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, 
                                         "[FINISH TIME]  GetPaperLengthMin4Index() GetIndexPaperSize == false NormalOrder");
 
                                     return;
@@ -332,8 +332,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetIndexPrtNumPerPaperSize()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetIndexPrtNumPerPaperSize()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }
@@ -360,7 +360,7 @@ namespace ZENROTIX.Controller.ManageOrder
             // reported as a failure. The caller then abandons the whole index count.
             if (0 == iPaperLengthMin)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  GetIndexPaperSize() 最小送り長さ == 0");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  GetIndexPaperSize() 最小送り長さ == 0");
                 return false;
             }
 
@@ -369,7 +369,7 @@ namespace ZENROTIX.Controller.ManageOrder
             // callers that divide 24 by this value.
             if (0 == maxIndexNum)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  GetIndexPaperSize() 最大可能インデックス枚数 == 0");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  GetIndexPaperSize() 最大可能インデックス枚数 == 0");
                 return false;
             }
 
@@ -443,8 +443,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetMediaOutNum()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetMediaOutNum()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }
@@ -502,8 +502,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch ( Exception ex )
             {
-                CCommonLog.ctrCommonLog.LogToMemory( LogLevel.ERR_LOG, "[FINISH TIME]  Exception : CheckMainOrder4Media()" );
-                CCommonLog.ctrCommonLog.LogToMemory( LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType() );
+                CCommonLog.ctrCommonLog.LogToMemory( ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : CheckMainOrder4Media()" );
+                CCommonLog.ctrCommonLog.LogToMemory( ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType() );
                 CCommonLog.putLogStackTrace( CCommonLog.ctrCommonLog, ex.StackTrace );
             }
 
@@ -561,8 +561,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetLabelPrtNumPerPaperSize()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetLabelPrtNumPerPaperSize()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
 
                 return false;
@@ -671,8 +671,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetPricePrtNumPerPaperSize()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetPricePrtNumPerPaperSize()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }       
@@ -717,7 +717,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // If the order is in no media group, the totals are discarded.
                     if (-1 == iMediaOutIndex)
                     {
-                        CCommonLog.ctrCommonLog.LogToMemory(LogLevel.EVT_MSG, "[FINISH TIME] *************  GetFixMediaOutNum() idx = -1  *************");
+                        CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.EVT_MSG, "[FINISH TIME] *************  GetFixMediaOutNum() idx = -1  *************");
                         return;
                     }
 
@@ -733,8 +733,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetFixMediaOutNum()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetFixMediaOutNum()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }
@@ -848,8 +848,8 @@ namespace ZENROTIX.Controller.ManageOrder
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetPrtNumPerPaperSizeReduce()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetPrtNumPerPaperSizeReduce()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }
@@ -876,14 +876,14 @@ namespace ZENROTIX.Controller.ManageOrder
 
                 if (idx == -1)
                 {
-                    CCommonLog.ctrCommonLog.LogToMemory(LogLevel.EVT_MSG, "*************  GetMediaOutIndex() idx = -1  *************");
-                    CCommonLog.ctrCommonLog.LogToMemory(LogLevel.EVT_MSG, string.Format(" GetMediaOutIndex()  orderID : [{0}]", orderID));
+                    CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.EVT_MSG, "*************  GetMediaOutIndex() idx = -1  *************");
+                    CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.EVT_MSG, string.Format(" GetMediaOutIndex()  orderID : [{0}]", orderID));
                 }
             }
             catch (Exception ex)
             {
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetMediaOutIndex()");
-                CCommonLog.ctrCommonLog.LogToMemory(LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, "[FINISH TIME]  Exception : GetMediaOutIndex()");
+                CCommonLog.ctrCommonLog.LogToMemory(ZENROTIX.COMMON.LOG.LogLevel.ERR_LOG, ex.Message + " : " + ex.GetType());
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, ex.StackTrace);
             }
         }

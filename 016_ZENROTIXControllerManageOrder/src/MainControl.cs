@@ -547,5 +547,26 @@ namespace ZENROTIX.Controller.ManageOrder
         public manageEZOM m_ezom;
         public OnePassProc m_OnePassThread;
         private manageTotalData m_ManageTotalData;
+
+        // SHARE_INFO_502 は MainControl.15.cs の定義を使う（mainControl.14.cs の NetShareAdd）
+#if false
+        /// <summary>
+        /// Layout used by NetShareAdd at level 502. Field order and types must match the native
+        /// structure.
+        /// </summary>
+        private struct SHARE_INFO_502  // NetShareAdd、NetShareDel用
+        {
+            public string shi502_netname;           // 共有名称
+            public uint shi502_type;                // リソースタイプ
+            public string shi502_remark;            // コメント
+            public uint shi502_permissions;         // パーミッション
+            public uint shi502_max_uses;            // 最大接続人数
+            public uint shi502_current_uses;        // 現在の接続人数
+            public string shi502_path;              // 詳しくはMSDN共有リソースの情報を取得する参照
+            public string shi502_passwd;            // パスワード
+            public uint shi502_reserved;            // 予約済み
+            public uint shi502_security_descriptor; // 共有に対するセキュリティ記述子へのポインタ
+        }
+#endif
     }
 }

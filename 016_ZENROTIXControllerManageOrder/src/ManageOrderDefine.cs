@@ -98,13 +98,6 @@ namespace ZENROTIX.Controller.ManageOrder
         NG = 1,
     }
 
-    /// <summary>判定結果インデックスの終端（judgeEndMark）</summary>
-    public enum eJudgeEndMark : uint
-    {
-        NONE = 0,
-        BF = 1,
-    }
-
     /// <summary>オーダー種別（Order_Register_Kind）</summary>
     public enum eOrderDataJudge_OrderKind : uint
     {
@@ -127,9 +120,9 @@ namespace ZENROTIX.Controller.ManageOrder
     }
 
     /// <summary>入力画像の利用（UseInputImage）</summary>
-    public enum STATE_ON : uint
+    public static class STATE_ON
     {
-        Num = 1,
+        public const uint Num = 1;
     }
 
     /// <summary>オーダーの印画種別（Printtype）</summary>
@@ -985,9 +978,9 @@ namespace ZENROTIX.Controller.ManageOrder
     /// <summary>価格シートのプリントサイズ・価格・用紙名</summary>
     public class PrintSizeInfo
     {
-        public System.Collections.Generic.List<uint> PrintSize_C = new System.Collections.Generic.List<uint>();
-        public System.Collections.Generic.List<uint> PrintSize_P = new System.Collections.Generic.List<uint>();
-        public System.Collections.Generic.List<uint> PrintSize_H = new System.Collections.Generic.List<uint>();
+        public System.Collections.Generic.List<int> PrintSize_C = new System.Collections.Generic.List<int>();
+        public System.Collections.Generic.List<int> PrintSize_P = new System.Collections.Generic.List<int>();
+        public System.Collections.Generic.List<int> PrintSize_H = new System.Collections.Generic.List<int>();
         public System.Collections.Generic.List<uint> PrintPrice_C = new System.Collections.Generic.List<uint>();
         public System.Collections.Generic.List<uint> PrintPrice_P = new System.Collections.Generic.List<uint>();
         public System.Collections.Generic.List<uint> PrintPrice_H = new System.Collections.Generic.List<uint>();

@@ -431,7 +431,7 @@ namespace ZENROTIX.Controller.ManageOrder {
 
                     //ジャッジ注文完了
                     if (checkJudgeOrderEndMark(ref orderData)) {
-                        m_OrderLog.LogToMemory((int)Common.LOG.eLogSubSystem.CONTROLLER, "[" + orderData.orderData.Order_No_Disp + "]ジャッジ完了");
+                        m_OrderLog.LogToMemory((int)eLOG.NORMAL, "[" + orderData.orderData.Order_No_Disp + "]ジャッジ完了");
                         //変換完了ステータスに遷移
                         changeWholeState(ManageQueue.EvtMsg.Q_EVENT_ORDER_JUDGE_COMP, orderId.ToString(), orderData.orderData.Order_No_Disp, ManageQueue.eWholeDataState.FREE_FROM_PRINT_COMP);
                         changeState(2, 1, eOrderState.JUDGE_COMPLETION, ref orderData);
@@ -527,7 +527,7 @@ namespace ZENROTIX.Controller.ManageOrder {
 
                 //ジャッジ注文完了
                 if (checkJudgeOrderEndMark(ref orderData)) {
-                    m_OrderLog.LogToMemory((int)Common.LOG.eLogSubSystem.CONTROLLER, "[" + orderData.orderData.Order_No_Disp + "]ジャッジ完了");
+                    m_OrderLog.LogToMemory((int)eLOG.NORMAL, "[" + orderData.orderData.Order_No_Disp + "]ジャッジ完了");
                     //変換完了ステータスに遷移
                     changeWholeState(ManageQueue.EvtMsg.Q_EVENT_ORDER_JUDGE_COMP, mes.Order_ID, orderData.orderData.Order_No_Disp, ManageQueue.eWholeDataState.FREE_FROM_PRINT_COMP);
                     changeState(2, 1, eOrderState.JUDGE_COMPLETION, ref orderData);
@@ -583,7 +583,7 @@ namespace ZENROTIX.Controller.ManageOrder {
                         orderData.AlbumLastRecvPieceID = m_data4302.m_FIPC_Body_4302.m_FPiece_ID;
                     } catch (Exception e) {
                         // よくわからないが、ココダイのサイズを0で返してきた場合、ここに来る
-                        m_OrderLog.LogToMemory((int)Common.LOG.eLogSubSystem.DEBUG, e.Message);
+                        m_OrderLog.LogToMemory((int)eLOG.DETAIL, e.Message);
                         Common.CCommonLog.putLogStackTrace(m_OrderLog, e.StackTrace);
                     }
                     //Add End 2018-03-27 BUG_962DPSJPIT015337

@@ -680,7 +680,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         {
                             case eNKRSVOrderStatus.NK_RSV_RELEASE:
                                 orderData.dispData.RESERVE.dispFlag = false;
-                                orderData.dispData.priority = orderData.orderData.priority;
+                                orderData.dispData.priority = (eOpeScreenOrderPriority)orderData.orderData.priority;
                                 disp_0x0010(orderData, ref screenEvent, true);
                                 break;
 

@@ -117,7 +117,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
                 else
                 {
-                    Frame_Info frameStruct = OutImageCreate.Collect.GetFrameInfo(printInfo);
+                    Frame_Info frameStruct = ZENROTIX.OutImageCreate.Collect.GetFrameInfo(printInfo);
                     //プリント用紙情報からMedia用サイズ取得
                     uint paperTypeMedia = Collect.GetNormalPrintPaperType(frameStruct.m_VGui_Info[0].m_Vprintsize[0], printCHSetting);
                     Collect.EOutImageType outImageType = Collect.EOutImageType.Media;
@@ -126,7 +126,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // Only the first resolution of the real paper chosen for the Media output type
                     // drives the pixel size.
                     int _paperTypeMediaResolusion = outPaperInfo.m_VSetResolusion[0];
-                    Allocation_Info allocationInfo = OutImageCreate.Collect.GetAllocationInfo
+                    Allocation_Info allocationInfo = ZENROTIX.OutImageCreate.Collect.GetAllocationInfo
                         (printInfo.m_FPaper_Size_H,
                         paperInfo
                         );
@@ -138,7 +138,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     // The first virtual paper width is used when there is one, otherwise the real
                     // paper width. For example, an empty virtual list with a width of 1000 passes
                     // 1000 twice.
-                    var prnSize = OutImageCreate.Collect.GetPrintPixelSizeIf((int)printInfo.m_FPaper_Size_W, (int)(printInfo.m_VVirtual_Paper_Size_W.Count == 0 ? printInfo.m_FPaper_Size_W : printInfo.m_VVirtual_Paper_Size_W[0]), (int)printInfo.m_FPaper_Size_H, _paperTypeMediaResolusion, newImgMargin, newImgCount);
+                    var prnSize = ZENROTIX.OutImageCreate.Collect.GetPrintPixelSizeIf((int)printInfo.m_FPaper_Size_W, (int)(printInfo.m_VVirtual_Paper_Size_W.Count == 0 ? printInfo.m_FPaper_Size_W : printInfo.m_VVirtual_Paper_Size_W[0]), (int)printInfo.m_FPaper_Size_H, _paperTypeMediaResolusion, newImgMargin, newImgCount);
                     m_CREATE_PRINTIMAGE_INFO.PrnSize_W = prnSize.Width;
                     m_CREATE_PRINTIMAGE_INFO.PrnSize_H = prnSize.Height;
                 }
@@ -203,7 +203,7 @@ namespace ZENROTIX.Controller.ManageOrder
             try
             {
                 uint paperTypeNo = 0;
-                Frame_Info frameInfo = OutImageCreate.Collect.GetFrameInfo(printInfo);
+                Frame_Info frameInfo = ZENROTIX.OutImageCreate.Collect.GetFrameInfo(printInfo);
 
                 // paperTypeNo stays 0 when there is no GUI or print-size entry, and the paper-name
                 // search below then looks for type number 0.

@@ -596,13 +596,13 @@ namespace ZENROTIX.Controller.ManageOrder
                     // sheet is still sent.
                     switch (Frame_InfoClass.m_VGui_Info[0].m_Vprintsize[0])
 					{
-						case (int)ePrintSize.C:
+						case (int)ePrintSize.C_SIZE:
 							Data.PrtInf[0].ESPCorrection = printCHData.m_FPrint_Setting.m_FPrint_C_Size.m_FRokouichHosei;
 							break;
-						case (int)ePrintSize.P:
+						case (int)ePrintSize.P_SIZE:
 							Data.PrtInf[0].ESPCorrection = printCHData.m_FPrint_Setting.m_FPrint_P_Size.m_FRokouichHosei;
 							break;
-						case (int)ePrintSize.H:
+						case (int)ePrintSize.H_SIZE:
 							Data.PrtInf[0].ESPCorrection = printCHData.m_FPrint_Setting.m_FPrint_H_Size.m_FRokouichHosei;
 							break;
 						default:

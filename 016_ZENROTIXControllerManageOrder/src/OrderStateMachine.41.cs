@@ -22,6 +22,16 @@ namespace ZENROTIX.Controller.ManageOrder
         public XMLACC.IPC_4302 m_data4302 = new XMLACC.IPC_4302();
         private Encoding SjisEnc = Encoding.GetEncoding("Shift_JIS");
 
+        // T_SP_ADJUEST は ZENROTIX.OutImageCreate.Collect.T_SP_ADJUEST を使う（OrderStateMachine.29.cs）
+#if false
+        // だいだい調整用ストアドプロシージャ返り値用構造体
+        public struct T_SP_ADJUEST
+        {
+            public int Degree;
+            public int ZoomSize;
+        }
+#endif
+
         // ＩＸ作成ＤＬのＣＶＰラインに出力する文字数を
         // 返すための構造体
         public struct CharCount

@@ -46,7 +46,7 @@ namespace ZENROTIX.Controller.ManageOrder
 			if ((orderData.judgeTbl[orderData.judgeTbl.Count - 1].IndexLaunch & (uint)eOnOff.ON) == (uint)eOnOff.OFF) return;
 
 			// Determining the accretion end of the film judging the last COUNT-1
-			if (orderData.judgeTbl[orderData.judgeTbl.Count - 2].judgeEndMark == (uint)eJudgeEndMark.BF) return;
+			if (orderData.judgeTbl[orderData.judgeTbl.Count - 2].judgeEndMark == eEndMark.PROCESSING) return;
 
 			// Finds the first judge entry, from index 1 on, that launched an index while some
 			// earlier entry still has an index output pending. Entries before it form the batch

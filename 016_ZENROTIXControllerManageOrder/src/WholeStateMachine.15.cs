@@ -107,12 +107,12 @@ namespace ZENROTIX.Controller.ManageOrder
                 wholeData.PriceImageData[tempCount].RePrintImg = new RePrintImageInfo();
                 wholeData.PriceImageData[tempCount].RePrintImg.OrderNoDisp = (UInt32)(ipc.m_FIPC_Body_B30B.m_FOrderNo);
                 wholeData.PriceImageData[tempCount].RePrintImg.OutIndexCount = (UInt32)(ipc.m_FIPC_Body_B30B.m_FOutIndexCount);
-                wholeData.PriceImageData[tempCount].RePrintImg.InputCHSID = (Int32)(ipc.m_FIPC_Body_B30B.m_FInput_Media_CHSID);
+                wholeData.PriceImageData[tempCount].RePrintImg.InputCHSID = (UInt32)(ipc.m_FIPC_Body_B30B.m_FInput_Media_CHSID);
                 wholeData.PriceImageData[tempCount].RePrintImg.PriceSheetCount = (UInt32)(ipc.m_FIPC_Body_B30B.m_FPriceSheetCount);
                 wholeData.PriceImageData[tempCount].RePrintImg.PriceSystem = (UInt32)(ipc.m_FIPC_Body_B30B.m_FPriceSystem);
                 wholeData.PriceImageData[tempCount].RePrintImg.PrintChStruct = ipc.m_FIPC_Body_B30B.m_FPrintCH_Settings;
 
-                wholeData.PriceImageData[tempCount].RePrintImg.FilmType = (Int32)(ipc.m_FIPC_Body_B30B.m_FFilmType);
+                wholeData.PriceImageData[tempCount].RePrintImg.FilmType = (UInt32)(ipc.m_FIPC_Body_B30B.m_FFilmType);
                 wholeData.PriceImageData[tempCount].RePrintImg.Priority = (UInt32)(ipc.m_FIPC_Body_B30B.m_FOrderPriority);
 
                 // Only the first element of each repeated list is copied. An empty list leaves the
@@ -128,8 +128,8 @@ namespace ZENROTIX.Controller.ManageOrder
                 if (ipc.m_FIPC_Body_B30B.m_VFIDNo.Count > 0)
                 {
                     wholeData.PriceImageData[tempCount].RePrintImg.FIDNo.Add(new FID_No());
-                    wholeData.PriceImageData[tempCount].RePrintImg.FIDNo[0].Upper = (Int32)ipc.m_FIPC_Body_B30B.m_VFIDNo[0].m_FUpper;
-                    wholeData.PriceImageData[tempCount].RePrintImg.FIDNo[0].Lower = (Int32)ipc.m_FIPC_Body_B30B.m_VFIDNo[0].m_FLower;
+                    wholeData.PriceImageData[tempCount].RePrintImg.FIDNo[0].Upper = (UInt32)ipc.m_FIPC_Body_B30B.m_VFIDNo[0].m_FUpper;
+                    wholeData.PriceImageData[tempCount].RePrintImg.FIDNo[0].Lower = (UInt32)ipc.m_FIPC_Body_B30B.m_VFIDNo[0].m_FLower;
                 }
 
                 if (ipc.m_FIPC_Body_B30B.m_VOutMedia.Count > 0)

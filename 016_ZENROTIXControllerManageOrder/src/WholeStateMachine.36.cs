@@ -883,9 +883,9 @@ namespace ZENROTIX.Controller.ManageOrder
                         m_orderSubThread.EnqueueEvent(createFullScan,true);
 
                         //媒体がMICRO6（ICCSのメディア種別＝4）の場合はRAW状態かを判定する
-                        ICCS iccs = new ICCS();
-                        m_manageOrderData.selectIccsToStruct(createFullScan.Order_ID, createFullScan.Piece_ID, createFullScan.Frame_No, ref iccs);
-                        if (4 == iccs.m_VFramPara[0].m_VMediaInf[0].m_VMedKind[0])
+                        ICCS iccsFrame = new ICCS();
+                        m_manageOrderData.selectIccsToStruct(createFullScan.Order_ID, createFullScan.Piece_ID, createFullScan.Frame_No, ref iccsFrame);
+                        if (4 == iccsFrame.m_VFramPara[0].m_VMediaInf[0].m_VMedKind[0])
                         {
                             //デジカメRawファイルとして取扱
                             createFullScan.DigicameRawFile = 1;
@@ -1002,10 +1002,10 @@ namespace ZENROTIX.Controller.ManageOrder
                         }
 
                         //媒体がMICRO6（ICCSのメディア種別＝4）の場合はRAW状態かを判定する
-                        ICCS iccs = new ICCS();
-                        m_manageOrderData.selectIccsToStruct(createFullScan.Order_ID, createFullScan.Piece_ID, createFullScan.Frame_No, ref iccs);
+                        ICCS iccsFrame = new ICCS();
+                        m_manageOrderData.selectIccsToStruct(createFullScan.Order_ID, createFullScan.Piece_ID, createFullScan.Frame_No, ref iccsFrame);
                         // Media kind 4 is treated as a digital camera raw file.
-                        if (4 == iccs.m_VFramPara[0].m_VMediaInf[0].m_VMedKind[0])
+                        if (4 == iccsFrame.m_VFramPara[0].m_VMediaInf[0].m_VMedKind[0])
                         {
                             //デジカメRawファイルとして取扱
                             createFullScan.DigicameRawFile = 1;

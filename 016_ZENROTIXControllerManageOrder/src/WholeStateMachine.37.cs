@@ -33,7 +33,7 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 // 用紙ID追出し
                 GetUsePaperList(Order_ID, printChData,
-                                               out UsePaperID, out UseRollPaperID, ref PaperSetting);
+                                               out UsePaperID, out UseRollPaperID, ref PaperSetting, eRegOrderType.NORMAL);
             }
 
             // 注文情報を検索

@@ -78,11 +78,6 @@ namespace ZENROTIX.OutDeviceIf
                 m_CnmpiHttpComm = new CnmpiHttpComm();
                 m_PrinterPolling = new PrinterInfoPolling(manageQueue, this);
 
-                CreateOrderThread threadProc = new CreateOrderThread(StartEZSMDeviceProcess);
-                threadProc.BeginInvoke(null, null);
-                // The semaphore is created after the worker thread is started. The worker's first
-                // WaitOne can therefore run before this field is assigned, and then it hits the
-                // catch block in the worker loop.
                 semaphore_commandque = new Semaphore(0, 5000, COMMAND_QUE_SEMAPHO_NAME);
 
                 // The named semaphore starts at 0 and is released once at once, leaving a single
@@ -91,6 +86,10 @@ namespace ZENROTIX.OutDeviceIf
                 // If another process already created "COMMAND_STOPALL" holding its one slot, this
                 // Release throws and the constructor's catch block only logs it.
                 semaphore_stopAll.Release(1);
+
+                // The worker starts once both semaphores it waits on exist.
+                CreateOrderThread threadProc = new CreateOrderThread(StartEZSMDeviceProcess);
+                threadProc.BeginInvoke(null, null);
             }
             catch (System.Exception ex)
             {

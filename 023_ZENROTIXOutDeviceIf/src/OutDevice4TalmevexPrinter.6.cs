@@ -549,7 +549,7 @@ namespace ZENROTIX.OutDeviceIf
 			msg.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_VReply_To.Add("0000");
 			msg.m_VIPC_Header_NQA[0].m_VSource_Info_NQA[0].m_VForward_To.Add("0000");
 
-			// If reading the mode throws, NON is sent.
+			// If reading the mode throws, Default is sent.
 			EventMessageStopAll.eModeStopAll stopAllMode = EventMessageStopAll.eModeStopAll.Default;
 			try
 			{

@@ -51,6 +51,12 @@ namespace ZENROTIX.OutDeviceIf
             NKPB_EMODev_UPLOAD = 19,    // WEBボックスアップロード
             NKPB_EMODev_BRAVO = 32,     // エプソンBRAVO機
             NKPB_EMODev_RIMAGE = 33,    // 富士フィルムRIMAGE機
+            // Names the manage-order part uses for the same devices.
+            DVD_R = NKPB_EMODev_DVD,
+            DVD_RW = NKPB_EMODev_DVDRAM,
+            UDI_POD = NKPB_EMODev_UPLOAD,
+            UDI_EOS_01 = NKPB_EMODev_BRAVO,
+            CTP_EOS1 = NKPB_EMODev_RIMAGE,
         };
 
         //ファイル構造

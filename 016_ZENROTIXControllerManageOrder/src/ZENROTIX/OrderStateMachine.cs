@@ -12,7 +12,9 @@ namespace ZENROTIX
 			public partial class OrderStateMachine
 			{
 
+				// 旧版の CtrlCommon.GetReserve*MessageID（CtrlCommon.cs が使われている）：ビルドには含めない
 				#region (org)
+#if false
 
 				/// <summary>
 				/// Maps a reserve order state to a screen message number. Any state not listed
@@ -95,6 +97,7 @@ namespace ZENROTIX
 					return iMessageID;
 
 				}
+#endif
 
 				/// <summary>
 				/// Any development-only order, or any reason other than Normal, is shown as
@@ -119,6 +122,7 @@ namespace ZENROTIX
 					return eDispType;
 				}
 
+#if false
 				/// <summary>
 				/// Maps an eject reason to a screen message number. Normal and unlisted reasons
 				/// keep 10282.
@@ -218,6 +222,7 @@ namespace ZENROTIX
 					return iMessageID;
 				}
 
+#endif
 				#endregion
 
 				#region 3227

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using System.Runtime.InteropServices;
 using ZENROTIX.Controller.Common;
+using XMLACC = ZENROTIX.Controller.Common.XMLACC;
+using ZENROTIX.Controller.VelleBex;
 using ZENROTIX.Controller.ManageQueue;
 using ZENROTIX.COMMON.LOG;
 using System.Threading;
@@ -566,7 +568,7 @@ namespace ZENROTIX.Controller.TALMEVEXImgIFCs
                                 evt = m_ImgQue.Dequeue();
                             }
 
-                            EventMessageOutputImage mo = null;
+                            EventMessageOutputImage mo;
                             if (evt.GetType() == typeof(EventMessageOutputImage))
                             {
                                 mo = (EventMessageOutputImage)evt;
@@ -709,7 +711,7 @@ namespace ZENROTIX.Controller.TALMEVEXImgIFCs
                                     if (ev.ReOrder_Count > 0)
                                     {
                                         //フィルム
-                                        if (ev.media == eAcquireItemMedia.Film)
+                                        if (ev.media == eAcquireItemMedia.FILM)
                                         {
                                             // 再注文されて最初のコマの場合
                                             if (ev.Frame_No == 1)
@@ -762,7 +764,7 @@ namespace ZENROTIX.Controller.TALMEVEXImgIFCs
                                     {
                                         // Timing wraps only the native call, and only for film in
                                         // system check mode.
-                                        if (CRegAcc.GetSystemCheckMode && ev.media == eAcquireItemMedia.Film)
+                                        if (CRegAcc.GetSystemCheckMode && ev.media == eAcquireItemMedia.FILM)
                                         {
                                             m_sw.Reset();
                                             m_sw.Start();
@@ -787,7 +789,7 @@ namespace ZENROTIX.Controller.TALMEVEXImgIFCs
                                             bret = TALMEVEXImgIFExecute(true, tmp_objTALMEVEXCorrImg, String.Copy(talmevex), res.Length, CCommonCtrlConfig.contConfig.Debug.TalmevexICorrType_Cmd2);
                                         }
                                             
-                                        if (CRegAcc.GetSystemCheckMode && ev.media == eAcquireItemMedia.Film)
+                                        if (CRegAcc.GetSystemCheckMode && ev.media == eAcquireItemMedia.FILM)
                                         {
                                             m_sw.Stop();
 
@@ -1903,7 +1905,11 @@ namespace ZENROTIX.Controller.TALMEVEXImgIFCs
             TIFF,
             HDP,
             RAW,    // 長尺対応（2014/07）
-            NONE
+            NONE,
+            // Names the output code (024) reads: BMP, and an extension the engine does not know,
+            // which a plug-in writes from a temporary BMP.
+            EK_BMP = BMP,
+            USER = NONE
         }
 
         //とりあえずリアルサイズ分扱える構造体を作ってみる

@@ -86,7 +86,12 @@ namespace BrabeNix.Common
         /// <summary>
         /// 削除
         /// </summary>
-        Delete
+        Delete,
+        /// <summary>
+        /// 出力可能: the state the output and export buttons require. Nothing moves a waiting order
+        /// elsewhere before output, and completion looks for waiting orders, so it is that state.
+        /// </summary>
+        ProcessEnded = WaitingForProcessing
     }
     /// <summary>
     /// レジストリアクセスの際に使用するモジュール

@@ -52,7 +52,7 @@ namespace BrabeNix.Main.Watch
             }
 
             //個人情報PCHのDPOF出力フォルダ(これだけ個別設定がない)
-            if (mSettingXML.mTargetDPOFSelectPCH.IsUse == OnOrOffType.オン)
+            if (mSettingXML.mTargetDPOFSelectPCH.IsUse == eIsUse.Use)
             {
                 if (Directory.Exists(mSettingXML.mTargetDPOFSelectPCH.OutputFolder))
                 {
@@ -69,7 +69,7 @@ namespace BrabeNix.Main.Watch
             //取り込みデータX
             foreach (TargetDPOF item in mSettingXML.mTargetDPOF)
             {
-                if (item.IsUse == OnOrOffType.オン)
+                if (item.IsUse == eIsUse.Use)
                 {
                     if (Directory.Exists(item.OutputFolder))
                     {

@@ -9,7 +9,7 @@ namespace BrabeNix.Main.Watch
 {
     /// <summary>
     /// Watches the Tmp folder for *.soc files and wakes one worker thread for each event; the
-    /// folder path is fixed in code.
+    /// folder is the DpofCompletionFolder setting.
     /// </summary>
     public class OutputToInputControllerDpof
     {
@@ -44,10 +44,10 @@ namespace BrabeNix.Main.Watch
             mExcludedOrderList = pExcludedOrderList;
 
             //入力C→出力DPOF完了フォルダ監視
-            if (Directory.Exists("C:\\Talnovex\\BrabeNix\\Tmp"))
+            if (Directory.Exists(Properties.Settings.Default.DpofCompletionFolder))
             {
                 mWatcher = new FileSystemWatcher();
-                mWatcher.Path = "C:\\Talnovex\\BrabeNix\\Tmp";
+                mWatcher.Path = Properties.Settings.Default.DpofCompletionFolder;
                 // Created, Changed and Renamed are all forwarded, so one new file can release the
                 // semaphore several times; the worker rescans the folder and tolerates extra
                 // signals.
@@ -70,7 +70,7 @@ namespace BrabeNix.Main.Watch
             }
             else
             {
-                MessageBox.Show(CMessageMan.getMessage(43473) + System.Environment.NewLine + "C:\\Talnovex\\BrabeNix\\Tmp");
+                MessageBox.Show(CMessageMan.getMessage(43473) + System.Environment.NewLine + Properties.Settings.Default.DpofCompletionFolder);
             }
         }
 

@@ -53,7 +53,7 @@ namespace BrabeNix.Main.Watch
                     CCommonLog.logger.Info("入力C DPOF監視スレッド WaitOneを抜けた");
 
                     //まず、C:\Talnovex\BrabeNix\Tmpフォルダにある*.socを確認
-                    string[] files = Directory.GetFiles(@"C:\Talnovex\BrabeNix\Tmp", "*.soc", System.IO.SearchOption.TopDirectoryOnly);
+                    string[] files = Directory.GetFiles(Properties.Settings.Default.DpofCompletionFolder, "*.soc", System.IO.SearchOption.TopDirectoryOnly);
                     //ファイル数だけループ
                     foreach (string temporaryDPOFPath in files)
                     {
