@@ -116,12 +116,19 @@ namespace Tests
             Xdo("mousemove --window " + window + " " + x + " " + y + " click 1");
         }
 
-        // Clicks the button of this text and waits until it is gone (a dialog closed).
-        public void Press(string text)
+        // Clicks the menu's button of this text.
+        public void Choose(string text)
+        {
+            Click(WaitWindow("^" + Regex.Escape(text) + "$"), 10, 10);
+        }
+
+        // Clicks a dialog's button of this text and waits until the dialog is closed: the button, or
+        // the window of the dialog named by gone, is no longer shown.
+        public void Press(string text, string gone = null)
         {
             string re = "^" + Regex.Escape(text) + "$";
             Click(WaitWindow(re), 10, 10);
-            WaitGone(re);
+            WaitGone(gone ?? re);
         }
 
         // Clicks Close (below the version label, which lies over its upper part); the exit code.
@@ -176,6 +183,20 @@ namespace Tests
             File.WriteAllText(Path.Combine(Orders, id, "sub", "thumb.jpg"), "thumb " + id);
         }
 
+        public static void RemoveOrder(string id)
+        {
+            foreach (string table in new[] { "tbl_order_info", "tbl_piece_info", "tbl_frame_info", "tbl_configxml", "tbl_print_info", "tbl_common_settings" })
+            {
+                Sql("delete from " + table + " where Order_ID='" + id + "'");
+            }
+            if (Directory.Exists(Path.Combine(Orders, id))) Directory.Delete(Path.Combine(Orders, id), true);
+        }
+
+        public static string NewOrderNo()
+        {
+            return new Random(Guid.NewGuid().GetHashCode()).Next(10000000, 99999999).ToString();
+        }
+
         public static string IndexFile(string index)
         {
             return Scalar("select relfilenode from pg_class where relname='" + index + "'");
@@ -220,13 +241,13 @@ namespace Tests
             using (EzcDbm tool = new EzcDbm(x, "/L=english /P=136"))
             {
                 Assert.Contains("Database Maintenance Tool[PP]", tool.Names());
-                tool.Press("Clear All Data");
+                tool.Choose("Clear All Data");
                 tool.Press("Cancel");
                 Assert.Equal("1", EzcDbm.Scalar("select count(*) from tbl_order_info where Order_ID='" + id + "'"));
                 Assert.True(File.Exists(Path.Combine(EzcDbm.Orders, id, "img001.jpg")));
 
-                tool.Press("Clear All Data");
-                tool.Press("OK");
+                tool.Choose("Clear All Data");
+                tool.Press("OK", "^Cancel$");
                 tool.Press("OK");                                      // "Completed."
                 foreach (string table in new[] { "tbl_order_info", "tbl_piece_info", "tbl_print_info", "tbl_common_settings" })
                 {
@@ -244,7 +265,7 @@ namespace Tests
             string orderdata = EzcDbm.IndexFile("idx_orderdata");
             using (EzcDbm tool = new EzcDbm(x, "/L=english"))
             {
-                tool.Press("Rebuild Indexes");
+                tool.Choose("Rebuild Indexes");
                 tool.Press("OK");
                 Assert.NotEqual(before, EzcDbm.IndexFile("idx_piece_info"));
                 Assert.NotEqual(orderdata, EzcDbm.IndexFile("idx_orderdata"));
@@ -255,17 +276,18 @@ namespace Tests
         [Fact]
         public void Take_data_writes_the_images_and_one_xml_per_row_key_and_asks_again_for_an_unknown_number()
         {
-            string id = Id();
-            EzcDbm.AddOrder(id, "00001234");
+            string id = Id(), no = EzcDbm.NewOrderNo();
+            EzcDbm.AddOrder(id, no);
             string target = TestSupport.NewTempDir();
             using (EzcDbm tool = new EzcDbm(x, "/L=english",
-                home => File.WriteAllLines(Path.Combine(home, "data", "TabelData.txt"), new[] { "1234", target })))
+                home => File.WriteAllLines(Path.Combine(home, "data", "TabelData.txt"), new[] { no, target })))
             {
-                tool.Press("Take Out Order Data");
+                tool.Choose("Take Out Order Data");
+                tool.WaitWindow("^Order number$");
                 Assert.Contains(target, tool.Names());                  // the folder box, filled from TabelData.txt
-                tool.Press("OK");
+                tool.Press("OK", "^Order number$");
                 tool.Press("OK");                                      // "Completed."
-                string order = Path.Combine(target, "00001234");
+                string order = Path.Combine(target, no);
                 Assert.Equal("image " + id, File.ReadAllText(Path.Combine(order, "ImageData", "img001.jpg")));
                 Assert.True(File.Exists(Path.Combine(order, "ImageData", "sub", "thumb.jpg")));
                 string db = Path.Combine(order, "DataBase");
@@ -273,17 +295,18 @@ namespace Tests
                 Assert.Equal("<frame f=\"5\"/>", File.ReadAllText(Path.Combine(db, "tbl_frame_info", id + "_0_5.xml")));
                 Assert.Equal("<config a=\"1\"/><config a=\"2\"/>", File.ReadAllText(Path.Combine(db, "tbl_configxml", id + ".xml")));
                 Assert.Equal("<common/>", File.ReadAllText(Path.Combine(db, "tbl_common_settings", id + ".xml")));
-                Assert.Equal(new[] { "1234", target }, File.ReadAllLines(Path.Combine(tool.Home, "data", "TabelData.txt")));
+                Assert.Equal(new[] { no, target }, File.ReadAllLines(Path.Combine(tool.Home, "data", "TabelData.txt")));
 
                 File.WriteAllLines(Path.Combine(tool.Home, "data", "TabelData.txt"), new[] { "99", target });
-                tool.Press("Take Out Order Data");
-                tool.Press("OK");
+                tool.Choose("Take Out Order Data");
+                tool.Press("OK", "^Order number$");
                 tool.Press("OK");                                      // "The order number was not found."
-                Assert.Contains("Order number", tool.Names());          // the dialog again
+                tool.WaitWindow("^Order number$");                      // the dialog again
                 tool.Press("Cancel");
                 Assert.False(Directory.Exists(Path.Combine(target, "00000099")));
                 Assert.Equal(0, tool.Close());
             }
+            EzcDbm.RemoveOrder(id);
         }
 
         [Fact]
@@ -392,7 +415,7 @@ namespace Tests
         public void Take_data_names_print_rows_by_all_their_keys_and_numbers_the_films_of_one_order()
         {
             string id = Id(), second = Id();
-            string noDisp = new Random().Next(10000000, 99999999).ToString();
+            string noDisp = EzcDbm.NewOrderNo();
             EzcDbm.AddOrder(id, noDisp);
             EzcDbm.AddOrder(second, noDisp);
             string target = TestSupport.NewTempDir();
@@ -418,6 +441,8 @@ namespace Tests
             List<string> expected = new List<string> { id, second };
             expected.Sort();
             Assert.Equal(expected, ids);
+            EzcDbm.RemoveOrder(id);
+            EzcDbm.RemoveOrder(second);
         }
 
         [Fact]

@@ -129,6 +129,46 @@ using System.Windows.Forms;
 					case eRegAcc_MODULE.WGPOS:
 						strSubKey = strCommon + @"\POSConnector" + subKey;
 						break;
+					// The other programs the order manager and the operation screen send to.
+					case eRegAcc_MODULE.SCREEN:
+						strSubKey = strMainKey + @"\OperationScreen" + subKey;
+						break;
+					case eRegAcc_MODULE.OPE:
+						strSubKey = strMainKey + @"\Operation" + subKey;
+						break;
+					case eRegAcc_MODULE.OUTWATCH:
+						strSubKey = strMainKey + @"\OutputWatch" + subKey;
+						break;
+					case eRegAcc_MODULE.OUTPUTPRN:
+						strSubKey = strMainKey + @"\OutputPrinter" + subKey;
+						break;
+					case eRegAcc_MODULE.MODULE_FEP:
+						strSubKey = strMainKey + @"\FEP" + subKey;
+						break;
+					case eRegAcc_MODULE.NKCONTROL:
+						strSubKey = strMainKey + @"\PrinterControl" + subKey;
+						break;
+					case eRegAcc_MODULE.NKPRINT:
+						strSubKey = strMainKey + @"\PrinterJudge" + subKey;
+						break;
+					case eRegAcc_MODULE.IPCSERVER_RECV:
+						strSubKey = strMainKey + @"\IpcServer" + subKey;
+						break;
+					case eRegAcc_MODULE.REGACC_PRINT:
+						strSubKey = strMainKey + @"\PrintSheet" + subKey;
+						break;
+					case eRegAcc_MODULE.CTRLPRINTQUEMANAGECONTROLLER:
+						strSubKey = strMainKey + @"\PrintQueueManager" + subKey;
+						break;
+					case eRegAcc_MODULE.MAIN_WORKFLOW_SERVICE:
+						strSubKey = strCommon + @"\WorkflowService" + subKey;
+						break;
+					case eRegAcc_MODULE.MESSAGE_SERVICE:
+						strSubKey = strCommon + @"\MessageService" + subKey;
+						break;
+					case eRegAcc_MODULE.BIM_EBCOM:
+						strSubKey = strCommon + @"\EBCOM" + subKey;
+						break;
 					default :
 						strSubKey = string.Empty;
 						break;
@@ -201,6 +241,16 @@ using System.Windows.Forms;
 						// the switch.
 						strSubKey = @"SOFTWARE\Pixology\Print Manager";
 						fKey = "SystemExecutable";
+						break;
+					// Programs the order manager and the operation screen start or bring to the front.
+					case eRegAcc_MODULE.cMDL_JOG:
+						strSubKey = ez + @"\JudgeScreen" + subKey;
+						break;
+					case eRegAcc_MODULE.eREG_MODCODE_NHF_STATUS:
+						strSubKey = ez + @"\NHFStatus" + subKey;
+						break;
+					case eRegAcc_MODULE.BrilanixLinkerExe:
+						strSubKey = ez + @"\BrilanixLinker" + subKey;
 						break;
 					default :
 						strSubKey = string.Empty;

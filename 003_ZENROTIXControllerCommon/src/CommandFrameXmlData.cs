@@ -5,6 +5,26 @@ namespace ZENROTIX.Controller.Common
     public class commandFrameXmlData
     {
         /// <summary>
+        /// Input_Media_FilmAttribute values (SrcIDAnalyze: 1 colour negative, 2 colour positive, 3
+        /// black-and-white negative); the kinds with no attribute value of their own follow 6.
+        /// </summary>
+        public enum eMediaType : uint
+        {
+            OriginalType = 0,
+            APSNegativeFilm = 1,
+            PositiveFilm = 2,
+            BWNegativeFilm = 3,
+            DPNegativeFilm = 7,
+            BWDPNegativeFilm = 8,
+        }
+
+        /// <summary>DigicameRawFile flag (ON as eOnOff.ON).</summary>
+        public enum ImageRawData : uint
+        {
+            RAW = 1,
+        }
+
+        /// <summary>
         /// Frame command data. Order_ID, Piece_ID, Frame_No and the paths are not set here, so they
         /// stay null or 0.
         /// </summary>

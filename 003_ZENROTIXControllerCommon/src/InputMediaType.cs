@@ -16,7 +16,9 @@ namespace ZENROTIX.Controller.Common
             /// <summary>
             /// COUNT is the number of film types.
             /// </summary>
-            COUNT
+            COUNT,
+            // Name the order manager (part 016) uses for this value.
+            FTYPE_NEGA = NEGA_FILM,
         };      // 種別の数(64種になると要変更)
 
         /// <summary>

@@ -199,6 +199,12 @@ namespace ZENROTIX.Controller.Common  {
             // Names the operation screen (part 022) uses for these values.
             Printing = STARTED,
             Printed = FINISHED,
+            // Names the order manager (part 016) uses for these values.
+            NONE = NOT_STARTED,
+            PRINTING = STARTED,
+            COMPLETION = FINISHED,
+            /// <summary>Printing ended with an error on the print-on-demand output</summary>
+            POD2ERROR,
         }
 
         /// <summary>表示状態</summary>

@@ -110,6 +110,8 @@ namespace ZENROTIX.Controller.Common
             EndOrder = 1,
             /// <summary>デフォルト(通常停止モード)</summary>
             Default = Normal,
+            /// <summary>Stop after a failed answer (part 016, IPC 0x3C57 and the server status)</summary>
+            MODE_STOP_ALL_FAIL_RES = 2,
 
         };
         /// <summary>

@@ -181,6 +181,8 @@ namespace ZENROTIX.Controller.Common
             /// 書き込みエラー
             /// </summary>
             SaveError,
+            // Name the order manager (part 016) uses for Success.
+            OK = Success,
         };
         /// <summary>
         /// コンストラクタ

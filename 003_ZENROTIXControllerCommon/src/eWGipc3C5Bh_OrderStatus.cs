@@ -10,5 +10,11 @@ namespace ZENROTIX.Controller.Common
     , Scaninng = 2					//スキャン中
 	, WaitJudge = 3					//判定待ち
 	, EndMark = 255
+    // Names the order manager (part 016) uses: INVALID marks no change to send; the payment
+    // states of a reserve order follow the states above.
+    , INVALID = EndMark
+    , ORDER_CANCEL = 4
+    , ORDER_RESTART = 5
+    , ORDER_PAYMENT_COMP = 6
   }
 }

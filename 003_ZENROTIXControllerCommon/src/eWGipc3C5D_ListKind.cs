@@ -5,5 +5,8 @@ namespace ZENROTIX.Controller.Common
     INPROCESS = 0  					//進行中
     , RESULT = 1
 	, EndMark
+    // Names the order manager (part 016) uses for these values.
+    , INPUT_LIST = INPROCESS
+    , SND = RESULT
   }
 }

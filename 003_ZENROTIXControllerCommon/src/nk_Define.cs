@@ -9,7 +9,13 @@ namespace ZENROTIX.Controller.Common
 		/// <summary>白黒ネガ</summary>
 		FILM_BWNEGA,
 		/// <summary>その他/風景/人物</summary>
-		OTHER
+		OTHER,
+		// Names other parts use for these values: Dpd film takes no colour correction like a
+		// black-and-white negative, E6 is the positive process; FILM_TYPE_110 is compared with the
+		// reserve film type (eNKRSVFilmType, 110 = 3).
+		eDpd = FILM_BWNEGA,
+		eE6 = FILM_POSI,
+		FILM_TYPE_110 = (int)eNKRSVFilmType.NKRSV_FilmType_110,
 	}
 
 
@@ -34,6 +40,9 @@ namespace ZENROTIX.Controller.Common
 		Acquired = NORMAL,
 		NotAcquired = NOTDISP,
 		ShowRunout = ALARM,
+		// Names the order manager (part 016) uses for these values.
+		FIRST = NONE,
+		STOP = NOTDISP,
 	}
 
 	// 選択・未選択
@@ -64,6 +73,48 @@ namespace ZENROTIX.Controller.Common
 		// Names the operation screen (part 022) uses for these values.
 		BrilanixLinkerExe = 30,
 		CTRLPRINTQUEMANAGECONTROLLER = 31,
+		// Names other parts use for these modules (same registry keys).
+		IMG_CONTROLLER = INP_C,
+		INPUT_CONTROLLER = INP_C,
+		CH1 = INP_C,
+		PRM_CONTROLLER = PRM,
+		MODULE_PRM_NO = PRM,
+		MAIN_SETUP = SETTING,
+		enOrderComtrol = SETTING,
+		TALMEVEX_POS = WGPOS,
+		WGPOS_INFO_IF = WGPOS,
+		POS_CONNECTOR = WGPOS,
+		CAREPLUS_MODULE = WGPOS,
+		ePOM = POM,
+		MESSAGE_SYSTEM = ERRATTN,
+		ERR_ATTN_LAUNCHER = ERRATTN,
+		ZENROTIX_HELPER = HELPER,
+		MAIN_CONTROLLER = CONTROLLER,
+		MANAGE_ORDER = CONTROLLER,
+		manageOrder = CONTROLLER,
+		eRegAcc_Controller = CONTROLLER,
+		F_PIXOLOGY_ORDER = PIXOLOGY,
+		/// <summary>
+		/// Slot 2 of the order manager's moduleProcess table (part 016 MainControl), where the POS
+		/// connector's process is kept; only used as that index.
+		/// </summary>
+		ePOSCONECTOR = 2,
+		// Modules with keys of their own (CRegAcc.getIpcName/getExeName).
+		SCREEN = 11,
+		eRegAcc_Operation = SCREEN,
+		OPE = 12,
+		OUTWATCH = 13,
+		OUTPUTPRN = 14,
+		MODULE_FEP = 15,
+		NKCONTROL = 16,
+		NKPRINT = 17,
+		IPCSERVER_RECV = 18,
+		MAIN_WORKFLOW_SERVICE = 19,
+		MESSAGE_SERVICE = 20,
+		BIM_EBCOM = 21,
+		REGACC_PRINT = 22,
+		cMDL_JOG = 23,
+		eREG_MODCODE_NHF_STATUS = 24,
 	}
 
 	//フィルムコード
@@ -192,6 +243,75 @@ namespace ZENROTIX.Controller.Common
 		e135FPS,
 		e6x6V,
 		e6x6H,
+		// Names other parts use for these values.
+		APS = e240,
+		APS240 = e240,
+		APSFilm = e240,
+		FILMTP_240 = e240,
+		FILM_TYPE240 = e240,
+		FILM_F240 = e240,
+		IS_240CARTRIDGE = e240,
+		_240 = e240,
+		e240Film = e240,
+		film_240 = e240,
+		film_APS_SIZE_FILM = e240,
+		N_CODE = e240,
+		FilmCode = e240,
+		Film = e240,
+		ADVANCE = e240,
+		APSC110 = e110,
+		FilmType_110 = e110,
+		eFilm_135 = e135F,
+		ePanorama = e135P,
+		FILMTP_135_PANO = e135P,
+		FILMTP_135_PANO_POSI = e135P,
+		FILM_135_36_FULL_PAN = e135FP,
+		FILM_135_24_FULL_PAN = e135FPS,
+		FILM_TYPE135_6F_H = e135FP,
+		FILM_TYPE135_28F_H = e135FPS,
+		_135H_PAN = e135FP,
+		_135HB_PAN = e135FPS,
+		IS_FULLPANORAMA_COM = e135FP,
+		IS_FULLPANORAMA_REJ = e135FPS,
+		// Names with no counterpart above: FilmCodeAnalysis never returns them.
+		FilmType_AS_110 = 18,
+		AGFA_1,
+		AGFA_2,
+		CP32PV32,
+		FFT_20x25,
+		Film60x65,
+		FILMTP_135_NEGA,
+		FILMTP_135_POSI,
+		FILMTP_135_SEPIA,
+		FILMTP_135_BW,
+		IX240_SILVER,
+		IX240_COLOR,
+		IX240_B_AND_W,
+		IX240_PRINT,
+		IX240_C120_COLOR,
+		KODAK135,
+		KODAK135B,
+		TWIN_VISION_KALER_ALL,
+		TWIN_VISION_KALER_80,
+		TWIN_VISION_KALER_ALL_MASTER,
+		TWIN_VISION_KALER_80_MASTER,
+		TWIN_VISION_KALER_ALL_SCANNER,
+		TWIN_VISION_KALER_80_SCANNER,
+		TWIN_VISION_KALER_OTHER,
+		e_ZenrotixPrint,
+		e_IX_ADV135_APC,
+		e_IX_ADV135_APC_H,
+		e_IX_ADV135_APC_P,
+		e_IX_ADV135_PC80,
+		e_IX_ADV135_PC140,
+		e_IX_ADV135_180,
+		e_IX_ADV135_240,
+		eFilm_HDNSntFX,
+		eFilm_HDNSntPX,
+		eFilm_HDPrnFX,
+		eFilm_APXXX,
+		eFilm_XPXXX,
+		eFilm_120TLR,
 	}
 
 	public enum ePrintStyle
@@ -236,6 +356,16 @@ namespace ZENROTIX.Controller.Common
 		OpeScreenOrderResultReasonError = INCOMPLETION,
 		NOTHING = COMPLETION,
 		OpeScreenOrderResultReasonSave = COUNT + 1,
+		// Names the order manager (part 016) uses for these values.
+		NORMAL = COMPLETION,
+		NONE = COMPLETION,
+		COMPLETE = COMPLETION,
+		ORDER_COMPLETE_NONE = COMPLETION,
+		CANCEL = INCOMPLETION,
+		CANCEL_PRINTOUT = INCOMPLETION,
+		OPNSCRN_ORDER_R_REASON_CANCEL = INCOMPLETION,
+		REMOVE = DELETE,
+		OUT_MEDIA = COUNT + 2,
 	}
 
 	// eHist-End-Result DB complete_status field & disp "finished?"
@@ -249,7 +379,14 @@ namespace ZENROTIX.Controller.Common
 		INCOMPLETION,				// " 0"		未完了
 		POSSIBLE_TO_RESTART,		// " 2"		完了だけど、NG時にそのプリント単位で再処理可能
 		LOW_RESTART_POSSIBILITY,	// " 4"		完了だけど、NG時の救済手段で全再処理かキャンセルしかない（ジャム詰まりとか）
-		COUNT
+		COUNT,
+		// Names the order manager (part 016) uses for these values. The screen draws its icon from a
+		// table indexed by this value (4 rows), so every name stays within 0 to 3.
+		CUSTOMER = COMPLETION,
+		SHOP = COMPLETION,
+		SUSPEND = INCOMPLETION,
+		MANAGE = POSSIBLE_TO_RESTART,
+		OPNSCRN_ORDER_OPE_ROUTE_COMPLITE = POSSIBLE_TO_RESTART,
 	}
 
 	//注文、検索共用かメッセージID0xEF95注文結果の注文状態の情報です。
@@ -281,6 +418,11 @@ namespace ZENROTIX.Controller.Common
 		OperatorLock = ENABLE,
 		Disable = DISABLE,
 		No = DISABLE,
+		// Names the order manager (part 016) uses for these values.
+		LOCK = ENABLE,
+		IS_ENABLED = ENABLE,
+		UNLOCK = DISABLE,
+		OFF = NONE,
 	}
 
 	//プライス・シート状態
@@ -295,6 +437,8 @@ namespace ZENROTIX.Controller.Common
 		Enabled = ENABLE,
 		ON = ENABLE,
 		OFF = DISABLE,
+		// Names the order manager (part 016) uses for these values.
+		ENABLED = ENABLE,
 	}
 
 	//インデックス印刷状態
@@ -309,6 +453,11 @@ namespace ZENROTIX.Controller.Common
 		Enabled = ENABLE,
 		ON = ENABLE,
 		OFF = DISABLE,
+		// Names the order manager (part 016) uses for these values.
+		ENABLED = ENABLE,
+		WANT = ENABLE,
+		DISPLAY = ENABLE,
+		DONT_TOUCH = NONE,
 	}
 
 	// MIT用状態リスト
@@ -339,6 +488,60 @@ namespace ZENROTIX.Controller.Common
 		OpeScreenStatus_Deleting = ERROR_PAUSE,
 		DardError = ERROR_PAUSE,
 		ERROR_STOPPED = ERROR_PAUSE,
+		// Names the order manager (part 016) uses for these values.
+		SYSTEM_ERROR = ERROR,
+		DISTRIBUTION_ERROR = ERROR,
+		PRINT_ERROR = ERROR,
+		OPNSCRR_ORDER_ST_ERROR = ERROR,
+		Error = ERROR,
+		normal = PROCESSING,
+		STS_PRINTING = PROCESSING,
+		ORDER_PROC = PROCESSING,
+		PENDING = PROCESSING,
+		ACQUIRE_IMAGE_PROCEEDING = PROCESSING,
+		STOP = TEMP_STOP,
+		JUDGE_WAIT = TEMP_STOP,
+		PAUSE = TEMP_STOP,
+		TMPE_STOP = TEMP_STOP,
+		ACQUIRE_IMAGE_STOPPING = TEMP_STOP,
+		DELETING = ERROR_PAUSE,
+		ERROR_STOP = ERROR_PAUSE,
+		OPEORDERSTATE_DELETE = ERROR_PAUSE,
+		ORDER_STANDP = ACCEPT,
+		ORDER_PHASEIN = WAITING,
+		ORD_WAIT4PRINT_OUT = WAITING,
+		PRINT_WAITING = WAITING,
+		ORDER_COMP = DEVELOPPING,
+		ORDER_PROCESS_END = DEVELOPPING,
+		// States with no counterpart above.
+		NONE = COUNT + 1,
+		PRE_ORDER,
+		PRE_PAYMENT,
+		DATA_ACQUISITION,
+		TENPONAIDENSAN,
+		TENPONAIRYOSYUUKYU,
+		SAGYOU,
+		INCOMPLETION,
+		sINTERRUPTION,
+		STATUS_MEDIAED,
+		OPNSCRR_ORDER_ST_UNCORRECTED,
+		OPNSCRR_ORDER_ST_CORRECTED,
+		OPNSCRR_ORDER_ST_CORRECT_AFTER_CORRECTED,
+		OPNSCRR_ORDER_ST_CORRECT_END,
+		RESERVE,
+		WaitNet,
+		Dispenser,
+		ORDER_CHASETE,
+		ORDER_NONCOL,
+		ORDER_NONPRI,
+		WGORDER,
+		ACQUIRE_IMAGE_ABORT,
+		ORDER_PROCESS_STOP_UNPRINTABLE,
+		Normal,
+		Abnormal,
+		AbnormalAndCheckIsolation,
+		RESERVED = RESERVE,
+		WGORDER_NONE = PRE_ORDER,
 	}
 
 	public enum eOpeScreenPrinterStatus
@@ -373,6 +576,14 @@ namespace ZENROTIX.Controller.Common
 		StartPrinting = 26,
 		Disable = 27,
 		OpeScreenPrinter_NotConnect = NO_CONNECTION,
+		// Names the order manager (part 016) uses for these values.
+		PRN_UNDEFINED = Unknown,
+		PRN_READY = IDLING,
+		PRN_BUSY = PRINTING,
+		PRN_ERROR = ERROR,
+		PRN_WARNING = ATTN,
+		PRN_DISCONNECTED = NO_CONNECTION,
+		SLEEP = 28,
 	}
 
 	public enum eOpeScreenScannerStatus
@@ -393,7 +604,9 @@ namespace ZENROTIX.Controller.Common
 		/// POWER_OFF (255) is outside the 0 to 31 bit range, so it cannot be tested as a bit of a
 		/// 32-bit status word.
 		/// </summary>
-		POWER_OFF			= 255
+		POWER_OFF			= 255,
+		// Status not reported by the scanner: GetScannerStatusMessageID gives its default text.
+		UNDEFINED = -1
 	}
 
 	public enum eExitResult
@@ -434,6 +647,12 @@ namespace ZENROTIX.Controller.Common
 		SAVE_RESULT_FAIL_DISK_FULL,
 		SAVE_RESULT_FAIL,
 		SAVE_RESULT_END,
+		// Results of the backup save (IPC 0xC302) use the positions of the order manager's error table
+		// (SaveResult2ErrorTableIndex: 0 undefined, 1 OK, 2 to 5 failures); DEFRAG_NG follows them.
+		Undefined = 0,
+		COMPLETE = 1,
+		Bcngj_SaveBad = 5,
+		DEFRAG_NG = 6,
 	};
 
 	//前サブ処理再生モード
@@ -522,6 +741,11 @@ namespace ZENROTIX.Controller.Common
 		ePCH_ET_SomhirolabMask1 = 12,
 		ePCH_ET_Closeup = 13,
 		ePCH_ET_Mask = 14,
+		// Names the order manager (part 016) uses for these values.
+		EditNoEdit = PCH_EDITTYPE_NONE,
+		EditTwoUp = PCH_EDITTYPE_MULTI,
+		EditTrimming = 15,
+		EditUnsharpMask = 16,
 	}
 
 	public enum ePCH_BindingDirection
@@ -578,6 +802,36 @@ namespace ZENROTIX.Controller.Common
 		PCH_CHSID_FUTURE_MEMORY_MEDIA    = 10002,
 		PCH_CHSID_FUTURE_FIXED_MEDIA     = 10003,
 		PCH_CHSID_FUTURE_NETWORK_MEDIA   = 10004,
+		// Paper channels of the print channel master (part 016 ConvertInputSource), in a block of
+		// their own after the media channels.
+		PPC1 = 200,
+		PPC2,
+		PPH3,
+		PPC4,
+		COMPUTER,
+		PP1,
+		HD1,
+		HD2,
+		USER_PAPER,
+		BWSC1,
+		BWSC2,
+		BWADDPPC2_7MM,
+		_50MM_ADD_SLOT_1,
+		_50MM_ADD_SLOT_2,
+		_65MM_ADD_SLOT_1,
+		_65MM_ADD_SLOT_2,
+		_70MM_ADD_SLOT,
+		_70MM_ADD_SLOT_2,
+		NPPC1,
+		NPPC2,
+		NPPC4,
+		NPPH3,
+		NPPF5,
+		NPPP1,
+		NPPP2,
+		NPPP3,
+		NPPP4,
+		TCADD38_PPC1,
 	}
 
 	public enum ePCH_PaperFitting
@@ -600,7 +854,9 @@ namespace ZENROTIX.Controller.Common
 		NKRSV_Result_OrderIDError			= 6,
 		NKRSV_Result_MessageIDError			= 7,
 		NKRSV_Result_Insufficient_buffer	= 8,
-		NKRSV_Result_OtherError				= 0xFF
+		NKRSV_Result_OtherError				= 0xFF,
+		// Name the order manager (part 016) uses for this value.
+		eNKRSV_SUCCESS = NKRSV_Result_Ok,
 	}
 
 	public enum eNKRSVOrderRegKind
@@ -609,7 +865,10 @@ namespace ZENROTIX.Controller.Common
 		NKRSV_OrderKind_ReserveFirst		= 1,
 		NKRSV_OrderKind_ReserveSecond		= 2,
 		NKRSV_OrderKind_DevOnly				= 3,
-		NKRSV_OrderKind_Count				= 4
+		NKRSV_OrderKind_Count				= 4,
+		// Reorder kinds of Order_Register_Kind after the reserve kinds.
+		API_REORDERING = 5,
+		ZONE_REORDERING = 6,
 	}
 
 	public enum eNKRSVOrderStatus
@@ -661,6 +920,31 @@ namespace ZENROTIX.Controller.Common
 		ManualScanPause = 283,
 		PreProc = 284,
 		Pause_PreTransferClean = 285,
+		// Names the order manager (part 016) uses for these values: the screen messages of its
+		// message table equal those of CtrlCommon.GetReserveStatusMessageID for the same value.
+		eNKRSVOrderStatus_NoProcess = NKRSV_OrderStatus_Ready,
+		eNKRSVOrderStatus_Scaning = NKRSV_OrderStatus_WaitInsert,
+		eNKRSVOrderStatus_WaitPrint = NKRSV_OrderStatus_WaitDevelop,
+		eNKRSVOrderStatus_Print = NKRSV_OrderStatus_Loading,
+		eNKRSVOrderStatus_Edit = NKRSV_OrderStatus_Development,
+		eNKRSVOrderStatus_Sepiaisation = NKRSV_OrderStatus_CheckAutoScan,
+		eNKRSVOrderStatus_WaitOperation = NKRSV_OrderStatus_Inserting,
+		eNKRSVOrderStatus_StopOrder = NKRSV_OrderStatus_Exhausting,
+		eNKRSVOrderStatus_Finished = NKRSV_OrderStatus_WaitSelect,
+		eNKRSVOrderStatus_WaitEject = NKRSV_OrderStatus_WaitDevEnd,
+		eNKRSVOrderStatus_Discard = NKRSV_OrderStatus_CheckManualScan,
+		eNKRSVOrderStatus_ReScan = NKRSV_OrderStatus_Scaning,
+		eNKRSVOrderStatus_AccountAdj = NKRSV_OrderStatus_Done,
+		NK_RSV_FILM_WAIT = NKRSV_OrderStatus_WaitInsert,
+		NK_RSV_FILM_INSERTED = NKRSV_OrderStatus_Inserting,
+		NK_RSV_RELEASE = NKRSV_OrderStatus_Done,
+		NK_RSV_CANCEL = NKRSV_OrderStatus_Aborting,
+		NK_RSV_DELETE = NKRSV_OrderStatus_Deleted,
+		// Payment states of a reserve order (POS connector).
+		CASH = 16,
+		CANCELLED = 17,
+		CREDIT_PAY = 18,
+		CODE = 19,
 	}
 
 	public enum eNKRSVReason
@@ -680,7 +964,26 @@ namespace ZENROTIX.Controller.Common
 		NKRSV_Reason_Scn_Proc_Wait			= 12,
 		NKRSV_Reason_Oprate_Stop			= 13,
 		NKRSV_Reason_Koma_Stop_Judge		= 14,
-		NKRSV_Reason_Inv_PrintMenuNo		= 15
+		NKRSV_Reason_Inv_PrintMenuNo		= 15,
+		// Names the order manager (part 016) uses for these values (same screen messages as
+		// CtrlCommon.GetReserveEjectReasonMessageID).
+		Normal = NKRSV_Reason_None,
+		NG = NKRSV_Reason_Unit_Remove,
+		DevLogicError = NKRSV_Reason_Film_Not_135F,
+		RetryOver = NKRSV_Reason_Size_Not_135F,
+		BeginOrder = NKRSV_Reason_Dev_Only,
+		NoFilm = NKRSV_Reason_Psize_Large,
+		object_stacking = NKRSV_Reason_Bad_Film_Length,
+		stopScan = NKRSV_Reason_Not_ResMode,
+		stacking = NKRSV_Reason_Err_Occur,
+		eNKRSV_REASON_ERROR_ABORT = NKRSV_Reason_Err_Occur,
+		jammedFilm = NKRSV_Reason_Scn_Not_Ready,
+		AccessSaturation = NKRSV_Reason_Over_Oder_Cnt,
+		DevCreateOrderError = NKRSV_Reason_Mode_Chg_Wait,
+		NotEnoughAcqImage = NKRSV_Reason_Scn_Proc_Wait,
+		CriticalLeader = NKRSV_Reason_Oprate_Stop,
+		DHMotorAbnormality = NKRSV_Reason_Koma_Stop_Judge,
+		EditError = NKRSV_Reason_Inv_PrintMenuNo,
 	}
 
 	public enum eNKRSVScanStatus
@@ -717,7 +1020,14 @@ namespace ZENROTIX.Controller.Common
 		NKRSV_FilmType_240					= 2,
 		NKRSV_FilmType_110					= 3,
 		NKRSV_FilmType_Leader				= 4,
-		NKRSV_FilmType_Other				= 5
+		NKRSV_FilmType_Other				= 5,
+		// Names the order manager (part 016) uses for these values (same screen messages as
+		// CtrlCommon.GetReserveFilmTypeMessageID).
+		_135APSClassic = NKRSV_FilmType_135,
+		_135APSHiVision = NKRSV_FilmType_240,
+		_135APSCinemaVision = NKRSV_FilmType_110,
+		_RegularFilmSize = NKRSV_FilmType_Leader,
+		_Media = NKRSV_FilmType_Other,
 	}
 
 	public enum eNKRSVFilmKomaType
@@ -752,7 +1062,14 @@ namespace ZENROTIX.Controller.Common
 		L_SIZE				= 0,
 		SIX_CUT_SIZE,
 		LONG_SIZE,
-		MAX_SIZE
+		MAX_SIZE,
+		// Names the order manager (part 016) uses for these values.
+		PAPER_STD = L_SIZE,
+		PAPER_MIDIUM = SIX_CUT_SIZE,
+		PAPER_LARGE = LONG_SIZE,
+		NORMAL = L_SIZE,
+		N1 = SIX_CUT_SIZE,
+		N6 = LONG_SIZE,
 	}
 
 	public enum ePaperSupply
@@ -772,7 +1089,16 @@ namespace ZENROTIX.Controller.Common
 		OFF	= 0,
 		ON	= 1,
 		NONE,
-		COUNT
+		COUNT,
+		// Names other parts use for these values.
+		eON = ON,
+		On = ON,
+		Change = ON,
+		eOFF = OFF,
+		NotChange = OFF,
+		UNKNOWN = NONE,
+		// Mark of a price sheet removed by a media-copy cancel (reset to OFF once reported).
+		FORCIBLY_DELETED = COUNT + 1,
 	}
 
 	//正常確認メッセージ
@@ -996,7 +1322,12 @@ namespace ZENROTIX.Controller.Common
 		OFF	= -1,
 		NONE = 0,
 		ON	= 1,
-		COUNT
+		COUNT,
+		// Names the order manager (part 016) uses for these values.
+		ON_ST = ON,
+		eONOFFNONE_ON = ON,
+		eONOFFNONE_NONE = NONE,
+		Off = OFF,
 	}
 
 	public enum ePchListNo
@@ -1153,6 +1484,13 @@ namespace ZENROTIX.Controller.Common
 		AUTO_ON,
 		AUTO_OFF,
 		COUNT,
+		// Names the order manager (part 016) uses for these values.
+		ON = AUTO_ON,
+		On = AUTO_ON,
+		AUTO = AUTO_ON,
+		OFF = AUTO_OFF,
+		Off = AUTO_OFF,
+		eStop = AUTO_OFF,
 	}
 
 	// 同音背景処理
@@ -1162,6 +1500,15 @@ namespace ZENROTIX.Controller.Common
 		ALLPASS = 1,
 		PRINT = 2,
 		COUNT,
+		// Names the order manager (part 016) uses for these values.
+		ALL_PATH = ALLPASS,
+		ON = ALLPASS,
+		PRICE_SHEET_PRINT_ON = ALLPASS,
+		KOMA_PRINT = PRINT,
+		NORMAL = NONE,
+		IDLE = NONE,
+		TO_JUDGE = COUNT + 1,
+		HOKA_PASS = COUNT + 2,
 	}
 
 	/********************/
@@ -1173,7 +1520,43 @@ namespace ZENROTIX.Controller.Common
 		MEDIA		= 0,
 		FILM		= 1,
 		RESERVE		= 2,
-		COUNT		
+		COUNT,		
+		// Names other parts use for these values.
+		Film = FILM,
+		Film135_240 = FILM,
+		ACQUIRE_ITEM_MEDIA_FILM = FILM,
+		cAIM_FILM_PRINT = FILM,
+		eAcquireItemMedia_135 = FILM,
+		cAIM_CARD = MEDIA,
+		MEDIA_135 = MEDIA,
+		// Kinds with no counterpart above.
+		NONE_MEDIA = COUNT + 1,
+		cAIM_OTHERS,
+		MEDIA_OTHER,
+		CF_OTHER,
+		CD,
+		NETWORK,
+		PAPER,
+		INDEX,
+		NHF,
+		VF,
+		ALL,
+		NO_SERVER,
+		NOT_VARIETY,
+		PRM_MEDIA,
+		STYLUS_MEDIA,
+		EZ_LAB,
+		IEM_FRAME,
+		ShootLessReload,
+		ShootLessReload_None,
+		MEDIA_CD_PAPER_THUMBNAIL,
+		MEDIA_CD_PAPPER_ONLY,
+		eInp,
+		eDpe,
+		done,
+		MEDIA_KIND_NONE = NONE_MEDIA,
+		MEDIA_CD = CD,
+		EZMODE = EZ_LAB,
 	}
 	/*フィルム種類別 */
 	public enum eAcquireItemFilmKind
@@ -1182,7 +1565,26 @@ namespace ZENROTIX.Controller.Common
 		FILM_240	= 1,
 		FILM_120	= 2,
 		FILM_110	= 3,
-		COUNT
+		COUNT,
+		// Names other parts use for these values (Film_Format_14 is the 110 film code 14).
+		FILM35 = FILM_135,
+		Film_Format_135 = FILM_135,
+		F240 = FILM_240,
+		FILM240 = FILM_240,
+		_240FILM = FILM_240,
+		eAcquireItemFilmKind_1 = FILM_240,
+		Film_Format_14 = FILM_110,
+		// Kinds with no counterpart above.
+		Film_Format_Unknown = COUNT + 1,
+		Film_Format_Apsc,
+		GENUINE,
+		DRYMOUNT,
+		REDUCTION_NEGATIVE,
+		REDUCTION_POSITIVE,
+		APS_CLASSIC_JD,
+		APS_FINE_JD,
+		APS_CINEMA_JD,
+		REGULAR_JD,
 	}
 
 	/*フィルム判定区分 */
@@ -1206,6 +1608,46 @@ namespace ZENROTIX.Controller.Common
 		AllOrderJudge = 12,
 		Frame = 13,
 		ACQUIRE_JUDGE_MODE_REGIST = 14,
+		// Names other parts use for these values: the piece's JudgeMode numbers 0 to 3 (part 016
+		// MainControl, part 004 casts the same number).
+		LOCAL_SCAN = PJP,
+		LOT_BLANK = AUTO,
+		LOT_WITH_DATA = PPI,
+		PER_FRAME = EDIT,
+		VIRTUALJUDGE = AUTO,
+		AutoJudge = AUTO,
+		eJUDGE_NORMAL = PJP,
+		NORMAL = PJP,
+		cAJ_MODE_UNDEFINED = eNONE,
+		// Modes with no counterpart above.
+		ANY = 20,
+		MANUAL,
+		VISUAL,
+		LIGHT,
+		AFTER,
+		ALL_AFTER,
+		INDEX,
+		ORDER,
+		BUFFER,
+		NO_JUDGE,
+		COLOR_FIX,
+		KANSEI_COLOR_FIX,
+		KANSEI_SORT_COLOR_FIX,
+		FIXED_PRINT,
+		FILM_SIZE,
+		FILM_SIZE_USER_OPERATION,
+		USER_OPERATION,
+		NORMAL_250,
+		THUMBNAIL,
+		PANORAMA,
+		FULL_SCAN,
+		TG,
+		DP,
+		PP,
+		CalledJudgeOff,
+		CalledScanSW,
+		CalledFullscanSW,
+		cAJ_MODE_REDUCTION_DEFAULT,
 	}
 
 	//印刷区分（優先順位管理仕様通り）
@@ -1232,6 +1674,19 @@ namespace ZENROTIX.Controller.Common
 		PRINT_SETTING_PRIORITY = 22,
 		MEDIA_OUT_PRIORITY = 23,
 		SALES_SCAN_PRIORITY = 24,
+		// Names other parts use for these values; part 004 maps the stored numbers 0 to 4 onto the
+		// eREORDERPRI_ names in this order.
+		eREORDERPRI_AVI = NormalService,
+		eREORDERPRI_JPRO = ExpressService,
+		eREORDERPRI_LANGUAGE = SuperExpressService,
+		eREORDERPRI_DVD = DelayedService,
+		eREORDERPRI_DVD2 = NONE,
+		NORMAL = NormalService,
+		HIGH = ExpressService,
+		IMMEDIATELY = SuperExpressService,
+		SLOW = DelayedService,
+		LOW = DelayedService,
+		REJECT = NONE,
 	};
 
 	//プライス・印刷設定
@@ -1254,6 +1709,62 @@ namespace ZENROTIX.Controller.Common
 		PRC_C_TYPE2 = C_2,
 		PRC_REPTYPE1 = REP_1,
 		PRC_REPTYPE2 = REP_2,
+		// Names other parts use for these values. Each set pairs its members with A_1 to REP_2 in
+		// the order its callers give them ("_1"/one kinds first); the price system values 0 and 1
+		// (Price1, Price2) are A_1 and A_2; CM normal data is 0 and preset normal data 4.
+		TALMEVEX_PS_RETAIL = A_1,
+		TALMEVEX_PS_WHOLESALE = A_2,
+		TALMEVEX_PS_OVERHEAD = B_1,
+		TALMEVEX_PS_PERSON_EXPENCE = B_2,
+		TALMEVEX_PS_OTHER_EXPENCE11 = C_1,
+		TALMEVEX_PS_OTHER_EXPENCE = C_2,
+		TALMEVEX_PS_FRAN1 = REP_1,
+		TALMEVEX_PS_FRAN2 = REP_2,
+		eAone = A_1,
+		eAother = A_2,
+		eBone = B_1,
+		eBother = B_2,
+		econe = C_1,
+		ecother = C_2,
+		ecoala = REP_1,
+		ecoalc = REP_2,
+		FILE_4R = A_1,
+		FILE_L = A_2,
+		FILE_NHL = B_1,
+		FILE_5L = B_2,
+		JPN_PRINT_WITHOUT_PREORDER = C_1,
+		JPN_PRINT = C_2,
+		PRINT = REP_1,
+		SIZE_PRINT = REP_2,
+		PriceSettingCmNormalData = A_1,
+		PriceSettingPresetNormalData = C_1,
+		ePriceSetting_Zenrotix = A_1,
+		ePriceSetting_KISS = A_2,
+		OptionOFF = A_1,
+		OptionON = A_2,
+		NORMAL1 = A_1,
+		// Settings with no counterpart above.
+		PS_Low = REP_2 + 1,
+		PS_Middle,
+		PS_High,
+		PS_Default,
+		INPUT_MEDIA_PRICE,
+		INPUT_MEDIA_PRICE_WHILE_WAIT,
+		INPUT_MEDIA_PRICE_AS_NEEDED,
+		PLURAL_INPUT_MEDIA_PRICE_AS_NEEDED,
+		PLURAL_NOT_INPUT_MEDIA_PRICE,
+		PLURAL_NOT_PRICE_PRINT,
+		AlwaysNotPrint,
+		AlwaysNotPrintPDF,
+		PriceSettingEvent1NormalData,
+		PriceSettingPresetOmvData,
+		PriceSettingPresetOmvDataNoJudge,
+		ePriceSetting_Partner,
+		ePriceSetting_Remake,
+		ePriceSetting_VirtuallyZenrotix,
+		PRICE1,
+		NORMAL2,
+		PRICE2,
 	};
 
 	//注文種別(eOpeScreenOrderStatus登録用:MIT用状態リストを画面上に反映する為の状態保持値)
@@ -1280,6 +1791,16 @@ namespace ZENROTIX.Controller.Common
 		FDFP_Add_Print = 17,
 		FPPAP_Add_Print = 18,
 		Photobooth_Order = 19,
+		// Names the order manager (part 016) uses for these values.
+		NORMAL = NORMAL_ORDER,
+		CMD_REPRINT = PRICESHEET_REPRT_ORDER,
+		REINSTALL_PRICE = PRICESHEET_REPRT_ORDER,
+		CMD_MEDIA_COPY = PRICESHEET_MCOPY_ORDER,
+		MEDIA_COPY = PRICESHEET_MCOPY_ORDER,
+		MULTIMEDIA = PRICESHEET_PLURAL_ORDER,
+		PLURAL_MEDIA = PRICESHEET_PLURAL_ORDER,
+		LABELINDEX = LABELINDEX_PLURAL_ORDER,
+		LABEL_INDEX_ONLY = LABELINDEX_PLURAL_ORDER,
 	};
 
 	//印刷区分（優先順位管理仕様通り）
@@ -1309,6 +1830,32 @@ namespace ZENROTIX.Controller.Common
 		OPESCREENORDER_NORMAL = MIDDLE,
 		OPESCREENORDER_FIRST = LOW,
 		OrderPriorityNone = RESERVE,
+		// Names the order manager (part 016) uses for these values. The screen draws the priority
+		// icon from a table indexed by this value (6 rows), so every name stays within 0 to 5;
+		// LOW shows the "no priority" icon.
+		IMMEDIATELY = HIGH,
+		URGENT = HIGH,
+		HIGHEST = HIGH,
+		RUSH = HIGH,
+		ON = HIGH,
+		HIGH_PRIORITY = HIGH,
+		HIGHT1 = HIGH,
+		HIGHT2 = HIGH,
+		HIGHT3 = HIGH,
+		EXPRESS = MIDDLE_HIGH,
+		FAST = MIDDLE_HIGH,
+		Normal = MIDDLE,
+		PRIORITY_NORMAL = MIDDLE,
+		OPNSCRN_ORDER_PRIORITY_NORMAL = MIDDLE,
+		OPE_SCREEN_ORDER_PRIORITY_NORMAL = MIDDLE,
+		FAD = MIDDLE,
+		SLOW = MIDDLW_LOW,
+		AFTER_PRIORITY = MIDDLW_LOW,
+		PENDING_EXPRESS = LOW,
+		PEND = LOW,
+		NONE = LOW,
+		HOLD = RESERVE,
+		STOP = RESERVE,
 	}
 
 	public enum eOpeScreenOrderFinishTime
@@ -1321,6 +1868,11 @@ namespace ZENROTIX.Controller.Common
 		Normal = BEFOE,
 		Late = AFTER,
 		Collapse = NONE,
+		// Names the order manager (part 016) uses for these values (the screen's icon table has
+		// 3 rows).
+		ISFIRST = NONE,
+		ALMOST = BEFOE,
+		OVER = AFTER,
 	}
 
 	public enum eOpeScreenHoldOnSave
@@ -1336,6 +1888,11 @@ namespace ZENROTIX.Controller.Common
 		SAVE = HOLD,
 		Able = HOLD,
 		Disable = NONE,
+		// Names the order manager (part 016) uses for these values.
+		HOS_HOLD = HOLD,
+		HOLDON = HOLD,
+		WITH_HOLDING = HOLD,
+		WITHOUT_HOLDING = OFF,
 	}
 
 	//グループスキャン設定
@@ -1347,6 +1904,33 @@ namespace ZENROTIX.Controller.Common
 		// Names the operation screen (part 022) uses for these values.
 		None = OFF,
 		LCSS = ON,
+		// Names the order manager (part 016) uses for these values. The screen draws the group icon
+		// from a table indexed by this value (2 rows), so every name is OFF or ON; media launch 0/1
+		// (OutMediaLaunch) gives LOCAL/REMOTE and NOT_NOMALLY/NOMALLY.
+		NONE = OFF,
+		LOCAL = OFF,
+		NOT_NOMALLY = OFF,
+		SINGLE = OFF,
+		NORMAL = OFF,
+		MEDIAGROUP_NORMAL = OFF,
+		mediaGroup0 = OFF,
+		ID_PRINT_MEDIA_IMAGE = OFF,
+		TAKINGIN_WAIT = OFF,
+		ALLPASS = OFF,
+		PASS = OFF,
+		EXPRESS = OFF,
+		HighSpeed = OFF,
+		PrintWaitForRelease = OFF,
+		REMOTE = ON,
+		NOMALLY = ON,
+		PLURAL = ON,
+		MEDIAGROUP_EBW = ON,
+		mediaGroup1 = ON,
+		ID_PLURAL_MEDIA_IMAGE = ON,
+		SORT = ON,
+		MediaGroupSame = ON,
+		MEDIA = ON,
+		ImageColor = ON,
 	}
 
 	//コメント種別
@@ -1356,6 +1940,16 @@ namespace ZENROTIX.Controller.Common
 		FILE_DELETE,
 		HOLD,
 		COUNT,
+		// Answers to the disk attentions (part 016 MainControl: first button restart, second stop,
+		// otherwise cancel) and the names the loops read them under.
+		eATTENTION_RESPONSE_RESTART = COUNT + 1,
+		eATTENTION_RESPONSE_STOP,
+		eATTENTION_RESPONSE_CANCEL,
+		RETRY = eATTENTION_RESPONSE_RESTART,
+		STOP = eATTENTION_RESPONSE_STOP,
+		DISCARD = eATTENTION_RESPONSE_CANCEL,
+		NOZI_OUTPORG_EVT_OVERWRITE = eATTENTION_RESPONSE_RESTART,
+		NOZI_OUTPORG_EVT_OVERWRITE_RETRY_CREATE = eATTENTION_RESPONSE_CANCEL,
 	}
 
 	public enum eWGipc3C56_PrnStatus					// WnIPC_3C56ステータス（プリント部）
@@ -1364,6 +1958,10 @@ namespace ZENROTIX.Controller.Common
 		PRINTABLE			= 1,						// プリント可
 		UNPRINTABLE			= 2,						// プリント不可
 		EndMark,										// 最終値=範囲外値
+		// Names the order manager (part 016) uses for these values.
+		OK = PRINTABLE,
+		WAIT = PRINTING,
+		ERR = UNPRINTABLE,
 	};
 	public enum eWGipc3C56_PrcStatus					// WnIPC_3C56ステータス（処理部）
 	{
@@ -1373,6 +1971,9 @@ namespace ZENROTIX.Controller.Common
 		PROCESSIBLE			= 0,						// 可能
 		UNPROCESSIBLE		= 2,						// 不可能
 		EndMark,										// 最終値=範囲外値
+		// Names the order manager (part 016) uses for these values.
+		EXIST = PROCESSIBLE,
+		ERR = UNPROCESSIBLE,
 	};
 	public enum eWGipc3C56_FDevStatus					// WnIPC_3C56ステータス（前サブ処理部現像可能/不可能ステータス）
 	{
@@ -1384,6 +1985,10 @@ namespace ZENROTIX.Controller.Common
 		/// </summary>
 		WITHOUT_OPTION		= 99,						// 前サブOSIIUがついて無い
 		EndMark,										// 最終値=範囲外値
+		// Names the order manager (part 016) uses for these values.
+		NORMAL = DEVELOPABLE,
+		ABNORMAL = UNDEVELOPABLE,
+		NOT_SUPORT = WITHOUT_OPTION,
 	};
 	public enum eWG3C56_Timer							// WnIPC_3C56タイマー
 	{
@@ -1411,6 +2016,10 @@ namespace ZENROTIX.Controller.Common
 		WgSeq01_Max = 2,								// Warming Up シーケンス 第１段目の最大番号（２であること）
 		WgSeq02_Max = 2,								// Warming Up シーケンス 第２段目の最大番号（２であること）
 		WgSeq03_Max = 2,								// Warming Up シーケンス 第３段目の最大番号（２であること）
+		// Names the order manager (part 016) uses for the two steps of each sequence and its bound.
+		INIT = WgFunc000,
+		COMMU = WgFunc001,
+		MAX = WgSeq01_Max,
 	};
 
 	public enum eIsHighPriorityEnabled
@@ -1425,6 +2034,13 @@ namespace ZENROTIX.Controller.Common
 		Disable = DISABLE,
 		IsAlreadyPrioritized = COUNT + 1,
 		is_High_Priority_Enabled = IsAlreadyPrioritized,
+		// Names the order manager (part 016) uses for these values.
+		REGISTERED = IsAlreadyPrioritized,
+		eON = IsAlreadyPrioritized,
+		UNREGISTERED = ENABLE,
+		VALID_HIGH_PRIORITY_FUNCTION = ENABLE,
+		DISABLED = DISABLE,
+		BUT_IT_IS_UNCLICKABLE = DISABLE,
 	}
 
 	public enum ePriceReprintFilmType
@@ -1432,14 +2048,24 @@ namespace ZENROTIX.Controller.Common
 		FILM_135	= 0,
 		FILM_120,
 		FILM_110,
-		FILM_240
+		FILM_240,
+		// Paper sizes of a paper-channel reprint (part 016 ConvertInputSource) and no size.
+		PriceReprintFilmType_NONE,
+		PriceReprintFilmType_L,
+		PriceReprintFilmType_2L,
+		PriceReprintFilmType_8UPPC1,
 	}
 
 	public enum eColorSpace
 	{
 		sRGB		= 0,
 		AdobeRGB,
-		COUNT
+		COUNT,
+		// Names the order manager (part 016) uses for these values.
+		RGB = sRGB,
+		NOMAL = sRGB,
+		Raw = COUNT + 1,
+		WORK_COLOR_SPACE,
 	}
 
 	public enum eNhfPlusMessage
@@ -1447,7 +2073,17 @@ namespace ZENROTIX.Controller.Common
 		MESSAGE_0x0000	= 0,
 		MESSAGE_0x0001,
 		MESSAGE_0x0002,
-		MESSAGE_0x0003
+		MESSAGE_0x0003,
+		// Messages of the NHF+ queue (parts 016, 018).
+		CANCEL_COMMAND,
+		F37_ENABLE,
+		EVENT_REQ_FULLIMAGE,
+		EVENT_WAIT_FULLIMAGE,
+		EVENT_FULLIMAGE_CPL,
+		WGApplyNextSubOrder,
+		WGReferCardExchangeEnd,
+		ApplyNextSubOrderBusyResponse,
+		WGCancelOrder,
 	}
 
 	public enum SYSTEM_MODE
@@ -1458,6 +2094,22 @@ namespace ZENROTIX.Controller.Common
 		eSystem_MINI_LAB = 2,
 		BACKUP = 3,
 		R2 = 4,
+		// Names other parts use for these values (the classic system makes the custom images).
+		CLASSIC = SYSTEM_CUSTOM_RENVERIA,
+		SYSMOD_LAB = eSystem_MINI_LAB,
+		// Systems with no counterpart above.
+		APF = 5,
+		eNHF_Lite,
+		EPSON,
+		PROFESSIONAL,
+		MIVOLIX,
+		HFPLUS,
+		JDS,
+		DD,
+		AP,
+		TRAD,
+		ACA002,
+		eSYSTEM_EPSON = EPSON,
 	}
 
 	public enum eCmdOrderStartReason
@@ -1468,7 +2120,9 @@ namespace ZENROTIX.Controller.Common
 		A30C		= 2,	//A30C要求出力(Type2)
 		A30E		= 3,	//A30E要求出力(Type2)
 
-		COUNT	= 4
+		COUNT	= 4,
+		// Start check with no reason (part 016).
+		eNone = COUNT + 1,
 	};
 
 	public enum ePRINT_KIND
@@ -1495,6 +2149,19 @@ namespace ZENROTIX.Controller.Common
 		MEDIA_CD		= 101,
 		MEDIA_DVD		= 102,
 		MEDA_OTHER		= 199,
+		// Names the order manager (part 016) uses for these values.
+		PRINT_LABEL_INDEX = LABEL_INDEX,
+		PRINT_PRICING_SHEET = PRICE_SHEET,
+		PRINT_PRINTING_OTHER = OTHER,
+		MEDIA_MO_OR_BD_OR_DVD = MEDIA_DVD,
+		MEDIA_EZISBOMB = MEDIA_CD,
+		PRINT_LABEL_BREAK_SAMPLE = 10,
+		PRINT_DRYLAB,
+		PRINT_AUTO_FINISHED,
+		PRINT_TRIMING,
+		PRINT_TOW_UP,
+		PRINT_UNSHARP_MASK,
+		NONE = -1,
 	}
 
 	public enum eTEMPLETE_KIND
@@ -1603,6 +2270,54 @@ namespace ZENROTIX.Controller.Common
 		SRCID_CDRWSYS				= 200,
 		SRCID_BRAVO					= 201,
 		SRCID_PAKON					= 202,
+		// Input sources of paper-channel prints (part 016 ConvertInputSource), in a block of their
+		// own after the media sources.
+		SEL_ID_MAIN_ASSY_PPC1_PAPER = 300,
+		SEL_ID_PPC1_PAPER,
+		SEL_ID_2P4PPC1_PAPER,
+		SEL_ID_8UPPC1_PAPER,
+		SEL_ID_PPC2_PAPER,
+		SEL_ID_2PPPC2_PAPER,
+		SEL_ID_8UPPC2_PAPER,
+		SEL_ID_MAIN_ASSY_PPC2_PAPER,
+		SEL_ID_PPH3_PAPER,
+		SEL_ID_2P4PPH3_PAPER,
+		SEL_ID_8UPPH3_PAPER,
+		SEL_ID_MAIN_ASSY_PPC3_PAPER,
+		SEL_ID_PPC4_PAPER,
+		SEL_ID_2P4PPC4_PAPER,
+		SEL_ID_8UPPC4_PAPER,
+		SEL_ID_MAIN_ASSY_PPC4_PAPER,
+		SEL_ID_50MMADDPPC1_PAPER,
+		SEL_ID_DFUWPPC1_6_5MM_PAPER,
+		SEL_ID_BWPPC2_7MM_PAPER,
+		SEL_ID_50MMADDPPC2_PAPER,
+		SEL_ID_DFUWPPC2_6_5MM_PAPER,
+		SEL_ID_BWPPC1_7MM_PAPER,
+		SEL_ID_BWSC1_PAPER,
+		SEL_ID_BWSC2_PAPER,
+		SEL_ID_BWADDSC1_7MM_PAPER,
+		SEL_ID_CP1_PAPER,
+		SEL_ID_2PCP1_PAPER,
+		SEL_ID_8UPCP1_PAPER,
+		SEL_ID_COMPUTER_PAPER,
+		SEL_ID_HighDp_PAPER,
+		SEL_ID_HighDp2_PAPER,
+		SEL_ID_PrintPPC1_PAPER,
+		SEL_ID_2PPrintPPC1_PAPER,
+		SEL_ID_8UPPrintPPC1_PAPER,
+		SEL_ID_Printer1_PAPER,
+		SEL_ID_USER_PAPER,
+		SEL_ID_NPPC1_PAPER,
+		SEL_ID_NPPC2_PAPER,
+		SEL_ID_NPPC4_PAPER,
+		SEL_ID_NPPH3_PAPER,
+		SEL_ID_NPPF5_PAPER,
+		SEL_ID_NPPP1_PAPER,
+		SEL_ID_NPPP2_PAPER,
+		SEL_ID_NPPP3_PAPER,
+		SEL_ID_NPPP4_PAPER,
+		SEL_ID_TCADD38PPC1_PAPER,
 	}
 
 }

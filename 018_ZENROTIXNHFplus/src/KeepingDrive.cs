@@ -1,15 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace ZENROTIX.NHFplus
 {
     /// <summary>
-    /// Where the keeping drive of the settings (Img_Keeping_Drive, e.g. "D:") lies on this machine.
-    /// Under Windows a drive is itself. Under Mono on Linux there are no drive letters: drive X: is the
-    /// directory named by the environment variable ZENROTIX_DRIVE_X (e.g. ZENROTIX_DRIVE_D=/srv/lab/D),
-    /// a fixed drive while that directory exists; without the variable the drive is absent. A path keeps
-    /// its part after the drive: "D:\App\NHF_Plus" lies at $ZENROTIX_DRIVE_D/App/NHF_Plus.
+    /// Where the keeping drive of the settings (Img_Keeping_Drive) lies on this machine. Under Windows a
+    /// drive is itself ("D:"). Under Mono on Linux there are no drive letters: drive X: is the directory
+    /// named by the environment variable ZENROTIX_DRIVE_X (e.g. ZENROTIX_DRIVE_D=/srv/lab/D), and a keeping
+    /// drive written as a directory (such as "..") is that directory, relative to the current directory.
+    /// A drive is present, and fixed, while its directory exists. A path keeps its part after the drive:
+    /// "D:\App\NHF_Plus" lies at $ZENROTIX_DRIVE_D/App/NHF_Plus.
     /// </summary>
     public static class KeepingDrive
     {
@@ -17,33 +17,36 @@ namespace ZENROTIX.NHFplus
         private static readonly bool s_hasDriveLetters = Path.DirectorySeparatorChar == '\\';
 
         /// <summary>
-        /// Under Mono, the directory of the drive whose letter starts <paramref name="drive"/>, or null
-        /// when the drive is absent.
+        /// Under Mono, the directory of <paramref name="drive"/> ("D:", "D:/" or a directory), or null
+        /// when it is absent.
         /// </summary>
         private static string GetDirectory(string drive)
         {
-            string dir = Environment.GetEnvironmentVariable(DRIVE_VARIABLE + char.ToUpper(drive[0]));
+            string dir = drive.TrimEnd('/');
+            if (dir.Length == 2 && dir[1] == ':')
+            {
+                dir = Environment.GetEnvironmentVariable(DRIVE_VARIABLE + char.ToUpper(dir[0]));
+            }
             return (string.IsNullOrEmpty(dir) || !Directory.Exists(dir)) ? null : dir.TrimEnd('/');
         }
 
         /// <summary>
-        /// The logical drives as "X:" and the separator, like Directory.GetLogicalDrives() under Windows.
+        /// Whether <paramref name="drive"/> ("D:") is among the logical drives.
         /// </summary>
-        public static string[] GetLogicalDrives()
+        public static bool Exists(string drive)
         {
-            if (s_hasDriveLetters)
+            if (!s_hasDriveLetters)
             {
-                return Directory.GetLogicalDrives();
+                return GetDirectory(drive) != null;
             }
-            List<string> drives = new List<string>();
-            for (char letter = 'A'; letter <= 'Z'; letter++)
+            foreach (string logicalDrive in Directory.GetLogicalDrives())
             {
-                if (GetDirectory(letter + ":") != null)
+                if (drive + Path.DirectorySeparatorChar == logicalDrive.ToUpper())
                 {
-                    drives.Add(letter + ":" + Path.DirectorySeparatorChar);
+                    return true;
                 }
             }
-            return drives.ToArray();
+            return false;
         }
 
         /// <summary>
@@ -53,7 +56,7 @@ namespace ZENROTIX.NHFplus
         {
             if (!s_hasDriveLetters)
             {
-                return Array.IndexOf(GetLogicalDrives(), driveRoot) >= 0;
+                return GetDirectory(driveRoot) != null;
             }
             foreach (DriveInfo driveInfo in DriveInfo.GetDrives())
             {
@@ -68,7 +71,7 @@ namespace ZENROTIX.NHFplus
         /// <summary>
         /// <paramref name="path"/>, without a drive letter of its own, on the keeping drive: "D:" and
         /// "C:\App\NHF_Plus" (or "/App\NHF_Plus") give "D:\App\NHF_Plus", under Mono
-        /// $ZENROTIX_DRIVE_D/App/NHF_Plus. An absent drive leaves the Windows form.
+        /// $ZENROTIX_DRIVE_D/App/NHF_Plus. An absent drive leaves the path as Windows writes it.
         /// </summary>
         public static string PathOn(string drive, string path)
         {
@@ -79,23 +82,23 @@ namespace ZENROTIX.NHFplus
             string dir = s_hasDriveLetters ? null : GetDirectory(drive);
             if (dir == null)
             {
-                return drive.Substring(0, 2) + path;
+                return drive + path;
             }
             return dir + path.Replace('\\', '/');
         }
 
         /// <summary>
         /// The root of the drive that <paramref name="path"/> lies on: Directory.GetDirectoryRoot, or under
-        /// Mono the directory of the drive that holds the path.
+        /// Mono the directory of the lettered drive that holds the path.
         /// </summary>
         public static string GetRoot(string path)
         {
             if (!s_hasDriveLetters)
             {
-                foreach (string drive in GetLogicalDrives())
+                for (char letter = 'A'; letter <= 'Z'; letter++)
                 {
-                    string dir = GetDirectory(drive);
-                    if (path == dir || path.StartsWith(dir + "/"))
+                    string dir = GetDirectory(letter + ":");
+                    if (dir != null && (path == dir || path.StartsWith(dir + "/")))
                     {
                         return dir;
                     }

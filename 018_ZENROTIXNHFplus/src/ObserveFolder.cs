@@ -60,18 +60,9 @@ namespace ZENROTIX.NHFplus
             }
 
             // ﾄﾞﾗｲﾌﾞの存在ﾁｪｯｸ
-            string[] logicalDrives = KeepingDrive.GetLogicalDrives();
-            bool boFindDriveType = false;
-            for (int i = 0; i < logicalDrives.Length; i++)
-            {
-                // driveType is the configured drive such as "D:". It must appear among the logical
-                // drives as "D:\".
-                if (driveType + Path.DirectorySeparatorChar == logicalDrives[i].ToUpper())
-                {
-                    boFindDriveType = true;
-                    break;
-                }
-            }
+            // driveType is the configured drive such as "D:". It must appear among the logical
+            // drives as "D:\".
+            bool boFindDriveType = KeepingDrive.Exists(driveType);
             if (boFindDriveType == false)
             {
                 CCommonLog.aqulog.LogToMemory(0, "[ObserveFolde]ObserveFolder() : " + driveType + "ドライブが存在しない");

@@ -34,6 +34,16 @@ namespace ZENROTIX.Controller.Common.XMLACC
 	public class Gui_Info
 	{
 		/// <summary>
+		/// printsize values: 0 classic (C), 1 panorama (P), 2 high-vision (H) size.
+		/// </summary>
+		public enum ePrint_Size : uint
+		{
+			PRINT_SIZE_3R = 0,
+			PRINT_SIZE_5x7 = 1,
+			PRINT_SIZE_7x10 = 2,
+		}
+
+		/// <summary>
 		/// XmlElement on a List flattens it: each item becomes a repeated sibling element named
 		/// ICCS directly under Gui_Info, with no wrapping list element. An empty list writes
 		/// nothing, so an empty list and an absent element read back the same.

@@ -35,6 +35,14 @@ namespace ZENROTIX.Controller.Common.XMLACC
 	public class PrintCH_Settings
 	{
 		/// <summary>
+		/// OutMediaSw of Output_Media_Setting.
+		/// </summary>
+		public enum E_OUTMEDIA_SW : uint
+		{
+			OUTMEDIA_ON = 1,
+		}
+
+		/// <summary>
 		/// Every member is created up front so the whole tree can be walked without null checks on
 		/// a fresh instance. A loaded file keeps these defaults only where an element is missing.
 		/// </summary>

@@ -792,6 +792,15 @@ public class OrderPaperInfo
 	/// </summary>
 	public class PrintKind
 	{
+		/// <summary>
+		/// Print_Info.Print_Kind (0 normal print, 3 edit print) and Templete_Kind (4 index template,
+		/// eTEMPLETE_KIND) values the order manager compares with; APS follows them.
+		/// </summary>
+		public const uint SINGLE = 0;
+		public const uint TEMPLATE = 3;
+		public const uint INDEX = 4;
+		public const uint APS = 5;
+
 		public PrintKind()
 		{
 			m_VPrintPriceType = new List<PrintPriceType>();

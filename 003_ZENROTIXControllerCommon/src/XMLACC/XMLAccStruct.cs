@@ -209,6 +209,14 @@ namespace ZENROTIX.Controller.Common.XMLACC
     /// </summary>
     public class Paper_Info
     {
+        /// <summary>
+        /// Feed values; feed 0 gives the real paper width.
+        /// </summary>
+        public enum FEED
+        {
+            RIGHT_SEND = 0,
+        }
+
         [XmlElement("PaperName")]
         public String m_FPaperName;
         [XmlElement("Wide")]

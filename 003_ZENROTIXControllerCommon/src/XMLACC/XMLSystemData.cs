@@ -288,6 +288,24 @@ namespace ZENROTIX.Controller.Common.XMLACC
 	///「フロントプリント」クラス
 	public class Front_Print
 	{
+		/// <summary>
+		/// Side of the frame's FrontPrintSW (Gui_Info): 0 none, 1 right, 2 left, 3 centre.
+		/// </summary>
+		public enum CFRONT_INFORMATION_LEFT_RIGHT : uint
+		{
+			RIGHT_SIDE = 1,
+			LEFT_SIDE = 2,
+		}
+
+		/// <summary>
+		/// InjiSitei value that prints without the APS magnetic front-print switch; it follows the
+		/// date and time designations 0 to 3.
+		/// </summary>
+		public enum INJI_SITEI : uint
+		{
+			FIT_SUBJECT_TYPE = 4,
+		}
+
 		///「内容」メンバ
 		[XmlElement("FrontPrint_Item")]
 		public uint					m_FFrontPrint_Item;

@@ -362,6 +362,20 @@ namespace ZENROTIX.Controller.Common.XMLACC
     /// </summary>
     public class SaveImage_Info
     {
+        /// <summary>SaveImage_Kind: 0 print output, 1 CD output.</summary>
+        public enum eSaveImage_Kind : uint
+        {
+            NORMAL_PRINT = 0,
+            CDMEDIA_OUT = 1,
+        }
+
+        /// <summary>IsSavePassFrame flag.</summary>
+        public enum eIsSavePassFrame : uint
+        {
+            NOT_USE = 0,
+            SAVE_PASS_FRAME = 1,
+        }
+
         [System.Xml.Serialization.XmlElementAttribute("Created_Image")]
         public List<Created_Image> m_VCreated_Image = null;
         [System.Xml.Serialization.XmlElementAttribute("SaveImage_Kind")]

@@ -177,6 +177,16 @@ namespace ZENROTIX.Controller.Common.XMLACC
     /// </summary>
     public class Piece_Info
     {
+        /// <summary>
+        /// Positive Input_Media_FilmAttribute values (SrcIDAnalyze: 2 colour positive, 4
+        /// black-and-white positive).
+        /// </summary>
+        public enum eInput_Media_FilmAttribute : uint
+        {
+            POSITIVE = 2,
+            MIX = 4,
+        }
+
         #region ●要素
         [XmlElement("Frame_Info")]
         public List<Frame_Info> m_VFrame_Info = new List<Frame_Info>();

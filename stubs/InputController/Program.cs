@@ -1,0 +1,351 @@
+/*
+ * Stand-in for the system's input controller, the program where orders are taken in (customers' media,
+ * kiosks) and handed to the ZENROTIX controller as NHF+ order folders in its hot folder. The controller
+ * starts it (registry InputController\InstallInfo InstallPath) and waits for its start answer 0x2001, an
+ * NPXML whose Result is OK (016 WholeStateMachine.Analysis2001).
+ * Hot folder: found as 018 ObserveFolder finds it: the keeping drive of Config.xml (registry InstallInfo
+ * SettingPath; System_Data_Setting/Operator_Selections/Order_Control/Img_Keeping_Drive) with the install
+ * path (InstallInfo InstallPath) and \NHF_Plus, through 018 KeepingDrive. The start answer is NG with the
+ * reason when it cannot be found or made.
+ * Orders: the media are the folders in the directory named by the environment variable
+ * ZENROTIX_INPUT_MEDIA (a customer's card: its image files, .jpg .jpeg .tif .tiff .png .bmp, and an
+ * optional order.ini). order.ini, section [Order]: PrintChNo (print channel, default 1), Rept (prints of each
+ * image, default the channel's OutPrintCount, else 1), PrintSize (0 C, 1 P, 2 H, default 0), Customer, and
+ * OrderNumber: a POS order number, asked for with 0x2351 (the controller answers 0x3251, from the POS
+ * connector); its channel, print count and customer name then replace those of the file, and an answer
+ * other than 0 (OK) refuses the order. The print channel's settings come from Normal_PCH.xml in
+ * <BackupPath>\Settings (registry InstallInfo BackupPath). Each order is written as the watcher reads it:
+ * <Order_ID>.i\Command_order.XML, then one frame folder <piece>_<frame>.r per image with the image and its
+ * Command_Frame.xml, then Complete.xml. A taken media folder is renamed *.done, a refused one *.err.
+ * Requests: 0x3252 (an order set at the POS) is answered 0x2352, Result 0 when its print channel exists,
+ * else 1; 0x3230 (workgroup sub-order) is logged: the orders here have no sub-orders.
+ * The program ends once the controller is gone.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using ZENROTIX.Controller.Common.XMLACC;
+using ZENROTIX.IPC;
+using ZENROTIX.NHFplus;
+using ZENROTIX.Stubs.Peers;
+
+namespace ZENROTIX.Stubs.InputController
+{
+    public static class Program
+    {
+        static readonly string[] IMAGE_EXTENSIONS = { ".jpg", ".jpeg", ".tif", ".tiff", ".png", ".bmp" };
+
+        static string s_root;
+        static readonly object s_lock = new object();
+        static IPC_Body_3251 s_answer3251;
+
+        public static int Main(string[] args)
+        {
+            Peer.Role = "InputController";
+            Dictionary<uint, TALMEVEX_IPC_CALLBACK> handlers = new Dictionary<uint, TALMEVEX_IPC_CALLBACK>();
+            handlers[0x3230] = OnSubOrder;
+            handlers[0x3251] = OnOrderInfo;
+            handlers[0x3252] = OnOrderSet;
+            if (!Peer.Serve(Peer.IpcName("InputController"), handlers))
+            {
+                return 1;
+            }
+
+            string reason;
+            s_root = HotFolder(out reason);
+            Peer.Log(s_root != null ? "hot folder " + s_root : "no hot folder: " + reason);
+            Peer.Send(Peer.Controller, 0x2001, Peer.Npxml("02001", s_root != null ? "OK" : "NG", reason), null);
+
+            string media = Environment.GetEnvironmentVariable("ZENROTIX_INPUT_MEDIA");
+            if (s_root != null && !string.IsNullOrEmpty(media))
+            {
+                Thread intake = new Thread(delegate () { Intake(media); });
+                intake.IsBackground = true;
+                intake.Start();
+            }
+            else
+            {
+                Peer.Log("no intake: " + (s_root == null ? "no hot folder" : "ZENROTIX_INPUT_MEDIA is not set"));
+            }
+            Peer.RunWhileController();
+            return 0;
+        }
+
+        /// <summary>The hot folder as 018 ObserveFolder computes it, created when missing; null with the reason when not possible.</summary>
+        static string HotFolder(out string reason)
+        {
+            reason = string.Empty;
+            try
+            {
+                CONFIGXML config = Peer.ReadFile<CONFIGXML>(Path.Combine(Peer.RegValue("InstallInfo", "SettingPath"), "Config.xml"));
+                List<string> drives = config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive;
+                if (drives.Count == 0)
+                {
+                    reason = "Config.xml names no Img_Keeping_Drive";
+                    return null;
+                }
+                string installPath = Peer.RegValue("InstallInfo", "InstallPath");
+                string root = KeepingDrive.PathOn(drives[0].ToUpper(), installPath.Length > 0 ? installPath + "\\NHF_Plus" : "\\talnoVex\\NHF_Plus");
+                Directory.CreateDirectory(root);
+                return root;
+            }
+            catch (Exception ex)
+            {
+                reason = ex.Message;
+                return null;
+            }
+        }
+
+        static void Intake(string media)
+        {
+            while (true)
+            {
+                try
+                {
+                    List<string> folders = new List<string>(Directory.GetDirectories(media));
+                    folders.Sort(StringComparer.Ordinal);
+                    foreach (string folder in folders)
+                    {
+                        if (!folder.EndsWith(".done") && !folder.EndsWith(".err"))
+                        {
+                            string refusal = TakeOrder(folder);
+                            Peer.Log(Path.GetFileName(folder) + (refusal == null ? " taken" : " refused: " + refusal));
+                            Directory.Move(folder, folder + (refusal == null ? ".done" : ".err"));
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Peer.Log("intake: " + ex.Message);
+                }
+                Thread.Sleep(1000);
+            }
+        }
+
+        /// <summary>Writes the order of one media folder into the hot folder; the reason when it is refused.</summary>
+        static string TakeOrder(string folder)
+        {
+            List<string> images = new List<string>();
+            foreach (string file in Directory.GetFiles(folder))
+            {
+                if (Array.IndexOf(IMAGE_EXTENSIONS, Path.GetExtension(file).ToLowerInvariant()) >= 0)
+                {
+                    images.Add(file);
+                }
+            }
+            images.Sort(StringComparer.Ordinal);
+            if (images.Count == 0)
+            {
+                return "no image files";
+            }
+            Dictionary<string, string> ini = ReadIni(Path.Combine(folder, "order.ini"));
+            uint printCh = Number(ini, "PrintChNo", 1);
+            uint printSize = Number(ini, "PrintSize", 0);
+            uint rept = Number(ini, "Rept", 0);
+            string customer;
+            ini.TryGetValue("Customer", out customer);
+
+            if (ini.ContainsKey("OrderNumber"))
+            {
+                IPC_Body_3251 info = AskOrder(Number(ini, "OrderNumber", 0));
+                if (info == null)
+                {
+                    return "no answer to order number " + ini["OrderNumber"];
+                }
+                if (info.m_FResult != 0)
+                {
+                    return "order number " + info.m_FOrder_Number + " refused, result " + info.m_FResult;
+                }
+                printCh = info.m_FPrint_Channel_Number;
+                rept = info.m_FPrint_Counts > 0 ? info.m_FPrint_Counts : rept;
+                string name = (string.Join(" ", info.m_VCustomer_First_Name) + " " + string.Join(" ", info.m_VCustomer_Last_Name)).Trim();
+                customer = name.Length > 0 ? name : customer;
+            }
+
+            PrintCH_Settings channel = Channel(printCh);
+            if (channel == null)
+            {
+                return "print channel " + printCh + " is not in " + PchFile();
+            }
+            if (rept == 0)
+            {
+                rept = channel.m_FPrint_Setting.m_FOutPrintCount > 0 ? channel.m_FPrint_Setting.m_FOutPrintCount : 1;
+            }
+            WriteOrder(Path.GetFileName(folder), images, channel, rept, printSize, customer);
+            return null;
+        }
+
+        static void WriteOrder(string orderNoDisp, List<string> images, PrintCH_Settings channel, uint rept, uint printSize, string customer)
+        {
+            string orderId = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+            string orderFolder = Path.Combine(s_root, orderId + ".i");
+            Directory.CreateDirectory(orderFolder);
+
+            NHF_Plus_Order_Info order = new NHF_Plus_Order_Info();
+            order.m_FOrder_ID = orderId;
+            order.m_FOrder_No_Disp = orderNoDisp;
+            order.m_VSrc_Host_Name.Add(Environment.MachineName);
+            order.m_VReOrder_Count.Add(0);
+            order.m_VAccept_Time.Add(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+            order.m_VOrder_Operation.Add(0);
+            order.m_VOrder_Memory.Add(0);
+            order.m_VOrder_Register_Kind.Add(0);
+            order.m_VPrintCH_Settings.Add(channel);
+            if (!string.IsNullOrEmpty(customer))
+            {
+                Customer_Info customerInfo = new Customer_Info();
+                customerInfo.m_FName = customer;
+                order.m_VCustomer_Info.Add(customerInfo);
+            }
+            Piece_Info piece = new Piece_Info();
+            piece.m_FPiece_ID = 1;
+            piece.m_FFrame_Amount = (uint)images.Count;
+            order.m_VPiece_Info.Add(piece);
+            WriteXml(order, Path.Combine(orderFolder, "Command_order.XML"));
+
+            for (int i = 0; i < images.Count; i++)
+            {
+                string frameName = string.Format("{0:D3}_{1:D4}", 1, i + 1);
+                string work = Path.Combine(orderFolder, frameName + ".w");
+                string imageName = Path.GetFileName(images[i]);
+                Directory.CreateDirectory(work);
+                File.Copy(images[i], Path.Combine(work, imageName), true);
+
+                NHF_Plus_Piece_Info frame = new NHF_Plus_Piece_Info();
+                frame.m_FOrder_ID = orderId;
+                frame.m_FOrder_No_Disp = orderNoDisp;
+                frame.m_FPiece_ID = 1;
+                frame.m_FFrame_Amount = (uint)images.Count;
+                Frame_Info frameInfo = new Frame_Info();
+                frameInfo.m_FFrame_No = (uint)(i + 1);
+                frameInfo.m_FOriginal_Image_Source.m_FFile_Path = Path.GetFullPath(Path.Combine(Path.Combine(orderFolder, frameName + ".r"), imageName));
+                frameInfo.m_FOriginal_Image_Source.m_FFile_Name = imageName;
+                Gui_Info gui = new Gui_Info();
+                gui.m_Vrept.Add(rept);
+                gui.m_Vprintsize.Add(printSize);
+                frameInfo.m_VGui_Info.Add(gui);
+                frame.m_VFrame_Info.Add(frameInfo);
+                Peer.WriteFile(frame, Path.Combine(work, "Command_Frame.xml"));
+                Directory.Move(work, Path.Combine(orderFolder, frameName + ".r"));
+            }
+
+            NHF_Plus_Complete complete = new NHF_Plus_Complete();
+            complete.m_FVersion = 1;
+            WriteXml(complete, Path.Combine(orderFolder, "Complete.xml"));
+            Peer.Log("order " + orderId + " (" + orderNoDisp + "): " + images.Count + " frame(s) x" + rept + ", channel " + channel.m_FPrintChNo);
+        }
+
+        /// <summary>Writes a file under another name first, so the watcher sees it only when it is whole.</summary>
+        static void WriteXml<T>(T value, string path)
+        {
+            Peer.WriteFile(value, path + ".tmp");
+            File.Move(path + ".tmp", path);
+        }
+
+        /// <summary>Asks the controller for a POS order (0x2351) and waits up to 35 s for its 0x3251.</summary>
+        static IPC_Body_3251 AskOrder(uint orderNumber)
+        {
+            lock (s_lock)
+            {
+                s_answer3251 = null;
+            }
+            IPC_2351 ask = new IPC_2351();
+            ask.m_FIPC_Header.m_FMessageID = "0x2351";
+            ask.m_FIPC_Body_2351.m_FOrder_Number = orderNumber;
+            ask.m_FIPC_Body_2351.m_FRequest = 0;
+            Peer.SendToController(0x2351, ask);
+            for (int i = 0; i < 350; i++)
+            {
+                lock (s_lock)
+                {
+                    if (s_answer3251 != null && s_answer3251.m_FOrder_Number == orderNumber)
+                    {
+                        return s_answer3251;
+                    }
+                }
+                Thread.Sleep(100);
+            }
+            return null;
+        }
+
+        static int OnOrderInfo(object obj)
+        {
+            IPC_Body_3251 body = Peer.Read<IPC_3251>(obj).m_FIPC_Body_3251;
+            Peer.Log("order info " + body.m_FOrder_Number + ": result " + body.m_FResult + ", channel " + body.m_FPrint_Channel_Number);
+            lock (s_lock)
+            {
+                s_answer3251 = body;
+            }
+            return 1;
+        }
+
+        static int OnOrderSet(object obj)
+        {
+            IPC_Body_3252 body = Peer.Read<IPC_3252>(obj).m_FIPC_Body_3252;
+            IPC_2352 answer = new IPC_2352();
+            answer.m_FIPC_Header.m_FMessageID = "0x2352";
+            answer.m_FIPC_Body_2352.m_FOrder_Number = body.m_FOrder_Number;
+            answer.m_FIPC_Body_2352.m_FResult = Channel(body.m_FPrint_Channel_Number) != null ? 0u : 1u;
+            Peer.Log("order set " + body.m_FOrder_Number + ", channel " + body.m_FPrint_Channel_Number + ": result " + answer.m_FIPC_Body_2352.m_FResult);
+            Peer.SendToController(0x2352, answer);
+            return 1;
+        }
+
+        static int OnSubOrder(object obj)
+        {
+            IPC_Body_3230 body = Peer.Read<IPC_3230>(obj).m_FIPC_Body_3230;
+            Peer.Log("sub-order request " + body.m_FRequest + " for " + body.m_FOrder_ID + ": no sub-orders here");
+            return 1;
+        }
+
+        static string PchFile()
+        {
+            return Path.Combine(Path.Combine(Peer.RegValue("InstallInfo", "BackupPath"), "Settings"), "Normal_PCH.xml");
+        }
+
+        /// <summary>The settings of a print channel, or null when the channel file lacks it.</summary>
+        static PrintCH_Settings Channel(uint printChNo)
+        {
+            try
+            {
+                foreach (PrintCH_Settings channel in Peer.ReadFile<PCHXML>(PchFile()).m_VPrintCH_Settings)
+                {
+                    if (channel.m_FPrintChNo == printChNo)
+                    {
+                        return channel;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Peer.Log(PchFile() + ": " + ex.Message);
+            }
+            return null;
+        }
+
+        static Dictionary<string, string> ReadIni(string path)
+        {
+            Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (File.Exists(path))
+            {
+                foreach (string line in File.ReadAllLines(path))
+                {
+                    int eq = line.IndexOf('=');
+                    if (eq > 0 && !line.TrimStart().StartsWith(";"))
+                    {
+                        values[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+                    }
+                }
+            }
+            return values;
+        }
+
+        static uint Number(Dictionary<string, string> ini, string key, uint fallback)
+        {
+            string text;
+            uint value;
+            return ini.TryGetValue(key, out text) && uint.TryParse(text, out value) ? value : fallback;
+        }
+    }
+}

@@ -1,0 +1,226 @@
+/*
+ * Stand-in for PRM, the system's judge program that decides how each frame of an order is printed. The
+ * ZENROTIX controller starts it ("-controller MAIN", registry PRM\InstallInfo InstallPath) and waits for
+ * its start answer 0x4001 (an NPXML with Result OK, 016 WholeStateMachine.Analysis4001). There is no
+ * operator screen: every frame is judged as its order asks.
+ * Requests come as the NUL-terminated path of an XML file (016 OrderStateMachine.sendDataToPRM); each
+ * answer is an XML file written beside the request and sent as its path (016 OrderStateMachine.Anaraiz43xx):
+ *   0x3400 judge start of a piece (IPC_3400)  -> 0x4300 Result 0; Result 1 Reason 3 ("next piece") when the
+ *                                               piece has no frames.
+ *   0x3401 one frame to judge (IPC_3401)      -> 0x4302 with the frame's Print_Info: the size its Gui_Info
+ *                                               printsize picks (0 C, 1 P, 2 H) from the piece's print
+ *                                               channel, PrintRept = its Gui_Info rept (else the channel's
+ *                                               OutPrintCount, else 1), the frame itself as the created image.
+ *   0x3403 all frames of the piece sent       -> 0x4305 judge end of the piece.
+ *   0x3402 stop                               -> 0x4301 listing the orders being judged, which are dropped
+ *                                               ("RETNG_NOORD" when there is none).
+ *   0x3405 film image, 0x3406 order fixed      -> logged.
+ * Answers go to the controller's IPC name (registry Controller\InstallInfo IpcName). The program ends
+ * once the controller is gone.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using ZENROTIX.Controller.Common.XMLACC;
+using ZENROTIX.IPC;
+using ZENROTIX.Stubs.Peers;
+
+namespace ZENROTIX.Stubs.PRM
+{
+    public static class Program
+    {
+        /// <summary>The piece being judged for each order: its print channel settings and frame count.</summary>
+        class Judge
+        {
+            public uint PieceId;
+            public uint FrameAmount;
+            public PrintCH_Settings PrintCh;
+            public int Judged;
+        }
+
+        static readonly Dictionary<string, Judge> s_judges = new Dictionary<string, Judge>();
+
+        public static int Main(string[] args)
+        {
+            Peer.Role = "PRM";
+            Peer.Log("started " + string.Join(" ", args));
+            Dictionary<uint, TALMEVEX_IPC_CALLBACK> handlers = new Dictionary<uint, TALMEVEX_IPC_CALLBACK>();
+            handlers[0x3400] = OnJudgeStart;
+            handlers[0x3401] = OnFrame;
+            handlers[0x3402] = OnStop;
+            handlers[0x3403] = OnPieceEnd;
+            handlers[0x3405] = OnLogged;
+            handlers[0x3406] = OnLogged;
+            if (!Peer.Serve(Peer.IpcName("PRM"), handlers))
+            {
+                return 1;
+            }
+
+            Peer.Send(Peer.Controller, 0x4001, Peer.Npxml("04001", "OK", string.Empty), null);
+
+            Peer.RunWhileController();
+            return 0;
+        }
+
+        static int OnJudgeStart(object obj)
+        {
+            string path = Peer.Text(obj);
+            IPC_3400 request = Peer.ReadFile<IPC_3400>(path);
+            IPC_Body_3400 body = request.m_FIPC_Body_3400;
+            IPC_4300 answer = new IPC_4300();
+            answer.m_FIPC_Header.m_FMessageID = "0x4300";
+            answer.m_FIPC_Body_4300.m_FOrder_ID = body.m_FOrder_ID;
+            answer.m_FIPC_Body_4300.m_FPiece_ID = body.m_FPiece_Info.m_FPiece_ID;
+            if (body.m_FPiece_Info.m_FFrame_Amount == 0)
+            {
+                answer.m_FIPC_Body_4300.m_FResult = 1;
+                answer.m_FIPC_Body_4300.m_FReason = 3;
+            }
+            else
+            {
+                Judge judge = new Judge();
+                judge.PieceId = body.m_FPiece_Info.m_FPiece_ID;
+                judge.FrameAmount = body.m_FPiece_Info.m_FFrame_Amount;
+                judge.PrintCh = body.m_FPrintCH_Settings;
+                s_judges[body.m_FOrder_ID] = judge;
+            }
+            Peer.Log("judge start " + body.m_FOrder_ID + " piece " + answer.m_FIPC_Body_4300.m_FPiece_ID
+                + " (" + body.m_FPiece_Info.m_FFrame_Amount + " frames): result " + answer.m_FIPC_Body_4300.m_FResult);
+            Answer(0x4300, answer, path, "ipc4300_" + body.m_FOrder_ID + "_" + answer.m_FIPC_Body_4300.m_FPiece_ID);
+            return 1;
+        }
+
+        static int OnFrame(object obj)
+        {
+            string path = Peer.Text(obj);
+            IPC_Body_3401 body = Peer.ReadFile<IPC_3401>(path).m_FIPC_Body_3401;
+            Judge judge;
+            if (!s_judges.TryGetValue(body.m_FOrder_ID, out judge) || judge.PieceId != body.m_FPiece_ID)
+            {
+                Peer.Log("frame of " + body.m_FOrder_ID + " piece " + body.m_FPiece_ID + " without a judge start: ignored");
+                return 1;
+            }
+            Frame_Info frame = body.m_FFrame_Info;
+            if (frame.m_VGui_Info.Count == 0)
+            {
+                frame.m_VGui_Info.Add(new Gui_Info());
+            }
+            Gui_Info gui = frame.m_VGui_Info[0];
+            uint size = gui.m_Vprintsize.Count > 0 ? gui.m_Vprintsize[0] : 0;
+            Print_Setting setting = judge.PrintCh.m_FPrint_Setting;
+            uint rept = gui.m_Vrept.Count > 0 ? gui.m_Vrept[0] : (setting.m_FOutPrintCount > 0 ? setting.m_FOutPrintCount : 1);
+
+            Print_Info print = new Print_Info();
+            print.m_FPrint_Kind = 0;
+            print.m_FPrintRept = rept;
+            print.m_FPaper_Fitting = setting.m_FPaperFitting;
+            SetPaper(print, setting, size);
+            Created_Image image = new Created_Image();
+            image.m_VFrame_Info.Add(frame);
+            print.m_VCreated_Image.Add(image);
+
+            judge.Judged++;
+            IPC_4302 answer = new IPC_4302();
+            answer.m_FIPC_Header.m_FMessageID = "0x4302";
+            answer.m_FIPC_Body_4302.m_FOrder_ID = body.m_FOrder_ID;
+            answer.m_FIPC_Body_4302.m_FPiece_ID = body.m_FPiece_ID;
+            answer.m_FIPC_Body_4302.m_FReplyNum = 1;
+            answer.m_FIPC_Body_4302.m_FReplyAllNum = 1;
+            answer.m_FIPC_Body_4302.m_FPrint_Info = print;
+            Peer.Log("frame " + body.m_FOrder_ID + "/" + body.m_FPiece_ID + "/" + frame.m_FFrame_No + ": size " + size + " x" + rept
+                + " (" + judge.Judged + " of " + judge.FrameAmount + ")");
+            Answer(0x4302, answer, path, "ipc4302_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID + "_" + frame.m_FFrame_No);
+            return 1;
+        }
+
+        /// <summary>The paper of print size 0 (C), 1 (P) or 2 (H) of the print channel.</summary>
+        static void SetPaper(Print_Info print, Print_Setting setting, uint size)
+        {
+            List<string> name;
+            uint typeNo, virHaba, feed, wbHaba, sizeRate;
+            if (size == 1 && setting.m_FPrint_P_Size != null)
+            {
+                Print_P_Size p = setting.m_FPrint_P_Size;
+                name = p.m_VPrint_Name; typeNo = p.m_FPaper_Type_No; virHaba = p.m_FVirHaba; feed = p.m_FFeed; wbHaba = p.m_FWbHaba; sizeRate = p.m_FSizeRate;
+            }
+            else if (size == 2 && setting.m_FPrint_H_Size != null)
+            {
+                Print_H_Size h = setting.m_FPrint_H_Size;
+                name = h.m_VPrint_Name; typeNo = h.m_FPaper_Type_No; virHaba = h.m_FVirHaba; feed = h.m_FFeed; wbHaba = h.m_FWbHaba; sizeRate = h.m_FSizeRate;
+            }
+            else if (setting.m_FPrint_C_Size != null)
+            {
+                Print_C_Size c = setting.m_FPrint_C_Size;
+                name = c.m_VPrint_Name; typeNo = c.m_FPaper_Type_No; virHaba = c.m_FVirHaba; feed = c.m_FFeed; wbHaba = c.m_FWbHaba; sizeRate = c.m_FSizeRate;
+            }
+            else
+            {
+                return;
+            }
+            print.m_FMagazine_Code = typeNo;
+            print.m_FPaper_Size_W = virHaba;
+            print.m_FPaper_Size_H = feed;
+            print.m_VPaper_Width.Add(virHaba);
+            print.m_VVirtual_Paper_Size_W.Add(virHaba);
+            print.m_VWbHaba.Add(wbHaba);
+            print.m_VSizeRate.Add(sizeRate);
+            print.m_VPaperName.AddRange(name);
+        }
+
+        static int OnPieceEnd(object obj)
+        {
+            string path = Peer.Text(obj);
+            IPC_Body_3403 body = Peer.ReadFile<IPC_3403>(path).m_FIPC_Body_3403;
+            Judge judge;
+            if (s_judges.TryGetValue(body.m_FOrder_ID, out judge) && judge.PieceId == body.m_FPiece_ID)
+            {
+                s_judges.Remove(body.m_FOrder_ID);
+            }
+            IPC_4305 answer = new IPC_4305();
+            answer.m_FIPC_Header.m_FMessageID = "0x4305";
+            answer.m_FIPC_Body_4305.m_FOrder_ID = body.m_FOrder_ID;
+            answer.m_FIPC_Body_4305.m_FPiece_ID = body.m_FPiece_ID;
+            Peer.Log("judge end " + body.m_FOrder_ID + " piece " + body.m_FPiece_ID);
+            Answer(0x4305, answer, path, "ipc4305_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID);
+            return 1;
+        }
+
+        static int OnStop(object obj)
+        {
+            string path = Peer.Text(obj);
+            IPC_4301 answer = new IPC_4301();
+            answer.m_FIPC_Header.m_FMessageID = "0x4301";
+            foreach (string orderId in s_judges.Keys)
+            {
+                Cancel_Order cancel = new Cancel_Order();
+                cancel.m_FOrder_ID = orderId;
+                answer.m_FIPC_Body_4301.m_VCancel_Order.Add(cancel);
+            }
+            if (answer.m_FIPC_Body_4301.m_VCancel_Order.Count == 0)
+            {
+                Cancel_Order none = new Cancel_Order();
+                none.m_FOrder_ID = "RETNG_NOORD";
+                answer.m_FIPC_Body_4301.m_VCancel_Order.Add(none);
+            }
+            s_judges.Clear();
+            Peer.Log("stop: " + answer.m_FIPC_Body_4301.m_VCancel_Order.Count + " order(s), first " + answer.m_FIPC_Body_4301.m_VCancel_Order[0].m_FOrder_ID);
+            Answer(0x4301, answer, path, "ipc4301_" + DateTime.Now.Ticks);
+            return 1;
+        }
+
+        static int OnLogged(object obj)
+        {
+            Peer.Log("0x" + ((TIpcData)obj).messageID.ToString("X4") + " " + Peer.Text(obj));
+            return 1;
+        }
+
+        /// <summary>Writes the answer beside the request and sends its path (Encoding.Default, no NUL, as Anaraiz43xx reads it).</summary>
+        static void Answer<T>(uint messageId, T answer, string requestPath, string name)
+        {
+            string file = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(requestPath)), name + ".xml");
+            Peer.WriteFile(answer, file);
+            Peer.Send(Peer.Controller, messageId, Encoding.Default.GetBytes(file), null);
+        }
+    }
+}
