@@ -12,7 +12,8 @@ for dir in stubs/*/; do
 done
 dotnet build ZENROTIX.sln -nologo -v:q -clp:ErrorsOnly
 if [ "${1:-}" = test ]; then
-    export MONO_IOMAP=all LD_LIBRARY_PATH="$root/bin/native"
+    # A temporary folder of the run's own keeps its IPC names and files apart from other runs.
+    export MONO_IOMAP=all LD_LIBRARY_PATH="$root/bin/native" TMPDIR=$(mktemp -d)
     runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48 | head -1)
     mono "$runner/xunit.console.exe" bin/Tests/Tests.dll -parallel none
 fi

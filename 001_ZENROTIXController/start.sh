@@ -2,23 +2,31 @@
 # Starts the ZENROTIX controller under Mono after ./build.sh (its forms need an X display, e.g. xvfb-run):
 #   001_ZENROTIXController/start.sh
 # Lays out the install folder ZENROTIX_HOME (default ZENROTIXController-home in the build output) as the
-# controller's paths expect it, relative to its working folder Bin (..\data, ..\Data\bmp, ..\tmp, ..\logData,
-# ..\..\..\common\bkdata):
+# controller's paths expect it, relative to its working folder Bin (..\data, ..\Data\bmp, ..\tmp, ..\Tmp,
+# ..\logData, ..\..\..\common\bkdata):
 #   EZ_Controller/Controller/Bin        the program, its libraries and ZENROTIXController.exe.config (the dllmaps),
 #                                       and the CPU-spec reporter stand-in at the literal path the image wrapper
 #                                       starts, C:\TalnoVex\Common\ezcPcSpec\Bin\ezcPcSpec.exe, as Mono looks it up
 #                                       from Bin: a file of that name (a link) and the folders C:/TalnoVex/...
-#   EZ_Controller/Controller/data       the settings, messages and log settings of 001_ZENROTIXController/data
-#                                       (copied where missing, so what the program writes there stays)
-#   EZ_Controller/Controller/Data/bmp   the operation screen's bitmaps
+#   EZ_Controller/Controller/data       the settings, messages, log settings and the operation screen's bitmaps
+#                                       (bmp) of 001_ZENROTIXController/data (copied where missing, so what the
+#                                       program writes there stays); Data and Tmp are links to data and tmp, as
+#                                       the code spells these folders both ways and Linux tells the cases apart
 #   common/bkdata                       ez_talmevexCtrl.xml (where missing)
+#   D                                   the image keeping drive D: of Config.xml (ZENROTIX_DRIVE_D, 018 KeepingDrive)
 # Writes the HKLM values its start reads into Mono's registry (MONO_REGISTRY_PATH, default ZENROTIX_HOME/registry):
-# ...\EZ Controller\Controller\InstallInfo InstallPath (the program in Bin), ...\EZ Controller\InstallInfo
-# InstallPath, System, SystemVer, SystemCheck, SysParamFilePath (ZENROTIX_SYSPARAM, default data/SysParam.ini),
-# LanguagePath, BackupPath, SettingPath, and ...\Common\ZenrotixHelper\InstallInfo InstallPath. Then runs the
-# program from Bin (so it needs no change of the working folder) and returns its exit code.
+# ...\EZ Controller\Controller\InstallInfo InstallPath (the program in Bin) and IpcName, ...\EZ Controller\
+# InstallInfo InstallPath, System, SystemVer, SystemCheck, SysParamFilePath (ZENROTIX_SYSPARAM, default
+# data/SysParam.ini), LanguagePath, BackupPath, SettingPath, and the InstallPath and IpcName of the programs of
+# the system that the controller starts or talks to (their stand-ins in stubs/: InputController, PRM,
+# SettingModule, Common\POSConnector, Common\ErrorModule, Common\ZenrotixHelper).
+# Then starts the stand-ins that run before the controller (the error module, which the boot waits for, and the
+# helper), runs the program from Bin (so it needs no change of the working folder), ends the stand-ins it
+# started and returns the program's exit code. The controller itself starts the input controller, PRM and the
+# POS connector.
+# Sourced, the script lays out and writes the registry only, and defines start_peers and stop_peers.
 set -euo pipefail
-part=$(cd "$(dirname "$0")" && pwd -P)
+part=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd -P)
 root=$(dirname "$part")
 bin=${ZENROTIX_BUILD:-$root/bin}    # the build output (./build.sh puts it in bin/)
 home=${ZENROTIX_HOME:-$bin/ZENROTIXController-home}
@@ -29,15 +37,18 @@ sysparam=${ZENROTIX_SYSPARAM:-$ctl/data/SysParam.ini}
 export MONO_REGISTRY_PATH=${MONO_REGISTRY_PATH:-$home/registry}
 export MONO_IOMAP=all
 export LD_LIBRARY_PATH="$bin/native${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
+export ZENROTIX_DRIVE_D=${ZENROTIX_DRIVE_D:-$home/D}
+export ZENROTIX_INPUT_MEDIA=${ZENROTIX_INPUT_MEDIA:-$home/InputMedia}
 
-mkdir -p "$ctl/Bin" "$ctl/data" "$ctl/Data/bmp" "$ctl/tmp" "$ctl/logData" "$home/common/bkdata" \
-         "$home/common/ZenrotixHelper/Bin" "$home/common/ZenrotixHelper/Tmp"
+mkdir -p "$ctl/Bin" "$ctl/data" "$ctl/tmp" "$ctl/logData" "$home/common/bkdata" "$ZENROTIX_DRIVE_D" \
+         "$ZENROTIX_INPUT_MEDIA" "$home/common/ZenrotixHelper/Bin" "$home/common/ZenrotixHelper/Tmp"
+[ -e "$ctl/Data" ] || ln -s data "$ctl/Data"
+[ -e "$ctl/Tmp" ] || ln -s tmp "$ctl/Tmp"
 cp -r "$bin/ZENROTIXController/." "$ctl/Bin/"
 for f in "$part/data/"*; do
     [ "$(basename "$f")" = common ] || cp -rn "$f" "$ctl/data/"
 done
 cp -rn "$part/data/common/bkdata/." "$home/common/bkdata/"
-cp -r "$part/Data/bmp/." "$ctl/Data/bmp/"
 
 pcspec='C:\TalnoVex\Common\ezcPcSpec\Bin\ezcPcSpec.exe'
 mkdir -p "$ctl/Bin/C:/TalnoVex/Common/ezcPcSpec/Bin"
@@ -59,11 +70,35 @@ values() {
         echo '</values>'
     } > "$key/values.xml"
 }
-values "controller/installinfo" InstallPath string "$ctl/Bin/ZENROTIXController.exe"
+values "controller/installinfo" InstallPath string "$ctl/Bin/ZENROTIXController.exe" IpcName string Controller
 values "installinfo" InstallPath string "$home" System int 0 SystemVer string 1.0.0 SystemCheck int 0 \
        SysParamFilePath string "$sysparam" LanguagePath string "$ctl/data/Language" \
        BackupPath string "$ctl/data/Backup" SettingPath string "$ctl/data/Settings"
-values "common/zenrotixhelper/installinfo" InstallPath string "$home/common/ZenrotixHelper/Bin/ZenrotixHelper.exe"
+values "inputcontroller/installinfo" InstallPath string "$bin/InputController/InputController.exe" IpcName string InputController
+values "prm/installinfo" InstallPath string "$bin/PRM/PRM.exe" IpcName string PRM
+values "settingmodule/installinfo" InstallPath string "$bin/SettingModule/SettingModule.exe" IpcName string SettingModule
+# The POS connector's IPC name is the literal the controller also sends to (016 FrontEndProcessing).
+values "common/posconnector/installinfo" InstallPath string "$bin/POSConnector/POSConnector.exe" IpcName string talmevexPos
+values "common/errormodule/installinfo" IpcName string ErrorModule
+values "common/zenrotixhelper/installinfo" InstallPath string "$home/common/ZenrotixHelper/Bin/ZenrotixHelper.exe" \
+       IpcName string ZenrotixHelper
 
+peers=()
+start_peers() {
+    mono "$bin/ErrorModule/ErrorModule.exe" & peers+=($!)
+    mono "$bin/ZenrotixHelper/ZenrotixHelper.exe" & peers+=($!)
+}
+stop_peers() {
+    local pid
+    for pid in "${peers[@]}"; do
+        kill "$pid" 2>/dev/null || true
+    done
+}
+
+[ "${BASH_SOURCE[0]}" = "$0" ] || return 0
+start_peers
 cd "$ctl/Bin"
-exec mono ZENROTIXController.exe "$@"
+rc=0
+mono ZENROTIXController.exe "$@" || rc=$?
+stop_peers
+exit $rc

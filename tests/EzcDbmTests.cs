@@ -116,7 +116,7 @@ namespace Tests
             Xdo("mousemove --window " + window + " " + x + " " + y + " click 1");
         }
 
-        // Clicks the menu's button of this text.
+        // Clicks the button of this text (on the menu, or where the dialog stays or comes again).
         public void Choose(string text)
         {
             Click(WaitWindow("^" + Regex.Escape(text) + "$"), 10, 10);
@@ -300,7 +300,7 @@ namespace Tests
                 File.WriteAllLines(Path.Combine(tool.Home, "data", "TabelData.txt"), new[] { "99", target });
                 tool.Choose("Take Out Order Data");
                 tool.Press("OK", "^Order number$");
-                tool.Press("OK");                                      // "The order number was not found."
+                tool.Choose("OK");                                     // "The order number was not found."
                 tool.WaitWindow("^Order number$");                      // the dialog again
                 tool.Press("Cancel");
                 Assert.False(Directory.Exists(Path.Combine(target, "00000099")));

@@ -23,7 +23,16 @@ namespace ZENROTIX.Controller
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
             Thread.GetDomain().UnhandledException += new UnhandledExceptionEventHandler(Application_UnhandledException);
 
-            Application.Run(new frmMain());
+            frmMain form = new frmMain();
+            try
+            {
+                Application.Run(form);
+            }
+            catch (ObjectDisposedException) when (form.IsDisposed)
+            {
+                // Mono makes the main form visible after its Load; when Load has closed it (boot refused or failed),
+                // that throws here, where .NET's Run simply returns.
+            }
         }
 
         /// <summary>

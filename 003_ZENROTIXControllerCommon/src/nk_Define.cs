@@ -89,10 +89,10 @@ namespace ZENROTIX.Controller.Common
 		MESSAGE_SYSTEM = ERRATTN,
 		ERR_ATTN_LAUNCHER = ERRATTN,
 		ZENROTIX_HELPER = HELPER,
-		MAIN_CONTROLLER = CONTROLLER,
+		MAIN_CONTROLLER = HELPER,
 		MANAGE_ORDER = CONTROLLER,
 		manageOrder = CONTROLLER,
-		eRegAcc_Controller = CONTROLLER,
+		eRegAcc_Controller = SETTING,
 		F_PIXOLOGY_ORDER = PIXOLOGY,
 		/// <summary>
 		/// Slot 2 of the order manager's moduleProcess table (part 016 MainControl), where the POS

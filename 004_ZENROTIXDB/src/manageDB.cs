@@ -553,7 +553,8 @@ namespace ZENROTIX.DB
             StringBuilder sb = new StringBuilder();
             sb.Append("Server=" + server + ";");
             sb.Append("Port=" + port + ";");
-            sb.Append("Database=" + database + ";");
+            // The environment variable ZENROTIX_DATABASE, when set, names the database instead of the caller (e.g. a scratch database).
+            sb.Append("Database=" + (Environment.GetEnvironmentVariable("ZENROTIX_DATABASE") ?? database) + ";");
             // "UNICODE" is PostgreSQL's name for UTF8 (Npgsql 2 read it so; later Npgsql takes it as UTF-16).
             sb.Append("Encoding=" + (String.Equals(encoding, "UNICODE", StringComparison.OrdinalIgnoreCase) ? "UTF8" : encoding) + ";");
             sb.Append("User Id=" + userid + ";");

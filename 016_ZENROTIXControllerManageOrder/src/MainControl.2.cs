@@ -102,8 +102,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                        " WITH " +
-                    "OIDS;";
+                        ";";
                 // Every table below follows the same rule. A result of RES_OK or
                 // RES_NG_EXIST_TABLE lets startup continue, so a table created by someone else
                 // between the list read and this statement is not an error. Any other result stops
@@ -134,8 +133,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "Host text," +
                     "ReferenceNumber text" +
                     ")" +
-                        " WITH " +
-                    "OIDS;";
+                        ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -162,8 +160,7 @@ namespace ZENROTIX.Controller.ManageOrder
                "createDate timestamp," +
                "updateDate timestamp" +
                ")" +
-                   " WITH " +
-               "OIDS;";
+                   ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -190,8 +187,7 @@ namespace ZENROTIX.Controller.ManageOrder
                "createDate timestamp," +
                "updateDate timestamp" +
                ")" +
-                   " WITH " +
-               "OIDS;";
+                   ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -219,8 +215,7 @@ namespace ZENROTIX.Controller.ManageOrder
                "createDate timestamp," +
                "updateDate timestamp" +
                ")" +
-                   " WITH " +
-               "OIDS;";
+                   ";";
 
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
                 //成功していればOKする
@@ -249,8 +244,7 @@ namespace ZENROTIX.Controller.ManageOrder
                "createDate timestamp," +
                "updateDate timestamp" +
                ")" +
-                   " WITH " +
-               "OIDS;";
+                   ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -292,8 +286,7 @@ namespace ZENROTIX.Controller.ManageOrder
                "createDate timestamp," +
                "updateDate timestamp" +
                ")" +
-                   " WITH " +
-               "OIDS;";
+                   ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -331,8 +324,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 "createDate timestamp," +
                 "updateDate timestamp" +
                 ")" +
-                    " WITH " +
-                "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -360,8 +352,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 "createDate timestamp," +
                 "updateDate timestamp" +
                 ")" +
-                    " WITH " +
-                "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -393,8 +384,7 @@ namespace ZENROTIX.Controller.ManageOrder
                  "createDate timestamp," +
                  "updateDate timestamp" +
                  ")" +
-                     " WITH " +
-                 "OIDS;";
+                     ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -423,8 +413,7 @@ namespace ZENROTIX.Controller.ManageOrder
                  "createDate timestamp," +
                  "updateDate timestamp" +
                  ")" +
-                     " WITH " +
-                 "OIDS;";
+                     ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -454,8 +443,7 @@ namespace ZENROTIX.Controller.ManageOrder
                "createDate timestamp," +
                "updateDate timestamp" +
                ")" +
-                   " WITH " +
-               "OIDS;";
+                   ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -492,8 +480,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 "createDate timestamp," +
                 "updateDate timestamp" +
                 ")" +
-                    " WITH " +
-                "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -522,8 +509,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                    " WITH " +
-                    "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -552,8 +538,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                    " WITH " +
-                    "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -600,8 +585,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                    " WITH " +
-                    "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -637,8 +621,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                    " WITH " +
-                    "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -698,8 +681,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                    " WITH " +
-                    "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする
@@ -738,8 +720,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     "createDate timestamp," +
                     "updateDate timestamp" +
                     ")" +
-                    " WITH " +
-                    "OIDS;";
+                    ";";
                 manageDB.eTalmevexDbRes dbResult = iDB.ExecuteNonQuery(SQL);
 
                 //成功していればOKする

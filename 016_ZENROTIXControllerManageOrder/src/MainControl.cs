@@ -55,7 +55,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     case 0x2710:
                         result = new EventMessageResult();
-                        result.MessageID = EvtMsg.ManageOrder_EvtMsg_Result;
+                        result.MessageID = EvtMsg.EVENT_RESULT_QUIT_DIALOG;
                         // Only "FirstButton" counts as a positive answer. Any other value,
                         // including an empty one, gives the negative result.
                         if (occur.m_VReleaseButton[0] == "FirstButton")

@@ -232,12 +232,18 @@ namespace ZENROTIX.Controller.ManageOrder
         {
             if (m_splashFrm != null && !m_splashFrm.IsDisposed)
             {
+                // The splash closes itself (on the UI thread) when its progress reaches 100 %.
                 m_splashFrm.threadProgress(BOOT_PROGRESS_REST);
                 frmSplashScreen splash = m_splashFrm;
-                splash.BeginInvoke(new MethodInvoker(splash.Close));
+                if (!splash.IsDisposed)
+                {
+                    splash.BeginInvoke(new MethodInvoker(splash.Close));
+                }
                 m_splashFrm = null;
             }
             m_proOpeFrm.threadVisible(true);
+            // 画面のパネルはロード時に無効にされている：起動完了で操作を受け付ける
+            m_proOpeFrm.threadEnableMainScreen(true);
             commonGlobal.StartingComplete = true;
 
             if (run)
@@ -311,7 +317,15 @@ namespace ZENROTIX.Controller.ManageOrder
         /// </summary>
         private void stateMachine_CLOSE_CONFIRMATION(EvtMsg messageID, object inEvent, ref List<object> screenEvent, ref tWholeData wholeData)
         {
-            if (messageID == EvtMsg.EVENT_RESULT_QUIT_DIALOG || messageID == EvtMsg.RESULT_Request_of_Shutdown)
+            if (messageID == EvtMsg.AFTER_Key_Operation_F15)
+            {
+                // 終了ボタン（Function 画面）：終了確認（アテンション 10000）を表示する。応答は EVENT_RESULT_QUIT_DIALOG
+                if (state[2, 10] == eWholeState.CLOSE_CONFIRMATION_WAIT)
+                {
+                    CtrlCommon.DispErrorAttention(10000, 0);
+                }
+            }
+            else if (messageID == EvtMsg.EVENT_RESULT_QUIT_DIALOG || messageID == EvtMsg.RESULT_Request_of_Shutdown)
             {
                 // 終了ダイアログの結果
                 if (state[2, 10] == eWholeState.CLOSE_CONFIRMATION_WAIT)

@@ -604,7 +604,8 @@ namespace ZENROTIX.Controller.ManageOrder
 
 			do
 			{
-				if (sc.Status == ServiceControllerStatus.Running)
+				ServiceControllerStatus dbStatus = getDBServiceStatus(sc);
+				if (dbStatus == ServiceControllerStatus.Running)
 				{
 					break;
 				}
@@ -616,17 +617,14 @@ namespace ZENROTIX.Controller.ManageOrder
 					if (i > timeOut)
 					{
 
-						m_OrderLog.LogToMemory((int)CTalmevexLogCommon.NKCLOG_LEVEL.LOG_TERSE, "waitDBService() sc.status=" + sc.Status);
+						m_OrderLog.LogToMemory((int)CTalmevexLogCommon.NKCLOG_LEVEL.LOG_TERSE, "waitDBService() sc.status=" + dbStatus);
 						status = false;
 						break;
 					}
 					else
 					{
-						m_OrderLog.LogToMemory((int)CTalmevexLogCommon.NKCLOG_LEVEL.LOG_ERROR, "waitDBService() sc.status=" + sc.Status);
+						m_OrderLog.LogToMemory((int)CTalmevexLogCommon.NKCLOG_LEVEL.LOG_ERROR, "waitDBService() sc.status=" + dbStatus);
 
-						// Refresh is required, as the Status property otherwise keeps the value it
-						// read first.
-						sc.Refresh();
 						System.Threading.Thread.Sleep(1000);
 						Judge = true;
 					}
@@ -643,6 +641,28 @@ namespace ZENROTIX.Controller.ManageOrder
 			}
 
 			return status;
+		}
+
+		/// <summary>
+		/// The state of the database service. Where there is no service control manager (Mono on Linux, whose
+		/// ServiceController throws NotImplementedException), the database runs once it accepts a connection.
+		/// </summary>
+		private static ServiceControllerStatus getDBServiceStatus(ServiceController sc)
+		{
+			try
+			{
+				// Refresh is required, as the Status property otherwise keeps the value it read first.
+				sc.Refresh();
+				return sc.Status;
+			}
+			catch (NotImplementedException)
+			{
+				ZENROTIX.DB.manageDB probe = new ZENROTIX.DB.manageDB();
+				bool open = probe.Connect("localhost", "5432", "db_talmevexCtrl", "UNICODE", "postgres", "<db-password>") == ZENROTIX.DB.manageDB.eTalmevexDbRes.TALMEVEX_DB_RES_OK
+				            && probe.Open() == ZENROTIX.DB.manageDB.eTalmevexDbRes.TALMEVEX_DB_RES_OK;
+				probe.Close();
+				return open ? ServiceControllerStatus.Running : ServiceControllerStatus.Stopped;
+			}
 		}
 
 		#region スレッド開始・終了関連

@@ -63,7 +63,7 @@ namespace ZENROTIX.NHFplus
                 // Writing an .xml file into the watched folder raises a watcher event, so the
                 // worker makes a first pass even if frames were delivered before watching began.
                 File.AppendAllText(Path.ChangeExtension(str2, ".xml"), "dummy");
-                File.Delete(str2);
+                File.Delete(Path.ChangeExtension(str2, ".xml"));
             }
             catch (Exception exception)
             {

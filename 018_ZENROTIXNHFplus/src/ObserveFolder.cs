@@ -1109,7 +1109,9 @@ namespace ZENROTIX.NHFplus
                 m_watcher.Add(new FileSystemWatcher());
                 m_watcher[m_watcher.Count - 1].Path = addPath;
                 m_watcher[m_watcher.Count - 1].NotifyFilter = NotifyFilters.FileName;
-                m_watcher[m_watcher.Count - 1].Filter = "*.xml";
+                // Windows matches "*.xml" whatever the case, so Command_order.XML wakes the loop too;
+                // Mono matches the case, so there every file name wakes it.
+                m_watcher[m_watcher.Count - 1].Filter = Path.DirectorySeparatorChar == '\\' ? "*.xml" : "*";
 
                 m_watcher[m_watcher.Count - 1].IncludeSubdirectories = true;
 

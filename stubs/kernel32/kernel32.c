@@ -6,12 +6,11 @@
  * MoveFileEx, GlobalMemoryStatus, QueryPerformanceCounter/Frequency, LoadLibrary/FreeLibrary and
  * SetProcessWorkingSetSize. Done with POSIX calls: a file HANDLE is a file descriptor, the disk
  * figures come from statvfs, the memory figures from sysinfo. Paths arrive as Mono hands them
- * (UTF-8, Windows separators); they are mapped as MONO_IOMAP=all maps them: '\' becomes '/' and
- * each existing component is matched without regard to case (drive letters are not mapped).
+ * (UTF-8, Windows separators); they are mapped as MONO_IOMAP=all maps them: '\' becomes '/'
+ * (case and drive letters stay as written).
  * Mapped from "kernel32.dll" by the exe's .config.
  */
 #define _GNU_SOURCE
-#include <dirent.h>
 #include <dlfcn.h>
 #include <errno.h>
 #include <fcntl.h>
@@ -79,60 +78,17 @@ static int win_error(int e)
 
 static int fail_errno(void) { last_error = win_error(errno); return 0; }
 
-/* The component name in dir that equals name without regard to case, written into name. */
-static int match_component(const char *dir, char *name)
-{
-    DIR *d = opendir(*dir ? dir : ".");
-    struct dirent *e;
-    int found = 0;
-    if (!d) return 0;
-    while ((e = readdir(d)) != NULL) {
-        if (strcasecmp(e->d_name, name) == 0 && strlen(e->d_name) == strlen(name)) {
-            strcpy(name, e->d_name);
-            found = 1;
-            break;
-        }
-    }
-    closedir(d);
-    return found;
-}
-
 /*
- * Maps a path as MONO_IOMAP=all does: separators to '/', then every component that does not exist
- * as written is looked up without regard to case in its folder. A component that exists under no
- * case is kept as written (a file about to be created). Returns 0 when the path is too long.
+ * Maps a path as MONO_IOMAP=all does in Mono 6.8: '\' becomes '/'; case and drive letters stay
+ * as written. Returns 0 when the path is too long.
  */
 static int map_path(const char *in, char *out, size_t size)
 {
-    size_t n, i, start = 0;
-    struct stat st;
+    size_t n, i;
     if (in == NULL) in = "";
     n = strlen(in);
     if (n + 1 > size) return 0;
     for (i = 0; i <= n; i++) out[i] = in[i] == '\\' ? '/' : in[i];
-    if (lstat(out, &st) == 0) return 1;
-    while (start < n) {
-        size_t end = start, len;
-        char save;
-        if (out[start] == '/') { start++; continue; }
-        while (end < n && out[end] != '/') end++;
-        len = end - start;
-        save = out[end];
-        out[end] = 0;
-        if (len <= NAME_MAX && lstat(out, &st) != 0) {
-            char comp[NAME_MAX + 1], first = out[start];
-            memcpy(comp, out + start, len + 1);
-            out[start] = 0;
-            if (match_component(start == 0 ? "." : out, comp)) {
-                out[start] = first;
-                memcpy(out + start, comp, len);
-            } else {
-                out[start] = first;
-            }
-        }
-        out[end] = save;
-        start = end;
-    }
     return 1;
 }
 

@@ -322,7 +322,8 @@ namespace ZENROTIX.Controller.OperationScreen
             picMediaOut.Enabled = bEnable;
         }
 
-        /// <summary>Shows the total waiting time of the queued orders (hours:minutes) in the status bar.</summary>
+        /// <summary>Shows the total waiting time of the queued orders (hours:minutes) in the status bar; 0:00 while
+        /// the screen data is not loaded yet (the screen's Load runs before MainControl loads it).</summary>
         public void dispBarStatusStatus()
         {
             if (this.InvokeRequired)
@@ -330,7 +331,7 @@ namespace ZENROTIX.Controller.OperationScreen
                 this.Invoke(new dispBarStatusStatus_Callback(dispBarStatusStatus));
                 return;
             }
-            uint minutes = m_opeScrnVal.opeScrnData.TotalWaitTime / MSECOND_PER_MINUTE;
+            uint minutes = (m_opeScrnVal.opeScrnData == null ? 0 : m_opeScrnVal.opeScrnData.TotalWaitTime) / MSECOND_PER_MINUTE;
             barStatusStatus.Text = string.Format("{0}:{1:00}", minutes / MINUTE_PER_HOUR, minutes % MINUTE_PER_HOUR);
         }
 
