@@ -18,12 +18,12 @@
 # ...\EZ Controller\Controller\InstallInfo InstallPath (the program in Bin) and IpcName, ...\EZ Controller\
 # InstallInfo InstallPath, System, SystemVer, SystemCheck, SysParamFilePath (ZENROTIX_SYSPARAM, default
 # data/SysParam.ini), LanguagePath, BackupPath, SettingPath, and the InstallPath and IpcName of the programs of
-# the system that the controller starts or talks to (their stand-ins in stubs/: InputController, PRM,
-# SettingModule, Common\POSConnector, Common\ErrorModule, Common\ZenrotixHelper).
+# the system that the controller starts or talks to (their stand-ins in stubs/: InputController, PRM, POM (one
+# per printer of allPrinterInfo.xml), SettingModule, Common\POSConnector, Common\ErrorModule, Common\ZenrotixHelper).
 # Then starts the stand-ins that run before the controller (the error module, which the boot waits for, and the
 # helper), runs the program from Bin (so it needs no change of the working folder), ends the stand-ins it
-# started and returns the program's exit code. The controller itself starts the input controller, PRM and the
-# POS connector.
+# started and returns the program's exit code. The controller itself starts the input controller, PRM, the POS
+# connector and the printers' POM.
 # Sourced, the script lays out and writes the registry only, and defines start_peers and stop_peers.
 set -euo pipefail
 part=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd -P)
@@ -76,6 +76,7 @@ values "installinfo" InstallPath string "$home" System int 0 SystemVer string 1.
        BackupPath string "$ctl/data/Backup" SettingPath string "$ctl/data/Settings"
 values "inputcontroller/installinfo" InstallPath string "$bin/InputController/InputController.exe" IpcName string InputController
 values "prm/installinfo" InstallPath string "$bin/PRM/PRM.exe" IpcName string PRM
+values "pom/installinfo" InstallPath string "$bin/POM/POM.exe" IpcName string POM
 values "settingmodule/installinfo" InstallPath string "$bin/SettingModule/SettingModule.exe" IpcName string SettingModule
 # The POS connector's IPC name is the literal the controller also sends to (016 FrontEndProcessing).
 values "common/posconnector/installinfo" InstallPath string "$bin/POSConnector/POSConnector.exe" IpcName string talmevexPos

@@ -14,26 +14,7 @@ using Xunit;
 namespace Tests
 {
     // An X display (Xvfb) for BrabeNix's forms.
-    public class BrabeNixDisplay : IDisposable
-    {
-        public readonly string Display;
-        readonly Process xvfb;
-
-        public BrabeNixDisplay()
-        {
-            int n = 70;
-            while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock")) n++;
-            Display = ":" + n;
-            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp") { UseShellExecute = false });
-            for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) Thread.Sleep(100);
-        }
-
-        public void Dispose()
-        {
-            xvfb.Kill();
-            xvfb.WaitForExit();
-        }
-    }
+    public class BrabeNixDisplay : XDisplay { }
 
     // BrabeNix started by its README command (021_BrabeNix/BrabeNix.sh) in its own install folder, with the
     // folders its setting.xml names: orders (print acceptance), excluded, export and one output folder per target.
@@ -106,14 +87,7 @@ namespace Tests
 
         public string Xdo(string args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true };
-            info.EnvironmentVariables["DISPLAY"] = display;
-            using (Process p = Process.Start(info))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output.Trim();
-            }
+            return TestSupport.Xdo(display, args);
         }
 
         string Find(string regex)

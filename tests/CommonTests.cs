@@ -10,13 +10,18 @@ using ctl::ZENROTIX.COMMON.LOG;
 using ctl::ZENROTIX.Controller.Common;
 using ctl::ZENROTIX.WIN32API;
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace Tests
 {
     // The controller's install as 001_ZENROTIXController/start.sh lays it out (Bin, data copied from
     // 001_ZENROTIXController/data, tmp, common/bkdata), with the HKLM values start.sh writes in a Mono
-    // registry of its own, and the logs frmMain creates. Mono reads MONO_REGISTRY_PATH at the process's
-    // first registry access, and the loggers read the registry, so every test class that runs
-    // controller code in this process touches ControllerHome first. Enter() makes Bin the working
+    // registry of its own (named at the test assembly's start), and the logs frmMain creates. Test
+    // classes that run controller code touch ControllerHome first. Enter() makes Bin the working
     // folder, as the controller runs, for the duration of a using block.
     static class ControllerHome
     {
@@ -41,8 +46,7 @@ namespace Tests
             Copy(Path.Combine(part, "data"), Data);
             Copy(Path.Combine(part, "data", "common", "bkdata"), Path.Combine(Home, "common", "bkdata"));
 
-            string registry = Path.Combine(Home, "registry");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+            string registry = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
             Values(registry, "controller/installinfo", "InstallPath", "string", Path.Combine(Bin, "ZENROTIXController.exe"),
                 "IpcName", "string", "Controller_" + Path.GetFileName(Home));
             Values(registry, "installinfo", "InstallPath", "string", Home, "System", "int", "0", "SystemVer", "string", "1.0.0",
@@ -125,6 +129,17 @@ namespace Tests
         }
     }
 
+    // Mono reads MONO_REGISTRY_PATH at the process's first registry access, which any logger of the
+    // controller makes: the registry of the test run is named before any test code runs.
+    static class TestRegistry
+    {
+        [ModuleInitializer]
+        internal static void Name()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "zrtest-registry-" + Guid.NewGuid().ToString("N")));
+        }
+    }
+
     // Issue 8: part 003's settings readers, messages, registry access, activation check and INI access.
     public class CommonTests
     {
@@ -171,6 +186,7 @@ namespace Tests
                 Assert.Null(CCommonCtrlConfig.contConfig.PathReference.ConfigXmlPath);
                 Assert.Equal(1, CCommonCtrlConfig.contConfig.Debug.TalmevexICorrType);
 
+                CCommonPriceXml.priceXml.m_FStandardPriceSetting.m_FTaxRate = 8;
                 using (ControllerHome.Replace(price, null))
                 {
                     CCommonPriceXml.readPriceXml();

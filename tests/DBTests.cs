@@ -9,7 +9,6 @@ using System.Threading;
 using System.Xml;
 using Npgsql;
 using Xunit;
-using ctl::ZENROTIX.COMMON.LOG;
 using ctl::ZENROTIX.Controller.Common;
 using ctl::ZENROTIX.Controller.Common.XMLACC;
 using ctl::ZENROTIX.Controller.ManageOrder;
@@ -21,37 +20,29 @@ using TotalIndexPrint = ctl::ZENROTIX.DB.manageTotalData.tTotalIndexPrintData;
 
 namespace Tests
 {
-    // A scratch database per test class (ZENROTIX_DATABASE points the controller's connections at it), the logs
-    // frmMain opens at boot, the shipped Config.xml, and the install's "bin" and "tmp" folders in a temp dir.
+    // A scratch database per test class (ZENROTIX_DATABASE points the controller's connections at it), in the
+    // controller's install of ControllerHome (CommonTests.cs: Bin as working folder, its settings, registry and logs),
+    // with the image keeping drive of Config.xml in a temp dir.
     public class ControllerDb : IDisposable
     {
         public readonly string Dir = TestSupport.NewTempDir();
         readonly List<string> databases = new List<string>();
-        readonly string oldCwd = Environment.CurrentDirectory;
         public readonly string Main;
-
-        readonly CTalmevexLogCommon2[] oldLogs = { CCommonLog.dbLog, CCommonLog.ctrCommonLog, CCommonLog.aqulog };
-        readonly CONFIGXML oldConfig = CCommonConfigXml.configXml;
+        readonly IDisposable bin;
+        readonly List<string> drive, oldDrive;
 
         public ControllerDb()
         {
+            ControllerHome.Touch();
+            bin = ControllerHome.Enter();
+            drive = CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive;
+            oldDrive = new List<string>(drive);
             try
             {
-                Main = NewDatabase();
-                Use(Main);
-                foreach (string log in new[] { "database", "ctrlCommon", "NHFplus" })
-                    File.WriteAllText(Path.Combine(Dir, log + ".ini"), "[log]\nlogger=" + log + "\nfilename=" + Path.Combine(Dir, log + ".log") + "\nlevelfatal=1\nlevelwarn=1\nlevelinfo=1\nleveldebug=1\n");
-                CCommonLog.dbLog = new CTalmevexLogCommon2(Path.Combine(Dir, "database.ini"));
-                CCommonLog.ctrCommonLog = new CTalmevexLogCommon2(Path.Combine(Dir, "ctrlCommon.ini"));
-                CCommonLog.aqulog = new CTalmevexLogCommon2(Path.Combine(Dir, "NHFplus.ini"));
-                Assert.True(XmlAccess.XMLFile2Struct(Path.Combine(TestSupport.Root, "001_ZENROTIXController", "data", "Settings", "Config.xml"), out CCommonConfigXml.configXml));
-                // The image keeping drive: the order images go to <Dir>\EZController_Orders.
-                List<string> drive = CCommonConfigXml.configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive;
                 drive.Clear();
                 drive.Add(Dir);
-                Directory.CreateDirectory(Path.Combine(Dir, "bin"));
-                Directory.CreateDirectory(Path.Combine(Dir, "tmp"));
-                Environment.CurrentDirectory = Path.Combine(Dir, "bin");
+                Main = NewDatabase();
+                Use(Main);
                 Assert.True(Boot());
             }
             catch
@@ -111,11 +102,9 @@ namespace Tests
 
         public void Dispose()
         {
-            Environment.CurrentDirectory = oldCwd;
-            CCommonLog.dbLog = oldLogs[0];
-            CCommonLog.ctrCommonLog = oldLogs[1];
-            CCommonLog.aqulog = oldLogs[2];
-            CCommonConfigXml.configXml = oldConfig;
+            bin.Dispose();
+            drive.Clear();
+            drive.AddRange(oldDrive);
             Environment.SetEnvironmentVariable("ZENROTIX_DATABASE", null);
             NpgsqlConnection.ClearAllPools();
             foreach (string name in databases) Admin("drop database if exists " + name + " with (force)");
@@ -129,7 +118,7 @@ namespace Tests
 
         public DBTests(ControllerDb db) { this.db = db; }
 
-        static readonly string[] OrderTables =
+        static readonly string[] BootTables =
         {
             "tbl_order_info", "tbl_order_info_wgpos", "tbl_print_ch_settings", "tbl_customer_info", "tbl_pricelist_info",
             "tbl_configxml", "tbl_piece_info", "tbl_scanning_info", "tbl_apsfilm_mag_info", "tbl_dpof_info", "tbl_frame_info",
@@ -149,14 +138,14 @@ namespace Tests
             try
             {
                 Assert.True(ControllerDb.Boot());
-                string tables = "select count(*) from information_schema.tables where table_schema='public' and table_name in ('" + string.Join("','", OrderTables) + "')";
-                Assert.Equal(OrderTables.Length.ToString(), db.Scalar(tables).ToString());
+                string tables = "select count(*) from information_schema.tables where table_schema='public' and table_name in ('" + string.Join("','", BootTables) + "')";
+                Assert.Equal(BootTables.Length.ToString(), db.Scalar(tables).ToString());
                 Assert.Equal("15", db.Scalar("select count(*) from pg_indexes where schemaname='public'").ToString());
                 Assert.Equal("3", Count("tbl_total_base"));
                 Assert.Equal("1", Count("tbl_start_click"));
 
                 Assert.True(ControllerDb.Boot());
-                Assert.Equal(OrderTables.Length.ToString(), db.Scalar(tables).ToString());
+                Assert.Equal(BootTables.Length.ToString(), db.Scalar(tables).ToString());
                 Assert.Equal("3", Count("tbl_total_base"));
                 Assert.Equal("1", Count("tbl_start_click"));
                 Assert.Equal("1", Count("tbl_system_info"));

@@ -14,25 +14,11 @@ using ZENROTIX.TOOL.ezcDBM.Plugin.DBAccess;
 namespace Tests
 {
     // An X display (Xvfb) for ezcDBM's forms, and the tables its plug-ins work on (the shipped schema).
-    public class EzcDbmDisplay : IDisposable
+    public class EzcDbmDisplay : XDisplay
     {
-        public readonly string Display;
-        readonly Process xvfb;
-
         public EzcDbmDisplay()
         {
-            int n = 90;
-            while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock")) n++;
-            Display = ":" + n;
-            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp") { UseShellExecute = false });
-            for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) Thread.Sleep(100);
             EzcDbm.Sql(File.ReadAllText(Path.Combine(TestSupport.Root, "010_ZENROTIXTOOLezcDBM", "data", "ezcDBM_tables.sql")));
-        }
-
-        public void Dispose()
-        {
-            xvfb.Kill();
-            xvfb.WaitForExit();
         }
     }
 
@@ -62,14 +48,7 @@ namespace Tests
 
         public string Xdo(string args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true };
-            info.EnvironmentVariables["DISPLAY"] = display;
-            using (Process p = Process.Start(info))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output.Trim();
-            }
+            return TestSupport.Xdo(display, args);
         }
 
         string Find(string regex)

@@ -9,26 +9,7 @@ using Xunit;
 namespace Tests
 {
     // An X display (Xvfb) for FolderList's dialog.
-    public class FolderListDisplay : IDisposable
-    {
-        public readonly string Display;
-        readonly Process xvfb;
-
-        public FolderListDisplay()
-        {
-            int n = 120;
-            while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock")) n++;
-            Display = ":" + n;
-            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp") { UseShellExecute = false });
-            for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) Thread.Sleep(100);
-        }
-
-        public void Dispose()
-        {
-            xvfb.Kill();
-            xvfb.WaitForExit();
-        }
-    }
+    public class FolderListDisplay : XDisplay { }
 
     // FolderList started by its README command (015_FolderList/FolderList.sh) with a Config.xml made here, clicked
     // with xdotool. The grid's header and rows are 21 pixels high.
@@ -66,14 +47,7 @@ namespace Tests
 
         public string Xdo(string args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true };
-            info.EnvironmentVariables["DISPLAY"] = display;
-            using (Process p = Process.Start(info))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output.Trim();
-            }
+            return TestSupport.Xdo(display, args);
         }
 
         List<string> Find(string regex)

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Xunit;
 using ctl::ZENROTIX.Controller.Common;
 using ctl::ZENROTIX.Controller.Common.XMLACC;
@@ -154,54 +155,78 @@ namespace Tests
         [Fact]
         public void Queued_frame_is_corrected_with_the_active_quality_and_reported_on_the_controller_queue()
         {
-            string orders = Path.Combine(ControllerHome.Ctl, "EZController_Orders");
-            string order = Path.Combine(orders, "ORDER1");
+            // The keeping drive D: of Config.xml lies where start.sh puts it (ZENROTIX_DRIVE_D), and the
+            // order's images in its EZController_Orders, as the intake stores them.
+            string drive = Path.Combine(ControllerHome.Home, "D");
+            string order = Path.Combine(drive, "EZController_Orders", "ORDER1");
             Directory.CreateDirectory(order);
             string src = Picture(order);
+            string before = Environment.GetEnvironmentVariable("ZENROTIX_DRIVE_D");
+            Environment.SetEnvironmentVariable("ZENROTIX_DRIVE_D", drive);
             ManageQueueBuffer queue = new ManageQueueBuffer();
-            using (ControllerHome.Enter())
-            using (ControllerHome.Replace(QualityFile, Saved("<MNo>2</MNo><Key>Soft</Key>", "<MNo>1</MNo>", 1)))
+            try
             {
-                ImgIF worker = new ImgIF(queue, ar => { });
-                EventMessageOutputImage frame = new EventMessageOutputImage();
-                frame.Order_ID = "ORDER1";
-                frame.Piece_ID = 1;
-                frame.Frame_No = 1;
-                frame.procFlg = true;
-                frame.media = eAcquireItemMedia.FILM;
-                frame.IPSXML = Iccs(2, src, Path.Combine(order, "0001.jpg"), Path.Combine(order, "0001.PRM"), 0);
-                Assert.True(worker.EnqueueEvent(frame, false, "ORDER1"));
-                // An order whose folder is gone is reported NG without the engine.
-                frame.Order_ID = "GONE";
-                frame.IPSXML = Iccs(2, src, Path.Combine(order, "gone.jpg"), Path.Combine(order, "gone.PRM"), 0);
-                Assert.True(worker.EnqueueEvent(frame, false, "GONE"));
+                using (ControllerHome.Enter())
+                using (ControllerHome.Replace(QualityFile, Saved("<MNo>2</MNo><Key>Soft</Key>", "<MNo>1</MNo>", 1)))
+                {
+                    ImgIF worker = new ImgIF(queue, ar => { });
+                    EventMessageOutputImage frame = new EventMessageOutputImage();
+                    frame.Order_ID = "ORDER1";
+                    frame.Piece_ID = 1;
+                    frame.Frame_No = 1;
+                    frame.procFlg = true;
+                    frame.media = eAcquireItemMedia.FILM;
+                    frame.IPSXML = Iccs(2, src, Path.Combine(order, "0001.jpg"), Path.Combine(order, "0001.PRM"), 0);
+                    Assert.True(worker.EnqueueEvent(frame, false, "ORDER1"));
+                    // An order whose folder is gone is reported NG without the engine.
+                    frame.Order_ID = "GONE";
+                    frame.IPSXML = Iccs(2, src, Path.Combine(order, "gone.jpg"), Path.Combine(order, "gone.PRM"), 0);
+                    Assert.True(worker.EnqueueEvent(frame, false, "GONE"));
 
-                EventMessageOutputImage ok = NextResult(queue), ng = NextResult(queue);
-                Assert.Equal(EvtMsg.EVENT_OUTPUT_COMPLETE_IMAGE_PROCESSING, ok.MessageID);
-                Assert.Equal("ORDER1", ok.Order_ID);
-                Assert.Equal(RESULT.NORMAL, ok.Result);
-                Assert.Equal("GONE", ng.Order_ID);
-                Assert.Equal(RESULT.NG, ng.Result);
-                Assert.False(File.Exists(Path.Combine(order, "gone.jpg")));
+                    EventMessageOutputImage ok = NextResult(queue), ng = NextResult(queue);
+                    Assert.Equal(EvtMsg.EVENT_OUTPUT_COMPLETE_IMAGE_PROCESSING, ok.MessageID);
+                    Assert.Equal("ORDER1", ok.Order_ID);
+                    Assert.Equal(RESULT.NORMAL, ok.Result);
+                    Assert.Equal("GONE", ng.Order_ID);
+                    Assert.Equal(RESULT.NG, ng.Result);
+
+                    // The worker ends at its next wake once its end flag is set.
+                    worker.m_EndFlag = true;
+                    worker.EnqueueEvent(new object(), false, string.Empty);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ZENROTIX_DRIVE_D", before);
             }
             Assert.True(File.Exists(Path.Combine(order, "0001.jpg")));
+            Assert.False(File.Exists(Path.Combine(order, "gone.jpg")));
             // The request the engine got (the stand-in keeps it in CFName) carries the film quality.
-            ICCS sent;
-            XmlAccess.XMLMem2Struct<ICCS>(XmlAccess.XMLString2Mem(File.ReadAllText(Path.Combine(order, "0001.PRM"))), out sent);
-            Assert.Equal(2u, sent.m_VMdlPrm[0].m_VMNo[0]);
-            Assert.Equal(new[] { "Soft" }, sent.m_VMdlPrm[0].m_VKey);
-            Assert.Equal(1u, sent.m_VMdlPrm[0].m_VGNo[0]);
+            XElement sent = XDocument.Parse(File.ReadAllText(Path.Combine(order, "0001.PRM"))).Root.Element("MdlPrm");
+            Assert.Equal("2", sent.Element("MNo").Value);
+            Assert.Equal("Soft", sent.Element("Key").Value);
+            Assert.Equal("1", sent.Element("GNo").Value);
         }
 
+        // The next correction result on the controller's queue, as the main loop reads it.
         static EventMessageOutputImage NextResult(ManageQueueBuffer queue)
         {
+            bool stop = false;
             Task<EventMessageOutputImage> take = Task.Run(() =>
             {
                 object evt;
-                while (!queue.DequeuEvent(out evt) || !(evt is EventMessageOutputImage)) { }
-                return (EventMessageOutputImage)evt;
+                while (!stop)
+                {
+                    if (queue.DequeuEvent(out evt) && evt is EventMessageOutputImage) return (EventMessageOutputImage)evt;
+                }
+                return new EventMessageOutputImage();
             });
-            Assert.True(take.Wait(20000));
+            if (!take.Wait(20000))
+            {
+                stop = true;
+                queue.EnqueueEvent(stop);
+                Assert.Fail("no correction result");
+            }
             return take.Result;
         }
     }

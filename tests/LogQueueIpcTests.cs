@@ -17,42 +17,113 @@ namespace Tests
     {
         static LogQueueIpcTests() { ControllerHome.Touch(); }
 
-        static string LogIni(string dir, string name, string levels)
+        // A log ini in the controller's data folder, written as the shipped ones are (the log file
+        // ..\data\<name>.log); its full path as frmMain takes it, from Bin.
+        static string LogIni(string name, string settings)
         {
-            string ini = Path.Combine(dir, name + ".ini");
-            File.WriteAllText(ini, "[log]\nlogger=" + name + "\nfilename=" + Path.Combine(dir, name + ".log") + "\n" + levels);
-            return ini;
+            File.WriteAllText(Path.Combine(ControllerHome.Data, name + ".ini"),
+                "[log]\r\nlogger=" + name + "\r\nfilename=..\\data\\" + name + ".log\r\n" + settings);
+            return Path.GetFullPath("..\\data\\" + name + ".ini");
         }
+
+        static string[] LogFiles(string name)
+        {
+            string[] files = Directory.GetFiles(ControllerHome.Data, name + "_*.log");
+            Array.Sort(files);
+            return files;
+        }
+
+        static string NewName() { return "lt" + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         [Fact]
         public void Log_writes_the_levels_its_ini_lets_through_on_FileOut()
         {
-            string dir = TestSupport.NewTempDir();
-            string name = "lt" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            CTalmevexLogCommon2 log = new CTalmevexLogCommon2(LogIni(dir, name, "levelfatal=0\nlevelwarn=1\nlevelinfo=0\nleveldebug=0\n"));
-            log.LogToMemory(CTalmevexLogCommonBase.LOG_FATAL, "fatal line");
-            log.LogToMemory((uint)CTalmevexLogCommonBase.LOG_WARN, "warn line");
-            log.LogToMemory((uint)CTalmevexLogCommonBase.LOG_INFO, "info line");
-            log.LogToMemory(CTalmevexLogCommon2.LOGLEVEL_DETAIL, "debug line");
-            log.FileOut();
+            string name = NewName();
+            using (ControllerHome.Enter())
+            {
+                CTalmevexLogCommon2 log = new CTalmevexLogCommon2(LogIni(name, "levelfatal=0\r\nlevelwarn=1\r\nlevelinfo=0\r\nleveldebug=0\r\n"));
+                log.LogToMemory(CTalmevexLogCommonBase.LOG_FATAL, "fatal line");
+                log.LogToMemory((uint)CTalmevexLogCommonBase.LOG_WARN, "warn line");
+                log.LogToMemory((uint)CTalmevexLogCommonBase.LOG_INFO, "info line");
+                log.LogToMemory(CTalmevexLogCommon2.LOGLEVEL_DETAIL, "debug line");
+                log.FileOut();
+                log.EndLog();
+            }
 
-            string[] lines = File.ReadAllLines(Directory.GetFiles(dir, name + "_*.log")[0]);
+            string[] lines = File.ReadAllLines(LogFiles(name)[0]);
             Assert.Equal(3, lines.Length);
             Assert.Contains("[FATAL ] [" + name, lines[0]);
             Assert.EndsWith("- fatal line", lines[0]);
             Assert.EndsWith("- info line", lines[1]);
             Assert.EndsWith("- debug line", lines[2]);
-            log.EndLog();
         }
 
         [Fact]
         public void Log_without_its_ini_suppresses_every_level()
         {
             string dir = TestSupport.NewTempDir();
-            CTalmevexLogCommon2 log = new CTalmevexLogCommon2(Path.Combine(dir, "missing" + Guid.NewGuid().ToString("N") + ".ini"));
-            log.LogToMemory(0, "fatal line");
-            log.FileOut();
-            Assert.Empty(Directory.GetFiles(Directory.GetCurrentDirectory(), "default_*.log"));
+            using (ControllerHome.Enter(dir))
+            {
+                CTalmevexLogCommon2 log = new CTalmevexLogCommon2(Path.Combine(dir, "missing.ini"));
+                log.LogToMemory(0, "fatal line");
+                log.FileOut();
+            }
+            Assert.Empty(Directory.GetFiles(dir, "default_*.log"));
+        }
+
+        [Fact]
+        public void Logs_of_one_ini_share_their_lines_and_a_restarted_log_continues_its_file()
+        {
+            string name = NewName();
+            using (ControllerHome.Enter())
+            {
+                string ini = LogIni(name, "levelfatal=0\r\n");
+                CTalmevexLogCommon2 a = new CTalmevexLogCommon2(ini), b = new CTalmevexLogCommon2(ini);
+                a.LogToMemory(0, "one");
+                b.LogToMemory(0, "two");
+                a.FileOut();
+                a.EndLog();
+                b.EndLog();
+
+                CTalmevexLogCommon2 c = new CTalmevexLogCommon2(ini);
+                c.LogToMemory(0, "three");
+                c.FileOut();
+                c.EndLog();
+            }
+            string[] files = LogFiles(name);
+            Assert.Single(files);
+            string[] lines = File.ReadAllLines(files[0]);
+            Assert.Equal(3, lines.Length);
+            Assert.EndsWith("- one", lines[0]);
+            Assert.EndsWith("- two", lines[1]);
+            Assert.EndsWith("- three", lines[2]);
+        }
+
+        [Fact]
+        public void Full_log_area_goes_to_its_file_and_a_new_file_takes_the_next_lines()
+        {
+            string name = NewName();
+            string text = new string('x', 1000);
+            using (ControllerHome.Enter())
+            {
+                CTalmevexLogCommon2 log = new CTalmevexLogCommon2(LogIni(name, "levelinfo=0\r\nmemorysize=0\r\n"));
+                // Log files are named to the second: the next file gets a name of its own.
+                Thread.Sleep(1100);
+                for (int i = 0; i < 300; i++)
+                {
+                    log.LogToMemory(2, "line " + i.ToString("000") + " " + text);
+                }
+                log.FileOut();
+                log.EndLog();
+            }
+            string[] files = LogFiles(name);
+            Assert.Equal(2, files.Length);
+            string[] first = File.ReadAllLines(files[0]), second = File.ReadAllLines(files[1]);
+            Assert.True(new FileInfo(files[0]).Length <= 256000);
+            Assert.Equal(300, first.Length + second.Length);
+            Assert.Contains("- line 000 ", first[0]);
+            Assert.Contains("- line " + first.Length.ToString("000") + " ", second[0]);
+            Assert.Contains("- line 299 ", second[second.Length - 1]);
         }
 
         [Fact]
@@ -118,6 +189,50 @@ namespace Tests
 
             Assert.Equal(new[] { "hello" }, received);
             Assert.Equal(new[] { "7777 TALMEVEX_IPC_RES_NOT_EXISTS_FUNC_ERR" }, errors);
+        }
+
+        [Fact]
+        public void Ipc_client_reaches_a_receiver_started_after_it_and_not_one_that_ended()
+        {
+            string name = "LATE_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            CTalmevexIpcClient client = new CTalmevexIpcClient();
+            Assert.Equal(eTalmevexIpcResult.TALMEVEX_IPC_RES_IPCNAME_TOO_LONG, client.BeginMessageSend(new string('N', 300), false, 16));
+            // As the PRM client does: one BeginMessageSend, its result ignored, the client kept.
+            Assert.NotEqual(eTalmevexIpcResult.TALMEVEX_IPC_RES_OK, client.BeginMessageSend(name, false, 16));
+
+            ManualResetEvent got = new ManualResetEvent(false);
+            string text = null;
+            CTalmevexIpcServer server = new CTalmevexIpcServer();
+            server.SetIpcName(name);
+            server.SetCallbackTblSize(1);
+            server.SetCallbackFunc(0x3402, obj =>
+            {
+                TIpcData d = (TIpcData)obj;
+                text = Encoding.Default.GetString(d.data, 0, d.dataLen);
+                got.Set();
+                return 0;
+            });
+            server.BeginMessageReceive(2);
+            byte[] path = Encoding.Default.GetBytes("/tmp/order.xml\0");
+            eTalmevexIpcResult sent = eTalmevexIpcResult.TALMEVEX_IPC_RES_SEND_ERR;
+            for (int i = 0; i < 100 && sent != eTalmevexIpcResult.TALMEVEX_IPC_RES_OK; i++)
+            {
+                Thread.Sleep(50);
+                sent = client.SendMessageController(0x3402, (ushort)path.Length, path);
+            }
+            Assert.Equal(eTalmevexIpcResult.TALMEVEX_IPC_RES_OK, sent);
+            Assert.True(got.WaitOne(5000));
+            Assert.Equal("/tmp/order.xml\0", text);
+
+            server.EndMessageReceive();
+            eTalmevexIpcResult probe = eTalmevexIpcResult.TALMEVEX_IPC_RES_OK;
+            for (int i = 0; i < 100 && probe == eTalmevexIpcResult.TALMEVEX_IPC_RES_OK; i++)
+            {
+                Thread.Sleep(50);
+                probe = client.BeginMessageSend(name, false, 16);
+            }
+            Assert.NotEqual(eTalmevexIpcResult.TALMEVEX_IPC_RES_OK, probe);
+            Assert.NotEqual(eTalmevexIpcResult.TALMEVEX_IPC_RES_OK, client.SendMessageController(0x3402, (ushort)path.Length, path));
         }
     }
 }

@@ -1,14 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 
 namespace Tests
 {
     // Paths of the built programs and a way to run one under Mono, as the README's commands do.
     static class TestSupport
     {
-        public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
-        public static readonly string Bin = Path.Combine(Root, "bin");
+        public static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+        // The repository (build.sh says where; else the build output is its bin/).
+        public static readonly string Root = Environment.GetEnvironmentVariable("ZENROTIX_REPO") ?? Path.GetDirectoryName(Bin);
 
         public static string Exe(string project) { return Path.Combine(Bin, project, project + ".exe"); }
 
@@ -38,6 +40,41 @@ namespace Tests
             string dir = Path.Combine(Path.GetTempPath(), "zrtest-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        // xdotool on an X display; its output, trimmed.
+        public static string Xdo(string display, string args)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true };
+            info.EnvironmentVariables["DISPLAY"] = display;
+            using (Process p = Process.Start(info))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output.Trim();
+            }
+        }
+    }
+
+    // An X display of its own (Xvfb) for a test class's forms.
+    public class XDisplay : IDisposable
+    {
+        public readonly string Display;
+        readonly Process xvfb;
+
+        public XDisplay()
+        {
+            int n = 70;
+            while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock")) n++;
+            Display = ":" + n;
+            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp") { UseShellExecute = false });
+            for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) Thread.Sleep(100);
+        }
+
+        public void Dispose()
+        {
+            xvfb.Kill();
+            xvfb.WaitForExit();
         }
     }
 }

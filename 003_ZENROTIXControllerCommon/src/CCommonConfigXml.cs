@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using ZENROTIX.IPC;
 using ZENROTIX.WIN32API;
 using ZENROTIX.Controller.Common.XMLACC;
+using ZENROTIX.NHFplus;
 
 namespace ZENROTIX.Controller.Common
 {
@@ -106,30 +107,14 @@ namespace ZENROTIX.Controller.Common
             {
                 //指定フォルダパスを使用するべきか判定
                 bool useVImgKD = false;
-                DriveInfo[] VDrives = System.IO.DriveInfo.GetDrives();
                 // The drive letter plus separator, e.g. "D" becomes "D\", which matches the form
                 // of DriveInfo.Name such as "D:\" only if the stored value already holds the
                 // colon.
                 string VKeep_Drive_Path = configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive[0] + System.IO.Path.DirectorySeparatorChar;
 
-                for (int i = 0; i < VDrives.Length; i++)
-                {
-                    // Drive names are upper-cased but the configured value is not, so a lower-case
-                    // setting never matches.
-                    if (VDrives[i].Name.ToUpper() == VKeep_Drive_Path)
-                    {
-                        //見つかったらドライブタイプを判定
-                        if (VDrives[i].DriveType != DriveType.Fixed)
-                        {
-                            //fixedじゃない場合
-                            break;
-                        }
-
-                        //exist
-                        useVImgKD = true;
-                        break;
-                    }
-                }
+                // Drive names are upper-cased but the configured value is not, so a lower-case
+                // setting never matches.
+                useVImgKD = KeepingDrive.IsFixed(VKeep_Drive_Path);
                 // The folder is created only on a fixed drive that is present; otherwise the path
                 // is still returned, uncreated.
                 if (useVImgKD)
@@ -157,30 +142,15 @@ namespace ZENROTIX.Controller.Common
         {
             // The folder name is appended to the first configured keeping drive; an empty drive
             // list throws before the try block.
-            string imgFolder = configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive[0] + "\\EZController_Orders";
+            // KeepingDrive places the drive where it lies on this machine (018).
+            string imgFolder = KeepingDrive.PathOn(configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive[0], "\\EZController_Orders");
             try
             {
                 //指定フォルダパスを使用するべきか判定
                 bool useVImgKD = false;
-                DriveInfo[] VDrives = System.IO.DriveInfo.GetDrives();
                 string VKeep_Drive_Path = configXml.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive[0] + System.IO.Path.DirectorySeparatorChar;
 
-                for (int i = 0; i < VDrives.Length; i++)
-                {
-                    if (VDrives[i].Name.ToUpper() == VKeep_Drive_Path)
-                    {
-                        //見つかったらドライブタイプを判定
-                        if (VDrives[i].DriveType != DriveType.Fixed)
-                        {
-                            //fixedじゃない場合
-                            break;
-                        }
-
-                        //exist
-                        useVImgKD = true;
-                        break;
-                    }
-                }
+                useVImgKD = KeepingDrive.IsFixed(VKeep_Drive_Path);
                 // Creation is skipped for removable or absent drives, so the returned path may not
                 // exist.
                 if (useVImgKD)

@@ -1245,7 +1245,7 @@ namespace ZENROTIX.Controller.Common
 		BUTTON_ALL_STOP = OPESCREEN_MSGID_STARTSTOP_ALL_FLAG_START,
 		CHANGE_LANGUAGE = MESSAGE_0x0002,
 		CHANGE_PRINTER_CLOSEDRQ = MESSAGE_0x0002,
-		CloseDown_Finish = OPESCREEN_MSGID_OPERATIONFUNC_END,
+		CloseDown_Finish = GAMEN_POSITION_INFO,
 		DELETE_ORDER = MESSAGE_0x0011,
 		DISK_MANAGEMENT_ORDER_RESULT_DEL = MESSAGE_0x0021,
 		END_MAINTASK_MSG = 0x1008,
@@ -1254,7 +1254,7 @@ namespace ZENROTIX.Controller.Common
 		EVT_SCRN_TESTPRINT_ETRCTRLPRNT = MESSAGE_0x0500,
 		EV_ALL_STOP_CANCEL = OPESCREEN_MSGID_STARTSTOP_ALL_FLAG_START,
 		EV_ORDER_STOP_CANCEL = MESSAGE_0x0015,
-		GAMEN_POSITION_INFO = MESSAGE_0x0002,
+		GAMEN_POSITION_INFO = MESSAGE_0x0001,
 		ID_ORDER_DEL = MESSAGE_0x0011,
 		INFO_DELETE_FINISH = MESSAGE_0x0011,
 		MANAGEORDER_DP_ORDER_NO_EXIST = MESSAGE_0x0015,
@@ -2080,10 +2080,14 @@ namespace ZENROTIX.Controller.Common
 		EVENT_REQ_FULLIMAGE,
 		EVENT_WAIT_FULLIMAGE,
 		EVENT_FULLIMAGE_CPL,
-		WGApplyNextSubOrder,
-		WGReferCardExchangeEnd,
-		ApplyNextSubOrderBusyResponse,
-		WGCancelOrder,
+		// The names 018 ObserveFolder acts on for the messages the whole-state machine (016) sends: a
+		// workgroup order picked (F37_ENABLE) asks the input controller for its next sub-order, an order
+		// paused while its full image is made holds it, the full image made starts its intake, and an
+		// order displaced from the front of imaging is cancelled.
+		WGApplyNextSubOrder = F37_ENABLE,
+		WGReferCardExchangeEnd = EVENT_REQ_FULLIMAGE,
+		ApplyNextSubOrderBusyResponse = EVENT_FULLIMAGE_CPL,
+		WGCancelOrder = CANCEL_COMMAND,
 	}
 
 	public enum SYSTEM_MODE

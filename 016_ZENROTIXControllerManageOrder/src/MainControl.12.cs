@@ -547,14 +547,14 @@ namespace ZENROTIX.Controller.ManageOrder
                 {
                     // Keeps the drive letter of the image keeping drive and replaces the rest with
                     // the install path, e.g. "D" and "C:\App" give "D:\App\NHF_Plus".
-                    TempPath = TempPath[0] + installPath.Substring(1) + "\\NHF_Plus";
+                    TempPath = KeepingDrive.PathOn(TempPath, installPath + "\\NHF_Plus");
                 }
                 else
                 {
                     if (CRegAcc.System == SYSTEM_MODE.eSYSTEM_EPSON)
-                        TempPath += "\\epson\\NHF_Plus";
+                        TempPath = KeepingDrive.PathOn(TempPath, "\\epson\\NHF_Plus");
                     else
-                        TempPath += "\\talnoVex\\NHF_Plus";
+                        TempPath = KeepingDrive.PathOn(TempPath, "\\talnoVex\\NHF_Plus");
                 }
 
                 DirectoryInfo directory = new DirectoryInfo(TempPath);

@@ -528,7 +528,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             // With an install path, only the drive letter of the chosen drive is
                             // kept and the rest of the install path is added to it; e.g. a drive
                             // of "d:" and an install path "C:\\App" give "D:\\App\\NHF_Plus".
-                            strImagePath = strImagePath[0] + str.Substring(1) + "\\NHF_Plus";
+                            strImagePath = KeepingDrive.PathOn(strImagePath, str + "\\NHF_Plus");
                         }
                         else
                         {
@@ -536,11 +536,11 @@ namespace ZENROTIX.Controller.ManageOrder
                             // depends on the system mode.
                             if (CRegAcc.System == SYSTEM_MODE.MIVOLIX)
                             {
-                                strImagePath += "\\mivolix\\NHF_Plus";
+                                strImagePath = KeepingDrive.PathOn(strImagePath, "\\mivolix\\NHF_Plus");
                             }
                             else
                             {
-                                strImagePath += "\\zenrotixKoki\\NHF_Plus";
+                                strImagePath = KeepingDrive.PathOn(strImagePath, "\\zenrotixKoki\\NHF_Plus");
                             }
                         }
                         m_obf.ChangeFolderList(strImagePath);

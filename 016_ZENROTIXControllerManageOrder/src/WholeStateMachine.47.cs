@@ -241,10 +241,11 @@ namespace ZENROTIX.Controller.ManageOrder
                 }
                 m_splashFrm = null;
             }
+            // 起動完了を先に立てる：未完了の間、画面は Activated/Invalidated/Paint で自らを隠す
+            commonGlobal.StartingComplete = true;
             m_proOpeFrm.threadVisible(true);
             // 画面のパネルはロード時に無効にされている：起動完了で操作を受け付ける
             m_proOpeFrm.threadEnableMainScreen(true);
-            commonGlobal.StartingComplete = true;
 
             if (run)
             {

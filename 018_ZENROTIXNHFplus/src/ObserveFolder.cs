@@ -239,7 +239,7 @@ namespace ZENROTIX.NHFplus
                         {
                             if (m_acquireImageTH_WG.Count == 0)
                             {
-                                m_acquireImageTH.Add(new AcquireImage(m_queBuffer, m_waitOrderList[idx], new AsyncCallback(EndAsyncCallback), m_FAD_Order_Info));
+                                m_acquireImageTH_WG.Add(new AcquireImage(m_queBuffer, m_waitOrderList[idx], new AsyncCallback(EndAsyncCallback), m_FAD_Order_Info));
                                 // The order is also kept in m_WGThreadList. IsWGThreadFolder then
                                 // stops the same folder from being registered again while its
                                 // workgroup work goes on.

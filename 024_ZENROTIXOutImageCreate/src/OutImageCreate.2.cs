@@ -271,7 +271,7 @@ namespace ZENROTIX.OutImageCreate
                     // Only the "End" marker may continue without a unit number. Every other
                     // request with no unit releases the semaphore once and is rejected, while
                     // uiErrCode still reports success.
-                    if (-1 == qiUnitNo && (string)imgInf != "End")
+                    if (-1 == qiUnitNo && imgInf as string != "End")
                     {
                         CCommonLog.outimageCreateLog.LogToMemory((int)TalmevexLogLevelCommon.FB_LOG_ERROR, "[Execute] 画像作成要求失敗");
                         // The semaphore is released exactly once on each path that ends the
@@ -353,7 +353,7 @@ namespace ZENROTIX.OutImageCreate
                         }
 
                         //クインしたプリンタのキューを入れ替え
-                        if (!ChangePrintQueue_sub(qiUnitNo, Order_IDs, state) && (string)imgInf != "End")
+                        if (!ChangePrintQueue_sub(qiUnitNo, Order_IDs, state) && imgInf as string != "End")
                         {
                             CCommonLog.outimageCreateLog.LogToMemory((int)TalmevexLogLevelCommon.FB_LOG_ERROR, "[OTHER QUEUE] 画像作成要求失敗");
                             // The semaphore is released here before the throw, so the catch below

@@ -190,6 +190,8 @@ namespace ZENROTIX.OutImageCreate
             {
                 T_PRICESHEET4ORDER_INFO t_pricesheet4order_info = (T_PRICESHEET4ORDER_INFO) Request;
                 OrderID = t_pricesheet4order_info.Order_ID;
+                JobID = t_pricesheet4order_info.Job_ID;
+                PrintID = t_pricesheet4order_info.Print_No;
                 // Only order requests pass the promo print setting on to the interface.
                 @if.m_PromoPrint = t_pricesheet4order_info.RequestInfo.CommonSetting.PromoPrint;
                 flag = @if.CreatePrintImage(t_pricesheet4order_info.RequestInfo, OrderID, ref PriceRes);
@@ -198,12 +200,16 @@ namespace ZENROTIX.OutImageCreate
             {
                 T_PRICESHEET4FLURALMEDIAOUT_INFO t_pricesheet4flurmediaout_info = (T_PRICESHEET4FLURALMEDIAOUT_INFO) Request;
                 OrderID = t_pricesheet4flurmediaout_info.Order_ID;
+                JobID = t_pricesheet4flurmediaout_info.Job_ID;
+                PrintID = t_pricesheet4flurmediaout_info.Print_No;
                 flag = @if.CreatePrintImage(t_pricesheet4flurmediaout_info.RequestInfo, OrderID, ref PriceRes);
             }
             else if (Request.GetType() == typeof(T_PRICESHEET4MEDIACOPY_INFO))
             {
                 T_PRICESHEET4MEDIACOPY_INFO t_pricesheet4mediacopy_info = (T_PRICESHEET4MEDIACOPY_INFO) Request;
                 OrderID = t_pricesheet4mediacopy_info.Order_ID;
+                JobID = t_pricesheet4mediacopy_info.Job_ID;
+                PrintID = t_pricesheet4mediacopy_info.Print_No;
                 flag = @if.CreatePrintImage(t_pricesheet4mediacopy_info.RequestInfo, OrderID, ref PriceRes);
             }
             // Read after creation, so the output info reflects what CreatePrintImage produced.
