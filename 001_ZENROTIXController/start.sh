@@ -19,11 +19,15 @@
 # InstallInfo InstallPath, System, SystemVer, SystemCheck, SysParamFilePath (ZENROTIX_SYSPARAM, default
 # data/SysParam.ini), LanguagePath, BackupPath, SettingPath, and the InstallPath and IpcName of the programs of
 # the system that the controller starts or talks to (their stand-ins in stubs/: InputController, PRM, POM (one
-# per printer of allPrinterInfo.xml), SettingModule, Common\POSConnector, Common\ErrorModule, Common\ZenrotixHelper).
-# Then starts the stand-ins that run before the controller (the error module, which the boot waits for, and the
-# helper), runs the program from Bin (so it needs no change of the working folder), ends the stand-ins it
-# started and returns the program's exit code. The controller itself starts the input controller, PRM, the POS
-# connector and the printers' POM.
+# per printer of allPrinterInfo.xml), SettingModule, Common\POSConnector, Common\ErrorModule, Common\ZenrotixHelper),
+# the IpcName of the operation and output watchers that the boot's end notifies (0x3002: Operation, OutputWatch,
+# served by OtherModules), and the InstallPath of the management tool, BrilanixLinker, whose presence the
+# Function menu checks before it asks for the setting module: no program of its own here, it names the setting
+# module's stand-in.
+# Then starts the stand-ins that run before the controller (the error module, which the boot waits for, the
+# helper, the scanner control of one-pass scanning and OtherModules), runs the program from Bin (so it needs no
+# change of the working folder), ends the stand-ins it started and returns the program's exit code. The
+# controller itself starts the input controller, PRM, the POS connector and the printers' POM.
 # Sourced, the script lays out and writes the registry only, and defines start_peers and stop_peers.
 set -euo pipefail
 part=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd -P)
@@ -83,11 +87,19 @@ values "common/posconnector/installinfo" InstallPath string "$bin/POSConnector/P
 values "common/errormodule/installinfo" IpcName string ErrorModule
 values "common/zenrotixhelper/installinfo" InstallPath string "$home/common/ZenrotixHelper/Bin/ZenrotixHelper.exe" \
        IpcName string ZenrotixHelper
+values "operation/installinfo" IpcName string Operation
+values "outputwatch/installinfo" IpcName string OutputWatch
+values "brilanixlinker/installinfo" InstallPath string "$bin/SettingModule/SettingModule.exe"
+# The maintenance application of the printer's software (allPrinterInfo.xml Soft_Info), under ControllerConfig.xml
+# MaintenanceAppli Registry (SOFTWARE\Talnovex\Maintenance\): its stand-in.
+values "../maintenance/localprintermaintenance" InstallPath string "$bin/MaintenanceApp/MaintenanceApp.exe"
 
 peers=()
 start_peers() {
     mono "$bin/ErrorModule/ErrorModule.exe" & peers+=($!)
     mono "$bin/ZenrotixHelper/ZenrotixHelper.exe" & peers+=($!)
+    mono "$bin/Scanner/Scanner.exe" & peers+=($!)
+    mono "$bin/OtherModules/OtherModules.exe" Operation OutputWatch & peers+=($!)
 }
 stop_peers() {
     local pid

@@ -178,6 +178,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
             //アプリケーションが立ち上がって最初の処理
             OSM.Set_OnePassThread(this.m_OnePassThread);
+            OSM.Set_WholeStateMachine(WSM);
             this.m_OnePassThread.SetOpescrnValForOnePass(m_opeScrnVal);
 
             bool bBootDate = false;
@@ -207,8 +208,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
             //処理済みオーダー自動削除
             writeBootLog(3, string.Format("[boot]処理済みオーダー自動削除Disposer開始"));
-            // The disposer is created without keeping a reference.
-            new COrderDisposer(wholeData, m_QueueBuffer, m_OpeScreen, m_OrderLog);
+            m_OrderDisposer = new COrderDisposer(wholeData, m_QueueBuffer, m_OpeScreen, m_OrderLog);
 
             //トップレベルプロセスを開始
             writeBootLog(3, string.Format("[boot]===MainLoop開始==="));

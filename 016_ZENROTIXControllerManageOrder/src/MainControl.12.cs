@@ -444,6 +444,10 @@ namespace ZENROTIX.Controller.ManageOrder
             String iniPath = System.IO.Path.Combine(ZENROTIX.Controller.Common.CRegAcc.getSettingsPath(), "EditWebTemplate.ini");
             if (System.IO.File.Exists(iniPath)) { ChangeEditWebTemplateIni(iniPath); }
 
+            if (IsMakeShareFolder())
+            {
+                PixologyCreateFolder();
+            }
             // Without the scheduler but with a setting file, only non-processed files are removed
             // from the share and a watch folder is made; otherwise the share folder is emptied
             // entirely.

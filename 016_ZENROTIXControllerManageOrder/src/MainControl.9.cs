@@ -194,6 +194,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             break;
                         case EvtMsg.EvtOrderOpenOrder:
                         case EvtMsg.EvtOrderOpenReserveOrder:
+                        case EvtMsg.EVENT_OUTPUT_NHF_PLUS_IMAGE_COUNT_INFO:
                             #region openOrder
                             {
                                 EventMessagePathOrderID s_Order = (EventMessagePathOrderID)inEvent;

@@ -547,6 +547,7 @@ namespace ZENROTIX.Controller.ManageOrder
         public manageEZOM m_ezom;
         public OnePassProc m_OnePassThread;
         private manageTotalData m_ManageTotalData;
+        private COrderDisposer m_OrderDisposer;
 
         // SHARE_INFO_502 は MainControl.15.cs の定義を使う（mainControl.14.cs の NetShareAdd）
 #if false

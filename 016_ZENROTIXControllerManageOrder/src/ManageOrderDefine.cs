@@ -938,12 +938,12 @@ namespace ZENROTIX.Controller.ManageOrder
         }
     }
 
-    /// <summary>テンプレート種類（m_VTemplete_Kind）</summary>
+    /// <summary>テンプレート種類（m_VTemplete_Kind）: ラベルインデックスは 024 のインデックス合成（種類 4）で作る</summary>
     public static class PrintMethodCompInfo
     {
         public enum TempleteWbInfo : uint
         {
-            WCODE_ID = 5,
+            WCODE_ID = 4,
         }
     }
 

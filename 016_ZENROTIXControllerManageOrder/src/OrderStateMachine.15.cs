@@ -642,6 +642,12 @@ namespace ZENROTIX.Controller.ManageOrder
 			m_OnePassProc = OnePassProc;
 		}
 
+		/// <summary>The whole state machine: its printer selection serves the order's index prints too.</summary>
+		private WholeStateMachine m_WSM;
+		public void Set_WholeStateMachine(WholeStateMachine wsm) {
+			m_WSM = wsm;
+		}
+
 		private void ProcDetectOrder_Reserve(ref tOrderData orderData, EventMessagePathOrderID evNPDetOrder, bool bInitialRegist)
 		{
 			//06.11.30

@@ -41,7 +41,9 @@ namespace ZENROTIX.Controller.ManageOrder
             int comp_tnp;
             int complete_size;
             int index;
-            this.GetOutputPrinterIndexNew(ref orderData, out allprnxml, piece_Info.m_VIndex_Info[0].m_VPaper_Type_No[0], out comp_tnp, out complete_size, PrintCHSettings, out string text2, out string fileImageFormat, out int num, configXml, wholeData);
+            tOrderData order = orderData;
+            m_WSM.GetOutputPrinterIndexNew(ref orderData, out allprnxml, piece_Info.m_VIndex_Info[0].m_VPaper_Type_No[0], out comp_tnp, out complete_size, PrintCHSettings, out string text2, out string fileImageFormat, out int num, wholeData,
+                printers => UpdatePriorityList(ref order, printers, PrintCHSettings, configXml, wholeData));
             list.Add(new ZENROTIX.Controller.Common.XMLACC.Print_Info());
             int num2 = 0;
             // maxIndexNum is 0 here, unlike makeIndexPrintSub3, so sheet size comes from the table
@@ -438,7 +440,9 @@ namespace ZENROTIX.Controller.ManageOrder
             int comp_tnp;
             int complete_size;
             int index;
-            this.GetOutputPrinterIndexNew(ref orderData, out allprnxml, piece_Info.m_VIndex_Info[0].m_VPaper_Type_No[0], out comp_tnp, out complete_size, PrintCHSettings, out string text2, out string fileImageFormat, out int num2, configXml, wholeData);
+            tOrderData order = orderData;
+            m_WSM.GetOutputPrinterIndexNew(ref orderData, out allprnxml, piece_Info.m_VIndex_Info[0].m_VPaper_Type_No[0], out comp_tnp, out complete_size, PrintCHSettings, out string text2, out string fileImageFormat, out int num2, wholeData,
+                printers => UpdatePriorityList(ref order, printers, PrintCHSettings, configXml, wholeData));
             // In EZLab mode the piece's own image format overrides the printer format. Unknown or
             // missing names fall back to .jpg.
             if (RunningMode.IsEZLabMode() && piece_Info.m_VEZLab_InOut_Info.Count > 0)

@@ -178,7 +178,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         // order list.
                         if (MainControl.IsKioskDevOrder(orderInfoData))
                         {
-                            DeleteWholeDataFAD_OrderInfo(orderData, wholeData, orderInfoData);
+                            m_WSM.DeleteWholeDataFAD_OrderInfo(orderData, ref wholeData, orderInfoData);
                         }
                     }
                     else

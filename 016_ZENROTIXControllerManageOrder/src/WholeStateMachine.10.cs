@@ -20,8 +20,9 @@ namespace ZENROTIX.Controller.ManageOrder
         // ****************************************
         // * オーダー単位で出力するプリンタを振り分ける
         // ****************************************
-        private void GetOutputPrinterIndexNew(ref tOrderData orderData, out ALLPRNXML apcmXmlStruct, uint Paper_Type_No, out int printInfoNo, out int paperInfoNo,
-            PrintCH_Settings printChStruct, out string ipAddress, out string ext, out int PaperW, tWholeData wholeData
+        // updatePriorityList: the order state machine's update of the priority list (index prints), else this class's.
+        internal void GetOutputPrinterIndexNew(ref tOrderData orderData, out ALLPRNXML apcmXmlStruct, uint Paper_Type_No, out int printInfoNo, out int paperInfoNo,
+            PrintCH_Settings printChStruct, out string ipAddress, out string ext, out int PaperW, tWholeData wholeData, Action<ALLPRNXML> updatePriorityList = null
         )
         {
             //ALLPRN.XML
@@ -38,7 +39,8 @@ namespace ZENROTIX.Controller.ManageOrder
             try
             {
                 //優先順位リスト更新
-                UpdatePriorityList(ref orderData, apcmXmlStruct, printChStruct);
+                if (updatePriorityList != null) updatePriorityList(apcmXmlStruct);
+                else UpdatePriorityList(ref orderData, apcmXmlStruct, printChStruct);
 
                 //全プリンタの中から出力を決める(今のトコ単純に優先順に決めている)
                 string printerType = "";
@@ -759,7 +761,7 @@ namespace ZENROTIX.Controller.ManageOrder
            }
         }
 
-        private void DeleteWholeDataFAD_OrderInfo(
+        internal void DeleteWholeDataFAD_OrderInfo(
             tOrderData orderData,
             ref tWholeData wholeData,
             Order_Info orderInfo)

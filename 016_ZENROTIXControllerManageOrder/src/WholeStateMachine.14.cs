@@ -232,7 +232,7 @@ namespace ZENROTIX.Controller.ManageOrder
                 // marks it FORCIBLY_DELETED instead.
                 orderData.orderData.OutPriceSheetSw = ZENROTIX.Controller.Common.eOnOff.ON;
 
-                et38E8.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_38E7;
+                et38E8.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_38EF;
                 et38E8.Order_ID = orderId;
                 et38E8.PrintRept = ey38E7.PrintRept;
                 et38E8.priceSetting = ey38E7.priceSetting;
@@ -570,7 +570,7 @@ namespace ZENROTIX.Controller.ManageOrder
                     m_Queue.EnqueueEvent(evPriceCancel);
                     this.m_OrderLog.LogToMemory(TalmevexLog2CSDef.LogLv.ALWAYS, string.Format("[PRICESHEET][{0}]EvtMsg.EVENT_38E8(Disp) : eExecCancel.EXCECUTE　orderID : {1}", orderData.orderData.Order_No_Disp, orderId));
 
-                    et38E8.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_38E7;
+                    et38E8.MessageID = ZENROTIX.Controller.ManageQueue.EvtMsg.EVENT_38EF;
                     et38E8.Order_ID = orderId;
                     et38E8.PrintRept = ey38E8.PrintRept;
                     et38E8.priceSetting = ey38E8.priceSetting;

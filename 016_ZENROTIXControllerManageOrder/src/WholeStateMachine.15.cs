@@ -174,7 +174,7 @@ namespace ZENROTIX.Controller.ManageOrder
                          wholeData.PriceImageData[tempCount].RePrintImg.OrderNoDisp.ToString("d8"), eOpeScreenOrderPriority.OPE_SCREEN_ORDER_PRIORITY_NORMAL);
 
             // The state moves to price-sheet stop only on a successful copy with a nonzero sheet
-            // count. Otherwise the state stays as it is, while the 38E8 event below is still
+            // count. Otherwise the state stays as it is, while the 38EF event below is still
             // queued.
             if ((0 == ipc.m_FIPC_Body_B30B.m_FResult) && (0 != wholeData.PriceImageData[tempCount].RePrintImg.PriceSheetCount))
             { 
@@ -185,7 +185,7 @@ namespace ZENROTIX.Controller.ManageOrder
             }
 
             EventMessagePriceSheet eventData = new EventMessagePriceSheet();
-            eventData.MessageID = EvtMsg.EVENT_38E8;
+            eventData.MessageID = EvtMsg.EVENT_38EF;
             eventData.Order_ID = orderID;
 
             eventData.PrintRept = ipc.m_FIPC_Body_B30B.m_FPriceSheetCount;
@@ -481,7 +481,7 @@ namespace ZENROTIX.Controller.ManageOrder
             ZENROTIX.Controller.Common.XMLACC.CONFIGXML configsheet = CCommonConfigXml.configXml;
 
             // This reads the first entry of both configuration lists, so each must hold at least
-            // one element. On this return no 38E8 event is queued and no receipt notice is sent.
+            // one element. On this return no 38EF event is queued and no receipt notice is sent.
             if ((0 == ipc.m_FIPC_Body_B30C.m_FRequest) && (0 == configsheet.m_FSystem_Data_Setting.m_FOperator_Selections.m_VPricing_Sheet_Print[0].m_VIssueProcessing[0]))
             {
                 // 価格設定・価格印画自動発行SWが「しない」のときは、価格表印字状態でストップ状態になるのでここで処理を返す
@@ -491,7 +491,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
             EventMessagePriceSheet eventData = new EventMessagePriceSheet();
             
-            eventData.MessageID = EvtMsg.EVENT_38E8;
+            eventData.MessageID = EvtMsg.EVENT_38EF;
 
             if (0 == ipc.m_FIPC_Body_B30C.m_FRequest) 
             {

@@ -609,6 +609,12 @@ namespace ZENROTIX.Controller.ManageOrder
 
             //================================================================================================				
 
+            // EZOM オーダー開始通知ファイルの監視開始（監視スレッドは MainControl.ThreadStart で同じ条件のときに作成される）
+            if (!StatusFileManagement.IsSchedulerInstalled() && StatusFileManagement.IsSettingFileExists())
+            {
+                m_ezom.StartThread();
+            }
+
             System.GC.Collect(0);
             // After start-up, the code collects generation 0, waits for finalizers, and then
             // passes -1, -1 to SetProcessWorkingSetSize, which asks Windows to trim the process

@@ -288,6 +288,14 @@ namespace ZENROTIX.Controller.ManageOrder
                 SendMessage3C03();
                 return;
             }
+            if (messageID == EvtMsg.AFTER_Key_Operation || messageID == EvtMsg.AFTER_Key_Operation_OnEvent || messageID == EvtMsg.TOP_START_OFF_REQ)
+            {
+                // 始業点検・終業点検・ショートカットの停止要求：停止ボタンと同じ全体停止（完了は STOP_ALL_BTN_ENABLE で画面へ）
+                m_OpeScreen.m_opeScrnVal.AllStop = true;
+                wholeData.AllStop = true;
+                m_Queue.EnqueueEvent(new EventMessageStopAll());
+                return;
+            }
             if (messageID == EvtMsg.TIMEOUT_MEDIA_CHECK_HARDKEY)
             {
                 // ハードキー定期確認

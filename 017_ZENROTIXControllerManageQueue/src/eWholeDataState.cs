@@ -160,11 +160,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		RETRY_CONDITION_0x0C,
 		RETRY_CONDITION_0x0F,
 		SEND_PRT_SETTING,
-		STANDBY_CORR_PARAM,
 		START,
 		STATE_ACQUIRE_IMAGE_UN_MAKE,
 		STATE_COMPLETE,
-		STATE_JUDGE_OK,
 		STATE_JUDGe_PRICESHEET_READY,
 		STOP,
 		TIMOUT_DISKMNG,
@@ -186,6 +184,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		WK_START,
 		Waiting,
 		_ended,
-		eWDSt_UNKNOWN
+		eWDSt_UNKNOWN,
+		// The order stands ready in the judge queue (as the order side reports it) and then is judged.
+		STANDBY_CORR_PARAM = STATE_JUDGe_PRICESHEET_READY,
+		STATE_JUDGE_OK = JUDGE
 	}
 }

@@ -14,15 +14,21 @@
  * OrderNumber: a POS order number, asked for with 0x2351 (the controller answers 0x3251, from the POS
  * connector); its channel, print count and customer name then replace those of the file, and an answer
  * other than 0 (OK) refuses the order. The print channel's settings come from Normal_PCH.xml in
- * <BackupPath>\Settings (registry InstallInfo BackupPath). Each order is written as the watcher reads it:
+ * <BackupPath>\Settings (registry InstallInfo BackupPath); each order carries the settings in force (the
+ * Config.xml the hot folder is found from). Each order is written as the watcher reads it:
  * <Order_ID>.i\Command_order.XML, then one frame folder <piece>_<frame>.r per image with the image and its
- * Command_Frame.xml, then Complete.xml. A taken media folder is renamed *.done, a refused one *.err.
+ * Command_Frame.xml, then Complete.xml. A frame folder holds the image, its full-scan image (a copy, <name>_F)
+ * and its thumbnail (<name>_T.jpg, JPEG of at most 160 pixels a side), named with their sizes in the frame's
+ * Original_Image_Source; its Input_Media_Type is a media card (no film attribute). A taken media folder is
+ * renamed *.done, a refused one *.err.
  * Requests: 0x3252 (an order set at the POS) is answered 0x2352, Result 0 when its print channel exists,
  * else 1; 0x3230 (workgroup sub-order) is logged: the orders here have no sub-orders.
  * The program ends once the controller is gone.
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
 using ZENROTIX.Controller.Common.XMLACC;
@@ -35,8 +41,10 @@ namespace ZENROTIX.Stubs.InputController
     public static class Program
     {
         static readonly string[] IMAGE_EXTENSIONS = { ".jpg", ".jpeg", ".tif", ".tiff", ".png", ".bmp" };
+        const int THUMBNAIL_SIZE = 160;
 
         static string s_root;
+        static CONFIGXML s_config;
         static readonly object s_lock = new object();
         static IPC_Body_3251 s_answer3251;
 
@@ -79,6 +87,7 @@ namespace ZENROTIX.Stubs.InputController
             try
             {
                 CONFIGXML config = Peer.ReadFile<CONFIGXML>(Path.Combine(Peer.RegValue("InstallInfo", "SettingPath"), "Config.xml"));
+                s_config = config;
                 List<string> drives = config.m_FSystem_Data_Setting.m_FOperator_Selections.m_FOrder_Control.m_VImg_Keeping_Drive;
                 if (drives.Count == 0)
                 {
@@ -192,6 +201,7 @@ namespace ZENROTIX.Stubs.InputController
             order.m_VOrder_Memory.Add(0);
             order.m_VOrder_Register_Kind.Add(0);
             order.m_VPrintCH_Settings.Add(channel);
+            order.m_VCONFIGXML.Add(s_config);
             if (!string.IsNullOrEmpty(customer))
             {
                 Customer_Info customerInfo = new Customer_Info();
@@ -209,18 +219,35 @@ namespace ZENROTIX.Stubs.InputController
                 string frameName = string.Format("{0:D3}_{1:D4}", 1, i + 1);
                 string work = Path.Combine(orderFolder, frameName + ".w");
                 string imageName = Path.GetFileName(images[i]);
+                string fullScanName = Path.GetFileNameWithoutExtension(imageName) + "_F" + Path.GetExtension(imageName);
+                string thumbnailName = Path.GetFileNameWithoutExtension(imageName) + "_T.jpg";
                 Directory.CreateDirectory(work);
                 File.Copy(images[i], Path.Combine(work, imageName), true);
+                File.Copy(images[i], Path.Combine(work, fullScanName), true);
+                Size full, thumbnail;
+                WriteThumbnail(images[i], Path.Combine(work, thumbnailName), out full, out thumbnail);
 
                 NHF_Plus_Piece_Info frame = new NHF_Plus_Piece_Info();
                 frame.m_FOrder_ID = orderId;
                 frame.m_FOrder_No_Disp = orderNoDisp;
                 frame.m_FPiece_ID = 1;
                 frame.m_FFrame_Amount = (uint)images.Count;
+                frame.m_VInput_Media_Type.Add(new Input_Media_Type());
                 Frame_Info frameInfo = new Frame_Info();
                 frameInfo.m_FFrame_No = (uint)(i + 1);
-                frameInfo.m_FOriginal_Image_Source.m_FFile_Path = Path.GetFullPath(Path.Combine(Path.Combine(orderFolder, frameName + ".r"), imageName));
-                frameInfo.m_FOriginal_Image_Source.m_FFile_Name = imageName;
+                frameInfo.m_VFrame_No_InOrder.Add((uint)(i + 1));
+                frameInfo.m_FFullScanImage = 1;
+                frameInfo.m_FThumbnailImage = 1;
+                string frameFolder = Path.Combine(orderFolder, frameName + ".r");
+                Original_Image_Source source = frameInfo.m_FOriginal_Image_Source;
+                source.m_FFile_Path = Path.GetFullPath(Path.Combine(frameFolder, imageName));
+                source.m_FFile_Name = imageName;
+                source.m_VFullScan_Image_Path.Add(Path.GetFullPath(Path.Combine(frameFolder, fullScanName)));
+                source.m_VFullScan_Image_Size_W.Add((uint)full.Width);
+                source.m_VFullScan_Image_Size_H.Add((uint)full.Height);
+                source.m_VThumbnail_Image_Path.Add(Path.GetFullPath(Path.Combine(frameFolder, thumbnailName)));
+                source.m_VThumbnail_Image_Size_W.Add((uint)thumbnail.Width);
+                source.m_VThumbnail_Image_Size_H.Add((uint)thumbnail.Height);
                 Gui_Info gui = new Gui_Info();
                 gui.m_Vrept.Add(rept);
                 gui.m_Vprintsize.Add(printSize);
@@ -234,6 +261,21 @@ namespace ZENROTIX.Stubs.InputController
             complete.m_FVersion = 1;
             WriteXml(complete, Path.Combine(orderFolder, "Complete.xml"));
             Peer.Log("order " + orderId + " (" + orderNoDisp + "): " + images.Count + " frame(s) x" + rept + ", channel " + channel.m_FPrintChNo);
+        }
+
+        /// <summary>Writes the thumbnail of an image (JPEG, at most THUMBNAIL_SIZE pixels a side); gives both sizes.</summary>
+        static void WriteThumbnail(string image, string path, out Size full, out Size thumbnail)
+        {
+            using (Image source = Image.FromFile(image))
+            {
+                full = source.Size;
+                double scale = Math.Min(1.0, (double)THUMBNAIL_SIZE / Math.Max(full.Width, full.Height));
+                thumbnail = new Size(Math.Max(1, (int)(full.Width * scale)), Math.Max(1, (int)(full.Height * scale)));
+                using (Bitmap small = new Bitmap(source, thumbnail))
+                {
+                    small.Save(path, ImageFormat.Jpeg);
+                }
+            }
         }
 
         /// <summary>Writes a file under another name first, so the watcher sees it only when it is whole.</summary>

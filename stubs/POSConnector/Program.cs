@@ -3,6 +3,8 @@
  * (POS). The controller starts it when a PCP install path exists (registry Common\POSConnector\InstallInfo
  * InstallPath). Its IPC name (IpcName there) must be "talmevexPos": the controller also sends to that literal
  * (016 FrontEndProcessing). No register is attached: the connector knows the orders the controller reports.
+ * Once it serves its name it tells the controller with 0x3C50 (start notice), which the controller's boot waits for
+ * when a PCP install path exists.
  *   0x3C5B order status (Order_Number, Order_Status) -> the order is known, with its last status.
  *   0x3C54 order query (Order_Number)                 -> 0x3C54, the query with Result 0 when the order is
  *                                                        known, else 1 (order error; passed on to the input
@@ -35,6 +37,9 @@ namespace ZENROTIX.Stubs.POSConnector
             {
                 return 1;
             }
+            IPC_3C50 start = new IPC_3C50();
+            start.m_FIPC_Header.m_FMessageID = "0x3C50";
+            Peer.SendToController(0x3C50, start);
             Peer.RunWhileController();
             return 0;
         }

@@ -4,9 +4,10 @@
  *   "UPDATE" (the controller's start in EZSM mode, 016 mainControl.14 SettingModuleStart): there is no server
  *     setting to fetch, so it ends at once; its exit is what the controller's start waits for (SETTING_END).
  *   any other argument (a screen and service level, or "INIT", 016 WholeStateMachine.startSettingModule): a
- *     settings session. It asks for the printer list with 0xB300 (again every 5 s, as the controller takes it
- *     only once its settings state is ready, up to 1 min), reads the printers of the AllPrinterInfo file that
- *     the answer 0x3B00 names, and closes the session with 0xB304 and ends.
+ *     settings session. Its window shown, it tells the controller with 0xB303 (which the controller's start of
+ *     the module waits for), asks for the printer list with 0xB300 (again every 5 s, as the controller takes
+ *     it only once its settings state is ready, up to 1 min), reads the printers of the AllPrinterInfo file
+ *     that the answer 0x3B00 names, and closes the session with 0xB304 and ends.
  * Other answers of the controller (0x3B05 end, 0x3B08, 0x3B09, 0x3B0A, 0x3B21, 0xB301, 0xB306, 0xB307, 0xB30D,
  * 0xB30E) are logged; 0x3B05 also ends the session.
  */
@@ -45,6 +46,7 @@ namespace ZENROTIX.Stubs.SettingModule
             {
                 return 1;
             }
+            Peer.Send(Peer.Controller, 0xB303, Header("0xB303"), null);
             for (int i = 0; i < 12 && !s_printers.WaitOne(i == 0 ? 0 : 5000); i++)
             {
                 Peer.Send(Peer.Controller, 0xB300, Header("0xB300"), null);

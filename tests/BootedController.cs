@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+    // One controller booted behind its licence check (tests/ControllerBoot/boot.sh, with the peers' stand-ins) on a
+    // display of its own, shared by the job tests of the "Booted controller" collection; it waits for the operation
+    // screen. Its install folder is Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
+    public class BootedController : IDisposable
+    {
+        public readonly XDisplay X = new XDisplay();
+        internal readonly ControllerRun Run;
+        public readonly string OperationScreen;
+
+        public BootedController()
+        {
+            Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh");
+            OperationScreen = Run.WaitWindow("^M5001 ", 180);
+        }
+
+        public string Ctl { get { return Path.Combine(Run.Home, "EZ_Controller", "Controller"); } }
+
+        public void Dispose()
+        {
+            Run.Dispose();
+            X.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Booted controller")]
+    public class BootedControllerCollection : ICollectionFixture<BootedController>
+    {
+    }
+}
