@@ -13,6 +13,9 @@
 #                                       program writes there stays); Data and Tmp are links to data and tmp, as
 #                                       the code spells these folders both ways and Linux tells the cases apart
 #   common/bkdata                       ez_talmevexCtrl.xml (where missing)
+#   Common/Data/Package                 a link to EZ_Controller/Controller/data: the price-sheet formats
+#                                       (PuFormatData.ini) that the operation screen reads under the install's
+#                                       Common\Data\Package are the ones the image creation reads from ..\data
 #   D                                   the image keeping drive D: of Config.xml (ZENROTIX_DRIVE_D, 018 KeepingDrive)
 # Writes the HKLM values its start reads into Mono's registry (MONO_REGISTRY_PATH, default ZENROTIX_HOME/registry):
 # ...\EZ Controller\Controller\InstallInfo InstallPath (the program in Bin) and IpcName, ...\EZ Controller\
@@ -23,7 +26,8 @@
 # the IpcName of the operation and output watchers that the boot's end notifies (0x3002: Operation, OutputWatch,
 # served by OtherModules), and the InstallPath of the management tool, BrilanixLinker, whose presence the
 # Function menu checks before it asks for the setting module: no program of its own here, it names the setting
-# module's stand-in.
+# module's stand-in; and the IpcName of the price-sheet print program (PrintSheet), to which the controller
+# answers its reprint and media-copy requests (0xB30B, 0xB30C).
 # Then starts the stand-ins that run before the controller (the error module, which the boot waits for, the
 # helper, the scanner control of one-pass scanning and OtherModules), runs the program from Bin (so it needs no
 # change of the working folder), ends the stand-ins it started and returns the program's exit code. The
@@ -48,6 +52,8 @@ mkdir -p "$ctl/Bin" "$ctl/data" "$ctl/tmp" "$ctl/logData" "$home/common/bkdata" 
          "$ZENROTIX_INPUT_MEDIA" "$home/common/ZenrotixHelper/Bin" "$home/common/ZenrotixHelper/Tmp"
 [ -e "$ctl/Data" ] || ln -s data "$ctl/Data"
 [ -e "$ctl/Tmp" ] || ln -s tmp "$ctl/Tmp"
+mkdir -p "$home/Common/Data"
+[ -e "$home/Common/Data/Package" ] || ln -s ../../EZ_Controller/Controller/data "$home/Common/Data/Package"
 cp -r "$bin/ZENROTIXController/." "$ctl/Bin/"
 for f in "$part/data/"*; do
     [ "$(basename "$f")" = common ] || cp -rn "$f" "$ctl/data/"
@@ -89,6 +95,7 @@ values "common/zenrotixhelper/installinfo" InstallPath string "$home/common/Zenr
        IpcName string ZenrotixHelper
 values "operation/installinfo" IpcName string Operation
 values "outputwatch/installinfo" IpcName string OutputWatch
+values "printsheet/installinfo" IpcName string PrintSheet
 values "brilanixlinker/installinfo" InstallPath string "$bin/SettingModule/SettingModule.exe"
 # The maintenance application of the printer's software (allPrinterInfo.xml Soft_Info), under ControllerConfig.xml
 # MaintenanceAppli Registry (SOFTWARE\Talnovex\Maintenance\): its stand-in.

@@ -385,8 +385,8 @@ namespace ZENROTIX.Controller.ManageOrder
         COUNT,
 		/// <summary>PRICE_IMAGE_IS_UnMake と同じ</summary>
 		BEFORE_MAKE = PRICE_IMAGE_IS_UnMake,
-		/// <summary>PRICE_IMAGE_IS_BEING_MADE と同じ</summary>
-		PRICE_IMAGE_IS_CREATING = PRICE_IMAGE_IS_BEING_MADE,
+		/// <summary>作成要求済み (EVENT_38EF が要求後に PRICE_IMAGE_IS_UnMake に置く) の画像</summary>
+		PRICE_IMAGE_IS_CREATING = PRICE_IMAGE_IS_UnMake,
     }
 
     /// <summary>プリント状態</summary>

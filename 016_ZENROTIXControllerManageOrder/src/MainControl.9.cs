@@ -221,6 +221,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             break;
                         case EvtMsg.EvtOrderJudge:
                         case EvtMsg.EvtOrderJudgeSkip:
+                        case EvtMsg.EVENT_PIECE_END_JUDGE:
                             #region judgeOrder
                             {
                                 EventMessageJudge s_Order = (EventMessageJudge)inEvent;

@@ -826,11 +826,12 @@ namespace ZENROTIX.Controller.ManageQueue
         IDLING_TO_ACQUIRE = REGISTRATION,
         EVENTMESSAGECHANGEORDER = REGISTRATION,
         CONVERSION_TYPE_EVENT = REGISTRATION,
+        // The order side's state notices (changeWholeState): each list registers the order or changes it in place.
+        CHANGE_ORDER = REGISTRATION,
         Change = CHANGE,
         change = CHANGE,
         J_KEY_CHANGE = CHANGE,
         CHANGE_STATE = CHANGE,
-        CHANGE_ORDER = CHANGE,
         RESETTIME = CHANGE,
         START_ORDER = CHANGE,
         ACQUIRE_TO_RESERVED = RESERVE_CHANGE,

@@ -88,7 +88,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		CONSTANCY,
 		CONSTANCY_STOP,
 		Cancel,
-		DATA_ANALYSYS_COMPLETE,
 		DATA_IN_RECONSTRUCT_COMPLETION,
 		DATA_IS_COMPLETION,
 		DELETE_STATE,
@@ -102,7 +101,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		FREE_FROM_PRINT_COMP,
 		FREE_FROM_SUSPEND_RES,
 		HOL,
-		IMAGE_MAKE_UNCOMPLETE,
 		INDEX_PRINT_PRINT_START_WAITING,
 		IPC_BUSY_ERROR,
 		ImageDataWriting,
@@ -158,7 +156,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		RESERVE_END,
 		RESULT,
 		RETRY_CONDITION_0x0C,
-		RETRY_CONDITION_0x0F,
 		SEND_PRT_SETTING,
 		START,
 		STATE_ACQUIRE_IMAGE_UN_MAKE,
@@ -187,6 +184,11 @@ namespace ZENROTIX.Controller.ManageQueue
 		eWDSt_UNKNOWN,
 		// The order stands ready in the judge queue (as the order side reports it) and then is judged.
 		STANDBY_CORR_PARAM = STATE_JUDGe_PRICESHEET_READY,
-		STATE_JUDGE_OK = JUDGE
+		DATA_ANALYSYS_COMPLETE = STATE_JUDGe_PRICESHEET_READY,
+		STATE_JUDGE_OK = JUDGE,
+		// A test print's image is not made yet (0x0F, the first stage of the print image) until the test-print
+		// management asks for it.
+		RETRY_CONDITION_0x0F = PRINT_OUTIMAGE_UNMAKE,
+		IMAGE_MAKE_UNCOMPLETE = PRINT_OUTIMAGE_UNMAKE
 	}
 }

@@ -317,7 +317,7 @@ namespace ZENROTIX.OutDeviceIf
 							// Outside EZSM mode, a launch failure marks this printer 2 and throws,
 							// which sends control to the outer catch with OutMstart still pointing
 							// at this printer.
-							if (!StartUpOutM(xmlPath))
+							if (!StartUpOutM(xmlPath, out MultiPrnInf[OutMstart].pomProcess))
 							{
 								MultiPrnInf[OutMstart].Out_Result = 2;
 								throw new System.ApplicationException();
@@ -470,15 +470,16 @@ namespace ZENROTIX.OutDeviceIf
 		}
 
 		#region 内部メソッド
-		private bool StartUpOutM(String str)
+		private bool StartUpOutM(String str, out Process pomProcess)
 		{
 			bool bret = true;
+			pomProcess = null;
 
 			try
 			{
-				// Only the launch is checked here. The process is not kept and is not waited on,
-				// so a POM that exits after starting is not detected at this point.
-				Process.Start(CRegAcc.getExeName(eRegAcc_MODULE.POM), "/F " + str);
+				// Only the launch is checked here; the process is kept so that End can close it
+				// (its end answer is 0xA007). A POM that exits after starting is not detected here.
+				pomProcess = Process.Start(CRegAcc.getExeName(eRegAcc_MODULE.POM), "/F " + str);
 			}
 			catch (Exception ex)
 			{

@@ -65,7 +65,8 @@ namespace ZENROTIX.OutDeviceIf
         }
 
         /// <summary>
-        /// 終了処理: the worker and the receiver of the print-output programs stop.
+        /// 終了処理: the worker stops, each print-output program is closed and answers with its end
+        /// response (0xA007, Callback0xA007), then the receiver of the print-output programs stops.
         /// </summary>
         public override bool End(out E_RET_ERR ErrCode)
         {
@@ -73,6 +74,14 @@ namespace ZENROTIX.OutDeviceIf
             lock (m_lockObject)
             {
                 semaphore_commandque.Release(1);
+            }
+            for (int i = 0; MultiPrnInf != null && i < MultiPrnInf.Length; i++)
+            {
+                System.Diagnostics.Process pom = MultiPrnInf[i].pomProcess;
+                if (pom != null && !pom.HasExited && pom.CloseMainWindow())
+                {
+                    pom.WaitForExit(10000);
+                }
             }
             sC1.EndMessageReceive();
             ErrCode = E_RET_ERR.ERR_SUCCESS;

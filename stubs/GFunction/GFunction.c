@@ -216,7 +216,8 @@ int CheckAndKillRemainProcess(const char *exePath)
         for (size_t i = 0; i < n; i += strlen(cmd + i) + 1) {
             const char *arg = cmd + i;
             const char *ab = strrchr(arg, '/') ? strrchr(arg, '/') + 1 : arg;
-            if (strcasecmp(ab, base) == 0) {
+            /* a full path names that program only (another install's copy is not this program) */
+            if (strchr(arg, '/') ? strcasecmp(arg, p) == 0 : strcasecmp(ab, base) == 0) {
                 kill(pid, SIGTERM);
                 break;
             }

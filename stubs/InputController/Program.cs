@@ -10,7 +10,9 @@
  * Orders: the media are the folders in the directory named by the environment variable
  * ZENROTIX_INPUT_MEDIA (a customer's card: its image files, .jpg .jpeg .tif .tiff .png .bmp, and an
  * optional order.ini). order.ini, section [Order]: PrintChNo (print channel, default 1), Rept (prints of each
- * image, default the channel's OutPrintCount, else 1), PrintSize (0 C, 1 P, 2 H, default 0), Customer, and
+ * image, default the channel's OutPrintCount, else 1), PrintSize (0 C, 1 P, 2 H, default 0), Customer,
+ * TestPrint (the numbers of the frames, comma-separated, that the judge operator prints as test prints: the
+ * frame's ProcReq is "TestPrint", which the PRM stand-in acts on), and
  * OrderNumber: a POS order number, asked for with 0x2351 (the controller answers 0x3251, from the POS
  * connector); its channel, print count and customer name then replace those of the file, and an answer
  * other than 0 (OK) refuses the order. The print channel's settings come from Normal_PCH.xml in
@@ -19,7 +21,8 @@
  * <Order_ID>.i\Command_order.XML, then one frame folder <piece>_<frame>.r per image with the image and its
  * Command_Frame.xml, then Complete.xml. A frame folder holds the image, its full-scan image (a copy, <name>_F)
  * and its thumbnail (<name>_T.jpg, JPEG of at most 160 pixels a side), named with their sizes in the frame's
- * Original_Image_Source; its Input_Media_Type is a media card (no film attribute). A taken media folder is
+ * Original_Image_Source; its Input_Media_Type is a media card (no film attribute), its judge mode 3 (each frame
+ * judged on the judge program, PRM). A taken media folder is
  * renamed *.done, a refused one *.err.
  * Requests: 0x3252 (an order set at the POS) is answered 0x2352, Result 0 when its print channel exists,
  * else 1; 0x3230 (workgroup sub-order) is logged: the orders here have no sub-orders.
@@ -42,6 +45,8 @@ namespace ZENROTIX.Stubs.InputController
     {
         static readonly string[] IMAGE_EXTENSIONS = { ".jpg", ".jpeg", ".tif", ".tiff", ".png", ".bmp" };
         const int THUMBNAIL_SIZE = 160;
+        // The pieces are judged frame by frame on the judge program (PRM): judge mode 3 (EDIT).
+        const uint JUDGE_MODE = 3;
 
         static string s_root;
         static CONFIGXML s_config;
@@ -154,6 +159,8 @@ namespace ZENROTIX.Stubs.InputController
             uint rept = Number(ini, "Rept", 0);
             string customer;
             ini.TryGetValue("Customer", out customer);
+            string testPrints;
+            ini.TryGetValue("TestPrint", out testPrints);
 
             if (ini.ContainsKey("OrderNumber"))
             {
@@ -181,11 +188,11 @@ namespace ZENROTIX.Stubs.InputController
             {
                 rept = channel.m_FPrint_Setting.m_FOutPrintCount > 0 ? channel.m_FPrint_Setting.m_FOutPrintCount : 1;
             }
-            WriteOrder(Path.GetFileName(folder), images, channel, rept, printSize, customer);
+            WriteOrder(Path.GetFileName(folder), images, channel, rept, printSize, customer, testPrints);
             return null;
         }
 
-        static void WriteOrder(string orderNoDisp, List<string> images, PrintCH_Settings channel, uint rept, uint printSize, string customer)
+        static void WriteOrder(string orderNoDisp, List<string> images, PrintCH_Settings channel, uint rept, uint printSize, string customer, string testPrints)
         {
             string orderId = DateTime.Now.ToString("yyyyMMddHHmmssfff");
             string orderFolder = Path.Combine(s_root, orderId + ".i");
@@ -211,6 +218,7 @@ namespace ZENROTIX.Stubs.InputController
             Piece_Info piece = new Piece_Info();
             piece.m_FPiece_ID = 1;
             piece.m_FFrame_Amount = (uint)images.Count;
+            piece.m_FJudgeMode = JUDGE_MODE;
             order.m_VPiece_Info.Add(piece);
             WriteXml(order, Path.Combine(orderFolder, "Command_order.XML"));
 
@@ -233,11 +241,16 @@ namespace ZENROTIX.Stubs.InputController
                 frame.m_FPiece_ID = 1;
                 frame.m_FFrame_Amount = (uint)images.Count;
                 frame.m_VInput_Media_Type.Add(new Input_Media_Type());
+                frame.m_FJudgeMode = JUDGE_MODE;
                 Frame_Info frameInfo = new Frame_Info();
                 frameInfo.m_FFrame_No = (uint)(i + 1);
                 frameInfo.m_VFrame_No_InOrder.Add((uint)(i + 1));
                 frameInfo.m_FFullScanImage = 1;
                 frameInfo.m_FThumbnailImage = 1;
+                if (testPrints != null && Array.IndexOf(testPrints.Replace(" ", string.Empty).Split(','), (i + 1).ToString()) >= 0)
+                {
+                    frameInfo.m_FProcReq = "TestPrint";
+                }
                 string frameFolder = Path.Combine(orderFolder, frameName + ".r");
                 Original_Image_Source source = frameInfo.m_FOriginal_Image_Source;
                 source.m_FFile_Path = Path.GetFullPath(Path.Combine(frameFolder, imageName));

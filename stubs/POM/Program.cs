@@ -12,7 +12,9 @@
  * and its folder is renamed to "<Job_ID>.cmd". A Cancel.nhf in the job folder (or in the hot
  * folder itself, for all its jobs) ends the job with 0xA30A and 0xA006 status 2.
  * Requests: 0x3A04 pause all (answer 0xA309), 0x3A05 restart all, 0x3A03 restart one job,
- * 0x3A06 abort one job (answer 0xA30A). The program ends when the controller's receiver is gone.
+ * 0x3A06 abort one job (answer 0xA30A). Closed by the controller at its end (023 OutDevice4TalmevexPrinter.End
+ * closes the process: SIGTERM under Mono), it answers 0xA007 (Result 0) and ends; it also ends when the
+ * controller's receiver is gone.
  */
 using System;
 using System.Collections.Generic;
@@ -20,6 +22,8 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
+using Mono.Unix;
+using Mono.Unix.Native;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.IPC;
 using ZENROTIX.WIN32API;
@@ -86,6 +90,19 @@ namespace ZENROTIX.Stubs.POM
             started.m_VIPC_Header_NQA.Add(Header("0xA001"));
             started.m_FIPC_Body_A001.m_VResult.Add(0);
             Send(0xA001, started);
+
+            Thread closed = new Thread(delegate ()
+            {
+                new UnixSignal(Signum.SIGTERM).WaitOne();
+                NQA2XML_A007 end = new NQA2XML_A007();
+                end.m_VIPC_Header_NQA.Add(Header("0xA007"));
+                end.m_FIPC_Body_A007.m_FResult = 0;
+                Send(0xA007, end);
+                Log("closed, end answer sent");
+                Environment.Exit(0);
+            });
+            closed.IsBackground = true;
+            closed.Start();
 
             NQA2XML_A002 status = new NQA2XML_A002();
             status.m_VIPC_Header_NQA.Add(Header("0xA002"));

@@ -9,7 +9,8 @@
  *   0x3C54 order query (Order_Number)                 -> 0x3C54, the query with Result 0 when the order is
  *                                                        known, else 1 (order error; passed on to the input
  *                                                        controller as 0x3251).
- *   0x3C51 heartbeat, 0x3C55, 0x3C56, 0x3C58, 0x3C59, 0x3C5A, 0x3C5C, 0x3C5D -> logged.
+ *   0x3C5A answer to an order set at the register (Order_Number, Result) -> logged with its result.
+ *   0x3C51 heartbeat, 0x3C55, 0x3C56, 0x3C58, 0x3C59, 0x3C5C, 0x3C5D -> logged.
  * Answers go to the controller's IPC name. Ends once the controller is gone.
  */
 using System.Collections.Generic;
@@ -29,7 +30,8 @@ namespace ZENROTIX.Stubs.POSConnector
             Dictionary<uint, TALMEVEX_IPC_CALLBACK> handlers = new Dictionary<uint, TALMEVEX_IPC_CALLBACK>();
             handlers[0x3C5B] = OnOrderStatus;
             handlers[0x3C54] = OnOrderQuery;
-            foreach (uint id in new uint[] { 0x3C51, 0x3C55, 0x3C56, 0x3C58, 0x3C59, 0x3C5A, 0x3C5C, 0x3C5D })
+            handlers[0x3C5A] = OnOrderSet;
+            foreach (uint id in new uint[] { 0x3C51, 0x3C55, 0x3C56, 0x3C58, 0x3C59, 0x3C5C, 0x3C5D })
             {
                 handlers[id] = OnLogged;
             }
@@ -49,6 +51,13 @@ namespace ZENROTIX.Stubs.POSConnector
             IPC_Body_3C5B body = Peer.Read<IPC_3C5B>(obj).m_FIPC_Body_3C5B;
             s_orders[body.m_FOrder_Number] = body.m_FOrder_Status;
             Peer.Log("order " + body.m_FOrder_Number + " status " + body.m_FOrder_Status);
+            return 1;
+        }
+
+        static int OnOrderSet(object obj)
+        {
+            IPC_Body_3C5A body = Peer.Read<IPC_3C5A>(obj).m_FIPC_Body_3C5A;
+            Peer.Log("order set " + body.m_FOrder_Number + ": result " + body.m_FResult);
             return 1;
         }
 

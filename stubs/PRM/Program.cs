@@ -11,6 +11,10 @@
  *                                               printsize picks (0 C, 1 P, 2 H) from the piece's print
  *                                               channel, PrintRept = its Gui_Info rept (else the channel's
  *                                               OutPrintCount, else 1), the frame itself as the created image.
+ *                                               A frame whose ProcReq is "TestPrint" (the input controller
+ *                                               stand-in's order.ini TestPrint) is first answered as the
+ *                                               operator's test print of it: a 0x4302 of print kind 1
+ *                                               (duplicate), one print.
  *   0x3403 all frames of the piece sent       -> 0x4305 judge end of the piece.
  *   0x3402 stop                               -> 0x4301 listing the orders being judged, which are dropped
  *                                               ("RETNG_NOORD" when there is none).
@@ -119,6 +123,27 @@ namespace ZENROTIX.Stubs.PRM
             Created_Image image = new Created_Image();
             image.m_VFrame_Info.Add(frame);
             print.m_VCreated_Image.Add(image);
+
+            if (frame.m_FProcReq == "TestPrint")
+            {
+                Print_Info test = new Print_Info();
+                test.m_FPrint_Kind = 1;
+                test.m_FPrintRept = 1;
+                test.m_FPaper_Fitting = setting.m_FPaperFitting;
+                SetPaper(test, setting, size);
+                Created_Image testImage = new Created_Image();
+                testImage.m_VFrame_Info.Add(frame);
+                test.m_VCreated_Image.Add(testImage);
+                IPC_4302 testAnswer = new IPC_4302();
+                testAnswer.m_FIPC_Header.m_FMessageID = "0x4302";
+                testAnswer.m_FIPC_Body_4302.m_FOrder_ID = body.m_FOrder_ID;
+                testAnswer.m_FIPC_Body_4302.m_FPiece_ID = body.m_FPiece_ID;
+                testAnswer.m_FIPC_Body_4302.m_FReplyNum = 1;
+                testAnswer.m_FIPC_Body_4302.m_FReplyAllNum = 1;
+                testAnswer.m_FIPC_Body_4302.m_FPrint_Info = test;
+                Peer.Log("test print of frame " + body.m_FOrder_ID + "/" + body.m_FPiece_ID + "/" + frame.m_FFrame_No);
+                Answer(0x4302, testAnswer, path, "ipc4302_test_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID + "_" + frame.m_FFrame_No);
+            }
 
             judge.Judged++;
             IPC_4302 answer = new IPC_4302();

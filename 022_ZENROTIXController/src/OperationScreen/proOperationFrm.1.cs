@@ -289,6 +289,14 @@ namespace ZENROTIX.Controller.OperationScreen
             {
                 // The list repaint sets the buttons' images from the selection again.
                 pnlInProcessOrderBase.Refresh();
+                // オーダー一時停止（picStartPause_MouseUp）で止めたオーダー操作と Start/Stop ボタンを操作許可で戻す
+                if (!m_opeScrnVal.OrderStartStop && !m_opeScrnVal.AllStop)
+                {
+                    m_opeScrnVal.setOrderStartStop(true, "threadOperationEnable");
+                    picStartStop.Enabled = true;
+                    picStartStopR.Enabled = true;
+                    changePicStartStopImage(ref bitmap_BTN_START_ON);
+                }
             }
         }
 
