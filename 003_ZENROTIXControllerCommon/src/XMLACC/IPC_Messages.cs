@@ -567,37 +567,9 @@ namespace ZENROTIX.Controller.Common.XMLACC
         public string Space = "preserve";
     }
 
-    public class IPC_Body_3251
+    // The POS connector's order answer (IPC_Body_3C54) handed on to the input controller.
+    public class IPC_Body_3251 : IPC_Body_3C54
     {
-        [XmlElement("TalmevexXMLVersion")] public uint m_FTalmevexXMLVersion;
-        [XmlElement("Order_Number")] public uint m_FOrder_Number;
-        [XmlElement("Order_Type")] public uint m_FOrder_Type;
-        [XmlElement("Film_Type")] public uint m_FFilm_Type;
-        [XmlElement("Film_Size")] public uint m_FFilm_Size;
-        [XmlElement("Input_Media_Type")] public uint m_FInput_Media_Type;
-        [XmlElement("Print_Channel_Number")] public uint m_FPrint_Channel_Number;
-        [XmlElement("Print_Counts")] public uint m_FPrint_Counts;
-        [XmlElement("Requested_Index_Counts")] public uint m_FRequested_Index_Counts;
-        [XmlElement("Output_Media_Type")] public uint m_FOutput_Media_Type;
-        [XmlElement("Media_Output_Counts")] public uint m_FMedia_Output_Counts;
-        [XmlElement("Index_Print_YMD")] public List<string> m_VIndex_Print_YMD;
-        [XmlElement("Output_Print")] public uint m_FOutput_Print;
-        [XmlElement("Output_Index_Print")] public uint m_FOutput_Index_Print;
-        [XmlElement("Output_Media")] public uint m_FOutput_Media;
-        [XmlElement("Customer_Last_Name")] public List<string> m_VCustomer_Last_Name;
-        [XmlElement("Customer_First_Name")] public List<string> m_VCustomer_First_Name;
-        [XmlElement("Special_Instruction")] public List<string> m_VSpecial_Instruction;
-        [XmlElement("Result")] public uint m_FResult;
-        [XmlAttribute("space", Namespace = "http://www.w3.org/XML/1998/namespace")]
-        public string Space = "preserve";
-
-        public IPC_Body_3251()
-        {
-            m_VIndex_Print_YMD = new List<string>();
-            m_VCustomer_Last_Name = new List<string>();
-            m_VCustomer_First_Name = new List<string>();
-            m_VSpecial_Instruction = new List<string>();
-        }
     }
 
     public class IPC_Body_3252
