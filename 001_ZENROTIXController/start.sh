@@ -13,6 +13,8 @@
 #                                       program writes there stays); Data and Tmp are links to data and tmp, as
 #                                       the code spells these folders both ways and Linux tells the cases apart
 #   common/bkdata                       ez_talmevexCtrl.xml (where missing)
+#   Common/Data/Template                the frame templates' folder, empty: the boot's clean-up of its backup
+#                                       folders lists it, and without it the restored whole order data is lost
 #   Common/Data/Package                 a link to EZ_Controller/Controller/data: the price-sheet formats
 #                                       (PuFormatData.ini) that the operation screen reads under the install's
 #                                       Common\Data\Package are the ones the image creation reads from ..\data
@@ -52,7 +54,7 @@ mkdir -p "$ctl/Bin" "$ctl/data" "$ctl/tmp" "$ctl/logData" "$home/common/bkdata" 
          "$ZENROTIX_INPUT_MEDIA" "$home/common/ZenrotixHelper/Bin" "$home/common/ZenrotixHelper/Tmp"
 [ -e "$ctl/Data" ] || ln -s data "$ctl/Data"
 [ -e "$ctl/Tmp" ] || ln -s tmp "$ctl/Tmp"
-mkdir -p "$home/Common/Data"
+mkdir -p "$home/Common/Data/Template"
 [ -e "$home/Common/Data/Package" ] || ln -s ../../EZ_Controller/Controller/data "$home/Common/Data/Package"
 cp -r "$bin/ZENROTIXController/." "$ctl/Bin/"
 for f in "$part/data/"*; do

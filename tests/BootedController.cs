@@ -11,13 +11,15 @@ namespace Tests
     {
         public readonly XDisplay X = new XDisplay();
         internal readonly ControllerRun Run;
-        public readonly string OperationScreen;
 
         public BootedController()
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh");
-            OperationScreen = Run.WaitWindow("^M5001 ", 180);
+            Run.WaitWindow("^M5001 ", 180);
         }
+
+        // Looked up at each use: Mono makes a new X window when the shown screen leaves the taskbar.
+        public string OperationScreen { get { return Run.WaitWindow("^M5001 ", 30); } }
 
         public string Ctl { get { return Path.Combine(Run.Home, "EZ_Controller", "Controller"); } }
 

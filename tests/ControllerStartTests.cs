@@ -254,12 +254,13 @@ namespace Tests
         {
             using (ControllerRun run = new ControllerRun(x, Boot))
             {
-                string screen = run.WaitWindow(Exact("M5001 " + Message(40553)));
+                run.WaitWindow(Exact("M5001 " + Message(40553)));
                 // The Function button of the operation screen (picFunction at 344,8), again until the menu opens (the
-                // screen takes clicks once the boot has enabled it), then Exit Application.
+                // screen takes clicks once the boot has enabled it), then Exit Application. The screen's window is
+                // looked up each time: Mono makes a new X window when the shown screen leaves the taskbar.
                 for (int i = 0; i < 10 && run.Find("^Exit Application$").Count == 0; i++)
                 {
-                    run.Click(screen, 370, 25);
+                    run.Click(run.WaitWindow(Exact("M5001 " + Message(40553))), 370, 25);
                     Thread.Sleep(2000);
                 }
                 run.Click(run.WaitWindow("^Exit Application$"), 20, 15);

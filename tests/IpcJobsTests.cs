@@ -141,13 +141,14 @@ namespace Tests
         }
 
         // Opens the Function menu of the operation screen (picFunction at 344,8; again until it opens, as the
-        // screen takes clicks once the boot has enabled it) and presses one of its buttons.
-        public static void Function(ControllerRun run, string operationScreen, int button)
+        // screen takes clicks once the boot has enabled it) and presses one of its buttons. The screen's window
+        // is looked up each time: showing it sets ShowInTaskbar, which makes a new window of the form.
+        public static void Function(ControllerRun run, int button)
         {
             string name = Exact(Message(button));
             for (int i = 0; i < 10 && run.Find(name).Count == 0; i++)
             {
-                run.Click(operationScreen, 370, 25);
+                run.Click(run.WaitWindow("^M5001 "), 370, 25);
                 Thread.Sleep(1500);
             }
             run.Click(run.WaitWindow(name), 90, 20);
@@ -204,7 +205,7 @@ namespace Tests
         void OpenSession()
         {
             int from = booted.Run.RunLog().Length;
-            IpcJobs.Function(booted.Run, booted.OperationScreen, TOOLS);
+            IpcJobs.Function(booted.Run, TOOLS);
             IpcJobs.WaitLog(booted.Run, "SettingModule: started 510500", from);
             peer.Send(0xB303, "<IPC_Header><MessageID>0xB303</MessageID></IPC_Header>");
         }
@@ -364,12 +365,11 @@ namespace Tests
     {
         public readonly XDisplay X = new XDisplay();
         internal readonly ControllerRun Run;
-        public readonly string OperationScreen;
 
         public PcpController()
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, Prepare);
-            OperationScreen = Run.WaitWindow("^M5001 ", 180);
+            Run.WaitWindow("^M5001 ", 180);
         }
 
         static void Prepare(string ctl)
@@ -459,7 +459,7 @@ namespace Tests
             // All work is stopped (the key re-check), so the end-of-day check opens at once.
             IpcJobs.WaitLog(pcp.Run, "POM[POM0] paused", 0, 60);
             Thread.Sleep(2000);
-            IpcJobs.Function(pcp.Run, pcp.OperationScreen, END_OF_DAY_CHECK);
+            IpcJobs.Function(pcp.Run, END_OF_DAY_CHECK);
             pcp.Run.WaitWindow(IpcJobs.Exact(IpcJobs.Message(NOT_OUTPUT)));
             try
             {

@@ -76,18 +76,18 @@ namespace Tests
             return id;
         }
 
-        // <name>.i\Command_order.XML, the file put in place whole.
+        // <name>.i\Command_order.XML, the file put in place whole right after its folder is made.
         public string WriteOrder(string id, uint registerKind = 0)
         {
             string dir = Path.Combine(Root, id + ".i");
-            Directory.CreateDirectory(dir);
             NHF_Plus_Order_Info order = new NHF_Plus_Order_Info();
             order.m_FOrder_ID = id;
             order.m_FOrder_No_Disp = id.Substring(id.Length - 4);
             order.m_VPrintCH_Settings.Add(new PrintCH_Settings { m_FPrintChNo = 1 });
             order.m_VOrder_Register_Kind.Add(registerKind);
-            XmlAccess.XMLStruct2File(order, Path.Combine(dir, "order.tmp"));
-            File.Move(Path.Combine(dir, "order.tmp"), Path.Combine(dir, "Command_order.XML"));
+            XmlAccess.XMLStruct2File(order, Path.Combine(Path.GetTempPath(), id + ".tmp"));
+            Directory.CreateDirectory(dir);
+            File.Move(Path.Combine(Path.GetTempPath(), id + ".tmp"), Path.Combine(dir, "Command_order.XML"));
             return dir;
         }
 
@@ -196,7 +196,7 @@ namespace Tests
             using (ControllerHome.Enter()) Assert.True(ControllerDb.Boot());
         }
 
-        static long Rows(string table, string orderId)
+        internal static long Rows(string table, string orderId)
         {
             using (NpgsqlConnection conn = new NpgsqlConnection(Db))
             using (NpgsqlCommand cmd = new NpgsqlCommand("select count(*) from " + table + " where order_id = @id", conn))

@@ -383,6 +383,8 @@ namespace ZENROTIX.Controller.ManageOrder
                         case EvtMsg.EvtOutCompletePrint:
                         case EvtMsg.EvtOutCompleteIndexPrint:
                         case EvtMsg.EvtOutCompleteLabelPrint:
+                        case EvtMsg.EVENT_COMPLETE_NF_COPY:
+                        case EvtMsg.EVENT_OUT_COMPLETE_JOB:
                             #region 0x21001
 
                             {
@@ -397,6 +399,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             #endregion
                             break;
                         case EvtMsg.EvtOutOuputInfo:
+                        case EvtMsg.EVENT_PRINT_FOR_CLICK:
                             #region 0x21002
 
                             {
@@ -420,6 +423,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             break;
                         case EvtMsg.EvtIpcPrintStatus305A:
                         case EvtMsg.EvtIpcPrintStatus305APV:
+                        case EvtMsg.CREATEIMG_INDEX_END:
                             #region 0x305A
                             {
                                 // ペーパー排出終了
@@ -585,6 +589,8 @@ namespace ZENROTIX.Controller.ManageOrder
                         case EvtMsg.EvtOrderJudgeOK:
                         case EvtMsg.EvtAnarai4308timePrintData:
                         case EvtMsg.EvtAnarai4309remarksData:
+                        case EvtMsg.EVENT_PROC_FULL_WORK:
+                        case EvtMsg.EVENT_ORDER_START:
                             #region オーダー通知
                             {
                                 EventMessageOrderID s_Order = (EventMessageOrderID)inEvent;
@@ -597,6 +603,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         case EvtMsg.EvtOutCompleteJobIndex:
                         case EvtMsg.EvtOutCompleteJobLabel:
                         case EvtMsg.EvtOutCompleteJobCD:
+                        case EvtMsg.EVENT_OUT_COMPLETE_SHEET:
                             #region カウンタ可否情報返信
                             {
                                 // 出力デバイスからのカウンタ可否情報返信を取得

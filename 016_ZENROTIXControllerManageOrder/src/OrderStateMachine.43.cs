@@ -44,13 +44,15 @@ namespace ZENROTIX.Controller.ManageOrder
         }
 
         /// <summary>
-        /// プリント出力画像がすべて作成された：出力画像の作成を完了する
+        /// プリント出力画像がすべて作成された：出力画像の作成を完了し、全体データの出力画像リストにも知らせる
+        /// （作成中 PRINT_OUTIMAGE_INSIDE のままでは、同時作成数 MaxPrintImage を占め続ける）
         /// </summary>
         private void ProcPrintCompletion(ref tOrderData orderData)
         {
             orderData.printOutImageTblEndMark = eEndMark.COMPLETION;
             m_OrderLog.LogToMemory(3, string.Format("[{0}]ProcPrintCompletion() : プリント出力画像の作成完了", orderData.orderData.Order_No_Disp));
             changeState(2, 4, eOrderState.PRINT_OUTIMAGE_COMPLETION, ref orderData);
+            changeWholeState(EvtMsg.EVENT_CHANGE_ORDER_WHOLE, orderData.evtData.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.PRINT_OUTIMAGE_COMPLETION);
         }
 
         /// <summary>

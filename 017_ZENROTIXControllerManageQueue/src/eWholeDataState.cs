@@ -112,7 +112,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		JUDGE_INIT,
 		JUDGE_PAUSE,
 		JUDGE_PRM_WAIT,
-		JUDGE_PROCESSING,
 		LABEL_INDEX_LABEL_PRINT,
 		MEDIA,
 		MEDIA_OUTPUT_COMPLETION,
@@ -126,7 +125,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		MEDIA_OUT_PROCESS_END,
 		MEDIA_PRINTING_INTERRUPT,
 		MEDIA_PRINTING_STATE,
-		MEDIA_TRANS_PROCESSING,
 		MEDIA_WRITE_WRITING_START_WAITING,
 		NAK_CANCEL,
 		NAK_END,
@@ -143,7 +141,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		PRINT_OUTIMAGE_PAUSE,
 		PRINT_OUTIMAGE_WAIT,
 		PRINT_OUT_END,
-		PRINT_PAPER_PRINT_START_WAITING,
 		PRINT_PAUSE,
 		PRINT_WAIT,
 		PRM_COLLECTION_WAIT,
@@ -165,7 +162,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		TIMOUT_DISKMNG,
 		TRANSFER,
 		UNIMAGE_MAKE_UNCOMPLETE,
-		WAIT,
 		WAIT_56xx,
 		WAIT_END,
 		WAIT_MOUT,
@@ -189,6 +185,14 @@ namespace ZENROTIX.Controller.ManageQueue
 		// A test print's image is not made yet (0x0F, the first stage of the print image) until the test-print
 		// management asks for it.
 		RETRY_CONDITION_0x0F = PRINT_OUTIMAGE_UNMAKE,
-		IMAGE_MAKE_UNCOMPLETE = PRINT_OUTIMAGE_UNMAKE
+		IMAGE_MAKE_UNCOMPLETE = PRINT_OUTIMAGE_UNMAKE,
+		// An order with print or index output whose first frame is judged (the order side's JUDGE_PROCESSING) waits
+		// for its print images, as one re-registered after a printer change (WAIT), until the print-image loop takes it.
+		JUDGE_PROCESSING = PRINT_OUTIMAGE_WAIT,
+		WAIT = PRINT_OUTIMAGE_WAIT,
+		// An order with print output waits in the print list to be started (PARTIAL_START) once it is taken in.
+		PRINT_PAPER_PRINT_START_WAITING = PARTIAL_START,
+		// An order with media output whose first frame is judged waits for its media images until the media-image loop takes it.
+		MEDIA_TRANS_PROCESSING = MEDIA_OUTPUT_IMAGE_WAIT
 	}
 }

@@ -1108,7 +1108,10 @@ namespace ZENROTIX.NHFplus
 
                 m_watcher.Add(new FileSystemWatcher());
                 m_watcher[m_watcher.Count - 1].Path = addPath;
-                m_watcher[m_watcher.Count - 1].NotifyFilter = NotifyFilters.FileName;
+                // Mono (inotify) watches a new order folder only once it has seen the folder made, so a
+                // Command_order.XML written into it at once raises no event: there the folder's making
+                // wakes the loop too (under Windows no folder name matches "*.xml").
+                m_watcher[m_watcher.Count - 1].NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName;
                 // Windows matches "*.xml" whatever the case, so Command_order.XML wakes the loop too;
                 // Mono matches the case, so there every file name wakes it.
                 m_watcher[m_watcher.Count - 1].Filter = Path.DirectorySeparatorChar == '\\' ? "*.xml" : "*";

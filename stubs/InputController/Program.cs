@@ -12,7 +12,8 @@
  * optional order.ini). order.ini, section [Order]: PrintChNo (print channel, default 1), Rept (prints of each
  * image, default the channel's OutPrintCount, else 1), PrintSize (0 C, 1 P, 2 H, default 0), Customer,
  * TestPrint (the numbers of the frames, comma-separated, that the judge operator prints as test prints: the
- * frame's ProcReq is "TestPrint", which the PRM stand-in acts on), and
+ * frame's ProcReq is "TestPrint", which the PRM stand-in acts on), Media (the media publisher's service the
+ * order is written to, once; without it the order has no media output; its order label is off), and
  * OrderNumber: a POS order number, asked for with 0x2351 (the controller answers 0x3251, from the POS
  * connector); its channel, print count and customer name then replace those of the file, and an answer
  * other than 0 (OK) refuses the order. The print channel's settings come from Normal_PCH.xml in
@@ -161,6 +162,8 @@ namespace ZENROTIX.Stubs.InputController
             ini.TryGetValue("Customer", out customer);
             string testPrints;
             ini.TryGetValue("TestPrint", out testPrints);
+            string media;
+            ini.TryGetValue("Media", out media);
 
             if (ini.ContainsKey("OrderNumber"))
             {
@@ -188,11 +191,11 @@ namespace ZENROTIX.Stubs.InputController
             {
                 rept = channel.m_FPrint_Setting.m_FOutPrintCount > 0 ? channel.m_FPrint_Setting.m_FOutPrintCount : 1;
             }
-            WriteOrder(Path.GetFileName(folder), images, channel, rept, printSize, customer, testPrints);
+            WriteOrder(Path.GetFileName(folder), images, channel, rept, printSize, customer, testPrints, media);
             return null;
         }
 
-        static void WriteOrder(string orderNoDisp, List<string> images, PrintCH_Settings channel, uint rept, uint printSize, string customer, string testPrints)
+        static void WriteOrder(string orderNoDisp, List<string> images, PrintCH_Settings channel, uint rept, uint printSize, string customer, string testPrints, string media)
         {
             string orderId = DateTime.Now.ToString("yyyyMMddHHmmssfff");
             string orderFolder = Path.Combine(s_root, orderId + ".i");
@@ -220,6 +223,20 @@ namespace ZENROTIX.Stubs.InputController
             piece.m_FFrame_Amount = (uint)images.Count;
             piece.m_FJudgeMode = JUDGE_MODE;
             order.m_VPiece_Info.Add(piece);
+            // Its media output: to the publisher's service named by Media, once, not launched; none without. Its
+            // order label is off.
+            MediaOut_Info mediaOut = new MediaOut_Info();
+            if (!string.IsNullOrEmpty(media))
+            {
+                mediaOut.m_FOutMediaSw = 1;
+                mediaOut.m_VOutMediaServiceName.Add(media);
+                mediaOut.m_VOutMediaRept.Add(1);
+                mediaOut.m_VOutMeidaLaunch.Add(0);
+            }
+            Label_Info label = new Label_Info();
+            label.m_VOutLabelRept.Add(0);
+            mediaOut.m_VLabel_Info.Add(label);
+            order.m_VMediaOut_Info.Add(mediaOut);
             WriteXml(order, Path.Combine(orderFolder, "Command_order.XML"));
 
             for (int i = 0; i < images.Count; i++)

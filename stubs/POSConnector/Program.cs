@@ -10,7 +10,8 @@
  *                                                        known, else 1 (order error; passed on to the input
  *                                                        controller as 0x3251).
  *   0x3C5A answer to an order set at the register (Order_Number, Result) -> logged with its result.
- *   0x3C51 heartbeat, 0x3C55, 0x3C56, 0x3C58, 0x3C59, 0x3C5C, 0x3C5D -> logged.
+ *   0x3C51 heartbeat, 0x3C55, 0x3C56, 0x3C57 (the controller's link settings, sent to the care-plus module,
+ *   which the controller names by the POS connector's IPC name), 0x3C58, 0x3C59, 0x3C5C, 0x3C5D -> logged.
  * Answers go to the controller's IPC name. Ends once the controller is gone.
  */
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace ZENROTIX.Stubs.POSConnector
             handlers[0x3C5B] = OnOrderStatus;
             handlers[0x3C54] = OnOrderQuery;
             handlers[0x3C5A] = OnOrderSet;
-            foreach (uint id in new uint[] { 0x3C51, 0x3C55, 0x3C56, 0x3C58, 0x3C59, 0x3C5C, 0x3C5D })
+            foreach (uint id in new uint[] { 0x3C51, 0x3C55, 0x3C56, 0x3C57, 0x3C58, 0x3C59, 0x3C5C, 0x3C5D })
             {
                 handlers[id] = OnLogged;
             }

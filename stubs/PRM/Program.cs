@@ -10,11 +10,17 @@
  *   0x3401 one frame to judge (IPC_3401)      -> 0x4302 with the frame's Print_Info: the size its Gui_Info
  *                                               printsize picks (0 C, 1 P, 2 H) from the piece's print
  *                                               channel, PrintRept = its Gui_Info rept (else the channel's
- *                                               OutPrintCount, else 1), the frame itself as the created image.
+ *                                               OutPrintCount, else 1), the frame itself as the created image,
+ *                                               its judge results completed where absent (untouched frame:
+ *                                               no correction, rotation, offset or front print; the whole
+ *                                               full-scan image as the output area).
  *                                               A frame whose ProcReq is "TestPrint" (the input controller
  *                                               stand-in's order.ini TestPrint) is first answered as the
  *                                               operator's test print of it: a 0x4302 of print kind 1
- *                                               (duplicate), one print.
+ *                                               (duplicate), one print, in one reply per test pattern; its
+ *                                               frame names a test-pattern parameter file written beside the
+ *                                               request ([TestPrint] PatternNum, Feed in 0.1 mm, Offset) as
+ *                                               its special adjustment file, as the image creation reads it.
  *   0x3403 all frames of the piece sent       -> 0x4305 judge end of the piece.
  *   0x3402 stop                               -> 0x4301 listing the orders being judged, which are dropped
  *                                               ("RETNG_NOORD" when there is none).
@@ -26,6 +32,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Xml.Serialization;
 using ZENROTIX.Controller.Common.XMLACC;
 using ZENROTIX.IPC;
 using ZENROTIX.Stubs.Peers;
@@ -42,6 +49,10 @@ namespace ZENROTIX.Stubs.PRM
             public PrintCH_Settings PrintCh;
             public int Judged;
         }
+
+        // A test print: two patterns of 127 mm each (in 0.1 mm), the 254 mm feed of the 8x10 paper.
+        const int TEST_PATTERNS = 2;
+        const int TEST_PATTERN_FEED = 1270;
 
         static readonly Dictionary<string, Judge> s_judges = new Dictionary<string, Judge>();
 
@@ -111,6 +122,7 @@ namespace ZENROTIX.Stubs.PRM
                 frame.m_VGui_Info.Add(new Gui_Info());
             }
             Gui_Info gui = frame.m_VGui_Info[0];
+            Complete(frame, gui);
             uint size = gui.m_Vprintsize.Count > 0 ? gui.m_Vprintsize[0] : 0;
             Print_Setting setting = judge.PrintCh.m_FPrint_Setting;
             uint rept = gui.m_Vrept.Count > 0 ? gui.m_Vrept[0] : (setting.m_FOutPrintCount > 0 ? setting.m_FOutPrintCount : 1);
@@ -131,18 +143,33 @@ namespace ZENROTIX.Stubs.PRM
                 test.m_FPrintRept = 1;
                 test.m_FPaper_Fitting = setting.m_FPaperFitting;
                 SetPaper(test, setting, size);
+                // The test pattern's parameters (read by CalcCoordinate ReadTestPrintParam) in a file of
+                // this frame, named in a copy of the frame's Gui_Info as its special adjustment file.
+                string parameters = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)),
+                    "testprint_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID + "_" + frame.m_FFrame_No + ".ini");
+                File.WriteAllText(parameters, "[TestPrint]\r\nPatternNum=" + TEST_PATTERNS + "\r\nFeed=" + TEST_PATTERN_FEED + "\r\nOffset=0\r\n");
+                XmlSerializer serializer = new XmlSerializer(typeof(Frame_Info));
+                MemoryStream copy = new MemoryStream();
+                serializer.Serialize(copy, frame);
+                copy.Position = 0;
+                Frame_Info testFrame = (Frame_Info)serializer.Deserialize(copy);
+                testFrame.m_VGui_Info[0].m_VSpecialAdjFileName.Add(parameters);
                 Created_Image testImage = new Created_Image();
-                testImage.m_VFrame_Info.Add(frame);
+                testImage.m_VFrame_Info.Add(testFrame);
                 test.m_VCreated_Image.Add(testImage);
-                IPC_4302 testAnswer = new IPC_4302();
-                testAnswer.m_FIPC_Header.m_FMessageID = "0x4302";
-                testAnswer.m_FIPC_Body_4302.m_FOrder_ID = body.m_FOrder_ID;
-                testAnswer.m_FIPC_Body_4302.m_FPiece_ID = body.m_FPiece_ID;
-                testAnswer.m_FIPC_Body_4302.m_FReplyNum = 1;
-                testAnswer.m_FIPC_Body_4302.m_FReplyAllNum = 1;
-                testAnswer.m_FIPC_Body_4302.m_FPrint_Info = test;
-                Peer.Log("test print of frame " + body.m_FOrder_ID + "/" + body.m_FPiece_ID + "/" + frame.m_FFrame_No);
-                Answer(0x4302, testAnswer, path, "ipc4302_test_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID + "_" + frame.m_FFrame_No);
+                // One reply per pattern, as the image creation takes one created image per pattern.
+                for (uint pattern = 1; pattern <= TEST_PATTERNS; pattern++)
+                {
+                    IPC_4302 testAnswer = new IPC_4302();
+                    testAnswer.m_FIPC_Header.m_FMessageID = "0x4302";
+                    testAnswer.m_FIPC_Body_4302.m_FOrder_ID = body.m_FOrder_ID;
+                    testAnswer.m_FIPC_Body_4302.m_FPiece_ID = body.m_FPiece_ID;
+                    testAnswer.m_FIPC_Body_4302.m_FReplyNum = (int)pattern;
+                    testAnswer.m_FIPC_Body_4302.m_FReplyAllNum = TEST_PATTERNS;
+                    testAnswer.m_FIPC_Body_4302.m_FPrint_Info = test;
+                    Peer.Log("test print of frame " + body.m_FOrder_ID + "/" + body.m_FPiece_ID + "/" + frame.m_FFrame_No + ", pattern " + pattern);
+                    Answer(0x4302, testAnswer, path, "ipc4302_test_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID + "_" + frame.m_FFrame_No + "_" + pattern);
+                }
             }
 
             judge.Judged++;
@@ -157,6 +184,30 @@ namespace ZENROTIX.Stubs.PRM
                 + " (" + judge.Judged + " of " + judge.FrameAmount + ")");
             Answer(0x4302, answer, path, "ipc4302_" + body.m_FOrder_ID + "_" + body.m_FPiece_ID + "_" + frame.m_FFrame_No);
             return 1;
+        }
+
+        /// <summary>
+        /// The judge's results where the frame has none: the operator's untouched frame (no correction, no
+        /// rotation, no offset, no front print, the whole full-scan image as the output area).
+        /// </summary>
+        static void Complete(Frame_Info frame, Gui_Info gui)
+        {
+            Original_Image_Source source = frame.m_FOriginal_Image_Source;
+            uint width = source.m_VFullScan_Image_Size_W.Count > 0 ? source.m_VFullScan_Image_Size_W[0] : 0;
+            uint height = source.m_VFullScan_Image_Size_H.Count > 0 ? source.m_VFullScan_Image_Size_H[0] : 0;
+            if (gui.m_VICCS.Count == 0) gui.m_VICCS.Add(new ICCS());
+            if (gui.m_Vrotate.Count == 0) gui.m_Vrotate.Add(0);
+            if (gui.m_VOutPJPCoordRot.Count == 0) gui.m_VOutPJPCoordRot.Add(0);
+            if (gui.m_VOutPJPCoordSizeX.Count == 0) gui.m_VOutPJPCoordSizeX.Add(width);
+            if (gui.m_VOutPJPCoordSizeY.Count == 0) gui.m_VOutPJPCoordSizeY.Add(height);
+            if (gui.m_VOffsetWidth.Count == 0) gui.m_VOffsetWidth.Add(0);
+            if (gui.m_VOffsetHeight.Count == 0) gui.m_VOffsetHeight.Add(0);
+            if (gui.m_VFrontPrintSW.Count == 0) gui.m_VFrontPrintSW.Add(0);
+            if (frame.m_VWorkColorSpac.Count == 0) frame.m_VWorkColorSpac.Add(0);
+            if (source.m_VFullScan_Image_Valid_Size_W.Count == 0) source.m_VFullScan_Image_Valid_Size_W.Add(width);
+            if (source.m_VFullScan_Image_Valid_Size_H.Count == 0) source.m_VFullScan_Image_Valid_Size_H.Add(height);
+            if (source.m_VRotation_Angle.Count == 0) source.m_VRotation_Angle.Add(0);
+            if (source.m_VDataBit.Count == 0) source.m_VDataBit.Add(0);
         }
 
         /// <summary>The paper of print size 0 (C), 1 (P) or 2 (H) of the print channel.</summary>

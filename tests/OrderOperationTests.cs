@@ -1,0 +1,121 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Threading;
+using System.Xml.Linq;
+using Xunit;
+
+namespace Tests
+{
+    // A controller booted behind its licence check as the shared one is, with the order manager's status files
+    // switched on: OrderConfirm.txt in the install's Common\Data (003 StatusFileManagement.IsSettingFileExists), so
+    // at boot it starts watching <install>\LogExtern\OrderStatus\NF for order-start files (016 manageEZOM).
+    public class EzomController : IDisposable
+    {
+        public readonly XDisplay X = new XDisplay();
+        internal readonly ControllerRun Run;
+
+        public EzomController()
+        {
+            Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, ctl =>
+            {
+                string data = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(ctl)), "Common", "Data");
+                Directory.CreateDirectory(data);
+                File.WriteAllText(Path.Combine(data, "OrderConfirm.txt"), "");
+            });
+            Run.WaitWindow("^M5001 ", 180);
+        }
+
+        public void Dispose()
+        {
+            Run.Dispose();
+            X.Dispose();
+        }
+    }
+
+    // Issue 11, J13 and J20 on a controller of their own (EzomController): stop all from the operation screen, which
+    // only a key could undo, and the order manager's start file for an order the input-controller stand-in took in.
+    public class OrderOperationTests : IClassFixture<EzomController>
+    {
+        readonly ControllerRun run;
+
+        public OrderOperationTests(EzomController ezom)
+        {
+            run = ezom.Run;
+        }
+
+        [Fact]
+        public void Stop_all_on_the_operation_screen_pauses_the_printers_and_a_start_stays_behind_the_licence_check()
+        {
+            // The Start/Stop button (picStartStop, 922,131 in the window, looked up anew as Mono may remake the window;
+            // again after 10 s while not taken, as the screen takes clicks once the boot has enabled it): all output
+            // stops (016 WholeStateMachine EVENT_STOP_ALL_REQ_W), and the printer's output program is told to pause.
+            int from = run.RunLog().Length;
+            int paused = -1;
+            for (int i = 0; i < 150 && paused < 0; i++)
+            {
+                if (i % 50 == 0) run.Click(run.WaitWindow("^M5001 "), 922, 131);
+                Thread.Sleep(200);
+                paused = run.RunLog().IndexOf("POM[POM0] paused", from, StringComparison.Ordinal);
+            }
+            Assert.True(paused >= 0, "no pause\n" + run.RunLog());
+            // Start again: the USB key is absent, so attention 15001-1 instead of a start.
+            run.Click(run.WaitWindow("^M5001 "), 922, 131);
+            IpcJobs.WaitLog(run, "ErrorModule: attention 15001/1 answered FirstButton", paused);
+        }
+
+        // A customer's card for the input controller (ZENROTIX_INPUT_MEDIA), put in place whole; the order's ID once
+        // the judge program (PRM stand-in) has judged it.
+        static string TakeOrder(ControllerRun run, string card)
+        {
+            string made = Path.Combine(run.Home, card);
+            Directory.CreateDirectory(made);
+            using (Bitmap image = new Bitmap(64, 48))
+            {
+                image.Save(Path.Combine(made, "a.jpg"), ImageFormat.Jpeg);
+            }
+            int from = run.RunLog().Length;
+            Directory.Move(made, Path.Combine(run.Home, "InputMedia", card));
+            int at = IpcJobs.WaitLog(run, " (" + card + "): 1 frame(s)", from, 60);
+            string log = run.RunLog();
+            int start = log.LastIndexOf("InputController: order ", at, StringComparison.Ordinal) + "InputController: order ".Length;
+            string id = log.Substring(start, log.IndexOf(' ', start) - start);
+            IpcJobs.WaitLog(run, "PRM: judge end " + id, at, 60);
+            return id;
+        }
+
+        [Fact]
+        public void An_order_managers_start_file_restarts_the_order_and_its_status_file_is_updated()
+        {
+            string id = TakeOrder(run, "ezom1");
+            string status = Path.Combine(run.Home, "LogExtern", "OrderStatus");
+            string accept = Path.Combine(status, id + "_Accept.log");
+            // The order's status file as the order manager reads it (016 WholeStateMachine.MakeOrderStatusXML), once
+            // the controller's own one of the intake is gone; the order manager asks the start (OrderStatus 1).
+            for (int i = 0; i < 50 && File.Exists(accept); i++) Thread.Sleep(200);
+            File.WriteAllText(accept, "<?xml version=\"1.0\"?><OrderStateAdvice xml:space=\"preserve\"><BarCodeData>ezom1</BarCodeData>"
+                + "<FinishedTime>2030/01/01 12:00</FinishedTime><DevAll>1</DevAll><AcceptTime>2030/01/01 11:00</AcceptTime>"
+                + "<PayStatus>0</PayStatus><PrintNum>1</PrintNum><FASOutput>0</FASOutput><UsrCidFlg>0</UsrCidFlg>"
+                + "<OrderInfo xml:space=\"preserve\"><OrderID>" + id + "</OrderID><OrderPriority>9</OrderPriority>"
+                + "<OrderStatus>1</OrderStatus></OrderInfo></OrderStateAdvice>");
+            File.WriteAllText(Path.Combine(status, "NF", id + "_Start.xml"), "<?xml version=\"1.0\"?><Start/>");
+
+            // The start events reach the order's status change, which writes the order's priority into the file.
+            string priority = "9";
+            for (int i = 0; i < 150 && priority == "9"; i++)
+            {
+                Thread.Sleep(200);
+                try
+                {
+                    priority = XDocument.Load(accept).Root.Element("OrderInfo").Element("OrderPriority").Value;
+                }
+                catch (Exception)
+                {
+                    // written at that moment
+                }
+            }
+            Assert.NotEqual("9", priority);
+        }
+    }
+}
