@@ -2,24 +2,27 @@ extern alias ctl;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using Npgsql;
 using Xunit;
 using ctl::ZENROTIX.Controller.Common.XMLACC;
 using ctl::ZENROTIX.IPC;
 
 namespace Tests
 {
-    // Issue 11 J6, J10, J11, J21 on the controller booted behind its licence check: price sheets (the print program's
-    // reprint and media-copy requests, printed as Print_No 35000 on the printer of the channel's price-sheet paper).
+    // Issue 11 J10, J11 on the controller booted behind its licence check: price sheets (the print program's reprint
+    // and media-copy requests, printed as Print_No 35000 on the printer of the channel's price-sheet paper), test
+    // prints (Print_No 40000).
     [Collection("Booted controller")]
     public class MediaPriceTests
     {
-        const uint Reprint = 0xB30B, MediaCopy = 0xB30C;
-        const uint ReprintConfirm = 0x3C60, MediaCopyConfirm = 0x3C61;
+        internal const uint Reprint = 0xB30B, MediaCopy = 0xB30C;
+        internal const uint ReprintConfirm = 0x3C60, MediaCopyConfirm = 0x3C61;
         readonly BootedController b;
 
         public MediaPriceTests(BootedController b)
@@ -49,9 +52,9 @@ namespace Tests
         }
 
         // Sends a request as the print program does: the path of its XML file, with a trailing NUL.
-        void SendFile<T>(uint id, T request) where T : new()
+        internal static void SendFile<T>(ControllerRun run, uint id, T request) where T : new()
         {
-            string dir = Directory.CreateDirectory(Path.Combine(b.Run.Home, "PrintSheet")).FullName;
+            string dir = Directory.CreateDirectory(Path.Combine(run.Home, "PrintSheet")).FullName;
             string path = Path.Combine(dir, id.ToString("X") + "_" + Guid.NewGuid().ToString("N") + ".xml");
             byte[] xml;
             Assert.True(XmlAccess.XMLStruct2Mem(request, out xml));
@@ -65,29 +68,31 @@ namespace Tests
             client.EndMessageSend();
         }
 
-        string HotFolder { get { return Path.Combine(b.Ctl, "NHF", "POM0"); } }
-
-        // The job folders in the printer's hot folder now.
-        HashSet<string> Jobs()
+        // The job folders of the printer's hot folders (plain, _Urgent, _Fastest) of a controller (its install folder
+        // ctl) now, without the .cmd that the print-output stand-in gives a finished one.
+        internal static HashSet<string> Jobs(string ctl)
         {
-            return new HashSet<string>(Directory.Exists(HotFolder) ? Directory.GetDirectories(HotFolder).Select(Path.GetFileNameWithoutExtension) : new string[0]);
+            string nhf = Path.Combine(ctl, "NHF");
+            return new HashSet<string>(Directory.Exists(nhf) ? Directory.GetDirectories(nhf)
+                .SelectMany(Directory.GetDirectories).Select(j => Path.ChangeExtension(j, null)) : new string[0]);
         }
 
-        // The [Frame] values of a price-sheet frame (Print_No 35000) of a job that is not among the jobs given,
-        // once the printer's print-output stand-in has finished it (<job>.cmd), and its job folder.
-        Dictionary<string, string> PrintedSheet(HashSet<string> before, out string jobFolder, int seconds = 60)
+        // The [Frame] values of the frame numbered printNo (35000 price sheet, 40000 test print) of a job that is not
+        // among the jobs given, once the printer's print-output stand-in has finished it (<job>.cmd), and its job folder.
+        internal static Dictionary<string, string> Printed(ControllerRun run, string printNo, HashSet<string> before, out string jobFolder)
         {
-            for (int i = 0; i < seconds * 4; i++)
+            string nhf = Path.Combine(run.Home, "EZ_Controller", "Controller", "NHF");
+            for (int i = 0; i < 90 * 4; i++)
             {
-                foreach (string job in Directory.GetDirectories(HotFolder, "*.cmd"))
+                foreach (string job in Directory.Exists(nhf) ? Directory.GetDirectories(nhf).SelectMany(h => Directory.GetDirectories(h, "*.cmd")) : new string[0])
                 {
                     string frame = Path.Combine(job, "cmd_frame_0001.nhf");
-                    if (!before.Contains(Path.GetFileNameWithoutExtension(job)) && File.Exists(frame))
+                    if (!before.Contains(Path.ChangeExtension(job, null)) && File.Exists(frame))
                     {
                         Dictionary<string, string> values = File.ReadAllLines(frame)
                             .Select(l => l.Trim('\uFEFF')).Where(l => l.Contains("="))
                             .ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
-                        if (values["FrameNum"] == "35000")
+                        if (values["FrameNum"] == printNo)
                         {
                             jobFolder = job;
                             return values;
@@ -96,16 +101,16 @@ namespace Tests
                 }
                 Thread.Sleep(250);
             }
-            throw new TimeoutException("no price sheet printed\n" + b.Run.RunLog());
+            throw new TimeoutException("no print " + printNo + " printed\n" + run.RunLog());
         }
 
-        static Size ImageSize(string path)
+        internal static Size ImageSize(string path)
         {
             using (Image image = Image.FromFile(path)) return image.Size;
         }
 
-        [Fact]
-        public void Reprint_request_of_the_print_program_is_answered_and_its_sheet_printed_as_print_35000()
+        // The print program's reprint request for order 4711: two sheets.
+        internal static IPC_B30B ReprintRequest()
         {
             IPC_B30B request = new IPC_B30B();
             request.m_FIPC_Header.m_FMessageID = "0xB30B";
@@ -117,20 +122,26 @@ namespace Tests
             CPH_PrintCount prints = new CPH_PrintCount();
             prints.m_FC_PrintCount = 3;
             body.m_VCPH_PrintCount.Add(prints);
+            return request;
+        }
 
+        [Fact]
+        public void Reprint_request_of_the_print_program_is_answered_and_its_sheet_printed_as_print_35000()
+        {
+            IPC_B30B request = ReprintRequest();
             using (PeerIpc ipc = new PeerIpc(b.Run))
             {
                 ipc.Serve("PrintSheet", ReprintConfirm);
-                HashSet<string> before = Jobs();
-                SendFile(Reprint, request);
+                HashSet<string> before = Jobs(b.Ctl);
+                SendFile(b.Run, Reprint, request);
 
-                XElement confirm = ipc.Receive(ReprintConfirm);
+                XElement confirm = ipc.Receive(ReprintConfirm, 60);
                 Assert.NotNull(confirm);
                 Assert.Equal("0", confirm.Element("Result").Value);
                 Assert.Equal("4711", confirm.Element("OrderNo").Value);
 
                 string job;
-                Dictionary<string, string> sheet = PrintedSheet(before, out job);
+                Dictionary<string, string> sheet = Printed(b.Run, "35000", before, out job);
                 // two copies on the 8x10 paper; the format's length (PuFormatData.ini PRICE01: 178 mm)
                 Assert.Equal("2", sheet["RepeatNum"]);
                 Assert.Equal("8x10", sheet["PaperName"]);
@@ -155,17 +166,93 @@ namespace Tests
             using (PeerIpc ipc = new PeerIpc(b.Run))
             {
                 ipc.Serve("PrintSheet", MediaCopyConfirm);
-                HashSet<string> before = Jobs();
-                SendFile(MediaCopy, request);
+                HashSet<string> before = Jobs(b.Ctl);
+                SendFile(b.Run, MediaCopy, request);
 
-                XElement confirm = ipc.Receive(MediaCopyConfirm);
+                XElement confirm = ipc.Receive(MediaCopyConfirm, 60);
                 Assert.NotNull(confirm);
                 Assert.Equal("0", confirm.Element("Result").Value);
 
                 string job;
-                Dictionary<string, string> sheet = PrintedSheet(before, out job);
+                Dictionary<string, string> sheet = Printed(b.Run, "35000", before, out job);
                 Assert.Equal("3", sheet["RepeatNum"]);
                 Assert.Equal(new Size(2400, 2102), ImageSize(Path.Combine(job, sheet["FileName"])));
+            }
+        }
+
+        // J11: the judge operator's test print of a frame (order.ini TestPrint; the judge stand-in answers it with
+        // two patterns of 127 mm) printed as Print_No 40000 on the length of its patterns.
+        [Fact]
+        public void Test_print_of_a_judged_frame_is_printed_as_print_40000_on_the_length_of_its_patterns()
+        {
+            string card = Path.Combine(b.Run.Home, "T" + Guid.NewGuid().ToString("N").Substring(0, 7));
+            Directory.CreateDirectory(card);
+            using (Bitmap image = new Bitmap(320, 240))
+            {
+                image.Save(Path.Combine(card, "img1.jpg"), ImageFormat.Jpeg);
+            }
+            File.WriteAllText(Path.Combine(card, "order.ini"), "[Order]\r\nPrintChNo=2\r\nTestPrint=1\r\n");
+            HashSet<string> before = Jobs(b.Ctl);
+            Directory.Move(card, Path.Combine(b.Run.Home, "InputMedia", Path.GetFileName(card)));
+
+            string job;
+            Dictionary<string, string> print = Printed(b.Run, "40000", before, out job);
+            Assert.Equal("8x10", print["PaperName"]);
+            Assert.Equal("254", print["PaperLength"]);
+            // 203.2 mm x 254 mm at 300 dpi
+            Assert.Equal(new Size(2400, 3000), ImageSize(Path.Combine(job, print["FileName"])));
+        }
+    }
+
+    // Issue 11 J21 (Click data) on a controller of its own booted behind its licence check as the shared one is
+    // (Click is a setting read at the boot), not beside the shared one: a controller's boot ends the print-output
+    // programs left running, the shared one's too.
+    public class MediaPriceOwnControllerTests
+    {
+        // J21: with Click on (eNET's ClientSetting.inf [Output] Value bit 8, at the registry's Zenrotix-eNET
+        // SettingDir), a printed price sheet is entered in the Click table.
+        [Fact]
+        public void A_printed_price_sheet_is_entered_in_the_Click_table_when_Click_is_on()
+        {
+            using (XDisplay x = new XDisplay())
+            using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", null, ctl =>
+            {
+                string home = Path.GetDirectoryName(Path.GetDirectoryName(ctl));
+                string key = Directory.CreateDirectory(Path.Combine(home, "registry", "LocalMachine", "software", "talnovex", "zenrotix-enet")).FullName;
+                string eNet = Directory.CreateDirectory(Path.Combine(home, "eNET")).FullName;
+                File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"SettingDir\"\ntype=\"string\">" + eNet + "</value>\n</values>\n");
+                File.WriteAllText(Path.Combine(eNet, "ClientSetting.inf"), "[Output]\r\nValue=8\r\n");
+            }))
+            using (PeerIpc ipc = new PeerIpc(run))
+            {
+                run.WaitWindow("^M5001 ", 180);
+                ipc.Serve("PrintSheet", MediaPriceTests.ReprintConfirm);
+                HashSet<string> before = MediaPriceTests.Jobs(Path.Combine(run.Home, "EZ_Controller", "Controller"));
+                MediaPriceTests.SendFile(run, MediaPriceTests.Reprint, MediaPriceTests.ReprintRequest());
+                string job;
+                MediaPriceTests.Printed(run, "35000", before, out job);
+
+                using (NpgsqlConnection conn = new NpgsqlConnection("Host=localhost;Port=5432;Database=db_talmevexCtrl;Username=postgres;Pooling=false"))
+                {
+                    conn.Open();
+                    using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT paper_name, print_repeat FROM tbl_print_info_for_click WHERE order_no_disp = '00004711'", conn))
+                    {
+                        for (int i = 0; i < 40; i++)
+                        {
+                            using (NpgsqlDataReader row = cmd.ExecuteReader())
+                            {
+                                if (row.Read())
+                                {
+                                    Assert.Equal("8x10", row.GetString(0));
+                                    Assert.Equal(2, row.GetInt32(1));
+                                    return;
+                                }
+                            }
+                            Thread.Sleep(500);
+                        }
+                    }
+                }
+                Assert.True(false, "no Click row\n" + run.RunLog());
             }
         }
     }

@@ -156,6 +156,7 @@ int renveRex_GetInfo(const char *service, T_NKPB_MEDIAOUTINFO *info)
     }
     memset(info, 0, sizeof *info);
     snprintf(info->szServiceName, sizeof info->szServiceName, "%s", service);
+    info->nDevice = 2;             /* CD-R (NKPB_EMODev_CDR) */
     info->usQuality = 90;
     info->usSize = 3;              /* 1/1 */
     info->usPrnSize = 3;
