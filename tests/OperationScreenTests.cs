@@ -1,0 +1,259 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Npgsql;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 14: the operation screen (022) of the booted controller, clicked as an operator does. Positions are those
+    // of the screen's layout (proOperationFrm.resx): Function 344,8; Completed 176,8; the first order row at the top of
+    // the list (8,56); on the Completed page reorder 876,170, delete 876,315, order information 876,365. The lists also
+    // hold the orders of the collection's other tests.
+    [Collection("Booted controller")]
+    public class OperationScreenTests
+    {
+        readonly BootedController booted;
+        readonly ControllerRun run;
+
+        public OperationScreenTests(BootedController booted)
+        {
+            this.booted = booted;
+            run = booted.Run;
+        }
+
+        // A customer's card for the input-controller stand-in; returns once the judge program has judged its order.
+        void TakeOrder(string card)
+        {
+            string made = Path.Combine(run.Home, card);
+            Directory.CreateDirectory(made);
+            using (Bitmap image = new Bitmap(64, 48))
+            {
+                image.Save(Path.Combine(made, "a.jpg"), ImageFormat.Jpeg);
+            }
+            int from = run.RunLog().Length;
+            Directory.Move(made, Path.Combine(run.Home, "InputMedia", card));
+            int at = IpcJobs.WaitLog(run, " (" + card + "): 1 frame(s)", from, 60);
+            IpcJobs.WaitLog(run, "PRM: judge end ", at, 60);
+        }
+
+        // The start-of-day check that the boot shows when the printers have answered first (ControllerConfig.xml
+        // DispStartingCheck) holds the screen until it is closed, as an operator does.
+        void CloseStartOfDayCheck()
+        {
+            if (run.Find("^Start-of-day Check$").Count > 0 && run.Find("^Exit Application$").Count == 0)
+            {
+                foreach (string close in run.Find("^Close$")) run.Click(close);
+            }
+        }
+
+        // The Function menu (again until it opens: the screen takes clicks once the boot has enabled it, and none
+        // while a setting-module session runs).
+        void Function()
+        {
+            for (int i = 0; i < 30 && run.Find("^Exit Application$").Count == 0; i++)
+            {
+                CloseStartOfDayCheck();
+                run.Click(booted.OperationScreen, 370, 25);
+                for (int j = 0; j < 15 && run.Find("^Exit Application$").Count == 0; j++) Thread.Sleep(200);
+            }
+        }
+
+        // The Completed page, the first finished order selected and a button of the page pressed until the dialog
+        // with the given window opens (a click on the screen while the dialog comes up would open it once more after
+        // it closes): order information 876,365 (its Back), reorder 876,170.
+        void OpenForFinishedOrder(int x, int y, string window)
+        {
+            CloseStartOfDayCheck();
+            run.Click(booted.OperationScreen, 256, 28);
+            for (int i = 0; i < 12 && run.Find(window).Count == 0; i++)
+            {
+                run.Click(booted.OperationScreen, 300, 75);
+                run.Click(booted.OperationScreen, x, y);
+                for (int j = 0; j < 25 && run.Find(window).Count == 0; j++) Thread.Sleep(200);
+            }
+        }
+
+        void OpenFinishedOrderInformation()
+        {
+            OpenForFinishedOrder(896, 385, "^Back$");
+        }
+
+        // The newest window of this name (X window ids grow).
+        string Newest(string regex)
+        {
+            run.WaitWindow(regex, 10);
+            return run.Find(regex).OrderBy(long.Parse).Last();
+        }
+
+        // The names of the windows on the screen, one a line.
+        string Names()
+        {
+            return TestSupport.Xdo(booted.X.Display, "search --onlyvisible --name . getwindowname %@");
+        }
+
+        [Fact]
+        public void A_finished_order_is_listed_and_its_information_opens()
+        {
+            TakeOrder("screen1");
+            OpenFinishedOrderInformation();
+            run.Click(run.WaitWindow("^Back$", 5));
+            for (int i = 0; i < 25 && run.Find("^Back$").Count > 0; i++) Thread.Sleep(200);
+            Assert.Empty(run.Find("^Back$"));
+        }
+
+        [Fact]
+        public void The_pick_out_wizard_asks_an_existing_folder_then_the_format_and_the_names()
+        {
+            TakeOrder("screen2");
+            OpenFinishedOrderInformation();
+            run.Click(run.WaitWindow("^Take Out Images$", 5), 20, 15);
+            // The folder box, below the page's title (CPickOutWizardDirPage).
+            string title = run.WaitWindow("^Destination Folder$", 10);
+            Action<string> folder = text =>
+            {
+                run.Click(title, 232, 144);
+                TestSupport.Xdo(booted.X.Display, "key ctrl+a");
+                TestSupport.Xdo(booted.X.Display, "type --delay 10 \"" + text + "\"");
+                run.Click(run.WaitWindow("^Next >$", 5));
+            };
+            folder(Path.Combine(run.Home, "no-such-folder"));
+            Thread.Sleep(1000);
+            Assert.Empty(run.Find("^Image Format$"));
+            folder(run.Home);
+            run.WaitWindow("^Image Format$", 10);
+            run.Click(run.WaitWindow("^Next >$", 5));
+            run.WaitWindow("^Controller file names$", 10);
+            run.Click(run.WaitWindow("^Next >$", 5));
+            // The summary page names the choices; Cancel leaves the order as it is.
+            run.WaitWindow("^Ready$", 10);
+            Assert.Contains("\n" + run.Home + "\n", "\n" + Names() + "\n");
+            Assert.Contains("\nJPEG\n", "\n" + Names() + "\n");
+            run.Click(run.WaitWindow("^Cancel$", 5));
+            for (int i = 0; i < 25 && run.Find("^Ready$").Count > 0; i++) Thread.Sleep(200);
+            Assert.Empty(run.Find("^Ready$"));
+            run.Click(run.WaitWindow("^Back$", 5));
+        }
+
+        [Fact]
+        public void The_management_tool_is_refused_by_the_operator_password_and_the_tools_open()
+        {
+            int from = run.RunLog().Length;
+            Function();
+            run.Click(run.WaitWindow("^Management Tool$", 5), 20, 15);
+            // The shortcut F11, F9 asks the same password; F11, F4 (processing results) asks none (ShortCutSettings.xml).
+            Action<string> shortcut = key =>
+            {
+                run.Click(booted.OperationScreen, 600, 650);
+                TestSupport.Xdo(booted.X.Display, "keydown F11 " + key);
+                TestSupport.Xdo(booted.X.Display, "keyup " + key + " F11");
+            };
+            shortcut("F9");
+            Thread.Sleep(3000);
+            shortcut("F4");
+            IpcJobs.WaitLog(run, "SettingModule: started 512900", from, 60);
+            Function();
+            run.Click(run.WaitWindow("^Tools$", 5), 20, 15);
+            IpcJobs.WaitLog(run, "SettingModule: started 510500", from, 60);
+            Assert.DoesNotContain("SettingModule: started 510000", run.RunLog().Substring(from));
+        }
+
+        [Fact]
+        public void Daily_setup_starts_the_printers_maintenance_application()
+        {
+            int from = run.RunLog().Length;
+            Function();
+            run.Click(run.WaitWindow("^Daily Setup$", 5), 20, 15);
+            // Screen 98, service level 129, 127.0.0.1 as one number with its octets reversed.
+            IpcJobs.WaitLog(run, "MaintenanceApp: started 98 129 16777343 /IF=", from, 60);
+        }
+
+        [Fact]
+        public void The_print_channel_list_shows_the_channels_and_its_column_setup_opens()
+        {
+            TakeOrder("screen3");
+            OpenForFinishedOrder(940, 190, "^Change Print Channel$");
+            int from = run.RunLog().Length;
+            run.Click(run.WaitWindow("^Change Print Channel$", 5));
+            run.WaitWindow("^Print Channel List$", 20);
+            run.Click(run.WaitWindow("^Column Settings$", 10));
+            run.WaitWindow("^List Columns$", 10);
+            // The list is filled from Normal_PCH.xml (channel colours included) without a fault.
+            Assert.DoesNotContain("ThreadException", run.RunLog().Substring(from));
+            // Cancel the column setup, the channel list and the reorder.
+            for (int i = 0; i < 3; i++)
+            {
+                run.Click(Newest("^Cancel$"));
+                Thread.Sleep(1000);
+            }
+            Assert.Empty(run.Find("^Change Print Channel$"));
+        }
+    
+        // How many orders the input-controller stand-in has handed to this run are still in the database.
+        int OrdersInDatabase()
+        {
+            string[] ids = Regex.Matches(run.RunLog(), "InputController: order (\\d+) ").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            using (NpgsqlConnection conn = new NpgsqlConnection("Host=localhost;Port=5432;Database=db_talmevexCtrl;Username=postgres;Pooling=false"))
+            {
+                conn.Open();
+                using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT count(*) FROM tbl_orderdata WHERE order_id = ANY(@ids)", conn))
+                {
+                    cmd.Parameters.AddWithValue("ids", ids);
+                    return Convert.ToInt32(cmd.ExecuteScalar());
+                }
+            }
+        }
+
+        [Fact]
+        public void Deleting_a_finished_order_asks_first_and_removes_it()
+        {
+            TakeOrder("screen4");
+            OpenFinishedOrderInformation();
+            run.Click(run.WaitWindow("^Back$", 5));
+            Thread.Sleep(1000);
+            int before = OrdersInDatabase();
+            int from = run.RunLog().Length;
+            // The order selected above; Delete (876,315) asks with attention 10001, the error module's stand-in confirms.
+            run.Click(booted.OperationScreen, 940, 335);
+            IpcJobs.WaitLog(run, "ErrorModule: attention 10001/0 answered FirstButton", from, 30);
+            for (int i = 0; i < 100 && OrdersInDatabase() == before; i++) Thread.Sleep(200);
+            Assert.Equal(before - 1, OrdersInDatabase());
+        }
+    
+        [Fact]
+        public void Searching_the_finished_orders_keeps_only_those_matching_the_keyword()
+        {
+            TakeOrder("screen5");
+            // On the Completed page: the keyword box 876,470, Search 876,500, Clear 944,500 (back to all finished
+            // orders); whether the first row of the list found opens its information.
+            Func<string, bool> search = keyword =>
+            {
+                CloseStartOfDayCheck();
+                run.Click(booted.OperationScreen, 256, 28);
+                run.Click(booted.OperationScreen, 974, 516);
+                run.Click(booted.OperationScreen, 940, 482);
+                TestSupport.Xdo(booted.X.Display, "key End");
+                TestSupport.Xdo(booted.X.Display, "key --repeat 30 BackSpace");
+                TestSupport.Xdo(booted.X.Display, "type --delay 10 " + keyword);
+                run.Click(booted.OperationScreen, 906, 516);
+                Thread.Sleep(1000);
+                run.Click(booted.OperationScreen, 300, 75);
+                run.Click(booted.OperationScreen, 896, 385);
+                for (int j = 0; j < 20 && run.Find("^Back$").Count == 0; j++) Thread.Sleep(200);
+                if (run.Find("^Back$").Count == 0) return false;
+                run.Click(run.WaitWindow("^Back$", 5));
+                for (int j = 0; j < 25 && run.Find("^Back$").Count > 0; j++) Thread.Sleep(200);
+                return true;
+            };
+            Assert.False(search("no-such-order"));
+            bool found = false;
+            for (int i = 0; i < 5 && !found; i++) found = search("screen5");
+            Assert.True(found);
+            run.Click(booted.OperationScreen, 974, 516);
+        }
+    }
+}
