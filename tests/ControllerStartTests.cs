@@ -101,11 +101,38 @@ namespace Tests
             lock (output) return output.ToString();
         }
 
-        // The log of this name that the controller writes into its data folder.
+        // The log of this name that the controller writes into its data folder, then the lines it still holds in
+        // memory: 014 keeps each log in a mapped buffer (under Mono a deleted file of the run's temporary folder)
+        // that reaches the file only when full or at the end, read here through /proc.
         public string Log(string name)
         {
             string data = Path.Combine(Home, "EZ_Controller", "Controller", "data");
-            return string.Concat(Directory.GetFiles(data, name + "_*.log").Select(File.ReadAllText));
+            string log = string.Concat(Directory.GetFiles(data, name + "_*.log").Select(File.ReadAllText));
+            string buffer = Path.Combine(Home, "tmpdir", "mono.anonmap.");
+            foreach (string pid in Directory.GetDirectories("/proc").Where(d => char.IsDigit(Path.GetFileName(d)[0])))
+            {
+                try
+                {
+                    foreach (string map in File.ReadAllLines(pid + "/maps").Where(l => l.Contains(buffer)))
+                    {
+                        string[] range = map.Substring(0, map.IndexOf(' ')).Split('-');
+                        long from = Convert.ToInt64(range[0], 16);
+                        byte[] bytes = new byte[Convert.ToInt64(range[1], 16) - from];
+                        using (FileStream mem = new FileStream(pid + "/mem", FileMode.Open, FileAccess.Read))
+                        {
+                            mem.Seek(from, SeekOrigin.Begin);
+                            mem.Read(bytes, 0, bytes.Length);
+                        }
+                        string text = Encoding.UTF8.GetString(bytes).Replace("\0", "");
+                        if (text.Contains("[" + name + " ")) log += text;
+                    }
+                }
+                catch (Exception)
+                {
+                    // A process that ended meanwhile.
+                }
+            }
+            return log;
         }
 
         // Whether the controller's own IPC name was ever served in this run (MainControl serves it).
