@@ -29,7 +29,8 @@
 # served by OtherModules), and the InstallPath of the management tool, BrilanixLinker, whose presence the
 # Function menu checks before it asks for the setting module: no program of its own here, it names the setting
 # module's stand-in; and the IpcName of the price-sheet print program (PrintSheet), to which the controller
-# answers its reprint and media-copy requests (0xB30B, 0xB30C).
+# answers its reprint and media-copy requests (0xB30B, 0xB30C); and, served by OtherModules, the IpcName of the
+# front end (FEP, 0x3255 at a reorder) and of the print-queue manager (PrintQueueManager, 0x3253/0x3254 print counts).
 # Then starts the stand-ins that run before the controller (the error module, which the boot waits for, the
 # helper, the scanner control of one-pass scanning and OtherModules), runs the program from Bin (so it needs no
 # change of the working folder), ends the stand-ins it started and returns the program's exit code. The
@@ -98,6 +99,8 @@ values "common/zenrotixhelper/installinfo" InstallPath string "$home/common/Zenr
 values "operation/installinfo" IpcName string Operation
 values "outputwatch/installinfo" IpcName string OutputWatch
 values "printsheet/installinfo" IpcName string PrintSheet
+values "fep/installinfo" IpcName string FEP
+values "printqueuemanager/installinfo" IpcName string PrintQueueManager
 values "brilanixlinker/installinfo" InstallPath string "$bin/SettingModule/SettingModule.exe"
 # The maintenance application of the printer's software (allPrinterInfo.xml Soft_Info), under ControllerConfig.xml
 # MaintenanceAppli Registry (SOFTWARE\Talnovex\Maintenance\): its stand-in.
@@ -108,7 +111,7 @@ start_peers() {
     mono "$bin/ErrorModule/ErrorModule.exe" & peers+=($!)
     mono "$bin/ZenrotixHelper/ZenrotixHelper.exe" & peers+=($!)
     mono "$bin/Scanner/Scanner.exe" & peers+=($!)
-    mono "$bin/OtherModules/OtherModules.exe" Operation OutputWatch & peers+=($!)
+    mono "$bin/OtherModules/OtherModules.exe" Operation OutputWatch FEP PrintQueueManager & peers+=($!)
 }
 stop_peers() {
     local pid

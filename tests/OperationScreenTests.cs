@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -254,6 +255,62 @@ namespace Tests
             for (int i = 0; i < 5 && !found; i++) found = search("screen5");
             Assert.True(found);
             run.Click(booted.OperationScreen, 974, 516);
+        }
+
+        // The colour of a point of the operation screen (ImageMagick's text form).
+        string Pixel(string screen, int x, int y)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("import", "-window " + screen + " -crop 1x1+" + x + "+" + y + " txt:-");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.EnvironmentVariables["DISPLAY"] = booted.X.Display;
+            using (Process p = Process.Start(info))
+            {
+                string text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return text;
+            }
+        }
+
+        // Issue 11 J13: Start/Pause (876,170) on the In process page (8,8) for the first order of the list. The input
+        // controller's orders come listed as stopped (016 O.15, Order_Operation 0), so a first press restarts the order
+        // (PP_START_BTN), the second pauses it (PP_STOP_BTN + SCAN_PAUSEPROCESSING: judge held, print interrupted, the
+        // buttons given back with 0x0015) and the third restarts it, after which it is judged and printed.
+        [Fact]
+        public void Start_pause_holds_the_selected_order_and_a_second_press_lets_it_print()
+        {
+            string card = Path.Combine(run.Home, "pause1");
+            Directory.CreateDirectory(card);
+            for (int i = 0; i < 2; i++)
+            {
+                using (Bitmap image = new Bitmap(320, 240)) image.Save(Path.Combine(card, "a" + i + ".jpg"), ImageFormat.Jpeg);
+            }
+            File.WriteAllText(Path.Combine(card, "order.ini"), "[Order]\r\nPrintChNo=2\r\n");
+            CloseStartOfDayCheck();
+            run.Click(booted.OperationScreen, 88, 28);
+            int from = run.RunLog().Length;
+            Directory.Move(card, Path.Combine(run.Home, "InputMedia", "pause1"));
+            string screen = null;
+            Action press = () =>
+            {
+                run.Click(screen, 300, 75);
+                run.Click(screen, 940, 190);
+            };
+            int at = IpcJobs.WaitLog(run, " (pause1): ", from, 60);
+            // Pressed as soon as the order's row is drawn on the list (black while empty): the pause must come before
+            // the judge loop takes the order (W.6 JUDGE__EVENT_IN_PROCESS_ORDER_PAUSE_WHOLE keeps it taken, and the
+            // restart then leaves it unjudged).
+            screen = booted.OperationScreen;
+            for (int i = 0; i < 50 && Pixel(screen, 300, 75).Contains("black"); i++) Thread.Sleep(100);
+            press();
+            Thread.Sleep(500);
+            press();
+            Thread.Sleep(15000);
+            Assert.DoesNotContain(" ended, status 0", run.RunLog().Substring(at));
+            at = run.RunLog().Length;
+            screen = booted.OperationScreen;
+            press();
+            IpcJobs.WaitLog(run, " ended, status 0", at, 60);
         }
     }
 }

@@ -34,15 +34,18 @@ namespace Tests
         }
     }
 
-    // Issue 11, J13 and J20 on a controller of their own (EzomController): stop all from the operation screen, which
-    // only a key could undo, and the order manager's start file for an order the input-controller stand-in took in.
+    // Issue 11, J12, J13 and J20 on a controller of their own (EzomController): stop all from the operation screen, which
+    // only a key could undo, the order manager's start file for an order the input-controller stand-in took in, a
+    // reorder from the Completed page, and the print counts each judged order reports.
     public class OrderOperationTests : IClassFixture<EzomController>
     {
         readonly ControllerRun run;
+        readonly string display;
 
         public OrderOperationTests(EzomController ezom)
         {
             run = ezom.Run;
+            display = ezom.X.Display;
         }
 
         [Fact]
@@ -116,6 +119,46 @@ namespace Tests
                 }
             }
             Assert.NotEqual("9", priority);
+        }
+
+        [Fact]
+        public void A_judged_orders_print_counts_go_to_the_print_queue_manager()
+        {
+            // On each judge end the order's print counts (0x3253, 016 OrderStateMachine CountCPH) go to the receiver
+            // of the screen's print counts (0x3254), served here by the OtherModules stand-in; before, to the
+            // controller itself, which takes no 0x3253.
+            int from = run.RunLog().Length;
+            TakeOrder(run, "cph1");
+            IpcJobs.WaitLog(run, "OtherModules: dropped 0x3253 on PrintQueueManager", from, 30);
+        }
+
+        [Fact]
+        public void A_reorder_from_the_completed_list_is_told_to_the_front_end()
+        {
+            // Issue 11, J12: a finished order reordered as an operator does: the Completed page (256,28), its first
+            // order (300,75), Reprint (940,190), Take Out Images into the install folder, Finish (022
+            // EnqueueResultReorder). The reorder management (016 WholeStateMachine.2.2) tells the front end (0x3255,
+            // served by OtherModules as FEP).
+            TakeOrder(run, "reorder1");
+            run.Click(run.WaitWindow("^M5001 "), 256, 28);
+            for (int i = 0; i < 12 && run.Find("^Take Out Images$").Count == 0; i++)
+            {
+                run.Click(run.WaitWindow("^M5001 "), 300, 75);
+                run.Click(run.WaitWindow("^M5001 "), 940, 190);
+                for (int j = 0; j < 25 && run.Find("^Take Out Images$").Count == 0; j++) Thread.Sleep(200);
+            }
+            int from = run.RunLog().Length;
+            run.Click(run.WaitWindow("^Take Out Images$", 5), 20, 15);
+            run.Click(run.WaitWindow("^Destination Folder$", 10), 232, 144);
+            TestSupport.Xdo(display, "key ctrl+a");
+            TestSupport.Xdo(display, "type --delay 10 \"" + run.Home + "\"");
+            foreach (string page in new[] { "^Image Format$", "^Controller file names$", "^Ready$" })
+            {
+                run.Click(run.WaitWindow("^Next >$", 5));
+                run.WaitWindow(page, 10);
+            }
+            run.Click(run.WaitWindow("^Finish$", 5));
+            IpcJobs.WaitLog(run, "OtherModules: dropped 0x3255 on FEP", from, 30);
         }
     }
 }

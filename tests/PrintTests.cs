@@ -12,7 +12,7 @@ namespace Tests
     // Issues 11 and 15, J5 on the controller booted behind its licence check: a customer's card with prints on
     // (order.ini PrintChNo=2) taken by the input controller stand-in, judged on the PRM stand-in, its print images
     // made (024), handed to the printer's hot folder (023 OutDevice4TalmevexPrinter) and printed by the print-output
-    // stand-in (stubs/POM), whose notices end the order's printing and count its prints.
+    // stand-in (stubs/POM), whose notices end the order's printing and count its prints. J7: the same with an index print.
     [Collection("Booted controller")]
     public class PrintTests
     {
@@ -25,10 +25,10 @@ namespace Tests
 
         // A card of two JPEGs on print channel 2 and the order.ini lines given, moved whole into ZENROTIX_INPUT_MEDIA;
         // its name (Order_No_Disp) and the order ID the input controller gives it.
-        string Card(string ini, out string name)
+        internal static string Card(ControllerRun run, string ini, out string name, int channel = 2)
         {
             name = "P" + Guid.NewGuid().ToString("N").Substring(0, 7);
-            string made = Directory.CreateDirectory(Path.Combine(b.Run.Home, name)).FullName;
+            string made = Directory.CreateDirectory(Path.Combine(run.Home, name)).FullName;
             for (int i = 1; i <= 2; i++)
             {
                 using (Bitmap image = new Bitmap(320, 240))
@@ -37,11 +37,11 @@ namespace Tests
                     image.Save(Path.Combine(made, "img" + i + ".jpg"), ImageFormat.Jpeg);
                 }
             }
-            File.WriteAllText(Path.Combine(made, "order.ini"), "[Order]\r\nPrintChNo=2\r\n" + ini);
-            int from = b.Run.RunLog().Length;
-            Directory.Move(made, Path.Combine(b.Run.Home, "InputMedia", name));
-            int at = IpcJobs.WaitLog(b.Run, " (" + name + "): ", from);
-            string log = b.Run.RunLog();
+            File.WriteAllText(Path.Combine(made, "order.ini"), "[Order]\r\nPrintChNo=" + channel + "\r\n" + ini);
+            int from = run.RunLog().Length;
+            Directory.Move(made, Path.Combine(run.Home, "InputMedia", name));
+            int at = IpcJobs.WaitLog(run, " (" + name + "): ", from);
+            string log = run.RunLog();
             int id = log.LastIndexOf("order ", at, StringComparison.Ordinal) + 6;
             return log.Substring(id, at - id);
         }
@@ -58,7 +58,7 @@ namespace Tests
         {
             for (int i = 0; i < seconds * 4; i++)
             {
-                foreach (string job in Jobs().Where(j => j.EndsWith(".cmd") && !before.Contains(Path.ChangeExtension(j, null))))
+                foreach (string job in Jobs().Where(j => j.EndsWith(".cmd") && !before.Select(o => Path.ChangeExtension(o, null)).Contains(Path.ChangeExtension(j, null))))
                 {
                     if (File.Exists(Path.Combine(job, "cmd_frame_0001.nhf")) && Lines(job, "cmd_frame_0001.nhf").Contains("FrameNum=1")) return job;
                 }
@@ -96,7 +96,7 @@ namespace Tests
         {
             string[] before = Jobs();
             string name;
-            string id = Card("", out name);
+            string id = Card(b.Run, "", out name);
 
             // Once its print images are made the order's job goes to the printer's hot folder, where the print-output
             // stand-in prints it and reports it ended.
@@ -119,6 +119,24 @@ namespace Tests
             Assert.Equal("Paper 8x10 2, Printer Local Printer 2", Counters(id, "Paper 8x10 2, Printer Local Printer 2"));
         }
 
+        // J7: on print channel 3 (index printing on, layout INDEX1 of FixIDX.ini) the piece's index (Print_No 20000, O.8
+        // makeIndexPrintInfo) is made of the frames' thumbnails (024 CompositeImage.IndexPrint) and printed with the order.
+        [Fact]
+        public void J7_an_index_print_of_the_piece_is_made_and_printed_with_the_order()
+        {
+            string[] before = Jobs();
+            string name;
+            string id = Card(b.Run, "", out name, 3);
+            string job = Printed(before);
+            IpcJobs.WaitLog(b.Run, "POM[POM0] job " + Path.GetFileNameWithoutExtension(job) + " ended, status 0");
+            string[] index = Lines(job, "cmd_frame_0003.nhf");
+            Assert.Contains("FrameNum=20000", index);
+            Assert.Contains("PaperName=8x10", index);
+            using (Image printed = Image.FromFile(Path.Combine(job, index.First(l => l.StartsWith("FileName=")).Substring(9))))
+                Assert.Equal(2400, printed.Width);
+            Assert.Equal("Paper 8x10 3, Printer Local Printer 3", Counters(id, "Paper 8x10 3, Printer Local Printer 3"));
+        }
+
         // A printed order gives up its places among the orders whose print images are being made and those being
         // printed (two each, WholeStateMachine.47 MaxPrintImage, MaxPrintCount): three orders taken at once all print.
         [Fact]
@@ -126,8 +144,36 @@ namespace Tests
         {
             string[] before = Jobs();
             string name;
-            for (int i = 0; i < 3; i++) Card("", out name);
+            for (int i = 0; i < 3; i++) Card(b.Run, "", out name);
             for (int i = 0; i < 3; i++) before = before.Concat(new[] { Path.ChangeExtension(Printed(before), null) }).ToArray();
+        }
+    }
+
+    // J9, issue 11, on a controller of its own booted behind its licence check, whose install has the label printer
+    // (Config.xml Label_Printer_Settings IsLabelPrinter 1, and the option's registry key QSS-32_33\OptionInfo\
+    // LabelPrinter): a printed order is registered with the label-printer library (016 CLabelPrinterOutput, stand-in
+    // stubs/LabelPrinterOutput) and its label, the order's prints, printed once.
+    public class OrderLabelTests
+    {
+        [Fact]
+        public void J9_an_order_label_with_the_orders_prints_goes_to_the_label_printer()
+        {
+            using (XDisplay x = new XDisplay())
+            using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", prepare: ctl =>
+            {
+                string config = Path.Combine(ctl, "data", "Settings", "Config.xml");
+                Directory.CreateDirectory(Path.GetDirectoryName(config));
+                File.WriteAllText(config, File.ReadAllText(Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Settings", "Config.xml"))
+                    .Replace("<Operator_Selections xml:space=\"preserve\">", "<Operator_Selections xml:space=\"preserve\"><Label_Printer_Settings><IsLabelPrinter>1</IsLabelPrinter>"
+                        + "<Label_PrinterName>Label</Label_PrinterName><Label_PaperName>Roll</Label_PaperName></Label_Printer_Settings>"));
+                Directory.CreateDirectory(Path.Combine(ctl, "..", "..", "registry", "LocalMachine", "software", "talnovex", "qss-32_33", "optioninfo", "labelprinter"));
+            }))
+            {
+                run.WaitWindow("^M5001 ", 180);
+                string name;
+                string id = PrintTests.Card(run, "", out name);
+                IpcJobs.WaitLog(run, "LabelPrinterOutput: label of order " + id + " (" + name + ") on Label, paper Roll: 8x10 x2\n", 0, 60);
+            }
         }
     }
 }

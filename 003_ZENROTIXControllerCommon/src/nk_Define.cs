@@ -91,7 +91,8 @@ namespace ZENROTIX.Controller.Common
 		ZENROTIX_HELPER = HELPER,
 		MAIN_CONTROLLER = HELPER,
 		MANAGE_ORDER = CONTROLLER,
-		manageOrder = CONTROLLER,
+		// 0x3253 (016 CountCPH, an order's print counts) goes to the receiver of 0x3254 (022, the print counts).
+		manageOrder = CTRLPRINTQUEMANAGECONTROLLER,
 		eRegAcc_Controller = SETTING,
 		F_PIXOLOGY_ORDER = PIXOLOGY,
 		/// <summary>

@@ -22,9 +22,10 @@
  * <Order_ID>.i\Command_order.XML, then one frame folder <piece>_<frame>.r per image with the image and its
  * Command_Frame.xml, then Complete.xml. A frame folder holds the image, its full-scan image (a copy, <name>_F)
  * and its thumbnail (<name>_T.jpg, JPEG of at most 160 pixels a side), named with their sizes in the frame's
- * Original_Image_Source; its Input_Media_Type is a media card (no film attribute), its judge mode 3 (each frame
- * judged on the judge program, PRM). A taken media folder is
- * renamed *.done, a refused one *.err.
+ * Original_Image_Source (the thumbnail's also as its work-image PJP size); its Input_Media_Type is a media card
+ * (no film attribute), its judge mode 3 (each frame judged on the judge program, PRM). A channel with index
+ * printing on (Index_Print_Setting OutIndexSw 1) gives the piece and each frame the Index_Info of its media-card
+ * index (Index_Media), launched, OutIndexCount times. A taken media folder is renamed *.done, a refused one *.err.
  * Requests: 0x3252 (an order set at the POS) is answered 0x2352, Result 0 when its print channel exists,
  * else 1; 0x3230 (workgroup sub-order) is logged: the orders here have no sub-orders.
  * The program ends once the controller is gone.
@@ -223,6 +224,21 @@ namespace ZENROTIX.Stubs.InputController
             piece.m_FFrame_Amount = (uint)images.Count;
             piece.m_FJudgeMode = JUDGE_MODE;
             order.m_VPiece_Info.Add(piece);
+            Index_Print_Setting indexSetting = channel.m_FIndex_Print_Setting;
+            Index_Info index = null;
+            if (indexSetting.m_FOutIndexSw == 1)
+            {
+                // The channel prints an index of the piece (a media card's index layout and paper), its count of
+                // times; the piece's frames carry it too.
+                index = new Index_Info();
+                index.m_FOutIndexSw = 1;
+                index.m_VIndexLaunch.Add(1);
+                index.m_VIndexRept.Add(indexSetting.m_FOutIndexCount > 0 ? indexSetting.m_FOutIndexCount : 1);
+                index.m_VIndex_Name.AddRange(indexSetting.m_FIndex_Media.m_VIndex_Name);
+                index.m_VIndex_ID.Add(indexSetting.m_FIndex_Media.m_FIndex_ID);
+                index.m_VPaper_Type_No.Add(indexSetting.m_FIndex_Media.m_FPaper_Type_No);
+                piece.m_VIndex_Info.Add(index);
+            }
             // Its media output: to the publisher's service named by Media, once, not launched; none without. Its
             // order label is off.
             MediaOut_Info mediaOut = new MediaOut_Info();
@@ -275,14 +291,22 @@ namespace ZENROTIX.Stubs.InputController
                 source.m_VFullScan_Image_Path.Add(Path.GetFullPath(Path.Combine(frameFolder, fullScanName)));
                 source.m_VFullScan_Image_Size_W.Add((uint)full.Width);
                 source.m_VFullScan_Image_Size_H.Add((uint)full.Height);
+                source.m_VDataBit.Add(0);
                 source.m_VThumbnail_Image_Path.Add(Path.GetFullPath(Path.Combine(frameFolder, thumbnailName)));
                 source.m_VThumbnail_Image_Size_W.Add((uint)thumbnail.Width);
                 source.m_VThumbnail_Image_Size_H.Add((uint)thumbnail.Height);
+                // The thumbnail is the frame's work (PJP) image.
+                source.m_VPJP_Size_L.Add((uint)thumbnail.Width);
+                source.m_VPJP_Size_H.Add((uint)thumbnail.Height);
                 Gui_Info gui = new Gui_Info();
                 gui.m_Vrept.Add(rept);
                 gui.m_Vprintsize.Add(printSize);
                 frameInfo.m_VGui_Info.Add(gui);
                 frame.m_VFrame_Info.Add(frameInfo);
+                if (index != null)
+                {
+                    frame.m_VIndex_Info.Add(index);
+                }
                 Peer.WriteFile(frame, Path.Combine(work, "Command_Frame.xml"));
                 Directory.Move(work, Path.Combine(orderFolder, frameName + ".r"));
             }

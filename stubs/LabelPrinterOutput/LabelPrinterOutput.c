@@ -4,7 +4,7 @@
  * label is printed once later (ExecuteLabelPrint), and a cancelled order's registration is dropped
  * (DeleteLabelPrintInfo). The registrations are kept here for real (this process, order IDs compared
  * exactly); the label printer is a device that is not here, so a label sent to it is accepted and
- * not printed anywhere.
+ * only written to stderr (order, printer, paper and the products with their counts).
  * Answers (016 eLPOMErrorCode): Add 0 (again for an order already registered); Delete 0, or 3 (order
  * none) for an order not registered; Execute 0 and the registration is used up, so a second call
  * prints nothing, or 3 for an order not registered; IsExist TRUE/FALSE.
@@ -13,6 +13,7 @@
  * Pack 2). Mapped from "LabelPrinterOutput.dll" by the exe's .config.
  */
 #include <pthread.h>
+#include <stdio.h>
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -98,10 +99,14 @@ int DeleteLabelPrintInfo(const char *orderId)
 
 int ExecuteLabelPrint(const char *orderId, const char *printerName, const char *paperName, T_LABEL_PRINT_INFO info)
 {
-    (void)printerName;
-    (void)paperName;
-    (void)info;
-    return take(orderId) ? LPOM_ERROR_CODE_SUCCESS : LPOM_ERROR_CODE_ORDER_NONE;
+    if (!take(orderId))
+        return LPOM_ERROR_CODE_ORDER_NONE;
+    fprintf(stderr, "LabelPrinterOutput: label of order %s (%s) on %s, paper %s:", orderId, info.OrderNo, printerName, paperName);
+    for (int i = 0; i < 5; i++)
+        if (info.ProductInfo[i].ProductNum)
+            fprintf(stderr, " %s x%u", info.ProductInfo[i].ProductName, info.ProductInfo[i].ProductNum);
+    fprintf(stderr, "\n");
+    return LPOM_ERROR_CODE_SUCCESS;
 }
 
 int IsExistLabelPrintInfo(const char *orderId)
