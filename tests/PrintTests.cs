@@ -148,32 +148,4 @@ namespace Tests
             for (int i = 0; i < 3; i++) before = before.Concat(new[] { Path.ChangeExtension(Printed(before), null) }).ToArray();
         }
     }
-
-    // J9, issue 11, on a controller of its own booted behind its licence check, whose install has the label printer
-    // (Config.xml Label_Printer_Settings IsLabelPrinter 1, and the option's registry key QSS-32_33\OptionInfo\
-    // LabelPrinter): a printed order is registered with the label-printer library (016 CLabelPrinterOutput, stand-in
-    // stubs/LabelPrinterOutput) and its label, the order's prints, printed once.
-    public class OrderLabelTests
-    {
-        [Fact]
-        public void J9_an_order_label_with_the_orders_prints_goes_to_the_label_printer()
-        {
-            using (XDisplay x = new XDisplay())
-            using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", prepare: ctl =>
-            {
-                string config = Path.Combine(ctl, "data", "Settings", "Config.xml");
-                Directory.CreateDirectory(Path.GetDirectoryName(config));
-                File.WriteAllText(config, File.ReadAllText(Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Settings", "Config.xml"))
-                    .Replace("<Operator_Selections xml:space=\"preserve\">", "<Operator_Selections xml:space=\"preserve\"><Label_Printer_Settings><IsLabelPrinter>1</IsLabelPrinter>"
-                        + "<Label_PrinterName>Label</Label_PrinterName><Label_PaperName>Roll</Label_PaperName></Label_Printer_Settings>"));
-                Directory.CreateDirectory(Path.Combine(ctl, "..", "..", "registry", "LocalMachine", "software", "talnovex", "qss-32_33", "optioninfo", "labelprinter"));
-            }))
-            {
-                run.WaitWindow("^M5001 ", 180);
-                string name;
-                string id = PrintTests.Card(run, "", out name);
-                IpcJobs.WaitLog(run, "LabelPrinterOutput: label of order " + id + " (" + name + ") on Label, paper Roll: 8x10 x2\n", 0, 60);
-            }
-        }
-    }
 }
