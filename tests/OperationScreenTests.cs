@@ -46,6 +46,11 @@ namespace Tests
         // DispStartingCheck) holds the screen until it is closed, as an operator does.
         void CloseStartOfDayCheck()
         {
+            CloseStartOfDayCheck(run);
+        }
+
+        internal static void CloseStartOfDayCheck(ControllerRun run)
+        {
             if (run.Find("^Start-of-day Check$").Count > 0 && run.Find("^Exit Application$").Count == 0)
             {
                 foreach (string close in run.Find("^Close$")) run.Click(close);
@@ -56,9 +61,15 @@ namespace Tests
         // while a setting-module session runs).
         void Function()
         {
+            Function(booted);
+        }
+
+        internal static void Function(BootedController booted)
+        {
+            ControllerRun run = booted.Run;
             for (int i = 0; i < 30 && run.Find("^Exit Application$").Count == 0; i++)
             {
-                CloseStartOfDayCheck();
+                CloseStartOfDayCheck(run);
                 run.Click(booted.OperationScreen, 370, 25);
                 for (int j = 0; j < 15 && run.Find("^Exit Application$").Count == 0; j++) Thread.Sleep(200);
             }
@@ -138,29 +149,6 @@ namespace Tests
             for (int i = 0; i < 25 && run.Find("^Ready$").Count > 0; i++) Thread.Sleep(200);
             Assert.Empty(run.Find("^Ready$"));
             run.Click(run.WaitWindow("^Back$", 5));
-        }
-
-        [Fact]
-        public void The_management_tool_is_refused_by_the_operator_password_and_the_tools_open()
-        {
-            int from = run.RunLog().Length;
-            Function();
-            run.Click(run.WaitWindow("^Management Tool$", 5), 20, 15);
-            // The shortcut F11, F9 asks the same password; F11, F4 (processing results) asks none (ShortCutSettings.xml).
-            Action<string> shortcut = key =>
-            {
-                run.Click(booted.OperationScreen, 600, 650);
-                TestSupport.Xdo(booted.X.Display, "keydown F11 " + key);
-                TestSupport.Xdo(booted.X.Display, "keyup " + key + " F11");
-            };
-            shortcut("F9");
-            Thread.Sleep(3000);
-            shortcut("F4");
-            IpcJobs.WaitLog(run, "SettingModule: started 512900", from, 60);
-            Function();
-            run.Click(run.WaitWindow("^Tools$", 5), 20, 15);
-            IpcJobs.WaitLog(run, "SettingModule: started 510500", from, 60);
-            Assert.DoesNotContain("SettingModule: started 510000", run.RunLog().Substring(from));
         }
 
         [Fact]
@@ -272,12 +260,14 @@ namespace Tests
             }
         }
 
-        // Issue 11 J13: Start/Pause (876,170) on the In process page (8,8) for the first order of the list. The input
-        // controller's orders come listed as stopped (016 O.15, Order_Operation 0), so a first press restarts the order
-        // (PP_START_BTN), the second pauses it (PP_STOP_BTN + SCAN_PAUSEPROCESSING: judge held, print interrupted, the
-        // buttons given back with 0x0015) and the third restarts it, after which it is judged and printed.
+        // Issue 11 J13: Start/Pause (876,170) on the In process page (8,8) acts on the selected order by the status the
+        // screen shows for it. The input controller's orders come listed as stopped (016 O.15, Order_Operation 0), so a
+        // first press restarts the order (PP_START_BTN), the second pauses it (PP_STOP_BTN + SCAN_PAUSEPROCESSING; the
+        // order buttons come back with 0x0015): its print is held (O.35 PRINT_INTERRUPTION). Its judge goes on where the
+        // judge loop has not yet listed it, and the judge end shows it running again, so a press may pause it once more
+        // before the next one restarts it and it is printed.
         [Fact]
-        public void Start_pause_holds_the_selected_order_and_a_second_press_lets_it_print()
+        public void Start_pause_holds_the_selected_orders_print_until_it_is_restarted()
         {
             string card = Path.Combine(run.Home, "pause1");
             Directory.CreateDirectory(card);
@@ -297,9 +287,9 @@ namespace Tests
                 run.Click(screen, 940, 190);
             };
             int at = IpcJobs.WaitLog(run, " (pause1): ", from, 60);
-            // Pressed as soon as the order's row is drawn on the list (black while empty): the pause must come before
-            // the judge loop takes the order (W.6 JUDGE__EVENT_IN_PROCESS_ORDER_PAUSE_WHOLE keeps it taken, and the
-            // restart then leaves it unjudged).
+            // Pressed as soon as the order's row is drawn on the list (black while empty), before the judge loop takes
+            // the order: paused just after, it stays taken and is not judged after the restart (W.6
+            // JUDGE__EVENT_IN_PROCESS_ORDER_PAUSE_WHOLE, old state JUDGE).
             screen = booted.OperationScreen;
             for (int i = 0; i < 50 && Pixel(screen, 300, 75).Contains("black"); i++) Thread.Sleep(100);
             press();
@@ -308,9 +298,52 @@ namespace Tests
             Thread.Sleep(15000);
             Assert.DoesNotContain(" ended, status 0", run.RunLog().Substring(at));
             at = run.RunLog().Length;
-            screen = booted.OperationScreen;
-            press();
-            IpcJobs.WaitLog(run, " ended, status 0", at, 60);
+            for (int i = 0; i < 3 && run.RunLog().IndexOf(" ended, status 0", at, StringComparison.Ordinal) < 0; i++)
+            {
+                screen = booted.OperationScreen;
+                press();
+                for (int j = 0; j < 40 && run.RunLog().IndexOf(" ended, status 0", at, StringComparison.Ordinal) < 0; j++) Thread.Sleep(500);
+            }
+            IpcJobs.WaitLog(run, " ended, status 0", at, 1);
+        }
+    }
+
+    // The management tool and the tools (Function menu, F11 shortcuts) first stop the order processing (022
+    // CShortCutCtrl.StopOrderProc: TOP_START_OFF_REQ, the printers paused), which only a start behind the licence key
+    // undoes: on a controller of their own, outside the "Booted controller" collection.
+    public class OperationScreenToolTests : IClassFixture<BootedController>
+    {
+        readonly BootedController booted;
+        readonly ControllerRun run;
+
+        public OperationScreenToolTests(BootedController booted)
+        {
+            this.booted = booted;
+            run = booted.Run;
+        }
+
+        [Fact]
+        public void The_management_tool_is_refused_by_the_operator_password_and_the_tools_open()
+        {
+            int from = run.RunLog().Length;
+            OperationScreenTests.Function(booted);
+            run.Click(run.WaitWindow("^Management Tool$", 5), 20, 15);
+            // The shortcut F11, F9 asks the same password; F11, F4 (processing results) asks none (ShortCutSettings.xml).
+            Action<string> shortcut = key =>
+            {
+                run.Click(booted.OperationScreen, 600, 650);
+                TestSupport.Xdo(booted.X.Display, "keydown F11 " + key);
+                TestSupport.Xdo(booted.X.Display, "keyup " + key + " F11");
+            };
+            shortcut("F9");
+            Thread.Sleep(3000);
+            shortcut("F4");
+            IpcJobs.WaitLog(run, "SettingModule: started 512900", from, 60);
+            OperationScreenTests.Function(booted);
+            run.Click(run.WaitWindow("^Tools$", 5), 20, 15);
+            IpcJobs.WaitLog(run, "SettingModule: started 510500", from, 60);
+            Assert.DoesNotContain("SettingModule: started 510000", run.RunLog().Substring(from));
+           
         }
     }
 }
