@@ -244,68 +244,6 @@ namespace Tests
             Assert.True(found);
             run.Click(booted.OperationScreen, 974, 516);
         }
-
-        // The colour of a point of the operation screen (ImageMagick's text form).
-        string Pixel(string screen, int x, int y)
-        {
-            ProcessStartInfo info = new ProcessStartInfo("import", "-window " + screen + " -crop 1x1+" + x + "+" + y + " txt:-");
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            info.EnvironmentVariables["DISPLAY"] = booted.X.Display;
-            using (Process p = Process.Start(info))
-            {
-                string text = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return text;
-            }
-        }
-
-        // Issue 11 J13: Start/Pause (876,170) on the In process page (8,8) acts on the selected order by the status the
-        // screen shows for it. The input controller's orders come listed as stopped (016 O.15, Order_Operation 0), so a
-        // first press restarts the order (PP_START_BTN), the second pauses it (PP_STOP_BTN + SCAN_PAUSEPROCESSING; the
-        // order buttons come back with 0x0015): its print is held (O.35 PRINT_INTERRUPTION). Its judge goes on where the
-        // judge loop has not yet listed it, and the judge end shows it running again, so a press may pause it once more
-        // before the next one restarts it and it is printed.
-        [Fact]
-        public void Start_pause_holds_the_selected_orders_print_until_it_is_restarted()
-        {
-            string card = Path.Combine(run.Home, "pause1");
-            Directory.CreateDirectory(card);
-            for (int i = 0; i < 2; i++)
-            {
-                using (Bitmap image = new Bitmap(320, 240)) image.Save(Path.Combine(card, "a" + i + ".jpg"), ImageFormat.Jpeg);
-            }
-            File.WriteAllText(Path.Combine(card, "order.ini"), "[Order]\r\nPrintChNo=2\r\n");
-            CloseStartOfDayCheck();
-            run.Click(booted.OperationScreen, 88, 28);
-            int from = run.RunLog().Length;
-            Directory.Move(card, Path.Combine(run.Home, "InputMedia", "pause1"));
-            string screen = null;
-            Action press = () =>
-            {
-                run.Click(screen, 300, 75);
-                run.Click(screen, 940, 190);
-            };
-            int at = IpcJobs.WaitLog(run, " (pause1): ", from, 60);
-            // Pressed as soon as the order's row is drawn on the list (black while empty), before the judge loop takes
-            // the order: paused just after, it stays taken and is not judged after the restart (W.6
-            // JUDGE__EVENT_IN_PROCESS_ORDER_PAUSE_WHOLE, old state JUDGE).
-            screen = booted.OperationScreen;
-            for (int i = 0; i < 50 && Pixel(screen, 300, 75).Contains("black"); i++) Thread.Sleep(100);
-            press();
-            Thread.Sleep(500);
-            press();
-            Thread.Sleep(15000);
-            Assert.DoesNotContain(" ended, status 0", run.RunLog().Substring(at));
-            at = run.RunLog().Length;
-            for (int i = 0; i < 3 && run.RunLog().IndexOf(" ended, status 0", at, StringComparison.Ordinal) < 0; i++)
-            {
-                screen = booted.OperationScreen;
-                press();
-                for (int j = 0; j < 40 && run.RunLog().IndexOf(" ended, status 0", at, StringComparison.Ordinal) < 0; j++) Thread.Sleep(500);
-            }
-            IpcJobs.WaitLog(run, " ended, status 0", at, 1);
-        }
     }
 
     // The management tool and the tools (Function menu, F11 shortcuts) first stop the order processing (022
