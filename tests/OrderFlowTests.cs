@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -22,33 +21,6 @@ namespace Tests
             this.b = b;
         }
 
-        // A card of JPEGs (320x240) for print channel `channel` (Normal_PCH.xml: 1 prints off, 2 prints on), put
-        // in place whole in ZENROTIX_INPUT_MEDIA; its name (the order's Order_No_Disp) and the order ID the input
-        // controller gives it.
-        string Card(int images, int channel, out string name)
-        {
-            name = "F" + Guid.NewGuid().ToString("N").Substring(0, 7);
-            string made = Path.Combine(b.Run.Home, name);
-            Directory.CreateDirectory(made);
-            for (int i = 1; i <= images; i++)
-            {
-                using (Bitmap image = new Bitmap(320, 240))
-                using (Graphics g = Graphics.FromImage(image))
-                {
-                    g.Clear(Color.FromArgb(40 * i, 120, 200));
-                    image.Save(Path.Combine(made, "img" + i + ".jpg"), ImageFormat.Jpeg);
-                }
-            }
-            File.WriteAllText(Path.Combine(made, "order.ini"), "[Order]\r\nPrintChNo=" + channel + "\r\n");
-            int from = b.Run.RunLog().Length;
-            Directory.Move(made, Path.Combine(b.Run.Home, "InputMedia", name));
-            // "InputController: order <Order_ID> (<name>): <n> frame(s) ..."
-            int at = IpcJobs.WaitLog(b.Run, " (" + name + "): ", from);
-            string log = b.Run.RunLog();
-            int id = log.LastIndexOf("order ", at, StringComparison.Ordinal) + 6;
-            return log.Substring(id, at - id);
-        }
-
         // Waits for a line of the controller's ManageOrder log; the log.
         string WaitOrderLog(string regex, int seconds = 60)
         {
@@ -65,7 +37,7 @@ namespace Tests
         public void J2_an_NHF_plus_order_of_the_hot_folder_is_taken_in_stored_and_entered_in_the_whole_data()
         {
             string name;
-            string id = Card(2, 1, out name);
+            string id = PrintTests.Card(b.Run, "", out name, 1);
             string tag = Regex.Escape("[" + name + "]");
 
             // Made an order of the order side, which takes in its frames and ends the intake at Complete.xml:
@@ -83,7 +55,7 @@ namespace Tests
         public void J3_the_frames_of_an_order_are_acquired_into_its_image_folder_with_thumbnails_and_full_scan_images()
         {
             string name;
-            string id = Card(2, 1, out name);
+            string id = PrintTests.Card(b.Run, "", out name, 1);
             WaitOrderLog(Regex.Escape("[" + name + "]") + " OrderState Change \\[2,0\\] ACQUIRE_IMAGE_NORMAL => ACQUIRE_IMAGE_COMPLETION");
 
             string piece = Path.Combine(b.Run.Home, "D", "EZController_Orders", id, "1");
@@ -131,7 +103,7 @@ namespace Tests
             // Channel 1: no prints, so the judged order ends at once (a card with prints goes on to J5's print
             // images, which the input controller stand-in's frames do not yet carry all the settings of).
             string name;
-            string id = Card(2, 1, out name);
+            string id = PrintTests.Card(b.Run, "", out name, 1);
             string tag = Regex.Escape("[" + name + "]");
 
             // Requests (files under tmp/<Order_ID>/PRM) and the answers as the order side read them: 0x3400 judge
