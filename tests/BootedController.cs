@@ -12,9 +12,14 @@ namespace Tests
         public readonly XDisplay X = new XDisplay();
         internal readonly ControllerRun Run;
 
-        public BootedController()
+        public BootedController() : this(null)
         {
-            Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh");
+        }
+
+        // prepare: called with the install folder before the start (ControllerRun).
+        protected BootedController(Action<string> prepare)
+        {
+            Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, prepare);
             Run.WaitWindow("^M5001 ", 180);
         }
 

@@ -32,7 +32,7 @@ namespace Tests
 
         // The print channel the print program sends: paper type 3 (the price sheet's) on the printers of Group1,
         // price-sheet format 1 of PuFormatData.ini.
-        static PrintCH_Settings Channel()
+        internal static PrintCH_Settings Channel()
         {
             PrintCH_Settings ch = new PrintCH_Settings();
             ch.m_FPrintChNo = 1;
@@ -77,7 +77,7 @@ namespace Tests
                 .SelectMany(Directory.GetDirectories).Select(j => Path.ChangeExtension(j, null)) : new string[0]);
         }
 
-        // The [Frame] values of the frame numbered printNo (35000 price sheet, 40000 test print) of a job that is not
+        // The [Frame] values of the frame numbered printNo (35000 price sheet, 40000 test print) in a job that is not
         // among the jobs given, once the printer's print-output stand-in has finished it (<job>.cmd), and its job folder.
         internal static Dictionary<string, string> Printed(ControllerRun run, string printNo, HashSet<string> before, out string jobFolder)
         {
@@ -86,8 +86,8 @@ namespace Tests
             {
                 foreach (string job in Directory.Exists(nhf) ? Directory.GetDirectories(nhf).SelectMany(h => Directory.GetDirectories(h, "*.cmd")) : new string[0])
                 {
-                    string frame = Path.Combine(job, "cmd_frame_0001.nhf");
-                    if (!before.Contains(Path.ChangeExtension(job, null)) && File.Exists(frame))
+                    foreach (string frame in Directory.GetFiles(job, "cmd_frame_*.nhf"))
+                    if (!before.Contains(Path.ChangeExtension(job, null)))
                     {
                         Dictionary<string, string> values = File.ReadAllLines(frame)
                             .Select(l => l.Trim('\uFEFF')).Where(l => l.Contains("="))

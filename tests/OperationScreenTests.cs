@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml.Linq;
 using Npgsql;
 using Xunit;
 
@@ -182,14 +183,15 @@ namespace Tests
             Assert.Empty(run.Find("^Change Print Channel$"));
         }
     
-        // How many orders the input-controller stand-in has handed to this run are still in the database.
-        int OrdersInDatabase()
+        // How many orders the input-controller stand-in has handed to this run are still in the database (and meet
+        // the condition).
+        int OrdersInDatabase(string condition = "true")
         {
             string[] ids = Regex.Matches(run.RunLog(), "InputController: order (\\d+) ").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
             using (NpgsqlConnection conn = new NpgsqlConnection("Host=localhost;Port=5432;Database=db_talmevexCtrl;Username=postgres;Pooling=false"))
             {
                 conn.Open();
-                using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT count(*) FROM tbl_orderdata WHERE order_id = ANY(@ids)", conn))
+                using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT count(*) FROM tbl_orderdata WHERE order_id = ANY(@ids) AND " + condition, conn))
                 {
                     cmd.Parameters.AddWithValue("ids", ids);
                     return Convert.ToInt32(cmd.ExecuteScalar());
@@ -213,6 +215,27 @@ namespace Tests
             Assert.Equal(before - 1, OrdersInDatabase());
         }
     
+        [Fact]
+        public void Holding_a_finished_order_keeps_the_hold_in_its_order_data_and_a_second_press_releases_it()
+        {
+            TakeOrder("screen6");
+            // On the Completed page the first order selected, then Hold (876,415): the order manager saves the order
+            // with the hold (016 state_COMPLETION, tbl_orderdata); the order is still selected for the release.
+            string held = "xmldata LIKE '%<HoldOnSave>HOLD</HoldOnSave>%'";
+            CloseStartOfDayCheck();
+            run.Click(booted.OperationScreen, 256, 28);
+            for (int i = 0; i < 5 && OrdersInDatabase(held) == 0; i++)
+            {
+                run.Click(booted.OperationScreen, 300, 75);
+                run.Click(booted.OperationScreen, 940, 435);
+                for (int j = 0; j < 25 && OrdersInDatabase(held) == 0; j++) Thread.Sleep(200);
+            }
+            Assert.Equal(1, OrdersInDatabase(held));
+            run.Click(booted.OperationScreen, 940, 435);
+            for (int j = 0; j < 25 && OrdersInDatabase(held) > 0; j++) Thread.Sleep(200);
+            Assert.Equal(0, OrdersInDatabase(held));
+        }
+
         [Fact]
         public void Searching_the_finished_orders_keeps_only_those_matching_the_keyword()
         {
@@ -248,16 +271,66 @@ namespace Tests
 
     // The management tool and the tools (Function menu, F11 shortcuts) first stop the order processing (022
     // CShortCutCtrl.StopOrderProc: TOP_START_OFF_REQ, the printers paused), which only a start behind the licence key
-    // undoes: on a controller of their own, outside the "Booted controller" collection.
-    public class OperationScreenToolTests : IClassFixture<BootedController>
+    // undoes: on a controller of their own (with two printers), outside the "Booted controller" collection.
+    public class OperationScreenToolTests : IClassFixture<TwoPrinterController>
     {
         readonly BootedController booted;
         readonly ControllerRun run;
 
-        public OperationScreenToolTests(BootedController booted)
+        public OperationScreenToolTests(TwoPrinterController booted)
         {
             this.booted = booted;
             run = booted.Run;
+        }
+
+        // F11 held, then the key pressed and released on the operation screen (022 CKeyboardLLHook, CShortCutCtrl).
+        void Shortcut(string key)
+        {
+            Shortcut(run, booted.X.Display, key);
+        }
+
+        internal static void Shortcut(ControllerRun run, string display, string key)
+        {
+            run.Click(run.WaitWindow("^M5001 ", 30), 600, 650);
+            TestSupport.Xdo(display, "keydown F11 " + key);
+            TestSupport.Xdo(display, "keyup " + key + " F11");
+        }
+
+        [Fact]
+        public void F11_then_F3_opens_the_shortcut_menu_whose_buttons_run_their_entries()
+        {
+            // F11, F3 (module MAIN) opens the menu M5003; its preset button of the F4 entry starts the processing
+            // results of the setting module without a password; Cancel closes the menu.
+            int from = run.RunLog().Length;
+            for (int i = 0; i < 5 && run.Find("^M5003 ").Count == 0; i++)
+            {
+                Shortcut("F3");
+                for (int j = 0; j < 15 && run.Find("^M5003 ").Count == 0; j++) Thread.Sleep(200);
+            }
+            run.Click(run.WaitWindow("^Processing Results$", 5), 20, 10);
+            IpcJobs.WaitLog(run, "SettingModule: started 512900", from, 60);
+            run.Click(run.WaitWindow("^Cancel$", 10), 20, 10);
+            for (int i = 0; i < 25 && run.Find("^M5003 ").Count > 0; i++) Thread.Sleep(200);
+            Assert.Empty(run.Find("^M5003 "));
+        }
+
+        [Fact]
+        public void The_maintenance_shortcut_asks_which_printer_and_starts_the_maintenance_application_for_it()
+        {
+            // F11, F6 with two printers (TwoPrinterController): the printer list (022 CPrinterListForm, "Output Device")
+            // asks which; the second (60,40 in the list) and OK (145,200) start its maintenance application
+            // (CMaintenanceAppCtrl), whose stand-in reports screen 98, service level 129 and 127.0.0.2 as one number
+            // with its octets reversed.
+            int from = run.RunLog().Length;
+            for (int i = 0; i < 5 && run.Find("^Output Device$").Count == 0; i++)
+            {
+                Shortcut("F6");
+                for (int j = 0; j < 15 && run.Find("^Output Device$").Count == 0; j++) Thread.Sleep(200);
+            }
+            string list = run.WaitWindow("^Output Device$", 5);
+            run.Click(list, 60, 40);
+            run.Click(list, 145, 200);
+            IpcJobs.WaitLog(run, "MaintenanceApp: started 98 129 33554559 ", from, 30);
         }
 
         [Fact]
@@ -267,21 +340,44 @@ namespace Tests
             OperationScreenTests.Function(booted);
             run.Click(run.WaitWindow("^Management Tool$", 5), 20, 15);
             // The shortcut F11, F9 asks the same password; F11, F4 (processing results) asks none (ShortCutSettings.xml).
-            Action<string> shortcut = key =>
-            {
-                run.Click(booted.OperationScreen, 600, 650);
-                TestSupport.Xdo(booted.X.Display, "keydown F11 " + key);
-                TestSupport.Xdo(booted.X.Display, "keyup " + key + " F11");
-            };
-            shortcut("F9");
+            Shortcut("F9");
             Thread.Sleep(3000);
-            shortcut("F4");
+            Shortcut("F4");
             IpcJobs.WaitLog(run, "SettingModule: started 512900", from, 60);
             OperationScreenTests.Function(booted);
             run.Click(run.WaitWindow("^Tools$", 5), 20, 15);
             IpcJobs.WaitLog(run, "SettingModule: started 510500", from, 60);
             Assert.DoesNotContain("SettingModule: started 510000", run.RunLog().Substring(from));
            
+        }
+    }
+
+    // A controller booted as the shared one is, whose install also has a second printer of the same group (127.0.0.2,
+    // "Second Printer"; 003 ALLPRNXML) and an F11 shortcut F6 to the printers' maintenance application (module QSS,
+    // screen 98 as the daily setup asks it), both written before the start script copies the shipped settings.
+    public class TwoPrinterController : BootedController
+    {
+        public TwoPrinterController() : base(Prepare)
+        {
+        }
+
+        static void Prepare(string ctl)
+        {
+            string data = Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data");
+            XDocument printers = XDocument.Load(Path.Combine(data, "Backup", "allPrinterInfo.xml"));
+            XElement second = new XElement(printers.Root.Element("Printers_Info"));
+            second.Element("IPAddress").Value = "127.0.0.2";
+            second.Element("SerialNumber").Value = "100002";
+            second.Element("UnitNo").Value = "2";
+            second.Element("IsMasterPrinter").Value = "0";
+            second.Element("Custom_MachineTypeName").Value = "Second Printer";
+            printers.Root.Add(second);
+            Directory.CreateDirectory(Path.Combine(ctl, "data", "Backup"));
+            printers.Save(Path.Combine(ctl, "data", "Backup", "allPrinterInfo.xml"));
+            XDocument shortcuts = XDocument.Load(Path.Combine(data, "ShortCutSettings.xml"));
+            shortcuts.Root.Element("ScreenList").Add(XElement.Parse("<CShortCutScreenInfo><ID>4</ID><OpeInfos><CShortCutScreenOpeInfo>"
+                + "<Option>98</Option><Module>QSS</Module></CShortCutScreenOpeInfo></OpeInfos><Key>F6</Key></CShortCutScreenInfo>"));
+            shortcuts.Save(Path.Combine(ctl, "data", "ShortCutSettings.xml"));
         }
     }
 }

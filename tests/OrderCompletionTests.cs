@@ -33,5 +33,27 @@ namespace Tests
             Assert.False(Directory.Exists(tmp), "the printed order did not complete\n" + b.Run.RunLog());
             Assert.Contains("[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", b.Run.Log("ManageOrder"));
         }
+
+        // J6: a printed order with media (order.ini Media=, launched automatically) is queued by the media-out
+        // management once its media images are made (0x3B39), its write asked of the order (EVENT_3A51_0), the copy request
+        // handed to the media publisher (023 OutDeviceRenveRex, stubs/ZenrotixPublisher), whose done ends the order's
+        // media (END_JOB_SUCCESS); with its prints done the order completes.
+        [Fact]
+        public void J6_a_media_order_is_written_by_the_publisher_and_ends_completed()
+        {
+            string name;
+            string id = PrintTests.Card(b.Run, "Media=CD-JPEG\r\n", out name);
+            string done = "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION";
+            string log = "";
+            for (int i = 0; i < 240 && !log.Contains(done); i++)
+            {
+                Thread.Sleep(500);
+                log = b.Run.Log("ManageOrder");
+            }
+            Assert.True(log.Contains(done), "the media order did not complete\n" + b.Run.RunLog());
+            // The publisher's answers for the order, and the order's media ended by its success.
+            Assert.Contains("EvtMsg.EVENT_3B31 received, mes.Order_ID==[" + id + "]", log);
+            Assert.Contains("[" + name + "]★★★★\tRECV EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS", log);
+        }
     }
 }

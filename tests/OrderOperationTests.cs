@@ -133,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A_reorder_from_the_completed_list_is_told_to_the_front_end()
+        public void A_reorder_from_the_completed_list_is_told_to_the_front_end_and_the_order_taken_up_again()
         {
             // Issue 11, J12: a finished order reordered as an operator does: the Completed page (256,28), its first
             // order (300,75), Reprint (940,190), Take Out Images into the install folder, Finish (022
@@ -159,6 +159,17 @@ namespace Tests
             }
             run.Click(run.WaitWindow("^Finish$", 5));
             IpcJobs.WaitLog(run, "OtherModules: dropped 0x3255 on FEP", from, 30);
+            // The finished order is taken up again: its frame's full-scan end (016 ManageOrderProc CompleteReorder)
+            // reaches the order's correction anew (OrderStateMachine.40), which puts the order back in acquisition.
+            bool again = false;
+            for (int i = 0; i < 60 && !again; i++)
+            {
+                Thread.Sleep(500);
+                string log = run.Log("ManageOrder");
+                int at = log.IndexOf("[reorder1]リオーダー用再計算要求 : Piece_ID = 1 : Frame_No = 1", StringComparison.Ordinal);
+                again = at >= 0 && log.IndexOf("[reorder1] OrderState Change [2,0] ACQUIRE_IMAGE_START => ACQUIRE_IMAGE_NORMAL", at, StringComparison.Ordinal) > 0;
+            }
+            Assert.True(again, "the reordered order was not taken up again\n" + run.Log("ManageOrder"));
         }
     }
 }

@@ -434,4 +434,45 @@ namespace Tests
             Directory.Delete(dir, true);
         }
     }
+
+    // Issue 15: an order's print aborted at the printer, on a controller of its own (the deleted order stays listed on the
+    // In process page, which the shared controller's tests click). The card's 2 x 50 prints keep the print-output stand-in
+    // printing (one sheet a scan) while the order is deleted from the In process page (88,28; its first row 300,75;
+    // Delete 940,335, confirmed by the error module's stand-in): the order's print asks for its job's abort (016
+    // PRINT__IN_PROCESS_ORDER_DELETE, 023 AbortJob), which marks the job folder with Cancel.nhf; the stand-in ends the job
+    // (0xA30A, 0xA006 status 2) and the order's print ends with its own abort answer, which gives its buttons back.
+    public class PrinterAbortTests : IClassFixture<BootedController>
+    {
+        readonly BootedController b;
+
+        public PrinterAbortTests(BootedController b)
+        {
+            this.b = b;
+        }
+
+        [Fact]
+        public void Deleting_a_printing_order_aborts_its_job_at_the_printer()
+        {
+            string name;
+            PrintTests.Card(b.Run, "Rept=50\r\n", out name);
+            int at = IpcJobs.WaitLog(b.Run, " started", IpcJobs.WaitLog(b.Run, "POM[POM0] job ", 0, 120));
+            string log = b.Run.RunLog();
+            int start = log.LastIndexOf("job ", at) + 4;
+            string job = log.Substring(start, at - start);
+            OperationScreenTests.CloseStartOfDayCheck(b.Run);
+            b.Run.Click(b.OperationScreen, 88, 28);
+            b.Run.Click(b.OperationScreen, 300, 75);
+            b.Run.Click(b.OperationScreen, 940, 335);
+            IpcJobs.WaitLog(b.Run, "POM[POM0] job " + job + " ended, status 2", at);
+            Assert.True(File.Exists(Path.Combine(b.Ctl, "NHF", "POM0", job + ".cmd", "Cancel.nhf")));
+            string state = "";
+            for (int i = 0; i < 60 && !state.Contains("[" + name + "]POM 中断応答→操作許可"); i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                state = b.Run.Log("ManageOrder");
+            }
+            Assert.Contains("[" + name + "] OrderState Change [2,2] PRINT_PRINTING => PRINT_COMPLETION", state);
+            Assert.Contains("[" + name + "]POM 中断応答→操作許可", state);
+        }
+    }
 }

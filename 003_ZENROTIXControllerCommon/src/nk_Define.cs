@@ -1929,7 +1929,8 @@ namespace ZENROTIX.Controller.Common
 		mediaGroup1 = ON,
 		ID_PLURAL_MEDIA_IMAGE = ON,
 		SORT = ON,
-		MediaGroupSame = ON,
+		// 016 WholeStateMachine.12 (38EF): the other branch makes sub-orders for plural media (ON).
+		MediaGroupSame = OFF,
 		MEDIA = ON,
 		ImageColor = ON,
 	}

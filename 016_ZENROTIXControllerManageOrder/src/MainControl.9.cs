@@ -561,6 +561,7 @@ namespace ZENROTIX.Controller.ManageOrder
                         case EvtMsg.EvtOrderBackup:
                         case EvtMsg.EvtOrderWriteMedia:
                         case EvtMsg.EvtOrderWriteMediaEnd:
+                        case EvtMsg.MANAGEORDER_DISP_WRITE_QT:        // the media-out management's write request (WholeStateMachine.34 IsMediaOutOrder)
                         case EvtMsg.EvtOrderIndexPrint:
                         case EvtMsg.EvtOrderIndexPrintEnd:
                         case EvtMsg.EvtOrderPriceChange:

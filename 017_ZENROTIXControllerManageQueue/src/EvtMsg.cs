@@ -370,7 +370,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		EVENT_389B = EVENT_WAIT_DISTRIBUTION,
 		mes38E1 = EVENT_38E1,
 		EVENT_38FF_TESTPRINT_STOP = EVENT_38FF,
-		EVENT_3A51_0 = 0x3A51,
+		// The media-out management's media output request (WholeStateMachine.34 IsMediaOutOrder) to the order's media
+		// slot (OrderStateMachine.41 stateMachine_MEDIA): an order event, below 0x3800 (MainControl.15 getMessageID).
+		EVENT_3A51_0 = MANAGEORDER_DISP_WRITE_QT,
 		EVENT_3AD2 = 0x3AD2,
 		EVENT_3AD7 = 0x3AD7,
 		EVENT_3B01 = TIMEOUT_FINISHTIME_UPDATE,
@@ -613,7 +615,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		EVENT_OUT_COMPLETE_SHEET = 0x3227,
 		EVENT_PAID_SHREAD_PRINTED = 0x3228,
 		EVENT_PAUSE_IN_PROCESS_ORDER = EVENT_IN_PROCESS_ORDER_PAUSE,
-		EVENT_PRICESHEET_PRINT_CANCEL = 0x322A,
+		// The price-sheet confirmation's close (WholeStateMachine.14 EVENT_2FDE, EventMessagePriceCancel) to the waiting order.
+		EVENT_PRICESHEET_PRINT_CANCEL = EVENT_2FDE,
 		EVENT_PRINT_END = 0x322B,
 		EVENT_PRINT_FOR_CLICK = 0x322C,
 		EVENT_PRINT_ORDER_STOP = 0x322D,
@@ -660,7 +663,7 @@ namespace ZENROTIX.Controller.ManageQueue
 		EvtOrderOpenReserveOrder = 0x3256,
 		EvtOrderPaperChange = 0x3257,
 		EvtOrderPayment = 0x3258,
-		EvtOrderPriceCancel = 0x3259,
+		EvtOrderPriceCancel = EVENT_2FDE,
 		EvtOrderPriceChange = 0x325A,
 		EvtOrderReceipt = 0x325B,
 		EvtOrderReprint = 0x325C,
@@ -668,7 +671,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		EvtOrderResult = 0x325E,
 		EvtOrderStartPrint = 0x325F,
 		EvtOrderWriteMedia = 0x3260,
-		EvtOrderWriteMediaEnd = 0x3261,
+		// The media-out management's end of an order's media write (WholeStateMachine.8/.34/.35), to the order.
+		EvtOrderWriteMediaEnd = EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS,
 		EvtOutCancelJob = 0x3262,
 		EvtOutCompleteIndexPrint = 0x3263,
 		EvtOutCompleteJobCD = 0x3264,
@@ -698,7 +702,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		MANAGEORDER_OUTPUT_PAUSE = 0x327C,
 		MANAGEORDER_PUBLISHER_MEDIADATADELETE_DENIED = 0x327D,
 		MANAGEORDER_PUBLISHER_MEDIADATADELETE_ERROR = 0x327E,
-		MANAGEORDER_PUBLISHER_MEDIADATADELETE_RESPONSE = 0x327F,
+		// Its handler (OrderStateMachine.13 stateMEDIA_EVENT_MEDIA_OUT_MANAGEMENT_END_JOB_SUCCESS) takes this name's event.
+		MANAGEORDER_PUBLISHER_MEDIADATADELETE_RESPONSE = EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS,
 		MANAGERORDER_IN_PROCESS_ORDER_REQUEST = 0x3280,
 		NHF_PLUS_ORDER_ERROR = 0x3281,
 		NHF_PLUS_ORDER_RECEIVED = 0x3282,
@@ -712,7 +717,7 @@ namespace ZENROTIX.Controller.ManageQueue
 		NK_30A5_Finish_LabelIndexAll = 0x328B,
 		PRC_CANCEL_ORDER = 0x328C,
 		PRC_COMM_ERROR = 0x328D,
-		REORDER_CORRECT_EXCUTE = 0x328E,
+		REORDER_CORRECT_EXCUTE = EVENT_REORDER_COMPLETE,
 		RESERVE_IPC_MSG_8B7H = EVT_IPC_MSG_B302,
 		RESERVE_IPC_MSG_8B86H = EVT_IPC_MSG_B30A,
 		SEND_IPC_JUDGE_ACQ_START = 0x3291,
@@ -729,7 +734,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		CHECK_DUPLEX_REGIST_COMP = 0x390D,
 		CHECK_RESUME_PROCESS_BUTTON = 0x390E,
 		CHECK_STOP_CHANGE_TRAY_4215 = 0x390F,
-		COMPLETE_FULLSCAN = 0x3910,
+		// A reorder's full-scan end (016 ManageOrderProc CompleteReorder, EventMessageReorder) to the order's correction
+		// anew (OrderStateMachine.40 REORDER_CORRECT_EXCUTE, MainControl.9 EvtOrderReorder): an order event, below 0x3800.
+		COMPLETE_FULLSCAN = EVENT_REORDER_COMPLETE,
 		COM_DISK_MNG_DEL_RESULT_ORDER = 0x3911,
 		COM_NOW_DATA_RESTORE_SEND = 0x3912,
 		CONTINUE_RT_DISK = 0x3913,
@@ -761,7 +768,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		EVENT_ACQUIRE_ITEM_TBL_COMPLETION = 0x392D,
 		EVENT_ADD_PRINT_OUTIMAGE_JUDGE_LIST = EVENT_PROC_FULL_WORK,
 		EVENT_ADJUSTING_CHEKC_ALL_ORDER_CLEAR = 0x392F,
-		EVENT_AUTO_MEDIA_MOVE_INTERRUPT = 0x3930,
+		// The order side's media launch (0x3B39, OrderStateMachine.21) that the media-out management queues (WholeStateMachine.34 addOrder).
+		EVENT_AUTO_MEDIA_MOVE_INTERRUPT = EVENT_3B39,
 		EVENT_AUTO_TEST_PRINT = 0x3931,
 		EVENT_AbortPriceSheet = 0x3932,
 		EVENT_BACK_GROUND_PRINT = 0x3933,
@@ -830,7 +838,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		EVENT_MEDIA_OUT_ENDMEDIA = 0x3972,
 		EVENT_MEDIA_OUT_WRITING_DONE = 0x3973,
 		EVENT_NBR_NEW_EXPOSURE_ORDER_INFO = 0x3974,
-		EVENT_NEW_ACQUERED_ORDER_READ_FINISH_3D2B = 0x3975,
+		// The operator's interrupt (0x3D2B, proOperationFrm ORDER_INTERRUPT_NOTICE; WholeStateMachine.6 restart).
+		EVENT_NEW_ACQUERED_ORDER_READ_FINISH_3D2B = EVENT_HIGH_PRIORITY_WHOLE,
 		EVENT_NEW_ACQUERED_PRINT_NO_UPDATE = 0x3976,
 		EVENT_NEXLAB_GETRECIPEINFO = 0x3977,
 		EVENT_NHFPLUS_FULLIMAGE_ABORT = 0x3978,
@@ -871,7 +880,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		EVENT_PROC_ERROR_CONTROL = 0x399B,
 		EVENT_PROC_FAD_CONTROL = 0x399C,
 		EVENT_PRT_JUDGE_FIN_NAK = 0x399D,
-		EVENT_PricingSheet = 0x399E,
+		// The judged order's price-sheet request (OrderStateMachine.12), the same EventMessageConfirmationDisp as Send38E5Request (OrderStateMachine.21).
+		EVENT_PricingSheet = EVENT_38E5,
 		EVENT_QI_SETTING_END = 0x399F,
 		EVENT_QUEUED_FINISH_FILM = 0x39A0,
 		EVENT_QUEUED_FINISH_GLASS = 0x39A1,
@@ -1054,7 +1064,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		POI_STATE_INITIALIZE_PRINTSTOP = 0x3A54,
 		POM_ABORT_COMPLETE = 0x3A55,
 		POM_CHECK_EXIST_INFO_4153 = 0x3A56,
-		POM_COMPLETE_JOB_3173 = 0x3A57,
+		// The print side's own abort answer (Job_ID 0) at an order's delete (OrderStateMachine_PRINTING
+		// PRINT__IN_PROCESS_ORDER_DELETE) to its abort-answer handler (PRINT__EVENT_OUTPUT_ABORT_TMP), EventMessageCompleteJob.
+		POM_COMPLETE_JOB_3173 = EVENT_OUTPUT_COMPLETE_JOB,
 		POM_EXCEPTION_3174 = 0x3A58,
 		POM_PAUSE_3173 = 0x3A59,
 		POP_COMPLETE_JOB_3171 = 0x3A5A,
@@ -1099,7 +1111,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		RECEIVE_DISTRIBUTION_INFORMATION = 0x3A81,
 		REMOVE_ORDER = EVENT_RESULT_DELETE_ORDER_WHOLE,
 		REQUEST_ORDER_DELETE = 0x3A83,
-		REQ_MEDIA_OUTIMAND_CHANGE_ORDER = 0x3A84,
+		// The order side's media-image list notice (0x3E85, OrderStateMachine.21 changeWholeState).
+		REQ_MEDIA_OUTIMAND_CHANGE_ORDER = EVENT_CHANGE_ORDER_IN_MEDIA_OUTIMAGE_LIST,
 		REQ_SLOW_AND_SORTING_OUTPUT_ORDER = 0x3A85,
 		REQ_SORT_DOWN_MEDIA_OUTIMAND = 0x3A86,
 		REQ_SORT_UP_MEDIA_OUTIMAND = 0x3A87,

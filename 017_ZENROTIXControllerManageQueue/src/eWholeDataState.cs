@@ -97,7 +97,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		END_REQ,
 		FADCALL_CHECK,
 		FIN_JUDGE,
-		FIN_LABEL,
 		FREE_FROM_PRINT_COMP,
 		FREE_FROM_SUSPEND_RES,
 		HOL,
@@ -193,6 +192,8 @@ namespace ZENROTIX.Controller.ManageQueue
 		// An order with print output waits in the print list to be started (PARTIAL_START) once it is taken in.
 		PRINT_PAPER_PRINT_START_WAITING = PARTIAL_START,
 		// An order with media output whose first frame is judged waits for its media images until the media-image loop takes it.
-		MEDIA_TRANS_PROCESSING = MEDIA_OUTPUT_IMAGE_WAIT
+		MEDIA_TRANS_PROCESSING = MEDIA_OUTPUT_IMAGE_WAIT,
+		// A media-out item queued (START, ManageOrder.cs) is the one waiting for its media output (WholeStateMachine.34).
+		FIN_LABEL = START
 	}
 }

@@ -239,15 +239,16 @@ namespace ZENROTIX.Stubs.InputController
                 index.m_VPaper_Type_No.Add(indexSetting.m_FIndex_Media.m_FPaper_Type_No);
                 piece.m_VIndex_Info.Add(index);
             }
-            // Its media output: to the publisher's service named by Media, once, not launched; none without. Its
-            // order label is off.
+            // Its media output: to the publisher's service named by Media, once, none written yet, launched
+            // automatically (1, 016 orderStruct OutMediaLaunch); none without. Its order label is off.
             MediaOut_Info mediaOut = new MediaOut_Info();
             if (!string.IsNullOrEmpty(media))
             {
                 mediaOut.m_FOutMediaSw = 1;
                 mediaOut.m_VOutMediaServiceName.Add(media);
                 mediaOut.m_VOutMediaRept.Add(1);
-                mediaOut.m_VOutMeidaLaunch.Add(0);
+                mediaOut.m_VOutMediaReptDone.Add(0);
+                mediaOut.m_VOutMeidaLaunch.Add(1);
             }
             Label_Info label = new Label_Info();
             label.m_VOutLabelRept.Add(0);

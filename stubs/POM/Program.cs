@@ -6,8 +6,9 @@
  * XML messages of 003 XMLACC, as the controller's callbacks 0xA001-0xA30E expect them.
  *
  * Hot folder: a job is a folder "<Job_ID>.f" in one of the three hot folders of the start-up XML.
- * It is taken once cmd_order_start.nhf is there; each cmd_frame_NNNN.nhf ([Frame] FrameNum,
- * RepeatNum, FileName) is reported as exposed and printed (0xA30C, 0xA30E, 0xA005); once
+ * It is taken once cmd_order_start.nhf is there; its cmd_frame_NNNN.nhf ([Frame] FrameNum,
+ * RepeatNum, FileName) are printed in turn, one sheet a scan of the hot folders (200 ms): a frame is
+ * reported as exposed at its first sheet (0xA30C, 0xA30E) and printed after its RepeatNum sheets (0xA005); once
  * cmd_order_end.nhf is there and every frame is printed the job ends (0xA30D, 0xA006 status 0)
  * and its folder is renamed to "<Job_ID>.cmd". A Cancel.nhf in the job folder (or in the hot
  * folder itself, for all its jobs) ends the job with 0xA30A and 0xA006 status 2.
@@ -45,6 +46,7 @@ namespace ZENROTIX.Stubs.POM
         {
             public string Id;
             public bool Started;
+            public uint Sheets;             // sheets printed of the frame in print
             public readonly HashSet<string> DoneFrames = new HashSet<string>();
         }
 
@@ -198,22 +200,30 @@ namespace ZENROTIX.Stubs.POM
                 {
                     return;                 // the image is not there yet: print this frame later
                 }
-                job.DoneFrames.Add(Path.GetFileName(frame));
-                uint frameNo = (uint)job.DoneFrames.Count;
+                uint frameNo = (uint)job.DoneFrames.Count + 1;
                 uint repeat;
                 if (!uint.TryParse(IniValue(frame, "RepeatNum"), out repeat)) repeat = 1;
 
-                NQA2XML_A30C frameStatus = new NQA2XML_A30C();
-                frameStatus.m_VIPC_Header_NQA.Add(Header("0xA30C"));
-                frameStatus.m_FIPC_Body_A30C.m_FJobID = job.Id;
-                frameStatus.m_FIPC_Body_A30C.m_FFrameNo = frameNo;
-                Send(0xA30C, frameStatus);
+                if (job.Sheets++ == 0)
+                {
+                    NQA2XML_A30C frameStatus = new NQA2XML_A30C();
+                    frameStatus.m_VIPC_Header_NQA.Add(Header("0xA30C"));
+                    frameStatus.m_FIPC_Body_A30C.m_FJobID = job.Id;
+                    frameStatus.m_FIPC_Body_A30C.m_FFrameNo = frameNo;
+                    Send(0xA30C, frameStatus);
 
-                NQA2XML_A30E exposed = new NQA2XML_A30E();
-                exposed.m_VIPC_Header_NQA.Add(Header("0xA30E"));
-                exposed.m_FIPC_Body_A30E.m_FJobID = job.Id;
-                exposed.m_FIPC_Body_A30E.m_FFrameNo = frameNo;
-                Send(0xA30E, exposed);
+                    NQA2XML_A30E exposed = new NQA2XML_A30E();
+                    exposed.m_VIPC_Header_NQA.Add(Header("0xA30E"));
+                    exposed.m_FIPC_Body_A30E.m_FJobID = job.Id;
+                    exposed.m_FIPC_Body_A30E.m_FFrameNo = frameNo;
+                    Send(0xA30E, exposed);
+                }
+                if (job.Sheets < repeat)
+                {
+                    return;                 // the frame's next sheet at the next scan
+                }
+                job.Sheets = 0;
+                job.DoneFrames.Add(Path.GetFileName(frame));
 
                 NQA2XML_A005 printed = new NQA2XML_A005();
                 printed.m_VIPC_Header_NQA.Add(Header("0xA005"));
@@ -224,6 +234,7 @@ namespace ZENROTIX.Stubs.POM
                 printed.m_FIPC_Body_A005.m_VCmdFilePath.Add(frame);
                 Send(0xA005, printed);
                 Log("job " + job.Id + " frame " + Path.GetFileName(frame) + " printed x" + repeat);
+                return;                     // the next frame at the next scan
             }
 
             if (File.Exists(Path.Combine(jobFolder, "cmd_order_end.nhf"))

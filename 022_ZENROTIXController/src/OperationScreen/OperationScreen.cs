@@ -188,6 +188,9 @@ namespace ZENROTIX.Controller.OperationScreen
 					OpeScreenPriceCheck m = (OpeScreenPriceCheck)evt;
 
 					//価格シート打ち出し確認画面
+					// Made and shown on the screen's thread (Mono's drawing is not safe from others); this loop waits for it.
+					m_proOpeFrm.Invoke((MethodInvoker)delegate
+					{
 					priceCheck = new frmPricingSheetCheck(m_opeScrnVal);
 					priceCheck.SetData(this.m_QueueBuffer, m.OrderID, m.OrderDisp, m.PrintNumTotal, m.PrintNumC, m.PrintNumP, m.PrintNumH, m.IndexPrintNum,
 						m.MediaOutNum, m.PricingSelect, m.PricingSheetNum, m.printType);
@@ -195,6 +198,7 @@ namespace ZENROTIX.Controller.OperationScreen
 					// so queued price checks are shown one at a time in arrival order.
 					priceCheck.ShowDialog();
 					priceCheck.Dispose();  
+					});
 
 					// 価格シート打ち出し確認画面表示要求終了通知送信(ManageQueue処理へ)
 					EventMessage evtCls = new EventMessage();
@@ -1617,12 +1621,15 @@ namespace ZENROTIX.Controller.OperationScreen
         {
             OpeScreenMCopyPriceCheck m = (OpeScreenMCopyPriceCheck)evtObj;
 
-            // Unlike the standard price sheet, this dialog runs on the event thread, and no other
-            // screen events are handled until it closes.
+            // Unlike the standard price sheet, the event thread waits for this dialog (shown on the
+            // screen's thread), and no other screen events are handled until it closes.
+            m_proOpeFrm.Invoke((MethodInvoker)delegate
+            {
             frmPricingSheetCheckMediaCopy priceCheck = new frmPricingSheetCheckMediaCopy();
             priceCheck.SetData(this.m_QueueBuffer, m.OrderID, m.CopyNum, m.PricingSheetNum);
             priceCheck.ShowDialog();
             priceCheck.Dispose();
+            });
         }
 
         /// <summary>価格シート打ち出し確認画面の表示終了要求</summary>
@@ -1632,7 +1639,7 @@ namespace ZENROTIX.Controller.OperationScreen
             // request with no dialog open does nothing.
             if ((priceCheck != null) && priceCheck.Created)
             {
-                priceCheck.Close();
+                priceCheck.Invoke((MethodInvoker)priceCheck.Close);
                 CCommonLog.opeLog.LogToMemory(LogDefine.LOG_FUNCTION, "[OperationFunc       ]func0x0402()  価格シート打ち出し確認画面を閉じる");
             }
         }

@@ -130,6 +130,14 @@ namespace ZENROTIX.Controller.OperationScreen
                 {
                     continue;
                 }
+                // The helper's data-writing notice (C301 type 9) shows the wait dialog that its 0xC302 closes (016 WholeStateMachine.41).
+                if (endCheck.MachineType == (uint)ZENROTIX.Controller.ManageOrder.CCommonLogEvent.eSoftEndCheckType.NOTIFY_WRIT_STATUS)
+                {
+                    EndCheckDataWritting.m_bIsClose = false;
+                    commonGlobal.g_IsEndCheckDataWrittingDisp = true;
+                    new EndCheckDataWritting().Show(this);
+                    continue;
+                }
                 CCommonLog.opeLog.LogToMemory(3, string.Format("[EndingCheck         ]終業点検結果 SerialNo={0} Result={1}", endCheck.SerialNo, endCheck.Result));
                 foreach (OpeScreenPrinter_Item printer in m_opeScrnVal.opeScrnData.printer)
                 {

@@ -1,0 +1,58 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 11, J13 interrupt, on a controller of its own (its in-process list holds only this test's orders): an
+    // order in process interrupted on the operation screen (its first row 12,60; Interrupt 940,235). The screen sends
+    // ORDER_INTERRUPT_NOTICE (0x3D2B) with the order; the acquire list's interrupt (WholeStateMachine.2, named for
+    // 3D2B) re-sorts the list and hands it to the printer's queue (023 OutDevice4TalmevexPrinter.ChangeOrder).
+    public class OrderInterruptTests : IClassFixture<BootedController>
+    {
+        readonly BootedController b;
+
+        public OrderInterruptTests(BootedController b)
+        {
+            this.b = b;
+        }
+
+        // Waits for a text in one of the controller's logs.
+        void WaitLog(string log, string text, int seconds = 60)
+        {
+            for (int i = 0; i < seconds * 2 && !b.Run.Log(log).Contains(text); i++) Thread.Sleep(500);
+            Assert.True(b.Run.Log(log).Contains(text), "no \"" + text + "\" in the " + log + " log\n" + b.Run.RunLog());
+        }
+
+        [Fact]
+        public void An_interrupted_order_in_process_is_put_to_the_printers_queue_in_the_new_order()
+        {
+            // A card of the input-controller stand-in, printed and completed; its NHF+ folder is the model of a second
+            // order written as the input side does, with frame 1 of its 2 only, so that it stays in process.
+            string name;
+            string card = PrintTests.Card(b.Run, "", out name);
+            WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 90);
+            string done = Directory.GetDirectories(Path.Combine(b.Run.Home, "D"), card + ".c", SearchOption.AllDirectories)[0];
+            string id = DateTime.Now.ToString("yyyyMMddHHmmssfff"), order = Path.Combine(Path.GetDirectoryName(done), id + ".i");
+            Func<string, string> moved = f => File.ReadAllText(f).Replace(card, id).Replace(">" + name + "<", ">W" + name + "<");
+            Directory.CreateDirectory(order);
+            File.WriteAllText(Path.Combine(order, "order.tmp"), moved(Path.Combine(done, "Command_order.XML")));
+            File.Move(Path.Combine(order, "order.tmp"), Path.Combine(order, "Command_order.XML"));
+            string frame = Directory.CreateDirectory(Path.Combine(order, "001_0001.w")).FullName;
+            string image = Path.Combine(b.Run.Home, "InputMedia", name + ".done", "img1.jpg");
+            File.Copy(image, Path.Combine(frame, "img1.jpg"));
+            File.Copy(image, Path.Combine(frame, "img1_F.jpg"));
+            using (Bitmap full = new Bitmap(image)) using (Bitmap thumbnail = new Bitmap(full, 160, 120)) thumbnail.Save(Path.Combine(frame, "img1_T.jpg"));
+            File.WriteAllText(Path.Combine(frame, "Command_Frame.xml"), moved(Path.Combine(done, "001_0001.q", "Command_Frame.xml")));
+            Directory.Move(frame, Path.ChangeExtension(frame, ".r"));
+            WaitLog("ManageOrder", "[W" + name + "] OrderState Change [2,0] ACQUIRE_IMAGE_START => ACQUIRE_IMAGE_NORMAL");
+
+            OperationScreenTests.CloseStartOfDayCheck(b.Run);
+            b.Run.Click(b.OperationScreen, 12, 60);
+            b.Run.Click(b.OperationScreen, 940, 235);
+            WaitLog("OutDevice", "ChangeOrder() : Order_ID=" + id, 30);
+        }
+    }
+}
