@@ -435,12 +435,13 @@ namespace Tests
         }
     }
 
-    // Issue 15: an order's print aborted at the printer, on a controller of its own (the deleted order stays listed on the
-    // In process page, which the shared controller's tests click). The card's 2 x 50 prints keep the print-output stand-in
-    // printing (one sheet a scan) while the order is deleted from the In process page (88,28; its first row 300,75;
-    // Delete 940,335, confirmed by the error module's stand-in): the order's print asks for its job's abort (016
-    // PRINT__IN_PROCESS_ORDER_DELETE, 023 AbortJob), which marks the job folder with Cancel.nhf; the stand-in ends the job
-    // (0xA30A, 0xA006 status 2) and the order's print ends with its own abort answer, which gives its buttons back.
+    // Issue 15: an order's print aborted at the printer, on a controller of its own. The card's 2 x 50 prints keep the
+    // print-output stand-in printing (one sheet a scan) while the order is deleted from the In process page (88,28; its
+    // first row 300,75; Delete 940,335, confirmed by the error module's stand-in): the order's print asks for its job's
+    // abort (016 PRINT__IN_PROCESS_ORDER_DELETE, 023 AbortJob), which marks the job folder with Cancel.nhf; the stand-in
+    // ends the job (0xA30A, 0xA006 status 2) and the order's print ends with its own abort answer, which gives its buttons
+    // back. Issue 14: its delete event (ORDER_DELETED_3594) reaches the whole state's delete (ProcDelete), which takes the
+    // order off the In process list.
     public class PrinterAbortTests : IClassFixture<BootedController>
     {
         readonly BootedController b;
@@ -466,13 +467,16 @@ namespace Tests
             IpcJobs.WaitLog(b.Run, "POM[POM0] job " + job + " ended, status 2", at);
             Assert.True(File.Exists(Path.Combine(b.Ctl, "NHF", "POM0", job + ".cmd", "Cancel.nhf")));
             string state = "";
-            for (int i = 0; i < 60 && !state.Contains("[" + name + "]POM 中断応答→操作許可"); i++)
+            for (int i = 0; i < 60 && !state.Contains("[" + name + "]ProcDelete()"); i++)
             {
                 System.Threading.Thread.Sleep(500);
                 state = b.Run.Log("ManageOrder");
             }
             Assert.Contains("[" + name + "] OrderState Change [2,2] PRINT_PRINTING => PRINT_COMPLETION", state);
             Assert.Contains("[" + name + "]POM 中断応答→操作許可", state);
+            // The order's delete event reaches the whole state's delete, which takes the order off its lists and tells
+            // the screen to take it off the In process list (0x0011).
+            Assert.Contains("[" + name + "]ProcDelete()  SEND MESSAGE_0x0011", state);
         }
     }
 }
