@@ -101,6 +101,19 @@ namespace Tests
             lock (output) return output.ToString();
         }
 
+        // Waits for a text in the controller's log of this name (Log) and returns that log.
+        public string WaitLog(string name, string text, int seconds = 60)
+        {
+            string log = Log(name);
+            for (int i = 0; i < seconds * 2 && !log.Contains(text); i++)
+            {
+                Thread.Sleep(500);
+                log = Log(name);
+            }
+            Assert.True(log.Contains(text), "no \"" + text + "\" in the " + name + " log\n" + RunLog());
+            return log;
+        }
+
         // The log of this name that the controller writes into its data folder, then the lines it still holds in
         // memory: 014 keeps each log in a mapped buffer (under Mono a deleted file of the run's temporary folder)
         // that reaches the file only when full or at the end, read here through /proc.

@@ -43,14 +43,7 @@ namespace Tests
         {
             string name;
             string id = PrintTests.Card(b.Run, "Media=CD-JPEG\r\n", out name);
-            string done = "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION";
-            string log = "";
-            for (int i = 0; i < 240 && !log.Contains(done); i++)
-            {
-                Thread.Sleep(500);
-                log = b.Run.Log("ManageOrder");
-            }
-            Assert.True(log.Contains(done), "the media order did not complete\n" + b.Run.RunLog());
+            string log = b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
             // The publisher's answers for the order, and the order's media ended by its success.
             Assert.Contains("EvtMsg.EVENT_3B31 received, mes.Order_ID==[" + id + "]", log);
             Assert.Contains("[" + name + "]★★★★\tRECV EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS", log);

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Threading;
 using Xunit;
 
 namespace Tests
@@ -19,13 +18,6 @@ namespace Tests
             this.b = b;
         }
 
-        // Waits for a text in one of the controller's logs.
-        void WaitLog(string log, string text, int seconds = 60)
-        {
-            for (int i = 0; i < seconds * 2 && !b.Run.Log(log).Contains(text); i++) Thread.Sleep(500);
-            Assert.True(b.Run.Log(log).Contains(text), "no \"" + text + "\" in the " + log + " log\n" + b.Run.RunLog());
-        }
-
         [Fact]
         public void An_interrupted_order_in_process_is_put_to_the_printers_queue_in_the_new_order()
         {
@@ -33,7 +25,7 @@ namespace Tests
             // order written as the input side does, with frame 1 of its 2 only, so that it stays in process.
             string name;
             string card = PrintTests.Card(b.Run, "", out name);
-            WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 90);
+            b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 90);
             string done = Directory.GetDirectories(Path.Combine(b.Run.Home, "D"), card + ".c", SearchOption.AllDirectories)[0];
             string id = DateTime.Now.ToString("yyyyMMddHHmmssfff"), order = Path.Combine(Path.GetDirectoryName(done), id + ".i");
             Func<string, string> moved = f => File.ReadAllText(f).Replace(card, id).Replace(">" + name + "<", ">W" + name + "<");
@@ -47,12 +39,12 @@ namespace Tests
             using (Bitmap full = new Bitmap(image)) using (Bitmap thumbnail = new Bitmap(full, 160, 120)) thumbnail.Save(Path.Combine(frame, "img1_T.jpg"));
             File.WriteAllText(Path.Combine(frame, "Command_Frame.xml"), moved(Path.Combine(done, "001_0001.q", "Command_Frame.xml")));
             Directory.Move(frame, Path.ChangeExtension(frame, ".r"));
-            WaitLog("ManageOrder", "[W" + name + "] OrderState Change [2,0] ACQUIRE_IMAGE_START => ACQUIRE_IMAGE_NORMAL");
+            b.Run.WaitLog("ManageOrder", "[W" + name + "] OrderState Change [2,0] ACQUIRE_IMAGE_START => ACQUIRE_IMAGE_NORMAL");
 
             OperationScreenTests.CloseStartOfDayCheck(b.Run);
             b.Run.Click(b.OperationScreen, 12, 60);
             b.Run.Click(b.OperationScreen, 940, 235);
-            WaitLog("OutDevice", "ChangeOrder() : Order_ID=" + id, 30);
+            b.Run.WaitLog("OutDevice", "ChangeOrder() : Order_ID=" + id, 30);
         }
     }
 }

@@ -466,12 +466,7 @@ namespace Tests
             b.Run.Click(b.OperationScreen, 940, 335);
             IpcJobs.WaitLog(b.Run, "POM[POM0] job " + job + " ended, status 2", at);
             Assert.True(File.Exists(Path.Combine(b.Ctl, "NHF", "POM0", job + ".cmd", "Cancel.nhf")));
-            string state = "";
-            for (int i = 0; i < 60 && !state.Contains("[" + name + "]ProcDelete()"); i++)
-            {
-                System.Threading.Thread.Sleep(500);
-                state = b.Run.Log("ManageOrder");
-            }
+            string state = b.Run.WaitLog("ManageOrder", "[" + name + "]ProcDelete()", 30);
             Assert.Contains("[" + name + "] OrderState Change [2,2] PRINT_PRINTING => PRINT_COMPLETION", state);
             Assert.Contains("[" + name + "]POM 中断応答→操作許可", state);
             // The order's delete event reaches the whole state's delete, which takes the order off its lists and tells
