@@ -286,14 +286,20 @@ namespace Tests
         // F11 held, then the key pressed and released on the operation screen (022 CKeyboardLLHook, CShortCutCtrl).
         void Shortcut(string key)
         {
-            Shortcut(run, booted.X.Display, key);
+            run.Click(run.WaitWindow("^M5001 ", 30), 600, 650);
+            TestSupport.Xdo(booted.X.Display, "keydown F11 " + key);
+            TestSupport.Xdo(booted.X.Display, "keyup " + key + " F11");
         }
 
-        internal static void Shortcut(ControllerRun run, string display, string key)
+        // The shortcut pressed again (up to 5 times) until the window it opens is there, which is returned.
+        string Shortcut(string key, string window)
         {
-            run.Click(run.WaitWindow("^M5001 ", 30), 600, 650);
-            TestSupport.Xdo(display, "keydown F11 " + key);
-            TestSupport.Xdo(display, "keyup " + key + " F11");
+            for (int i = 0; i < 5 && run.Find(window).Count == 0; i++)
+            {
+                Shortcut(key);
+                for (int j = 0; j < 15 && run.Find(window).Count == 0; j++) Thread.Sleep(200);
+            }
+            return run.WaitWindow(window, 5);
         }
 
         [Fact]
@@ -302,11 +308,7 @@ namespace Tests
             // F11, F3 (module MAIN) opens the menu M5003; its preset button of the F4 entry starts the processing
             // results of the setting module without a password; Cancel closes the menu.
             int from = run.RunLog().Length;
-            for (int i = 0; i < 5 && run.Find("^M5003 ").Count == 0; i++)
-            {
-                Shortcut("F3");
-                for (int j = 0; j < 15 && run.Find("^M5003 ").Count == 0; j++) Thread.Sleep(200);
-            }
+            Shortcut("F3", "^M5003 ");
             run.Click(run.WaitWindow("^Processing Results$", 5), 20, 10);
             IpcJobs.WaitLog(run, "SettingModule: started 512900", from, 60);
             run.Click(run.WaitWindow("^Cancel$", 10), 20, 10);
@@ -322,12 +324,7 @@ namespace Tests
             // (CMaintenanceAppCtrl), whose stand-in reports screen 98, service level 129 and 127.0.0.2 as one number
             // with its octets reversed.
             int from = run.RunLog().Length;
-            for (int i = 0; i < 5 && run.Find("^Output Device$").Count == 0; i++)
-            {
-                Shortcut("F6");
-                for (int j = 0; j < 15 && run.Find("^Output Device$").Count == 0; j++) Thread.Sleep(200);
-            }
-            string list = run.WaitWindow("^Output Device$", 5);
+            string list = Shortcut("F6", "^Output Device$");
             run.Click(list, 60, 40);
             run.Click(list, 145, 200);
             IpcJobs.WaitLog(run, "MaintenanceApp: started 98 129 33554559 ", from, 30);
