@@ -19,7 +19,7 @@ namespace Tests
     class ControllerRun : IDisposable
     {
         public static readonly string Repo = RepoRoot();
-        public readonly string Home = TestSupport.NewTempDir();
+        public readonly string Home;
         readonly string display;
         readonly Process proc;
         readonly StringBuilder output = new StringBuilder();
@@ -30,9 +30,11 @@ namespace Tests
         }
 
         // script: a path below the repository; sysParam: the SysParam.ini text (the shipped one when null);
-        // prepare: called with the install folder before the start.
-        public ControllerRun(XDisplay x, string script, string sysParam = null, Action<string> prepare = null)
+        // prepare: called with the install folder before the start; home: the install of an earlier run to start again
+        // (a new one when null).
+        public ControllerRun(XDisplay x, string script, string sysParam = null, Action<string> prepare = null, string home = null)
         {
+            Home = home ?? TestSupport.NewTempDir();
             display = x.Display;
             string ctl = Path.Combine(Home, "EZ_Controller", "Controller");
             if (prepare != null) prepare(ctl);

@@ -349,6 +349,45 @@ namespace Tests
         }
     }
 
+    // J5/J13, printer change on a controller of its own with two printers (the tools' tests above stop its processing).
+    public class PrinterChangeTests : IClassFixture<TwoPrinterController>
+    {
+        readonly TwoPrinterController b;
+
+        public PrinterChangeTests(TwoPrinterController b)
+        {
+            this.b = b;
+        }
+
+        [Fact]
+        public void A_printing_order_changed_to_the_other_printer_is_printed_by_it()
+        {
+            // An order of 60 prints a frame prints on the printer it was given; its In process row's menu (right
+            // click at 300,75; "Change Printer" first) lists the group's other printer (022 ChangePrinterForm: the
+            // entry 60,44, OK 185,222): the job at the first printer is aborted, the order's print images are made
+            // again for the other one, whose print-output stand-in prints the order.
+            string name;
+            PrintTests.Card(b.Run, "Rept=60\r\n", out name);
+            int at = IpcJobs.WaitLog(b.Run, " started", IpcJobs.WaitLog(b.Run, "] job ", 0, 120));
+            string log = b.Run.RunLog();
+            int pom = log.LastIndexOf("POM[POM", at);       // "POM[POM0] job 21 started"
+            string first = log.Substring(pom + 4, 4), job = log.Substring(pom + 14, at - pom - 14), other = first == "POM0" ? "POM1" : "POM0";
+            OperationScreenTests.CloseStartOfDayCheck(b.Run);
+            for (int i = 0; i < 15 && b.Run.Find("^Change Printer$").Count == 0; i++)
+            {
+                TestSupport.Xdo(b.X.Display, "key Escape mousemove --window " + b.OperationScreen + " 300 75 click 3");
+                Thread.Sleep(1000);
+                TestSupport.Xdo(b.X.Display, "mousemove_relative 60 12 click 1");
+                Thread.Sleep(1000);
+            }
+            string dialog = b.Run.WaitWindow("^Change Printer$", 5);
+            b.Run.Click(dialog, 60, 44);
+            b.Run.Click(dialog, 185, 222);
+            IpcJobs.WaitLog(b.Run, "POM[" + first + "] job " + job + " ended, status 2", at);
+            IpcJobs.WaitLog(b.Run, " ended, status 0", IpcJobs.WaitLog(b.Run, "POM[" + other + "] job ", at, 60), 60);
+        }
+    }
+
     // A controller booted as the shared one is, whose install also has a second printer of the same group (127.0.0.2,
     // "Second Printer"; 003 ALLPRNXML) and an F11 shortcut F6 to the printers' maintenance application (module QSS,
     // screen 98 as the daily setup asks it), both written before the start script copies the shipped settings.

@@ -48,5 +48,22 @@ namespace Tests
             Assert.Contains("EvtMsg.EVENT_3B31 received, mes.Order_ID==[" + id + "]", log);
             Assert.Contains("[" + name + "]★★★★\tRECV EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS", log);
         }
+
+        // J6, J10: media orders with a price sheet, one after the other: of channel 5 (prints off) the sheet is printed
+        // in a job of its own, whose end (WholeStateMachine.16, 0x30E5) tells the order's media slot
+        // (MANAGEORDER_MEDIA_EXTENT_IS_NONE); of channel 4 it is printed with the prints. The next media write starts once
+        // the previous one's end (EVENT_MEDIA_OUT_ENDMEDIA, taken as 0x39FC) has put the media-out management back in its loop.
+        [Fact]
+        public void J6_J10_media_orders_with_a_price_sheet_alone_or_with_prints_end_completed_one_after_another()
+        {
+            foreach (int channel in new[] { 5, 4 })
+            {
+                string name;
+                PrintTests.Card(b.Run, "Media=CD-JPEG\r\n", out name, channel);
+                b.Run.Click(b.Run.WaitWindow("^Pricing Sheet Check$", 60), 460, 318);
+                b.Run.Click(b.Run.WaitWindow("^Execute$", 5));
+                b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
+            }
+        }
     }
 }

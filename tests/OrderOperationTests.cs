@@ -68,12 +68,13 @@ namespace Tests
             IpcJobs.WaitLog(run, "ErrorModule: attention 15001/1 answered FirstButton", paused);
         }
 
-        // A customer's card for the input controller (ZENROTIX_INPUT_MEDIA), put in place whole; the order's ID once
-        // the judge program (PRM stand-in) has judged it.
-        static string TakeOrder(ControllerRun run, string card)
+        // A customer's card for the input controller (ZENROTIX_INPUT_MEDIA), put in place whole, with its order.ini if
+        // given; the order's ID once the judge program (PRM stand-in) has judged it.
+        static string TakeOrder(ControllerRun run, string card, string ini = null)
         {
             string made = Path.Combine(run.Home, card);
             Directory.CreateDirectory(made);
+            if (ini != null) File.WriteAllText(Path.Combine(made, "order.ini"), ini);
             using (Bitmap image = new Bitmap(64, 48))
             {
                 image.Save(Path.Combine(made, "a.jpg"), ImageFormat.Jpeg);
@@ -133,13 +134,13 @@ namespace Tests
         }
 
         [Fact]
-        public void A_reorder_from_the_completed_list_is_told_to_the_front_end_and_the_order_taken_up_again()
+        public void A_reorder_from_the_completed_list_is_told_to_the_front_end_and_the_order_printed_again()
         {
-            // Issue 11, J12: a finished order reordered as an operator does: the Completed page (256,28), its first
-            // order (300,75), Reprint (940,190), Take Out Images into the install folder, Finish (022
+            // Issue 11, J12: a printed order (print channel 2) reordered as an operator does: the Completed page
+            // (256,28), its first order (300,75), Reprint (940,190), Take Out Images into the install folder, Finish (022
             // EnqueueResultReorder). The reorder management (016 WholeStateMachine.2.2) tells the front end (0x3255,
             // served by OtherModules as FEP).
-            TakeOrder(run, "reorder1");
+            TakeOrder(run, "reorder1", "[Order]\r\nPrintChNo=2\r\n");
             run.Click(run.WaitWindow("^M5001 "), 256, 28);
             for (int i = 0; i < 12 && run.Find("^Take Out Images$").Count == 0; i++)
             {
@@ -159,17 +160,10 @@ namespace Tests
             }
             run.Click(run.WaitWindow("^Finish$", 5));
             IpcJobs.WaitLog(run, "OtherModules: dropped 0x3255 on FEP", from, 30);
-            // The finished order is taken up again: its frame's full-scan end (016 ManageOrderProc CompleteReorder)
-            // reaches the order's correction anew (OrderStateMachine.40), which puts the order back in acquisition.
-            bool again = false;
-            for (int i = 0; i < 60 && !again; i++)
-            {
-                Thread.Sleep(500);
-                string log = run.Log("ManageOrder");
-                int at = log.IndexOf("[reorder1]リオーダー用再計算要求 : Piece_ID = 1 : Frame_No = 1", StringComparison.Ordinal);
-                again = at >= 0 && log.IndexOf("[reorder1] OrderState Change [2,0] ACQUIRE_IMAGE_START => ACQUIRE_IMAGE_NORMAL", at, StringComparison.Ordinal) > 0;
-            }
-            Assert.True(again, "the reordered order was not taken up again\n" + run.Log("ManageOrder"));
+            // The order runs anew: its frames corrected again (016 ManageOrderProc CompleteReorder), its judge item put
+            // back ready (WholeStateMachine.38) judged again, and the order printed again by the printer's stand-in (xunit
+            // runs this class's stop-all test, whose stop stays, after this one).
+            IpcJobs.WaitLog(run, " ended, status 0", from, 90);
         }
     }
 }

@@ -2035,7 +2035,8 @@ namespace ZENROTIX.Controller.Common
 		eNo = DISABLE,
 		Disable = DISABLE,
 		IsAlreadyPrioritized = COUNT + 1,
-		is_High_Priority_Enabled = IsAlreadyPrioritized,
+		// orderUpDown's condition (ProOperationFrm.4); Up/Down are disabled for an IsAlreadyPrioritized selection (proOperationFrm.2).
+		is_High_Priority_Enabled = ENABLE,
 		// Names the order manager (part 016) uses for these values.
 		REGISTERED = IsAlreadyPrioritized,
 		eON = IsAlreadyPrioritized,

@@ -562,6 +562,8 @@ namespace ZENROTIX.Controller.ManageOrder
                         case EvtMsg.EvtOrderWriteMedia:
                         case EvtMsg.EvtOrderWriteMediaEnd:
                         case EvtMsg.MANAGEORDER_DISP_WRITE_QT:        // the media-out management's write request (WholeStateMachine.34 IsMediaOutOrder)
+                        case EvtMsg.MANAGEORDER_MEDIA_EXTENT_IS_NONE: // a media order's price sheet printed (WholeStateMachine.16, 0x30E5)
+                        case EvtMsg.EVENT_MEDIA_OUT_MANEGEMENT_END_JOB_SUCCESS1: // its follow-up (OrderStateMachine.13 stateMEDI_EVENT_30E5)
                         case EvtMsg.EvtOrderIndexPrint:
                         case EvtMsg.EvtOrderIndexPrintEnd:
                         case EvtMsg.EvtOrderPriceChange:
@@ -592,6 +594,8 @@ namespace ZENROTIX.Controller.ManageOrder
                         case EvtMsg.EvtAnarai4309remarksData:
                         case EvtMsg.EVENT_PROC_FULL_WORK:
                         case EvtMsg.EVENT_ORDER_START:
+                        case EvtMsg.EVENT_PRINT_OUTIMAGE_STATE_INITIALIZE:   // printer change (WholeStateMachine.43)
+                        case EvtMsg.EVENT_PRINT_STATE_INITIALIZE:
                             #region オーダー通知
                             {
                                 EventMessageOrderID s_Order = (EventMessageOrderID)inEvent;
@@ -663,6 +667,7 @@ namespace ZENROTIX.Controller.ManageOrder
                             break;
 
                         case EvtMsg.EvtOutPrinter:
+                        case EvtMsg.EVENT_CHANGE_PRINTER:                    // the operation screen's printer change (022 CChangePrinterCtrl)
                             #region プリンタ印刷通知
                             {
                                 //プリンタ印刷通知の情報を取得
@@ -679,6 +684,9 @@ namespace ZENROTIX.Controller.ManageOrder
                                 s_oderNo.Append(s_Order.Order_ID);
                             }
                             #endregion
+                            break;
+                        case EvtMsg.EVENT_JUDGE_STATE_INITIALIZE:            // the judge side of a printer change (OrderStateMachine.9, changeWholeState)
+                            s_oderNo.Append(((EventMessageChangeOrder)inEvent).Order_ID);
                             break;
                         case EvtMsg.EvtOutDispenser:
                             #region ディスペンサ通知

@@ -526,7 +526,7 @@ namespace ZENROTIX.Controller.ManageOrder
 					if(messageID == EvtMsg.EVENT_CHANGE_PRINTER)
 					{
 						//Queueを初期化する（ステートも初期化するが、状態にかかわらず、初めからやり直すため）
-						EventMessageOrderID msg = (EventMessageOrderID)inEvent;
+						EventMessagePrinter msg = (EventMessagePrinter)inEvent;
 						m_OrderLog.LogToMemory(3,"[CHANGE_PRINTER]  RECV  EVENT_JUDGE_STATE_INITIALIZE");
 						changeWholeState(EvtMsg.EVENT_JUDGE_STATE_INITIALIZE, msg.Order_ID, orderData.orderData.Order_No_Disp, eWholeDataState.JUDGE_INIT);
 					}

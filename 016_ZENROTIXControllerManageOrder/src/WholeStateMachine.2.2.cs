@@ -53,6 +53,13 @@ namespace ZENROTIX.Controller.ManageOrder
 					}
 				}
 
+				// A finished order is taken back from the result list first (WholeStateMachine.2): the reorder starts
+				// only for an order in acqImage (Timer_EVENT_RESULT_REORDER_PROC below).
+				EventMessageOrderID backEvent = new EventMessageOrderID();
+				backEvent.MessageID = EvtMsg.EVENT_ACQUIRE_IMAGE_MOVE_RESULT_TO_IN_PROCESS;
+				backEvent.Order_ID = mes.Order_ID;
+				m_Queue.EnqueueEvent(backEvent);
+
 				//含まれていない場合は、予約リストに加える
 				tWholeData_REORDER_ITEM newData = new tWholeData_REORDER_ITEM();
 				newData.Order_ID = mes.Order_ID;

@@ -69,7 +69,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		// States the other parts use, added after NONE so that the stored values stay
 		ACQUERED,
 		ACQUERED_2,
-		AFTER_IMGIN,
 		AFTER_IMG_ACQ,
 		AFTER_MEDIAOUT,
 		AFTER_PRTOUTIMG,
@@ -152,7 +151,6 @@ namespace ZENROTIX.Controller.ManageQueue
 		RESERVE_END,
 		RESULT,
 		RETRY_CONDITION_0x0C,
-		SEND_PRT_SETTING,
 		START,
 		STATE_ACQUIRE_IMAGE_UN_MAKE,
 		STATE_COMPLETE,
@@ -180,6 +178,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		// The order stands ready in the judge queue (as the order side reports it) and then is judged.
 		STANDBY_CORR_PARAM = STATE_JUDGe_PRICESHEET_READY,
 		DATA_ANALYSYS_COMPLETE = STATE_JUDGe_PRICESHEET_READY,
+		// A reordered order's judge item put back (WholeStateMachine.38, state and old state alike, as a new one is registered,
+		// WholeStateMachine.42) stands ready to be judged anew.
+		AFTER_IMGIN = STATE_JUDGe_PRICESHEET_READY,
 		STATE_JUDGE_OK = JUDGE,
 		// A test print's image is not made yet (0x0F, the first stage of the print image) until the test-print
 		// management asks for it.
@@ -191,6 +192,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		WAIT = PRINT_OUTIMAGE_WAIT,
 		// An order with print output waits in the print list to be started (PARTIAL_START) once it is taken in.
 		PRINT_PAPER_PRINT_START_WAITING = PARTIAL_START,
+		// A reordered order's print item put back to sending its print settings (WholeStateMachine.38) waits to be started
+		// as a new one does.
+		SEND_PRT_SETTING = PARTIAL_START,
 		// An order with media output whose first frame is judged waits for its media images until the media-image loop takes it.
 		MEDIA_TRANS_PROCESSING = MEDIA_OUTPUT_IMAGE_WAIT,
 		// A media-out item queued (START, ManageOrder.cs) is the one waiting for its media output (WholeStateMachine.34).

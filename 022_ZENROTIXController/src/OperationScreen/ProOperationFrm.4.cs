@@ -358,9 +358,10 @@ namespace ZENROTIX.Controller.OperationScreen
 
         /// <summary>
         /// Sends the reorder request for the in-process order chosen for Up (tagCount 0) or Down
-        /// (any other tag). Nothing is sent unless exactly one order is selected and that order is
-        /// high priority. The list is not changed here; the request goes through m_QueueBuffer as a
-        /// normal message plus an HP message, both with the same Order_ID.
+        /// (any other tag). Nothing is sent unless exactly one order is selected and that order may
+        /// still be interrupted (is_High_Priority_Enabled, not yet prioritised). The list is not changed
+        /// here; the request goes through m_QueueBuffer as a normal message plus an HP message, both
+        /// with the same Order_ID.
         /// </summary>
         private void orderUpDown(int tagCount)
         {
@@ -398,9 +399,9 @@ namespace ZENROTIX.Controller.OperationScreen
             }
             if (tagCount == 0)
             {
-                // Up needs a row above (index > 0) and that row must also be high priority. This
-                // keeps a high-priority order from passing a normal order. Example: with selection
-                // at index 3 and index 2 not high priority, nothing is sent.
+                // Up needs a row above (index > 0) and that row must also be one not yet prioritised.
+                // This keeps an order from passing one already prioritised. Example: with selection
+                // at index 3 and index 2 prioritised, nothing is sent.
                 if (selectCount==1 && ordeIndex>0
                     && m_opeScrnVal.opeScrnData.orderInProcess[ordeIndex - 1].eIsHghPrrtyEnbld == eIsHighPriorityEnabled.is_High_Priority_Enabled)
                 {
