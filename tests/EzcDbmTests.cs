@@ -139,11 +139,13 @@ namespace Tests
             }
         }
 
-        public static string Scalar(string sql)
+        // values: the statement's parameters @p0, @p1, ...
+        public static string Scalar(string sql, params object[] values)
         {
             using (NpgsqlConnection conn = Open())
             using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
             {
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
                 return Convert.ToString(cmd.ExecuteScalar());
             }
         }

@@ -366,12 +366,10 @@ namespace Tests
             // click at 300,75; "Change Printer" first) lists the group's other printer (022 ChangePrinterForm: the
             // entry 60,44, OK 185,222): the job at the first printer is aborted, the order's print images are made
             // again for the other one, whose print-output stand-in prints the order.
-            string name;
+            string name, first, job;
             PrintTests.Card(b.Run, "Rept=60\r\n", out name);
-            int at = IpcJobs.WaitLog(b.Run, " started", IpcJobs.WaitLog(b.Run, "] job ", 0, 120));
-            string log = b.Run.RunLog();
-            int pom = log.LastIndexOf("POM[POM", at);       // "POM[POM0] job 21 started"
-            string first = log.Substring(pom + 4, 4), job = log.Substring(pom + 14, at - pom - 14), other = first == "POM0" ? "POM1" : "POM0";
+            int at = PrintTests.JobStarted(b.Run, out first, out job);
+            string other = first == "POM0" ? "POM1" : "POM0";
             OperationScreenTests.CloseStartOfDayCheck(b.Run);
             for (int i = 0; i < 15 && b.Run.Find("^Change Printer$").Count == 0; i++)
             {

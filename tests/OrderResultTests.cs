@@ -33,7 +33,7 @@ namespace Tests
             // The whole data the close saved, and the order's row.
             XDocument whole = XDocument.Load(Path.Combine(home, "EZ_Controller", "Controller", "data", "wholeStateData.xml"));
             Assert.Contains(id, whole.Root.Element("ResultAcqImage").Descendants("Order_ID").Select(e => e.Value));
-            Assert.Equal("1", EzcDbm.Scalar("select count(*) from tbl_order_info where order_id='" + id + "'"));
+            Assert.Equal("1", EzcDbm.Scalar("select count(*) from tbl_order_info where order_id=@p0", id));
         }
     }
 }

@@ -454,12 +454,9 @@ namespace Tests
         [Fact]
         public void Deleting_a_printing_order_aborts_its_job_at_the_printer()
         {
-            string name;
+            string name, pom, job;
             PrintTests.Card(b.Run, "Rept=50\r\n", out name);
-            int at = IpcJobs.WaitLog(b.Run, " started", IpcJobs.WaitLog(b.Run, "POM[POM0] job ", 0, 120));
-            string log = b.Run.RunLog();
-            int start = log.LastIndexOf("job ", at) + 4;
-            string job = log.Substring(start, at - start);
+            int at = PrintTests.JobStarted(b.Run, out pom, out job);
             OperationScreenTests.CloseStartOfDayCheck(b.Run);
             b.Run.Click(b.OperationScreen, 88, 28);
             b.Run.Click(b.OperationScreen, 300, 75);

@@ -25,6 +25,18 @@ namespace Tests
 
         // A card of two JPEGs on print channel 2 and the order.ini lines given, moved whole into ZENROTIX_INPUT_MEDIA;
         // its name (Order_No_Disp) and the order ID the input controller gives it.
+        // The first print job a print-output stand-in starts in the run ("POM[POM0] job 21 started"): its printer (POM0)
+        // and job number; the log's index of that " started".
+        internal static int JobStarted(ControllerRun run, out string pom, out string job)
+        {
+            int at = IpcJobs.WaitLog(run, " started", IpcJobs.WaitLog(run, "] job ", 0, 120));
+            string log = run.RunLog();
+            int start = log.LastIndexOf("POM[POM", at);
+            pom = log.Substring(start + 4, 4);
+            job = log.Substring(start + 14, at - start - 14);
+            return at;
+        }
+
         internal static string Card(ControllerRun run, string ini, out string name, int channel = 2)
         {
             name = "P" + Guid.NewGuid().ToString("N").Substring(0, 7);
