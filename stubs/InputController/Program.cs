@@ -23,9 +23,11 @@
  * Command_Frame.xml, then Complete.xml. A frame folder holds the image, its full-scan image (a copy, <name>_F)
  * and its thumbnail (<name>_T.jpg, JPEG of at most 160 pixels a side), named with their sizes in the frame's
  * Original_Image_Source (the thumbnail's also as its work-image PJP size); its Input_Media_Type is a media card
- * (no film attribute), its judge mode 3 (each frame judged on the judge program, PRM). A channel with index
- * printing on (Index_Print_Setting OutIndexSw 1) gives the piece and each frame the Index_Info of its media-card
- * index (Index_Media), launched, OutIndexCount times. A taken media folder is renamed *.done, a refused one *.err.
+ * (no film attribute) named, as Config.xml's Input_Media_Name names a medium, by a message ID (Input_Media_CHSID_Name):
+ * 6613, the medium of folders of image files (FolderList's folder input; 016 names a drive input so too); its judge
+ * mode 3 (each frame judged on the judge program, PRM). A channel with index printing on (Index_Print_Setting
+ * OutIndexSw 1) gives the piece and each frame the Index_Info of its media-card index (Index_Media), launched,
+ * OutIndexCount times. A taken media folder is renamed *.done, a refused one *.err.
  * Requests: 0x3252 (an order set at the POS) is answered 0x2352, Result 0 when its print channel exists,
  * else 1; 0x3230 (workgroup sub-order) is logged: the orders here have no sub-orders.
  * The program ends once the controller is gone.
@@ -49,6 +51,8 @@ namespace ZENROTIX.Stubs.InputController
         const int THUMBNAIL_SIZE = 160;
         // The pieces are judged frame by frame on the judge program (PRM): judge mode 3 (EDIT).
         const uint JUDGE_MODE = 3;
+        // The media's name: message 6613 (MSG_ENGLISH.ini), the medium of folders of image files.
+        const uint MEDIA_NAME = 6613;
 
         static string s_root;
         static CONFIGXML s_config;
@@ -274,7 +278,9 @@ namespace ZENROTIX.Stubs.InputController
                 frame.m_FOrder_No_Disp = orderNoDisp;
                 frame.m_FPiece_ID = 1;
                 frame.m_FFrame_Amount = (uint)images.Count;
-                frame.m_VInput_Media_Type.Add(new Input_Media_Type());
+                Input_Media_Type mediaType = new Input_Media_Type();
+                mediaType.m_VInput_Media_CHSID_Name.Add(MEDIA_NAME);
+                frame.m_VInput_Media_Type.Add(mediaType);
                 frame.m_FJudgeMode = JUDGE_MODE;
                 Frame_Info frameInfo = new Frame_Info();
                 frameInfo.m_FFrame_No = (uint)(i + 1);
