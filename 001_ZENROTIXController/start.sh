@@ -30,7 +30,8 @@
 # Function menu checks before it asks for the setting module: no program of its own here, it names the setting
 # module's stand-in; and the IpcName of the price-sheet print program (PrintSheet), to which the controller
 # answers its reprint and media-copy requests (0xB30B, 0xB30C); and, served by OtherModules, the IpcName of the
-# front end (FEP, 0x3255 at a reorder) and of the print-queue manager (PrintQueueManager, 0x3253/0x3254 print counts).
+# front end (FEP, 0x3255 at a reorder), of the print-queue manager (PrintQueueManager, 0x3253/0x3254 print counts)
+# and of the printer control (PrinterControl, 0x3201 at each printer state the whole state takes).
 # Then starts the stand-ins that run before the controller (the error module, which the boot waits for, the
 # helper, the scanner control of one-pass scanning and OtherModules), runs the program from Bin (so it needs no
 # change of the working folder), ends the stand-ins it started and returns the program's exit code. The
@@ -101,6 +102,7 @@ values "outputwatch/installinfo" IpcName string OutputWatch
 values "printsheet/installinfo" IpcName string PrintSheet
 values "fep/installinfo" IpcName string FEP
 values "printqueuemanager/installinfo" IpcName string PrintQueueManager
+values "printercontrol/installinfo" IpcName string PrinterControl
 values "brilanixlinker/installinfo" InstallPath string "$bin/SettingModule/SettingModule.exe"
 # The maintenance application of the printer's software (allPrinterInfo.xml Soft_Info), under ControllerConfig.xml
 # MaintenanceAppli Registry (SOFTWARE\Talnovex\Maintenance\): its stand-in.
@@ -111,7 +113,7 @@ start_peers() {
     mono "$bin/ErrorModule/ErrorModule.exe" & peers+=($!)
     mono "$bin/ZenrotixHelper/ZenrotixHelper.exe" & peers+=($!)
     mono "$bin/Scanner/Scanner.exe" & peers+=($!)
-    mono "$bin/OtherModules/OtherModules.exe" Operation OutputWatch FEP PrintQueueManager & peers+=($!)
+    mono "$bin/OtherModules/OtherModules.exe" Operation OutputWatch FEP PrintQueueManager PrinterControl & peers+=($!)
 }
 stop_peers() {
     local pid

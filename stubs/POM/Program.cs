@@ -12,6 +12,10 @@
  * cmd_order_end.nhf is there and every frame is printed the job ends (0xA30D, 0xA006 status 0)
  * and its folder is renamed to "<Job_ID>.cmd". A Cancel.nhf in the job folder (or in the hot
  * folder itself, for all its jobs) ends the job with 0xA30A and 0xA006 status 2.
+ * State: reported with 0xA002 (PrnState 2 idle, 3 printing: a job started and not ended, not paused) as it
+ * starts, whenever it changes, and at each notify check, every NotifyCheckInterval (ms) of the start-up XML's
+ * IpcInfo: nothing in the controller asks a print-output program for its state, and a report sent before the
+ * controller's whole state has registered its printers finds none (016 WholeStateMachine PRINTER_DSP_INFO).
  * Requests: 0x3A04 pause all (answer 0xA309), 0x3A05 restart all, 0x3A03 restart one job,
  * 0x3A06 abort one job (answer 0xA30A). Closed by the controller at its end (023 OutDevice4TalmevexPrinter.End
  * closes the process: SIGTERM under Mono), it answers 0xA007 (Result 0) and ends; it also ends when the
@@ -41,6 +45,7 @@ namespace ZENROTIX.Stubs.POM
         static readonly HashSet<string> s_abortedJobs = new HashSet<string>();
         static readonly Dictionary<string, Job> s_jobs = new Dictionary<string, Job>();
         static CTalmevexIpcServer s_server;
+        static uint s_state;             // the state last reported (0xA002 PrnState)
 
         class Job
         {
@@ -106,10 +111,9 @@ namespace ZENROTIX.Stubs.POM
             closed.IsBackground = true;
             closed.Start();
 
-            NQA2XML_A002 status = new NQA2XML_A002();
-            status.m_VIPC_Header_NQA.Add(Header("0xA002"));
-            status.m_FIPC_Body_A002.m_FPrnState = 2;      // online
-            Send(0xA002, status);
+            int notifyCheck = startup.StartupParam.Common.IpcInfo.NotifyCheckInterval;
+            DateTime notified = DateTime.Now;
+            ReportState(true);
 
             int lostCount = 0;
             while (true)
@@ -122,6 +126,12 @@ namespace ZENROTIX.Stubs.POM
                         ScanHotFolder(folder);
                     }
                 }
+                bool check = notifyCheck > 0 && (DateTime.Now - notified).TotalMilliseconds >= notifyCheck;
+                if (check)
+                {
+                    notified = DateTime.Now;
+                }
+                ReportState(check);
                 lostCount = ControllerAlive() ? 0 : lostCount + 1;
                 if (lostCount >= 25)
                 {
@@ -130,6 +140,32 @@ namespace ZENROTIX.Stubs.POM
                     return 0;
                 }
             }
+        }
+
+        /// <summary>Sends the printer's state (0xA002) when it has changed since the last report, or always.</summary>
+        static void ReportState(bool always)
+        {
+            uint state = 2;                 // idle
+            lock (s_lock)
+            {
+                foreach (Job job in s_jobs.Values)
+                {
+                    if (job.Started && !s_paused) state = 3;    // printing
+                }
+            }
+            if (state == s_state && !always)
+            {
+                return;
+            }
+            if (state != s_state)
+            {
+                Log("state " + state);
+            }
+            s_state = state;
+            NQA2XML_A002 status = new NQA2XML_A002();
+            status.m_VIPC_Header_NQA.Add(Header("0xA002"));
+            status.m_FIPC_Body_A002.m_FPrnState = state;
+            Send(0xA002, status);
         }
 
         static void ScanHotFolder(string folder)
