@@ -1,12 +1,16 @@
 using System;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace Tests
 {
     // One controller booted behind its licence check (tests/ControllerBoot/boot.sh, with the peers' stand-ins) on a
     // display of its own, shared by the job tests of the "Booted controller" collection; it waits for the operation
-    // screen. Its install folder is Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
+    // screen, then for the boot's end (the whole state running): the screen may show before, and an order taken
+    // meanwhile is dropped (its NHF+ notice reaches the whole state while it boots). A start-of-day check, which the
+    // boot shows when the whole state knows its printers, is closed as an operator does. Its install folder is
+    // Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
     public class BootedController : IDisposable
     {
         public readonly XDisplay X = new XDisplay();
@@ -21,6 +25,12 @@ namespace Tests
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, prepare);
             Run.WaitWindow("^M5001 ", 180);
+            for (int i = 0; i < 120 && !Run.Log("ManageOrder").Contains("WholeState Change [0,0] BOOT => RUN"); i++)
+            {
+                OperationScreenTests.CloseStartOfDayCheck(Run);
+                Thread.Sleep(500);
+            }
+            Run.WaitLog("ManageOrder", "WholeState Change [0,0] BOOT => RUN", 1);
         }
 
         // Looked up at each use: Mono makes a new X window when the shown screen leaves the taskbar.

@@ -1,4 +1,6 @@
+extern alias ctl;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -7,8 +9,12 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using Npgsql;
 using Xunit;
+using ctl::ZENROTIX.Controller.Common;
+using ctl::ZENROTIX.Controller.ManageOrder;
+using ctl::ZENROTIX.DB.OperationScreenData;
 
 namespace Tests
 {
@@ -117,6 +123,29 @@ namespace Tests
             run.Click(run.WaitWindow("^Back$", 5));
             for (int i = 0; i < 25 && run.Find("^Back$").Count > 0; i++) Thread.Sleep(200);
             Assert.Empty(run.Find("^Back$"));
+        }
+
+        // Issue 24: a printed order's information as the Order Information dialog loads it (004
+        // OperationScreenData.getOrderData): the media type the input controller names (message 6613), then its prints
+        // by paper and by printer (tbl_order_counter).
+        [Fact]
+        public void A_printed_orders_information_has_its_media_type_and_its_prints_by_paper_and_printer()
+        {
+            string name;
+            string id = PrintTests.Card(run, "", out name);
+            run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
+            OpeScreenOrderInfo_Item info;
+            using (ControllerHome.Enter())
+            {
+                OperationScreenData data = new OperationScreenData();
+                data.getOrderData(id, out info, 0, false, false, new OpeScreenOrder_Item(), true);
+                data.CloseProc();
+            }
+            Assert.Equal(new[] { "HD" }, info.inputMediaTypeName);
+            Assert.Equal(new[] { "8x10" }, info.paperName);
+            Assert.Equal(new[] { 2 }, info.paperCounter);
+            Assert.Equal(new[] { "Local Printer" }, info.printerName);
+            Assert.Equal(new[] { 2 }, info.printerCounter);
         }
 
         [Fact]
@@ -412,6 +441,68 @@ namespace Tests
             shortcuts.Root.Element("ScreenList").Add(XElement.Parse("<CShortCutScreenInfo><ID>4</ID><OpeInfos><CShortCutScreenOpeInfo>"
                 + "<Option>98</Option><Module>QSS</Module></CShortCutScreenOpeInfo></OpeInfos><Key>F6</Key></CShortCutScreenInfo>"));
             shortcuts.Save(Path.Combine(ctl, "data", "ShortCutSettings.xml"));
+        }
+    }
+
+    // Issue 24: the operation screen's printer panel (022 DispPrinterItemDetails: lblPrinterState and its copy on the
+    // Completed page, windows that Mono names by their text) shows the message of the printer's state in the whole
+    // state (CtrlCommon.GetPrinterStatusMessageID: 40558 "Printing" for idle and printing, 40446 "Offline"), which the
+    // print-output stand-in's state reports (0xA002) set. On a controller of its own whose install keeps the whole data
+    // of an earlier run, as the close writes it: only then does the whole state register its printers
+    // (WholeStateMachine.45 loadWholeData), and the boot shows the start-of-day check (closed by BootedController).
+    public class PrinterStateTests : IClassFixture<PrinterStateTests.KeptWholeData>
+    {
+        public class KeptWholeData : BootedController
+        {
+            public KeptWholeData() : base(ctl =>
+            {
+                using (FileStream file = File.Create(Path.Combine(Directory.CreateDirectory(Path.Combine(ctl, "data")).FullName, "wholeStateData.xml")))
+                    new XmlSerializer(typeof(tWholeData)).Serialize(file, new tWholeData());
+            })
+            {
+            }
+        }
+
+        readonly BootedController b;
+
+        public PrinterStateTests(KeptWholeData b)
+        {
+            this.b = b;
+        }
+
+        // A window's place and size on the display.
+        Rectangle Geometry(string window)
+        {
+            Dictionary<string, int> g = TestSupport.Xdo(b.X.Display, "getwindowgeometry --shell " + window).Split('\n')
+                .Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]));
+            return new Rectangle(g["X"], g["Y"], g["WIDTH"], g["HEIGHT"]);
+        }
+
+        // The printer states the panel shows: the texts of the windows on the operation screen named Offline or Printing,
+        // once there are some and none reads Offline (up to 30 s).
+        string[] PanelStates()
+        {
+            string[] states = new string[0];
+            for (int i = 0; i < 60 && (states.Length == 0 || states.Contains("Offline")); i++)
+            {
+                Thread.Sleep(500);
+                Rectangle screen = Geometry(b.OperationScreen);
+                states = TestSupport.Xdo(b.X.Display, "search --name \"^(Offline|Printing)$\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(w => screen.Contains(Geometry(w))).Select(w => TestSupport.Xdo(b.X.Display, "getwindowname " + w)).ToArray();
+            }
+            return states;
+        }
+
+        [Fact]
+        public void The_printer_panel_shows_the_printer_idle_after_the_boot_and_after_a_job()
+        {
+            Assert.Equal(new[] { "Printing", "Printing" }, PanelStates());
+            string name, pom, job;
+            PrintTests.Card(b.Run, "", out name);
+            int at = PrintTests.JobStarted(b.Run, out pom, out job);
+            IpcJobs.WaitLog(b.Run, "POM[" + pom + "] state 2", IpcJobs.WaitLog(b.Run, "POM[" + pom + "] job " + job + " ended, status 0", at, 60));
+            b.Run.WaitLog("ManageOrder", "]プリンター状態変更 : PRN_BUSY => IDLING", 30);
+            Assert.Equal(new[] { "Printing", "Printing" }, PanelStates());
         }
     }
 }
