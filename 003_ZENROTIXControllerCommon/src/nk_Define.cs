@@ -1906,11 +1906,13 @@ namespace ZENROTIX.Controller.Common
 		None = OFF,
 		LCSS = ON,
 		// Names the order manager (part 016) uses for these values. The screen draws the group icon
-		// from a table indexed by this value (2 rows), so every name is OFF or ON; media launch 0/1
-		// (OutMediaLaunch) gives LOCAL/REMOTE and NOT_NOMALLY/NOMALLY.
+		// from a table indexed by this value (2 rows), so every name is OFF or ON. An order without
+		// media and a media order launched automatically (OutMediaLaunch 1) are NOMALLY and REMOTE,
+		// the normal group (016 WholeStateMachine.37, OrderStateMachine.15); a media order not
+		// launched (0) is NOT_NOMALLY and LOCAL, the group the screen's media-out dialog lists (ON).
 		NONE = OFF,
-		LOCAL = OFF,
-		NOT_NOMALLY = OFF,
+		REMOTE = OFF,
+		NOMALLY = OFF,
 		SINGLE = OFF,
 		NORMAL = OFF,
 		MEDIAGROUP_NORMAL = OFF,
@@ -1922,8 +1924,8 @@ namespace ZENROTIX.Controller.Common
 		EXPRESS = OFF,
 		HighSpeed = OFF,
 		PrintWaitForRelease = OFF,
-		REMOTE = ON,
-		NOMALLY = ON,
+		LOCAL = ON,
+		NOT_NOMALLY = ON,
 		PLURAL = ON,
 		MEDIAGROUP_EBW = ON,
 		mediaGroup1 = ON,

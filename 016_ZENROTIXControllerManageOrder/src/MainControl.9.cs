@@ -468,6 +468,7 @@ namespace ZENROTIX.Controller.ManageOrder
 
                         case EvtMsg.EvtOutCopyResult:
                         case EvtMsg.EvtOutCopyResultPV:
+                        case EvtMsg.EVENT_30B2:                              // the publisher's frame-sort XML path (023 OutDeviceRenveRex)
                             #region 0x2300
 
                             {

@@ -583,12 +583,13 @@ namespace ZENROTIX.Controller.ManageQueue
 
 		// Order-level events
 		COM_DETECT_ORDER_CORRECT_CMP = 0x3208,
-		CreateFrameSortIndex = 0x3209,
+		// The publisher's frame-sort XML of a copy (023 OutDeviceRenveRex, EventMessageCopyResult), to the order waiting for it.
+		CreateFrameSortIndex = EVENT_GET_SORTXML_PATH,
 		EVENT_ALL_NF_COPY_PASS = 0x320A,
 		EVENT_CHANGE_DISPLAY_POWER_COMP = 0x320B,
 		EVENT_COMPLETE_NF_COPY = 0x320C,
 		EVENT_CONTINUE_IN_PROCESS_ORDER = 0x320D,
-		EVENT_CREATE_COMPLETION = 0x320E,
+		EVENT_CREATE_COMPLETION = EVENT_3081,             // the label-index print of an order (EventMessagePrintLabelindexByOrder), taken by OrderStateMachine PRINT__EVENT_3081
 		EVENT_DELETE_END = 0x320F,
 		EVENT_DELETE_IN_PROCESS_ORDER = EVENT_IN_PROCESS_ORDER_DELETE,
 		EVENT_DISPENSER_NEEDPAPER = 0x3211,
@@ -682,7 +683,7 @@ namespace ZENROTIX.Controller.ManageQueue
 		EvtOutCopyResultPV = 0x3268,
 		EvtOutDeviceConnect = 0x3269,
 		EvtOutOrderResult = 0x326A,
-		EvtOutPrintLabelindex = 0x326B,
+		EvtOutPrintLabelindex = EVENT_3081,
 		EvtOutPrinter = 0x326C,
 		EvtReserveOrderAccept = 0x326D,
 		EvtReserveOrderCancel = 0x326E,
@@ -729,7 +730,7 @@ namespace ZENROTIX.Controller.ManageQueue
 		AFTER_Key_Operation = 0x3906,
 		AFTER_Key_Operation_F15 = 0x3907,
 		AFTER_Key_Operation_OnEvent = 0x3908,
-		CALL_OPEIII_CONFIRMATION_DISPLAY = 0x3909,
+		CALL_OPEIII_CONFIRMATION_DISPLAY = EVENT_38E5,   // the media-out management's price-sheet request on a frame-sort XML (WholeStateMachine.8, logged as EVENT_38E5)
 		CHANGE_ORDER = 0x390A,
 		CHANGE_PROGRAM_MODE = 0x390B,
 		CHECK_CHANGE_DISCHARGE_TRAY_4216 = 0x390C,
@@ -1083,7 +1084,7 @@ namespace ZENROTIX.Controller.ManageQueue
 		PRINTER_COUNTER_CHANGE = 0x3A60,
 		PRINTER_STATUS_CHANGE = 0x3A61,
 		PRINTING_END = EvtOutOrderResult,
-		PRINT_LABELINDEX_BY_ORDER = 0x3A63,
+		PRINT_LABELINDEX_BY_ORDER = EVENT_3081,          // CReqLabelIndex's event3081, sent by OrderStateMachine.22 to the order side
 		PRINT_NO_UPDATE = 0x3A64,
 		PRINT_STATE_RESPONSE = EVENT_CHANGE_PRINT_ORDER_WHOLE,
 		PRM_JUDGE_ERROR__PRM_INTERRUPTION_DEMAND_RESPONSE = 0x3A66,

@@ -13,7 +13,8 @@
  * image, default the channel's OutPrintCount, else 1), PrintSize (0 C, 1 P, 2 H, default 0), Customer,
  * TestPrint (the numbers of the frames, comma-separated, that the judge operator prints as test prints: the
  * frame's ProcReq is "TestPrint", which the PRM stand-in acts on), Media (the media publisher's service the
- * order is written to, once; without it the order has no media output; its order label is off), and
+ * order is written to, once; without it the order has no media output; its order label is the print channel's
+ * label index, Output_Media_Setting LabelIndexSw), and
  * OrderNumber: a POS order number, asked for with 0x2351 (the controller answers 0x3251, from the POS
  * connector); its channel, print count and customer name then replace those of the file, and an answer
  * other than 0 (OK) refuses the order. The print channel's settings come from Normal_PCH.xml in
@@ -240,7 +241,9 @@ namespace ZENROTIX.Stubs.InputController
                 piece.m_VIndex_Info.Add(index);
             }
             // Its media output: to the publisher's service named by Media, once, none written yet, launched
-            // automatically (1, 016 orderStruct OutMediaLaunch); none without. Its order label is off.
+            // automatically (1, 016 orderStruct OutMediaLaunch); none without. The order label of a media output (the
+            // label index of the media) is the channel's: Output_Media_Setting LabelIndexSw, LabelIndexCount times, on
+            // its paper.
             MediaOut_Info mediaOut = new MediaOut_Info();
             if (!string.IsNullOrEmpty(media))
             {
@@ -251,7 +254,10 @@ namespace ZENROTIX.Stubs.InputController
                 mediaOut.m_VOutMeidaLaunch.Add(1);
             }
             Label_Info label = new Label_Info();
-            label.m_VOutLabelRept.Add(0);
+            label.m_FOutLabelSw = mediaOut.m_FOutMediaSw == 1 ? channel.m_FOutput_Media_Setting.m_FLabelIndexSw : 0;
+            label.m_VOutLabelRept.Add(label.m_FOutLabelSw == 1 ? channel.m_FOutput_Media_Setting.m_FLabelIndexCount : 0);
+            label.m_VOutLabelReptDone.Add(0);
+            label.m_VPaper_Type_No.Add(channel.m_FOutput_Media_Setting.m_FPaper_Type_No);
             mediaOut.m_VLabel_Info.Add(label);
             order.m_VMediaOut_Info.Add(mediaOut);
             WriteXml(order, Path.Combine(orderFolder, "Command_order.XML"));

@@ -3,14 +3,18 @@
  * OutDeviceRenveRex drives. No writer device exists here: a copy request is "written" by reading
  * its command file (the MediaOutOrder XML the controller wrote) and reporting the result through
  * the registered callback on the publisher's own thread, as the device library does:
- * first "order information being written" (which releases the controller's waiting thread), then
- * "done" with the copy count of the order, or "error" when the command file or one of its images
- * is missing. The struct layouts follow the controller's declarations (OutDeviceRenveRex.cs).
+ * first "order information being written" (which releases the controller's waiting thread), with
+ * the folder of the frame-sort XML (the frames written, listed from the command file), then "done"
+ * with the copy count of the order, or "error" when the command file or one of its images is missing.
+ * A request whose Action is INFO (the controller asks for the frame-sort XML only, 016
+ * OrderStateMachine.20 EndMediaReq) writes nothing: it ends with the information.
+ * The struct layouts follow the controller's declarations (OutDeviceRenveRex.cs).
  */
 #include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/stat.h>
 #include <unistd.h>
 
 #define NKPB_SERVICENAMESIZE 128
@@ -110,6 +114,7 @@ static int element(const char **from, const char *tag, char *out, size_t n)
 
 typedef struct {
     T_NKPB_COPYRESULT result;
+    int infoOnly;                  /* Action INFO: the order information and its frame-sort XML only */
 } job_t;
 
 static void *publish(void *arg)
@@ -122,6 +127,10 @@ static void *publish(void *arg)
     usleep(100000);
     if (g_callback) g_callback(g_obj, &info);
     usleep(200000);
+    if (job->infoOnly && job->result.nStatus == STATUS_DONE) {
+        free(job);
+        return NULL;
+    }
     pthread_mutex_lock(&g_lock);
     if (job->result.nStatus == STATUS_DONE && strcmp(g_abortOrder, job->result.szOrderNo) == 0) {
         job->result.nStatus = STATUS_ABORTED;
@@ -147,7 +156,8 @@ void renveRex_Exit(void)
     g_callback = NULL;
 }
 
-/* The media kind of a service: one JPEG service of original size on a CD writer. */
+/* The media kind of a service: one JPEG service of original size on a CD writer, whose label index
+   takes the index layout INDEX1 of the controller's FixIDX.ini (relative to its Bin folder). */
 int renveRex_GetInfo(const char *service, T_NKPB_MEDIAOUTINFO *info)
 {
     if (!service || !*service) {
@@ -162,6 +172,8 @@ int renveRex_GetInfo(const char *service, T_NKPB_MEDIAOUTINFO *info)
     info->usPrnSize = 3;
     info->usOutFormat = 1;         /* JPEG */
     info->usOutImageForm = 0;
+    snprintf(info->szLabelTemplateName, sizeof info->szLabelTemplateName, "..\\data\\FixIDX.ini");
+    snprintf(info->szLabelSection, sizeof info->szLabelSection, "INDEX1");
     g_lastError = ERR_NONE;
     return 1;
 }
@@ -184,17 +196,40 @@ int renveRex_Copy(const T_NKPB_COPYINFO *copy)
     element(&p, "strOrderNo", r->szOrderNo, sizeof r->szOrderNo);
     snprintf(r->strServiceName, sizeof r->strServiceName, "%s", copy->szServiceName);
     p = xml;
+    job->infoOnly = element(&p, "Action", value, sizeof value) && strcmp(value, "INFO") == 0;
+    p = xml;
     int copies = element(&p, "Copies", value, sizeof value) ? atoi(value) : 1;
     if (copies < 1) copies = 1;
 
-    /* Every image of the order must exist. */
+    /* Every image of the order must exist. The frames written are listed, as the command file gives
+       them, in the frame-sort XML: <command file's folder>/FrameSort/<order>FrameSort.xml. */
     int images = 0, missing = 0;
     p = xml;
-    char image[NKPB_PATH], upath[NKPB_PATH];
+    char image[NKPB_PATH], upath[NKPB_PATH], sortFile[NKPB_PATH + NKPB_ORDERNOSIZE + 16];
     while (element(&p, "ImagePath", image, sizeof image)) {
         images++;
         unix_path(image, upath, sizeof upath);
         if (access(upath, R_OK) != 0) missing++;
+    }
+    snprintf(r->szFrameSortXmlPath, sizeof r->szFrameSortXmlPath, "%s", path);
+    char *slash = strrchr(r->szFrameSortXmlPath, '/');
+    size_t at = slash ? (size_t)(slash + 1 - r->szFrameSortXmlPath) : 0;
+    snprintf(r->szFrameSortXmlPath + at, sizeof r->szFrameSortXmlPath - at, "FrameSort");
+    mkdir(r->szFrameSortXmlPath, 0777);
+    snprintf(sortFile, sizeof sortFile, "%s/%sFrameSort.xml", r->szFrameSortXmlPath, r->szOrderNo);
+    FILE *sort = missing ? NULL : fopen(sortFile, "w");
+    if (sort) {
+        fprintf(sort, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<MediaOutInfo>\n  <OrderNo>%u</OrderNo>\n"
+                "  <strOrderNo>%s</strOrderNo>\n", r->usOrderNo, r->szOrderNo);
+        for (const char *b = strstr(xml, "<MediaOutImageInfo>"), *e; b && (e = strstr(b, "</MediaOutImageInfo>"));
+             b = strstr(e, "<MediaOutImageInfo>")) {
+            e += strlen("</MediaOutImageInfo>");
+            fprintf(sort, "  %.*s\n", (int)(e - b), b);
+        }
+        fprintf(sort, "</MediaOutInfo>\n");
+        fclose(sort);
+    } else {
+        r->szFrameSortXmlPath[0] = '\0';
     }
     free(xml);
 
