@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -64,6 +65,22 @@ namespace Tests
                 b.Run.Click(b.Run.WaitWindow("^Execute$", 5));
                 b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
             }
+        }
+
+        // J8: a media order of print channel 6 (media label on), launched automatically and so in the normal media group,
+        // gets its label index on the order side: once the publisher reports the frame-sort XML of its copy (0x30B2, taken
+        // as CreateFrameSortIndex) the sheet of the frames written is made (024, labelIndex_32000) and printed with the
+        // order's prints (Print_No 30000, PRINT_LABELINDEX_BY_ORDER to PRINT__EVENT_3081); then the order completes.
+        [Fact]
+        public void J8_a_media_orders_label_index_sheet_is_made_of_the_frames_written_and_printed()
+        {
+            HashSet<string> before = MediaPriceTests.Jobs(b.Ctl);
+            string name, job;
+            PrintTests.Card(b.Run, "Media=CD-JPEG\r\n", out name, 6);
+            Dictionary<string, string> label = MediaPriceTests.Printed(b.Run, "30000", before, out job);
+            Assert.Equal("labelIndex_32000.jpg", label["FileName"]);
+            Assert.Equal(2400, MediaPriceTests.ImageSize(Path.Combine(job, label["FileName"])).Width);
+            b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
         }
     }
 }
