@@ -181,19 +181,15 @@ namespace Tests
         }
 
         // J11: the judge operator's test print of a frame (order.ini TestPrint; the judge stand-in answers it with
-        // two patterns of 127 mm) printed as Print_No 40000 on the length of its patterns.
+        // two patterns of 127 mm before the frame's own answer) printed as Print_No 40000 on the length of its patterns;
+        // then the order's own frames, in a job of their own, and the order completes (issue 25: the frames' own answers
+        // after a test print are no test prints, OrderStateMachine.38).
         [Fact]
-        public void Test_print_of_a_judged_frame_is_printed_as_print_40000_on_the_length_of_its_patterns()
+        public void Test_print_of_a_judged_frame_is_printed_as_print_40000_then_the_order_is_printed_and_completes()
         {
-            string card = Path.Combine(b.Run.Home, "T" + Guid.NewGuid().ToString("N").Substring(0, 7));
-            Directory.CreateDirectory(card);
-            using (Bitmap image = new Bitmap(320, 240))
-            {
-                image.Save(Path.Combine(card, "img1.jpg"), ImageFormat.Jpeg);
-            }
-            File.WriteAllText(Path.Combine(card, "order.ini"), "[Order]\r\nPrintChNo=2\r\nTestPrint=1\r\n");
             HashSet<string> before = Jobs(b.Ctl);
-            Directory.Move(card, Path.Combine(b.Run.Home, "InputMedia", Path.GetFileName(card)));
+            string name;
+            PrintTests.Card(b.Run, "TestPrint=1\r\n", out name);
 
             string job;
             Dictionary<string, string> print = Printed(b.Run, "40000", before, out job);
@@ -201,6 +197,12 @@ namespace Tests
             Assert.Equal("254", print["PaperLength"]);
             // 203.2 mm x 254 mm at 300 dpi
             Assert.Equal(new Size(2400, 3000), ImageSize(Path.Combine(job, print["FileName"])));
+
+            string own;
+            Printed(b.Run, "2", before, out own);
+            Assert.NotEqual(job, own);
+            Assert.Contains("FrameNum=1", File.ReadAllLines(Path.Combine(own, "cmd_frame_0001.nhf")).Select(l => l.Trim('\uFEFF')));
+            b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 60);
         }
     }
 

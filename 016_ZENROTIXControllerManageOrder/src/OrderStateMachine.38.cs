@@ -282,6 +282,8 @@ namespace ZENROTIX.Controller.ManageOrder
 
                         if (!bNeedDuplicate)//通常(複写は上でつくっておくので)
                         {
+                            // A frame's own reply is no test print, though an earlier reply of the order was one.
+                            orderData.orderData.TestPrintSw = eOnOff.OFF;
                             switch (orderData.orderData.Printtype)
                             {
                                 //通常印刷

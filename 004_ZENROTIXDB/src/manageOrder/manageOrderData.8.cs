@@ -176,9 +176,9 @@ namespace ZENROTIX.DB.manageOrder
 
             string SQL;
             System.Data.DataTable Rt = new System.Data.DataTable();
-            // Like selectPrintInfoAllFromPieceNo, but further narrowed by Judge_NO. No order is
-            // given, so row order is whatever the database returns.
-            SQL = "select xmlData from tbl_print_info where Order_ID = '" + EscapeSqlLiteral(Order_ID) + "' and Piece_ID = '" + strPieceID + "' and Judge_NO = '" + strJudgeNO + "';";
+            // Like selectPrintInfoAllFromPieceNo, but further narrowed by Judge_NO, in the order the rows were made: a
+            // test print's patterns, whose first carries the composite's path (016 WholeStateMachine.20 takes it whole).
+            SQL = "select xmlData from tbl_print_info where Order_ID = '" + EscapeSqlLiteral(Order_ID) + "' and Piece_ID = '" + strPieceID + "' and Judge_NO = '" + strJudgeNO + "' order by createdate;";
             if (m_DB.Select(SQL, ref Rt) == enmDB_Result.DBR_OK)
             {
                 if (Rt.Rows.Count > 0)
