@@ -1091,7 +1091,11 @@ namespace ZENROTIX.Controller.ManageQueue
 		PROCESS_UserContinGOCheck = 0x3A68,
 		PROC_PREFAIL = 0x3A69,
 		PRODUCT_SELECT_SIZE_PRODUCT_COMPLETED = EVENT_RESULT_REORDER,
-		PRT_PRINT_OUTIMAGE_REQ = 0x3290,
+		// The print loop's print request (WholeStateMachine.42 procOutImageListReq), which the order's print slot takes as
+		// EVENT_ORDER_START and acquires its print-image list on (OrderStateMachine.35 *_EVENT_ACQUIRE_PRINT_OUTIMAGE_LIST;
+		// OrderStateMachine.2 logs it as EVENT_ACQUIRE_PRINT_OUTIMAGE_LIST). EVENT_ORDER_START's 0x3C04 would reach the
+		// whole state machine only (0x3800 and above, MainControl.15), which has no case for it.
+		PRT_PRINT_OUTIMAGE_REQ = EVENT_ACQUIRE_PRINT_OUTIMAGE_LIST,
 		QUEUE_BUFFER_LIMIT_JOB = 0x3A6C,
 		Q_EVENT_JUDGE_RESPONSE_ERR_END__COMP_JUDGE = 0x3A6D,
 		Q_EVENT_MANAGE_ORDER_PROCESS_DELETE_TO_METHOD = 0x3A6E,
