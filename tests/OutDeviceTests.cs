@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Xunit;
 using ctl::ZENROTIX.Controller.Common;
 using ctl::ZENROTIX.Controller.Common.XMLACC;
@@ -469,6 +471,61 @@ namespace Tests
             // The order's delete event reaches the whole state's delete, which takes the order off its lists and tells
             // the screen to take it off the In process list (0x0011).
             Assert.Contains("[" + name + "]ProcDelete()  SEND MESSAGE_0x0011", state);
+        }
+    }
+
+    // Issue 25, EZLab mode from the boot, on a controller of its own: Config.xml Plan_Setting 0 with an EZLab output to
+    // local folders of the install (EZLabFolderPath, PJPFolderPath; bSaveEZLab 0: no share login) whose judge requests
+    // take the controller's output switch (sMakeMediaOutType 0, OrderStateMachine.37 judgeStartSend), and the printer of
+    // allPrinterInfo.xml as the EZLab printer (Custom_MachineTypeName "EZ Printer": mainControl.7 gives the image creation
+    // only such printers in EZLab mode). A card is judged, its print images made for EZLab (024 ExecCorrectImage_EZLab,
+    // on the judge's frame parameters) and its job written by the EZLab device (023 OutDevice4EZLab) as an XIF order.
+    public class EZLabControllerTests : IClassFixture<EZLabControllerTests.EZLabController>
+    {
+        public class EZLabController : BootedController
+        {
+            public EZLabController() : base(Prepare)
+            {
+            }
+
+            static void Prepare(string ctl)
+            {
+                string data = Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data");
+                string ezlab = Directory.CreateDirectory(Path.Combine(ctl, "..", "..", "EZLab")).FullName;
+                string pjp = Directory.CreateDirectory(Path.Combine(ctl, "..", "..", "PJP")).FullName;
+                XDocument config = XDocument.Load(Path.Combine(data, "Settings", "Config.xml"));
+                config.Root.Element("System_Settings").Element("Plan_Setting").Value = "0";
+                config.Root.Add(XElement.Parse("<EZLab_Settings><EZLab_Output_Setting><EZLabFolderPath>" + ezlab + "</EZLabFolderPath>"
+                    + "<bSaveEZLab>0</bSaveEZLab><PJPFolderPath>" + pjp + "</PJPFolderPath><sMakeMediaOutType>0</sMakeMediaOutType>"
+                    + "</EZLab_Output_Setting></EZLab_Settings>"));
+                Directory.CreateDirectory(Path.Combine(ctl, "data", "Settings"));
+                config.Save(Path.Combine(ctl, "data", "Settings", "Config.xml"));
+                XDocument printers = XDocument.Load(Path.Combine(data, "Backup", "allPrinterInfo.xml"));
+                printers.Root.Element("Printers_Info").Element("Custom_MachineTypeName").Value = "EZ Printer";
+                Directory.CreateDirectory(Path.Combine(ctl, "data", "Backup"));
+                printers.Save(Path.Combine(ctl, "data", "Backup", "allPrinterInfo.xml"));
+            }
+        }
+
+        readonly BootedController b;
+
+        public EZLabControllerTests(EZLabController b)
+        {
+            this.b = b;
+        }
+
+        [Fact]
+        public void An_order_reaches_the_EZLab_folder_as_an_XIF_order_with_its_images_and_completes()
+        {
+            string name;
+            string id = PrintTests.Card(b.Run, "", out name);
+            b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
+            // <Order_No_Disp>_<Order_ID>.xml, naming each frame's image copied beside it, one copy each.
+            XDocument xif = XDocument.Load(Path.Combine(b.Run.Home, "EZLab", name + "_" + id + ".xml"));
+            List<string> images = xif.Descendants("ImageFile").Select(f => f.Value).ToList();
+            Assert.Equal(2, images.Count);
+            Assert.All(images, f => Assert.True(File.Exists(f), f));
+            Assert.All(xif.Descendants("Copies"), c => Assert.Equal("1", c.Value));
         }
     }
 }

@@ -13,7 +13,7 @@
  *                                               OutPrintCount, else 1), the frame itself as the created image,
  *                                               its judge results completed where absent (untouched frame:
  *                                               no correction, rotation, offset or front print; the whole
- *                                               full-scan image as the output area).
+ *                                               full-scan image as the output area, at full quality).
  *                                               A frame whose ProcReq is "TestPrint" (the input controller
  *                                               stand-in's order.ini TestPrint) is first answered as the
  *                                               operator's test print of it: a 0x4302 of print kind 1
@@ -196,6 +196,15 @@ namespace ZENROTIX.Stubs.PRM
             uint width = source.m_VFullScan_Image_Size_W.Count > 0 ? source.m_VFullScan_Image_Size_W[0] : 0;
             uint height = source.m_VFullScan_Image_Size_H.Count > 0 ? source.m_VFullScan_Image_Size_H[0] : 0;
             if (gui.m_VICCS.Count == 0) gui.m_VICCS.Add(new ICCS());
+            if (gui.m_VICCS[0].m_VFramPara.Count == 0)
+            {
+                // The frame's image information: its output image at full quality (100, as the controller saves its
+                // own images, 024 Collect.m_IMAGEQUALITY_MAX).
+                FramPara parameters = new FramPara();
+                parameters.m_VImgInf.Add(new ImgInf());
+                parameters.m_VImgInf[0].m_VQlt.Add(100);
+                gui.m_VICCS[0].m_VFramPara.Add(parameters);
+            }
             if (gui.m_Vrotate.Count == 0) gui.m_Vrotate.Add(0);
             if (gui.m_VOutPJPCoordRot.Count == 0) gui.m_VOutPJPCoordRot.Add(0);
             if (gui.m_VOutPJPCoordSizeX.Count == 0) gui.m_VOutPJPCoordSizeX.Add(width);
