@@ -401,26 +401,41 @@ namespace Tests
             Directory.Delete(dir, true);
         }
 
-        // The booted controller with Config.xml in EZSM mode (Plan_Setting 1, PlanB_Setting 1, EZSM_URL the server
-        // stand-in): MainControl.12 asks the server for its system, its printers and the profiles at boot.
+        // The booted controller in EZSM upload mode (Config.xml Plan_Setting 1, PlanB_Setting 1, EZSM_URL the server
+        // stand-in; EZ_RemotePJP.ini Valid=1 with the same server): MainControl.12 asks the server for its system, its
+        // printer list (which the controller then works with: a commercial printer, NPS kind 1, has no POM) and the
+        // profiles at boot. Issue 25: a card's order then goes to the server (startorder, each frame's image uploaded and
+        // added, endorder) and completes.
         [Fact]
-        public void EZSMModeBootAsksTheServerForItsSystemPrintersAndProfiles()
+        public void EZSMModeBootAsksTheServerForItsPrintersAndAnOrderGoesToIt()
         {
             string dir = TestSupport.NewTempDir();
+            string printers = Path.Combine(dir, "allPrinterInfo.xml");
+            File.WriteAllText(printers, File.ReadAllText(Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Backup", "allPrinterInfo.xml"))
+                .Replace("<IsExist>", "<NPS_Kind>1</NPS_Kind>\n    <IsExist>"));
             List<string> log = new List<string>();
             int port;
-            using (System.Diagnostics.Process server = EZSMServer(dir, Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Backup", "allPrinterInfo.xml"), log, out port))
+            string name;
+            using (System.Diagnostics.Process server = EZSMServer(dir, printers, log, out port))
             using (XDisplay x = new XDisplay())
             {
                 try
                 {
+                    string uri = "http://127.0.0.1:" + port;
                     string config = File.ReadAllText(Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Settings", "Config.xml"))
                         .Replace("<Plan_Setting>2<", "<Plan_Setting>1<").Replace("<PlanB_Setting>0<", "<PlanB_Setting>1<")
-                        .Replace("</CONFIGXML>", "<EZSM_Settings><EZSM_URL>http://127.0.0.1:" + port + "</EZSM_URL><EZSM_FolderPath>" + dir + "</EZSM_FolderPath></EZSM_Settings></CONFIGXML>");
-                    using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", null,
-                        ctl => { Directory.CreateDirectory(Path.Combine(ctl, "data", "Settings")); File.WriteAllText(Path.Combine(ctl, "data", "Settings", "Config.xml"), config); }))
+                        .Replace("</CONFIGXML>", "<EZSM_Settings><EZSM_URL>" + uri + "</EZSM_URL><EZSM_FolderPath>" + dir + "</EZSM_FolderPath></EZSM_Settings></CONFIGXML>");
+                    using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", null, ctl =>
+                    {
+                        string settings = Directory.CreateDirectory(Path.Combine(ctl, "data", "Settings")).FullName;
+                        File.WriteAllText(Path.Combine(settings, "Config.xml"), config);
+                        File.WriteAllText(Path.Combine(settings, "EZ_RemotePJP.ini"), "[RemotePJP]\r\nValid=1\r\n[PJPServer]\r\nURI=" + uri + "\r\n");
+                    }))
                     {
                         Assert.True(Logged(log, "POST /ezsmapi/getprofiledata", 180), run.RunLog());
+                        run.WaitWindow("^M5001 ", 180);
+                        PrintTests.Card(run, "", out name);
+                        run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
                     }
                 }
                 finally
@@ -433,6 +448,10 @@ namespace Tests
             Assert.Contains("GET /ezsmapi/getsysteminfo", text);
             Assert.Contains("POST /ezsmapi/getprinterinfo", text);
             Assert.Contains("POST /ezsmapi/getprofiledata", text);
+            Assert.Contains("order 1 started for " + name, text);
+            Assert.Matches("upload 2: [1-9][0-9]* bytes", text);
+            Assert.Contains("order 1 frame 2: http://127.0.0.1:" + port + "/upload/2.jpg", text);
+            Assert.Contains("order 1 ended with 2 frame(s)", text);
             Directory.Delete(dir, true);
         }
     }

@@ -6,9 +6,10 @@
  *   EZSMServer.exe <port> <printer list xml> [<upload folder>] [<profile folder>]
  *
  * The controller's Config.xml EZSM_URL points at http://127.0.0.1:<port> (or the [PJPServer] URI of
- * EZ_RemotePJP.ini in remote mode). The printer list is an AllPrinterInfo.xml (ALLPRNXML); its
- * printers are reported by getprinterinfo. Uploaded images (startupload, PUT, endupload) are
- * stored in the upload folder; getprofiledata answers a ZIP of the profile folder.
+ * EZ_RemotePJP.ini in remote mode). The printer list is an AllPrinterInfo.xml (ALLPRNXML); getprinterinfo
+ * answers it as it is (request type 1001) or its printers' states and papers (request type 1). Uploaded
+ * images (startupload, PUT, endupload) are stored in the upload folder; getprofiledata answers a ZIP of
+ * the profile folder.
  */
 using System;
 using System.Collections.Generic;
@@ -94,7 +95,13 @@ namespace ZENROTIX.Stubs.EZSMServer
                     Reply(context, SystemInfo());
                     break;
                 case "getprinterinfo":
-                    Reply(context, PrinterInfo());
+                    // Request type 1001 asks for the printer list itself (the controller reads it as its
+                    // AllPrinterInfo.xml: 016 GetAllPrinterInfo, 023 ChangeAllPrinterInfoStatus); 1 for the
+                    // printers' states and magazines (023 ChangeAllPrinterInfoStatus2).
+                    if (Encoding.UTF8.GetString(body).Contains("<RequestType>1001</RequestType>"))
+                        PrinterList(context);
+                    else
+                        Reply(context, PrinterInfo());
                     break;
                 case "getprofiledata":
                     ProfileData(context);
@@ -135,6 +142,16 @@ namespace ZENROTIX.Stubs.EZSMServer
             info.m_SupportedImageFileType = new OutDeviceIf.OutDeviceIf.SupportedImageFileType();
             info.m_SupportedImageFileType.m_strImageFileExtension = new List<string> { "JPG", "BMP", "TIF" };
             return info;
+        }
+
+        /// <summary>The printer list as it is.</summary>
+        static void PrinterList(HttpListenerContext context)
+        {
+            ALLPRNXML all;
+            if (XmlAccess.XMLFile2Struct(s_printerList, out all))
+                Reply(context, all);
+            else
+                context.Response.StatusCode = 500;
         }
 
         /// <summary>The printers of the printer list, each with the papers of its magazines.</summary>
