@@ -6,7 +6,7 @@ namespace Tests
 {
     // One controller booted behind its licence check (tests/ControllerBoot/boot.sh, with the peers' stand-ins) on a
     // display of its own, shared by the job tests of the "Booted controller" collection; it waits for the operation
-    // screen. Its install folder is Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
+    // screen and the boot's end. Its install folder is Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
     public class BootedController : IDisposable
     {
         public readonly XDisplay X = new XDisplay();
@@ -21,6 +21,9 @@ namespace Tests
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, prepare);
             Run.WaitWindow("^M5001 ", 180);
+            // The screen shows before the boot's end (0x3002 to the operation watcher, WholeStateMachine.40); an order
+            // the input controller hands in before it is dropped by the whole state machine's boot state.
+            IpcJobs.WaitLog(Run, "0x3002 on Operation", 0, 60);
         }
 
         // Looked up at each use: Mono makes a new X window when the shown screen leaves the taskbar.

@@ -434,6 +434,7 @@ namespace Tests
                     {
                         Assert.True(Logged(log, "POST /ezsmapi/getprofiledata", 180), run.RunLog());
                         run.WaitWindow("^M5001 ", 180);
+                        IpcJobs.WaitLog(run, "0x3002 on Operation", 0, 60);    // the boot's end, as BootedController waits for it
                         PrintTests.Card(run, "", out name);
                         run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
                     }

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
 
 namespace Tests
 {
@@ -62,13 +61,13 @@ namespace Tests
         public readonly string Display;
         readonly Process xvfb;
 
+        // Xvfb takes a free display number itself (-displayfd: its lock decides between the test runs of this machine)
+        // and writes it once it accepts connections. -noreset: by default it resets when its last client leaves (an
+        // xdotool search, a form's first connection), and a program opening the display then is refused.
         public XDisplay()
         {
-            int n = 70;
-            while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock")) n++;
-            Display = ":" + n;
-            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp") { UseShellExecute = false });
-            for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) Thread.Sleep(100);
+            xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 1280x1024x24 -nolisten tcp -noreset") { UseShellExecute = false, RedirectStandardOutput = true });
+            Display = ":" + xvfb.StandardOutput.ReadLine();
         }
 
         public void Dispose()
