@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Xunit;
 using ctl::ZENROTIX.Controller.Common;
 using ctl::ZENROTIX.Controller.Common.XMLACC;
@@ -399,26 +401,42 @@ namespace Tests
             Directory.Delete(dir, true);
         }
 
-        // The booted controller with Config.xml in EZSM mode (Plan_Setting 1, PlanB_Setting 1, EZSM_URL the server
-        // stand-in): MainControl.12 asks the server for its system, its printers and the profiles at boot.
+        // The booted controller in EZSM upload mode (Config.xml Plan_Setting 1, PlanB_Setting 1, EZSM_URL the server
+        // stand-in; EZ_RemotePJP.ini Valid=1 with the same server): MainControl.12 asks the server for its system, its
+        // printer list (which the controller then works with: a commercial printer, NPS kind 1, has no POM) and the
+        // profiles at boot. Issue 25: a card's order then goes to the server (startorder, each frame's image uploaded and
+        // added, endorder) and completes.
         [Fact]
-        public void EZSMModeBootAsksTheServerForItsSystemPrintersAndProfiles()
+        public void EZSMModeBootAsksTheServerForItsPrintersAndAnOrderGoesToIt()
         {
             string dir = TestSupport.NewTempDir();
+            string printers = Path.Combine(dir, "allPrinterInfo.xml");
+            File.WriteAllText(printers, File.ReadAllText(Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Backup", "allPrinterInfo.xml"))
+                .Replace("<IsExist>", "<NPS_Kind>1</NPS_Kind>\n    <IsExist>"));
             List<string> log = new List<string>();
             int port;
-            using (System.Diagnostics.Process server = EZSMServer(dir, Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Backup", "allPrinterInfo.xml"), log, out port))
+            string name;
+            using (System.Diagnostics.Process server = EZSMServer(dir, printers, log, out port))
             using (XDisplay x = new XDisplay())
             {
                 try
                 {
+                    string uri = "http://127.0.0.1:" + port;
                     string config = File.ReadAllText(Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data", "Settings", "Config.xml"))
                         .Replace("<Plan_Setting>2<", "<Plan_Setting>1<").Replace("<PlanB_Setting>0<", "<PlanB_Setting>1<")
-                        .Replace("</CONFIGXML>", "<EZSM_Settings><EZSM_URL>http://127.0.0.1:" + port + "</EZSM_URL><EZSM_FolderPath>" + dir + "</EZSM_FolderPath></EZSM_Settings></CONFIGXML>");
-                    using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", null,
-                        ctl => { Directory.CreateDirectory(Path.Combine(ctl, "data", "Settings")); File.WriteAllText(Path.Combine(ctl, "data", "Settings", "Config.xml"), config); }))
+                        .Replace("</CONFIGXML>", "<EZSM_Settings><EZSM_URL>" + uri + "</EZSM_URL><EZSM_FolderPath>" + dir + "</EZSM_FolderPath></EZSM_Settings></CONFIGXML>");
+                    using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh", null, ctl =>
+                    {
+                        string settings = Directory.CreateDirectory(Path.Combine(ctl, "data", "Settings")).FullName;
+                        File.WriteAllText(Path.Combine(settings, "Config.xml"), config);
+                        File.WriteAllText(Path.Combine(settings, "EZ_RemotePJP.ini"), "[RemotePJP]\r\nValid=1\r\n[PJPServer]\r\nURI=" + uri + "\r\n");
+                    }))
                     {
                         Assert.True(Logged(log, "POST /ezsmapi/getprofiledata", 180), run.RunLog());
+                        run.WaitWindow("^M5001 ", 180);
+                        IpcJobs.WaitLog(run, "0x3002 on Operation", 0, 60);    // the boot's end, as BootedController waits for it
+                        PrintTests.Card(run, "", out name);
+                        run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
                     }
                 }
                 finally
@@ -431,6 +449,10 @@ namespace Tests
             Assert.Contains("GET /ezsmapi/getsysteminfo", text);
             Assert.Contains("POST /ezsmapi/getprinterinfo", text);
             Assert.Contains("POST /ezsmapi/getprofiledata", text);
+            Assert.Contains("order 1 started for " + name, text);
+            Assert.Matches("upload 2: [1-9][0-9]* bytes", text);
+            Assert.Contains("order 1 frame 2: http://127.0.0.1:" + port + "/upload/2.jpg", text);
+            Assert.Contains("order 1 ended with 2 frame(s)", text);
             Directory.Delete(dir, true);
         }
     }
@@ -469,6 +491,61 @@ namespace Tests
             // The order's delete event reaches the whole state's delete, which takes the order off its lists and tells
             // the screen to take it off the In process list (0x0011).
             Assert.Contains("[" + name + "]ProcDelete()  SEND MESSAGE_0x0011", state);
+        }
+    }
+
+    // Issue 25, EZLab mode from the boot, on a controller of its own: Config.xml Plan_Setting 0 with an EZLab output to
+    // local folders of the install (EZLabFolderPath, PJPFolderPath; bSaveEZLab 0: no share login) whose judge requests
+    // take the controller's output switch (sMakeMediaOutType 0, OrderStateMachine.37 judgeStartSend), and the printer of
+    // allPrinterInfo.xml as the EZLab printer (Custom_MachineTypeName "EZ Printer": mainControl.7 gives the image creation
+    // only such printers in EZLab mode). A card is judged, its print images made for EZLab (024 ExecCorrectImage_EZLab,
+    // on the judge's frame parameters) and its job written by the EZLab device (023 OutDevice4EZLab) as an XIF order.
+    public class EZLabControllerTests : IClassFixture<EZLabControllerTests.EZLabController>
+    {
+        public class EZLabController : BootedController
+        {
+            public EZLabController() : base(Prepare)
+            {
+            }
+
+            static void Prepare(string ctl)
+            {
+                string data = Path.Combine(ControllerRun.Repo, "001_ZENROTIXController", "data");
+                string ezlab = Directory.CreateDirectory(Path.Combine(ctl, "..", "..", "EZLab")).FullName;
+                string pjp = Directory.CreateDirectory(Path.Combine(ctl, "..", "..", "PJP")).FullName;
+                XDocument config = XDocument.Load(Path.Combine(data, "Settings", "Config.xml"));
+                config.Root.Element("System_Settings").Element("Plan_Setting").Value = "0";
+                config.Root.Add(XElement.Parse("<EZLab_Settings><EZLab_Output_Setting><EZLabFolderPath>" + ezlab + "</EZLabFolderPath>"
+                    + "<bSaveEZLab>0</bSaveEZLab><PJPFolderPath>" + pjp + "</PJPFolderPath><sMakeMediaOutType>0</sMakeMediaOutType>"
+                    + "</EZLab_Output_Setting></EZLab_Settings>"));
+                Directory.CreateDirectory(Path.Combine(ctl, "data", "Settings"));
+                config.Save(Path.Combine(ctl, "data", "Settings", "Config.xml"));
+                XDocument printers = XDocument.Load(Path.Combine(data, "Backup", "allPrinterInfo.xml"));
+                printers.Root.Element("Printers_Info").Element("Custom_MachineTypeName").Value = "EZ Printer";
+                Directory.CreateDirectory(Path.Combine(ctl, "data", "Backup"));
+                printers.Save(Path.Combine(ctl, "data", "Backup", "allPrinterInfo.xml"));
+            }
+        }
+
+        readonly BootedController b;
+
+        public EZLabControllerTests(EZLabController b)
+        {
+            this.b = b;
+        }
+
+        [Fact]
+        public void An_order_reaches_the_EZLab_folder_as_an_XIF_order_with_its_images_and_completes()
+        {
+            string name;
+            string id = PrintTests.Card(b.Run, "", out name);
+            b.Run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
+            // <Order_No_Disp>_<Order_ID>.xml, naming each frame's image copied beside it, one copy each.
+            XDocument xif = XDocument.Load(Path.Combine(b.Run.Home, "EZLab", name + "_" + id + ".xml"));
+            List<string> images = xif.Descendants("ImageFile").Select(f => f.Value).ToList();
+            Assert.Equal(2, images.Count);
+            Assert.All(images, f => Assert.True(File.Exists(f), f));
+            Assert.All(xif.Descendants("Copies"), c => Assert.Equal("1", c.Value));
         }
     }
 }
