@@ -94,4 +94,48 @@ namespace Tests
             Assert.Equal(new[] { freshId }, XDocument.Load(list).Root.Element("orderResult").Elements().Select(e => (string)e.Element("Order_ID")));
         }
     }
+
+    // Issue 23, J14 deletion for disk space, on a controller of its own: the order images' folder (<Home>/D) lies on the
+    // install's file system. Two cards are completed, one after the other, and a card of channel 4 waits for its price
+    // sheet's confirmation; then the drive's free space falls below the setting (SysParam.ini [HDSpace] LowestCapacity,
+    // in GB, read at each check: set above what the drive has free). Confirmed, the order's print images are to be made
+    // (OrderStateMachine.8 OutImageCreateCheckHD, same drive): finished orders are deleted, the oldest first, until none
+    // is left (folder and order data, then the whole state's delete, ProcDelete, their rows).
+    public class DiskSpaceDeletionTests : IClassFixture<XDisplay>
+    {
+        readonly XDisplay x;
+
+        public DiskSpaceDeletionTests(XDisplay x)
+        {
+            this.x = x;
+        }
+
+        [Fact]
+        public void With_the_free_space_below_the_setting_making_print_images_deletes_the_finished_orders_oldest_first()
+        {
+            using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh"))
+            {
+                run.WaitWindow("^M5001 ", 180);
+                string oldName, newName, sheetName;
+                string oldId = PrintTests.Card(run, "", out oldName);
+                run.WaitLog("ManageOrder", "[" + oldName + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
+                string newId = PrintTests.Card(run, "", out newName);
+                run.WaitLog("ManageOrder", "[" + newName + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
+                PrintTests.Card(run, "", out sheetName, 4);
+                string check = run.WaitWindow("^Pricing Sheet Check$", 60);
+                string ctl = Path.Combine(run.Home, "EZ_Controller", "Controller");
+                long free = new DriveInfo(ctl).AvailableFreeSpace >> 30;
+                File.AppendAllText(Path.Combine(ctl, "data", "SysParam.ini"), "\r\n[HDSpace]\r\nLowestCapacity=" + (2 * free + 1) + "\r\n");
+                run.Click(check, 460, 318);
+                run.Click(run.WaitWindow("^Execute$", 5));
+                string log = run.WaitLog("ManageOrder", "DeleteOrder :  " + newId, 60);
+                Assert.InRange(log.IndexOf("DeleteOrder :  " + oldId), 0, log.IndexOf("DeleteOrder :  " + newId));
+                string orders = Path.Combine(run.Home, "D", "EZController_Orders");
+                Assert.False(Directory.Exists(Path.Combine(orders, oldId)) || Directory.Exists(Path.Combine(orders, newId)));
+                Func<string> rows = () => EzcDbm.Scalar("select count(*) from tbl_order_info where order_id in (@p0, @p1)", oldId, newId);
+                for (int i = 0; i < 40 && rows() != "0"; i++) Thread.Sleep(500);
+                Assert.Equal("0", rows());
+            }
+        }
+    }
 }

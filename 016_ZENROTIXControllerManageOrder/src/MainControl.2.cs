@@ -1449,15 +1449,12 @@ namespace ZENROTIX.Controller.ManageOrder
             {
                 //JLPフォルダ
                 string PlpPath = CRegAcc.getInstallPath();
-                // As elsewhere, the first path segment is taken as the drive name.
-                string[] PlpPath2 = PlpPath.Split('\\');
 
                 //イメージファイルフォルダ
                 string imagePath = CCommonConfigXml.getImageFolderPath();
-                string[] PlpImage = imagePath.Split('\\');
 
                 //同一ドライブの場合
-                if (PlpPath2[0] == PlpImage[0])
+                if (new System.IO.DriveInfo(PlpPath).Name == new System.IO.DriveInfo(imagePath).Name)
                 {
                     isSameDrive = true;
                 }

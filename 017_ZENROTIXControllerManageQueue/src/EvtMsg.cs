@@ -739,7 +739,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		// A reorder's full-scan end (016 ManageOrderProc CompleteReorder, EventMessageReorder) to the order's correction
 		// anew (OrderStateMachine.40 REORDER_CORRECT_EXCUTE, MainControl.9 EvtOrderReorder): an order event, below 0x3800.
 		COMPLETE_FULLSCAN = EVENT_REORDER_COMPLETE,
-		COM_DISK_MNG_DEL_RESULT_ORDER = 0x3911,
+		// The whole side's delete of a finished order for disk space (WholeStateMachine.24 DevelopedOrderDelete_Whole,
+		// EventMessageOrderID), the twin of the order side's EVENT_ORDER_DELETE, to the whole state's delete (ProcDelete).
+		COM_DISK_MNG_DEL_RESULT_ORDER = EVENT_RESULT_DELETE_ORDER_WHOLE,
 		COM_NOW_DATA_RESTORE_SEND = 0x3912,
 		CONTINUE_RT_DISK = 0x3913,
 		CONTROL_BASE = 0x3914,
@@ -859,7 +861,9 @@ namespace ZENROTIX.Controller.ManageQueue
 		EVENT_OPE_CHANGE_PRINTER = EVENT_CHANGE_PRINTER_WHOLE,        // 022 CChangePrinterCtrl: the whole-level twin of EVENT_CHANGE_PRINTER (EventMessagePrinter)
 		EVENT_OPE_SCRN_DATA_DELETE = 0x3984,
 		EVENT_ORDER_DATA_REMOVE = 0x3985,
-		EVENT_ORDER_DELETE = 0x3986,
+		// The order side's delete of an order it has taken off the screen (OrderStateMachineUpdate DevelopedOrderDelete_Order,
+		// a finished order for disk space; OrderStateMachine.16, a reserve order's cancel; EventMessageOrderID) to the whole state's delete (ProcDelete).
+		EVENT_ORDER_DELETE = EVENT_RESULT_DELETE_ORDER_WHOLE,
 		EVENT_ORDER_DOWN_JUDGEQ = 0x3987,
 		EVENT_ORDER_JUDGE_FIN = EVENT_JUDGE_ORDER_COMPLETION,
 		EVENT_ORDER_STOP_MALFUNCTION = 0x3989,
