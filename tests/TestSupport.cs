@@ -56,7 +56,8 @@ namespace Tests
         }
     }
 
-    // An X display of its own (Xvfb) for a test class's forms.
+    // An X display of its own (Xvfb) for a test class's forms; -noreset: a server resetting as its last client (an xdotool
+    // poll of WaitWindow) leaves refuses the connections of that moment, such as a controller's start.
     public class XDisplay : IDisposable
     {
         public readonly string Display;
@@ -67,7 +68,7 @@ namespace Tests
             int n = 70;
             while (File.Exists("/tmp/.X11-unix/X" + n) || File.Exists("/tmp/.X" + n + "-lock")) n++;
             Display = ":" + n;
-            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp") { UseShellExecute = false });
+            xvfb = Process.Start(new ProcessStartInfo("Xvfb", Display + " -screen 0 1280x1024x24 -nolisten tcp -noreset") { UseShellExecute = false });
             for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) Thread.Sleep(100);
         }
 
