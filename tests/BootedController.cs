@@ -21,7 +21,12 @@ namespace Tests
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, prepare);
             Run.WaitWindow("^M5001 ", 180);
+            Run.WaitLog("ManageOrder", Booted);
         }
+
+        // The whole state's boot has all the start answers (WholeStateMachine.47): until then it drops the input's new
+        // orders, and the operation screen, hiding itself until then, can already be seen for a moment.
+        internal const string Booted = "WholeState Change [1,0] BOOT_WAIT_MODULE_RESPONSE => ";
 
         // Looked up at each use: Mono makes a new X window when the shown screen leaves the taskbar.
         public string OperationScreen { get { return Run.WaitWindow("^M5001 ", 30); } }

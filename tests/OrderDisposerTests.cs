@@ -116,6 +116,7 @@ namespace Tests
             using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh"))
             {
                 run.WaitWindow("^M5001 ", 180);
+                run.WaitLog("ManageOrder", BootedController.Booted);
                 string oldName, newName, sheetName;
                 string oldId = PrintTests.Card(run, "", out oldName);
                 run.WaitLog("ManageOrder", "[" + oldName + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);
