@@ -25,13 +25,17 @@ namespace Tests
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, prepare);
             Run.WaitWindow("^M5001 ", 180);
-            for (int i = 0; i < 120 && !Run.Log("ManageOrder").Contains("WholeState Change [0,0] BOOT => RUN"); i++)
+            for (int i = 0; i < 120 && !Run.Log("ManageOrder").Contains(Booted); i++)
             {
                 OperationScreenTests.CloseStartOfDayCheck(Run);
                 Thread.Sleep(500);
             }
-            Run.WaitLog("ManageOrder", "WholeState Change [0,0] BOOT => RUN", 1);
+            Run.WaitLog("ManageOrder", Booted, 1);
         }
+
+        // The whole state's boot has ended (WholeStateMachine.47): until then it drops the input's new orders, and the
+        // operation screen can already be seen.
+        internal const string Booted = "WholeState Change [0,0] BOOT => RUN";
 
         // Looked up at each use: Mono makes a new X window when the shown screen leaves the taskbar.
         public string OperationScreen { get { return Run.WaitWindow("^M5001 ", 30); } }

@@ -55,7 +55,8 @@ namespace Tests
         }
     }
 
-    // An X display of its own (Xvfb) for a test class's forms.
+    // An X display of its own (Xvfb) for a test class's forms; -noreset: a server resetting as its last client (an xdotool
+    // poll of WaitWindow) leaves refuses the connections of that moment, such as a controller's start.
     public class XDisplay : IDisposable
     {
         public readonly string Display;
