@@ -5,8 +5,8 @@ using Xunit;
 namespace Tests
 {
     // One controller booted behind its licence check (tests/ControllerBoot/boot.sh, with the peers' stand-ins) on a
-    // display of its own, shared by the job tests of the "Booted controller" collection; it waits for the operation
-    // screen. Its install folder is Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
+    // display of its own, shared by the job tests of the "Booted controller" collection; it waits for the boot's end
+    // (ControllerRun.WaitBooted). Its install folder is Run.Home (hot folder below ZENROTIX_DRIVE_D = <Home>/D).
     public class BootedController : IDisposable
     {
         public readonly XDisplay X = new XDisplay();
@@ -20,7 +20,7 @@ namespace Tests
         protected BootedController(Action<string> prepare)
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, prepare);
-            Run.WaitWindow("^M5001 ", 180);
+            Run.WaitBooted();
         }
 
         // Looked up at each use: Mono makes a new X window when the shown screen leaves the taskbar.

@@ -84,6 +84,14 @@ namespace Tests
             throw new TimeoutException("no window " + regex + "\n" + RunLog());
         }
 
+        // Waits for the end of the boot, the whole state's RUN (WholeStateMachine.47): until then it drops every order
+        // and request but the peers' start answers, while the operation screen already shows for a moment as it loads.
+        public void WaitBooted()
+        {
+            WaitWindow("^M5001 ", 180);
+            WaitLog("ManageOrder", "WholeState Change [0,0] BOOT => RUN", 180);
+        }
+
         public void Click(string window, int x = 10, int y = 10)
         {
             TestSupport.Xdo(display, "mousemove --window " + window + " " + x + " " + y + " click 1");
@@ -281,6 +289,7 @@ namespace Tests
         {
             using (ControllerRun run = new ControllerRun(x, Boot))
             {
+                run.WaitBooted();
                 run.WaitWindow(Exact("M5001 " + Message(40553)));
                 string peers = run.RunLog();
                 Assert.Contains("InputController: sent 0x2001 to Controller", peers);

@@ -369,7 +369,7 @@ namespace Tests
         public PcpController()
         {
             Run = new ControllerRun(X, "tests/ControllerBoot/boot.sh", null, Prepare);
-            Run.WaitWindow("^M5001 ", 180);
+            Run.WaitBooted();
         }
 
         static void Prepare(string ctl)

@@ -225,7 +225,7 @@ namespace Tests
             }))
             using (PeerIpc ipc = new PeerIpc(run))
             {
-                run.WaitWindow("^M5001 ", 180);
+                run.WaitBooted();
                 ipc.Serve("PrintSheet", MediaPriceTests.ReprintConfirm);
                 HashSet<string> before = MediaPriceTests.Jobs(Path.Combine(run.Home, "EZ_Controller", "Controller"));
                 MediaPriceTests.SendFile(run, MediaPriceTests.Reprint, MediaPriceTests.ReprintRequest());

@@ -57,7 +57,7 @@ namespace Tests
             string home, oldName, freshName, oldId, freshId;
             using (ControllerRun run = new ControllerRun(x, Boot, null, Prepare))
             {
-                run.WaitWindow("^M5001 ", 180);
+                run.WaitBooted();
                 home = run.Home;
                 oldId = PrintTests.Card(run, "", out oldName);
                 freshId = PrintTests.Card(run, "", out freshName);

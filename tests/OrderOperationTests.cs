@@ -24,7 +24,7 @@ namespace Tests
                 Directory.CreateDirectory(data);
                 File.WriteAllText(Path.Combine(data, "OrderConfirm.txt"), "");
             });
-            Run.WaitWindow("^M5001 ", 180);
+            Run.WaitBooted();
         }
 
         public void Dispose()

@@ -24,7 +24,7 @@ namespace Tests
             string name, id, home;
             using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh"))
             {
-                run.WaitWindow("^M5001 ", 180);
+                run.WaitBooted();
                 home = run.Home;
                 id = PrintTests.Card(run, "", out name);
                 run.WaitLog("ManageOrder", "[" + name + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);

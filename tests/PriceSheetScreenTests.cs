@@ -71,7 +71,7 @@ namespace Tests
             using (XDisplay x = new XDisplay())
             using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh"))
             {
-                run.WaitWindow("^M5001 ", 180);
+                run.WaitBooted();
                 OperationScreenTests.CloseStartOfDayCheck(run);
                 IpcJobs.Function(run, 2040);
                 run.WaitWindow(IpcJobs.Exact(IpcJobs.Message(40566)), 60);
