@@ -57,7 +57,7 @@ namespace Tests
             string home, oldName, freshName, oldId, freshId;
             using (ControllerRun run = new ControllerRun(x, Boot, null, Prepare))
             {
-                run.WaitWindow("^M5001 ", 180);
+                run.WaitBooted();
                 home = run.Home;
                 oldId = PrintTests.Card(run, "", out oldName);
                 freshId = PrintTests.Card(run, "", out freshName);
@@ -115,8 +115,7 @@ namespace Tests
         {
             using (ControllerRun run = new ControllerRun(x, "tests/ControllerBoot/boot.sh"))
             {
-                run.WaitWindow("^M5001 ", 180);
-                run.WaitLog("ManageOrder", BootedController.Booted);
+                run.WaitBooted();
                 string oldName, newName, sheetName;
                 string oldId = PrintTests.Card(run, "", out oldName);
                 run.WaitLog("ManageOrder", "[" + oldName + "] OrderState Change [0,0] PROCESSING => COMPLETION", 120);

@@ -484,6 +484,9 @@ namespace ZENROTIX.Controller.ManageOrder
                     Print_Info print_Info = new Print_Info();
                     List<string> printInfos = new List<string>();
                     m_manageOrderData.selectPrintInfoAllFromJudgeNo(testPrintOrderID, testPrintPieceId, testPrintJudgeNo, ref printInfos);
+                    // The rows come in no set order: pattern 1's, the only one with the composite's path
+                    // (OrderStateMachine.19 CreateNewTestPrintInfo), goes first, to be taken whole below.
+                    printInfos = printInfos.OrderBy(p => { Print_Info info; XmlAccess.XMLMem2Struct(XmlAccess.XMLString2Mem(p), out info); return string.IsNullOrEmpty(info.m_VCreated_Image[0].m_FCreated_Image_Path); }).ToList();
 
                     m_OrderLog.LogToMemory(3, string.Format("[TESTPRINT][{0}]  問題点 04505  printInfos  Count : {1}", orderData.orderData.Order_No_Disp, printInfos.Count));
 
