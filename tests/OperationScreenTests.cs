@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml.Linq;
-using System.Xml.Serialization;
 using Npgsql;
 using Xunit;
 using ctl::ZENROTIX.Controller.Common;
@@ -447,25 +446,12 @@ namespace Tests
     // Issue 24: the operation screen's printer panel (022 DispPrinterItemDetails: lblPrinterState and its copy on the
     // Completed page, windows that Mono names by their text) shows the message of the printer's state in the whole
     // state (CtrlCommon.GetPrinterStatusMessageID: 40558 "Printing" for idle and printing, 40446 "Offline"), which the
-    // print-output stand-in's state reports (0xA002) set. On a controller of its own whose install keeps the whole data
-    // of an earlier run, as the close writes it: only then does the whole state register its printers
-    // (WholeStateMachine.45 loadWholeData), and the boot shows the start-of-day check (closed by BootedController).
-    public class PrinterStateTests : IClassFixture<PrinterStateTests.KeptWholeData>
+    // print-output stand-in's state reports (0xA002) set. On a controller of its own, from its boot on.
+    public class PrinterStateTests : IClassFixture<BootedController>
     {
-        public class KeptWholeData : BootedController
-        {
-            public KeptWholeData() : base(ctl =>
-            {
-                using (FileStream file = File.Create(Path.Combine(Directory.CreateDirectory(Path.Combine(ctl, "data")).FullName, "wholeStateData.xml")))
-                    new XmlSerializer(typeof(tWholeData)).Serialize(file, new tWholeData());
-            })
-            {
-            }
-        }
-
         readonly BootedController b;
 
-        public PrinterStateTests(KeptWholeData b)
+        public PrinterStateTests(BootedController b)
         {
             this.b = b;
         }
