@@ -137,7 +137,8 @@ namespace Tests
         public string Log(string name)
         {
             string data = Path.Combine(Home, "EZ_Controller", "Controller", "data");
-            string log = string.Concat(Directory.GetFiles(data, name + "_*.log").Select(File.ReadAllText));
+            // A file listed may be gone a moment later: 014 deletes and writes a log file anew at each flush.
+            string log = string.Concat(Directory.GetFiles(data, name + "_*.log").Select(f => { try { return File.ReadAllText(f); } catch (FileNotFoundException) { return ""; } }));
             string buffer = Path.Combine(Home, "tmpdir", "mono.anonmap.");
             foreach (string pid in Directory.GetDirectories("/proc").Where(d => char.IsDigit(Path.GetFileName(d)[0])))
             {
@@ -312,7 +313,7 @@ namespace Tests
         {
             using (ControllerRun run = new ControllerRun(x, Boot))
             {
-                run.WaitWindow(Exact("M5001 " + Message(40553)));
+                run.WaitBooted();
                 // The Function button of the operation screen (picFunction at 344,8), again until the menu opens (the
                 // screen takes clicks once the boot has enabled it), then Exit Application. The screen's window is
                 // looked up each time: Mono makes a new X window when the shown screen leaves the taskbar.
