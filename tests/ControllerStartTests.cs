@@ -172,10 +172,11 @@ namespace Tests
             get { return File.Exists(Path.Combine(Home, "tmpdir", "TalmevexIpc", "Controller")); }
         }
 
-        // Ends what is left of the run: the processes of its session.
+        // Ends what is left of the run: the processes of its session, also once the script has ended (the stand-ins
+        // the controller started, such as PRM, end some seconds after it, and a start in the same install would find
+        // them), and waits for their end.
         public void Dispose()
         {
-            if (proc.HasExited) return;
             ProcessStartInfo info = new ProcessStartInfo("ps", "-eo pid=,sid=") { UseShellExecute = false, RedirectStandardOutput = true };
             string table;
             using (Process ps = Process.Start(info))
@@ -189,6 +190,13 @@ namespace Tests
                 if (f.Length == 2 && f[1] == proc.Id.ToString())
                 {
                     try { Process.GetProcessById(int.Parse(f[0])).Kill(); } catch (Exception) { }
+                    // Ended once gone or a zombie (state Z, after the command's name in parentheses).
+                    string stat = "/proc/" + f[0] + "/stat";
+                    for (int i = 0; i < 100 && File.Exists(stat); i++)
+                    {
+                        try { if (File.ReadAllText(stat).Split(')')[1].Trim().StartsWith("Z")) break; } catch (IOException) { }
+                        Thread.Sleep(100);
+                    }
                 }
             }
         }
