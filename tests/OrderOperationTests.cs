@@ -96,8 +96,11 @@ namespace Tests
             string status = Path.Combine(run.Home, "LogExtern", "OrderStatus");
             string accept = Path.Combine(status, id + "_Accept.log");
             // The order's status file as the order manager reads it (016 WholeStateMachine.MakeOrderStatusXML), once
-            // the controller's own one of the intake is gone; the order manager asks the start (OrderStatus 1).
-            for (int i = 0; i < 50 && File.Exists(accept); i++) Thread.Sleep(200);
+            // the controller has let go of the order: the screen lists it as finished (022 func0x0012), so its end has
+            // removed the controller's own file (OrderStateMachine.18) and the screen sends no more status notices,
+            // whose payment mark would delete the start file (WholeStateMachine.25 ChangePayStatus); both may come
+            // after the judge's end. The order manager asks the start (OrderStatus 1).
+            run.WaitLog("OperationScreen", "func0x0012() : After : Result[0] : ezom1 : " + id);
             File.WriteAllText(accept, "<?xml version=\"1.0\"?><OrderStateAdvice xml:space=\"preserve\"><BarCodeData>ezom1</BarCodeData>"
                 + "<FinishedTime>2030/01/01 12:00</FinishedTime><DevAll>1</DevAll><AcceptTime>2030/01/01 11:00</AcceptTime>"
                 + "<PayStatus>0</PayStatus><PrintNum>1</PrintNum><FASOutput>0</FASOutput><UsrCidFlg>0</UsrCidFlg>"
