@@ -58,8 +58,17 @@ namespace ZENROTIX.OutDeviceIf
                 {
                     deleteOrderIDs.Add(AbortJob.Order_ID);
                 }
+                // A job in the list (its start done) gets its Cancel.nhf at once: a printer change clears the order's
+                // jobs (AbortClear) right after this call, which a queued abort found gone.
+                if (JobInfList.Exists(job => job.Job_ID == AbortJob.Job_ID))
+                {
+                    AbortJobMsg(AbortJob);
+                }
+                else
+                {
+                    RequestEnqueue(AbortJob);
+                }
             }
-            RequestEnqueue(AbortJob);
             ErrCode = E_RET_ERR.ERR_SUCCESS;
             return true;
         }
