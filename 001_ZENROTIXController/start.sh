@@ -49,6 +49,8 @@ sysparam=${ZENROTIX_SYSPARAM:-$ctl/data/SysParam.ini}
 export MONO_REGISTRY_PATH=${MONO_REGISTRY_PATH:-$home/registry}
 export MONO_IOMAP=all
 export LD_LIBRARY_PATH="$bin/native${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
+# Text drawn on several threads at once through libgdiplus (pango) is serialized (stubs/PangoLock).
+export LD_PRELOAD="$bin/native/libPangoLock.so${LD_PRELOAD:+ $LD_PRELOAD}"
 export ZENROTIX_DRIVE_D=${ZENROTIX_DRIVE_D:-$home/D}
 export ZENROTIX_INPUT_MEDIA=${ZENROTIX_INPUT_MEDIA:-$home/InputMedia}
 
