@@ -1598,15 +1598,19 @@ namespace ZENROTIX.Controller.OperationScreen
 
         public void StartingCheckFrmDelegate(Object param1)
         {
+            // Made and shown on the screen's thread (Mono's forms share their mouse and caret timers between threads); this pool thread waits for it.
+            m_proOpeFrm.Invoke((MethodInvoker)delegate
+            {
             startingCheckFrm = new frmStartingCheck(m_QueueBuffer, m_opeScrnVal);
             startingCheckFrm.ShowDialog();
+            });
         }
 
         public void StartingCheckFrmCallback(Object obj)
         {
             // The callback runs after ShowDialog returns, so the form it disposes is the one the
             // delegate created.
-            startingCheckFrm.Dispose();
+            m_proOpeFrm.Invoke((MethodInvoker)startingCheckFrm.Dispose);
         }
         #endregion
         /// <summary>価格シート打ち出し確認画面の表示要求</summary>
