@@ -707,6 +707,9 @@ namespace ZENROTIX.Controller.ShortCut
 			m_queueBuffer.EnqueueEvent( sendMsg );
 
 			// 処理の中止待ちダイアログ
+			// Made, shown and disposed on the screen's thread (Mono's forms share their mouse timers between threads).
+			m_proOpeFrm.Invoke( (MethodInvoker)delegate
+			{
 			frmWaitingDialog dlg = new frmWaitingDialog( m_opeScrnVal, true );
 			// The waiting dialog is invisible. ShowDialog only blocks here until processing has
 			// stopped.
@@ -714,6 +717,7 @@ namespace ZENROTIX.Controller.ShortCut
 			dlg.ShowDialog();
 
 			dlg.Dispose();
+			} );
 
 			return true;
 		}
@@ -778,7 +782,7 @@ namespace ZENROTIX.Controller.ShortCut
 					BringToFront2( m_proOpeFrm.Handle );
 					BringToFront2( Process.GetCurrentProcess().Id );
 
-					m_funcForm.ShowDialog();
+					m_proOpeFrm.Invoke( new CPrinterListForm.ShowWindowDelegate( m_funcForm.ShowDialog ) );
 				}
 				else
 				{
@@ -1319,8 +1323,11 @@ namespace ZENROTIX.Controller.ShortCut
 				{
 					// Opacity is a 0 to 1 value, and larger values are capped, so 100 makes the
 					// form fully opaque.
+					m_proOpeFrm.Invoke( (MethodInvoker)delegate
+					{
 					m_funcForm.Opacity = 100;
 					m_funcForm.Refresh();
+					} );
 				}
 
 				// プロセスクリアし次回起動したとき前回起動プロセスが優先起動してしまわないように
