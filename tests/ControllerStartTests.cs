@@ -127,8 +127,16 @@ namespace Tests
                 Thread.Sleep(500);
                 log = Log(name);
             }
-            Assert.True(log.Contains(text), "no \"" + text + "\" in the " + name + " log\n" + RunLog());
+            Assert.True(log.Contains(text), "no \"" + text + "\" in the " + name + " log\n" + RunLog() + Errors());
             return log;
+        }
+
+        // The error lines of the controller's other logs, which it mostly holds in memory until its end (a killed run
+        // writes none of them out).
+        string Errors()
+        {
+            return string.Concat(new[] { "database", "ctrlCommon", "OutDevice", "OutImageCreate", "OperationScreen", "NHFplus" }
+                .SelectMany(n => Log(n).Split('\n')).Where(l => l.Contains("[ERROR ]") || l.Contains("[FATAL ]")).Select(l => l.TrimEnd() + "\n"));
         }
 
         // The log of this name that the controller writes into its data folder, then the lines it still holds in
