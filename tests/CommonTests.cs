@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading;
 using System.Xml.Linq;
 using Xunit;
 using ctl::ZENROTIX.COMMON.LOG;
@@ -239,6 +240,22 @@ namespace Tests
             }
             string log = File.ReadAllText(Directory.GetFiles(ControllerHome.Data, "ctrlCommon_*.log")[0]);
             Assert.Contains("getIpcName() Exception", log);
+        }
+
+        [Fact]
+        public void Registry_reads_on_several_threads_at_once_each_get_the_path()
+        {
+            // Under Mono, closing a key drops every open key of its path: a read between another thread's open and
+            // close came back empty (a price sheet then lost its printer's paper).
+            string expected = Path.Combine(ControllerHome.Data, "Backup") + "\\allPrinterInfo.xml";
+            int wrong = 0;
+            Thread[] readers = Enumerable.Range(0, 4).Select(_ => new Thread(() =>
+            {
+                for (int i = 0; i < 500; i++) if (CRegAcc.getAllPrinterInfoPath() != expected) Interlocked.Increment(ref wrong);
+            })).ToArray();
+            foreach (Thread reader in readers) reader.Start();
+            foreach (Thread reader in readers) reader.Join();
+            Assert.Equal(0, wrong);
         }
 
         [Fact]

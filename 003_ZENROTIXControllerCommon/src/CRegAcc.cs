@@ -45,6 +45,12 @@ using System.Windows.Forms;
         /// has run, and its last result afterwards.
         /// </summary>
         private static bool m_SystemCheck = false;
+
+        /// <summary>
+        /// Held by each registry read of this class from its open to its close: under Mono, closing a key drops every
+        /// open key of the same path, so another thread's read in between came back empty.
+        /// </summary>
+        private static readonly object m_RegistryLock = new object();
 		/// <summary>
         /// システムチェックモードであるか返却
         /// </summary>
@@ -85,6 +91,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 			
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strMainKey	= @"SOFTWARE\Talnovex\EZ Controller";
@@ -189,6 +197,7 @@ using System.Windows.Forms;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, string.Format("getIpcName() Exception : {0} : {1}", eX.Message, eX.GetType().ToString()));
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
 			}
+			}
 
             return ret;
 		}
@@ -209,6 +218,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 			
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				ez			= @"SOFTWARE\Talnovex\EZ Controller";
@@ -274,6 +285,7 @@ using System.Windows.Forms;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, string.Format("getExeName() Exception : {0} : {1}", eX.Message, eX.GetType().ToString()));
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
 			}
+			}
 
 			return ret;
 		}
@@ -294,6 +306,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -311,6 +325,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -332,6 +347,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -349,6 +366,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -370,6 +388,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -387,6 +407,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -408,6 +429,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -427,6 +450,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -448,6 +472,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -466,6 +492,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -487,6 +514,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -505,6 +534,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -525,6 +555,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -542,6 +574,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -563,6 +596,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -581,6 +616,7 @@ using System.Windows.Forms;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
 			}
+			}
 
             return ret;
 		}
@@ -589,6 +625,8 @@ using System.Windows.Forms;
 		{
 			string ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\PCP\InstallInfo";
@@ -616,6 +654,7 @@ using System.Windows.Forms;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
 			}
+			}
 			
 			return ret;
 		}
@@ -635,6 +674,8 @@ using System.Windows.Forms;
 		{
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\Common\VupCtrl\InstallInfo";
@@ -652,6 +693,7 @@ using System.Windows.Forms;
 				ret = String.Empty;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return ret;
@@ -677,6 +719,8 @@ using System.Windows.Forms;
             // depends only on GetSimMode.
             if (!DisplaySoft.GetBootMode())
 			{
+				lock (m_RegistryLock)
+				{
 				try
 				{
 					string        strSubKey	= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo\{2A2DE7AF-1EDD-4d7e-9D49-E8C4F05B9910}";
@@ -694,6 +738,7 @@ using System.Windows.Forms;
 				{
 					CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 					CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+				}
 				}
 			}
 			else
@@ -726,6 +771,8 @@ using System.Windows.Forms;
 		{
 			SYSTEM_MODE ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				subKey		= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -753,6 +800,7 @@ using System.Windows.Forms;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
 			}
+			}
 
             return ret;
 		}
@@ -775,6 +823,8 @@ using System.Windows.Forms;
 			string				fKey		= "Path";
 			string				ret;
 
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				Microsoft.Win32.RegistryKey	rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strSubKey);
@@ -794,6 +844,7 @@ using System.Windows.Forms;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, string.Format("GetProfileDataInstallPath() Exception : {0} : {1}", eX.Message, eX.GetType().ToString()));
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
 			}
+			}
 
 			return ret;
 		}
@@ -812,6 +863,8 @@ using System.Windows.Forms;
 		//****************************************************************************
 		public static bool GetSystemCheck()
 		{
+			lock (m_RegistryLock)
+			{
 			try
 			{
 				string				subKey		= @"SOFTWARE\Talnovex\EZ Controller\InstallInfo";
@@ -864,6 +917,7 @@ using System.Windows.Forms;
 				m_SystemCheck = false;
 				CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message + " : " + eX.GetType().ToString());
 				CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+			}
 			}
 
             return m_SystemCheck;
@@ -923,6 +977,8 @@ using System.Windows.Forms;
             string key = @"SOFTWARE\Talnovex\Scanner";
             Microsoft.Win32.RegistryKey rKey = null;
 
+            lock (m_RegistryLock)
+            {
             try
             {
                 rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key);
@@ -967,6 +1023,7 @@ using System.Windows.Forms;
                     rKey.Close();
                 }
             }
+            }
 
             return result;
         }
@@ -987,6 +1044,8 @@ using System.Windows.Forms;
             // Starting from empty means a missing key or value returns empty, never null.
             string ret = string.Empty;
 
+            lock (m_RegistryLock)
+            {
             try
             {
                 string strSubKey = @"SOFTWARE\Talnovex\Zenrotix-eNET";
@@ -1011,6 +1070,7 @@ using System.Windows.Forms;
                 CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
             }
+            }
             return ret;
         }
 
@@ -1020,6 +1080,8 @@ using System.Windows.Forms;
             // missing.
             string ret = string.Empty;
 
+            lock (m_RegistryLock)
+            {
             try
             {
                 string strSubKey = @"SOFTWARE\Talnovex\PrintInfoGenerator\InstallInfo";
@@ -1044,6 +1106,7 @@ using System.Windows.Forms;
                 CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
             }
+            }
             return ret;
         }
 
@@ -1062,6 +1125,8 @@ using System.Windows.Forms;
         {
             bool ret = false;
 
+            lock (m_RegistryLock)
+            {
             try
             {
                 string strSubKey = @"SOFTWARE\Talnovex\Zenrotix-eNET";
@@ -1093,6 +1158,7 @@ using System.Windows.Forms;
                 CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, "EXCEPTION  IsEZiSeNetInstalled()");
                 CCommonLog.ctrCommonLog.LogToMemory((uint)CommonLog.LOGLV.LOG_ERROR, eX.Message);
                 CCommonLog.putLogStackTrace(CCommonLog.ctrCommonLog, eX.StackTrace);
+            }
             }
 
             return ret;
